@@ -1,0 +1,11 @@
+namespace ECommunicationServerService {
+
+    /// <summary>
+    /// Get and set a catalog of database AIS infos.
+    /// </summary>
+    public interface IDatabaseAisInfoCache {
+        DatabaseAisInfosCatalog GetDatabaseAisInfos();
+
+        void SetDatabaseAisInfos(DatabaseAisInfosCatalog x);
+    }
+}

@@ -1,0 +1,8 @@
+namespace ECommunication.VZP.AlternativePortal
+{
+	public enum RequestPurpose
+	{
+		VYU,
+		ORL
+	}
+}

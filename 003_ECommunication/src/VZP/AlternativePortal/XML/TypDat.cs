@@ -1,0 +1,8 @@
+namespace ECommunication.VZP.AlternativePortal.XML
+{
+	public enum TypDat
+	{
+		POZADAVEK,
+		ODPOVED
+	}
+}

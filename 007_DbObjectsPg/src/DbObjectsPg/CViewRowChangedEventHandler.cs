@@ -1,0 +1,7 @@
+namespace DbObjectsPg
+{
+	/// <summary>
+	/// Udalsot kt signailizuje zmen riadku
+	/// </summary>
+	public delegate void CViewRowChangedEventHandler(object sender, CViewRowChangedEventArgs e);
+}

@@ -1,0 +1,13 @@
+namespace valvivex.eneschopenka.UI.Fronta
+{
+    using valvivex.eneschopenka.Tools.Collections;
+
+    /// <summary>
+    /// Grid record collection for the sick-leave list; ordering comes from the SortedCollection
+    /// base.
+    /// </summary>
+    internal class DsNeschopenka : SortedCollection<INeschopenkaGridRecord>
+    {
+        public DsNeschopenka() : base() { }
+    }
+}
