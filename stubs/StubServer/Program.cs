@@ -78,7 +78,8 @@ namespace StubServer
             }
             catch (Exception ex)
             {
-                Reply(context, 500, "text/plain", ex.ToString());
+                try { Reply(context, 500, "text/plain", ex.ToString()); }
+                catch (Exception) { } // the listener may have answered and closed it already (e.g. 411)
             }
         }
 
