@@ -1,0 +1,13 @@
+namespace raldezo
+{
+    /// <summary>
+    ///     Produkt hostitele (AIS)
+    /// </summary>
+    public enum Products
+    {
+        PCDOKTOR,
+        PCDENT,
+        AMICUS,
+        DENTIST
+    }
+}
