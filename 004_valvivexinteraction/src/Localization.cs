@@ -38,14 +38,14 @@ namespace valvivex.interaction
                 }
                 if (value == SupportLocalize.CZ)
                 {
-                    currentCultureInfo = new CultureInfo("cz-CS");
+                    currentCultureInfo = new CultureInfo("cs-CZ");
                 }
             }
         }
 
         private static Localization instance = null;
         private static readonly object padlock = new object();
-        private CultureInfo currentCultureInfo { get; set; } = new CultureInfo("cz-CS");
+        private CultureInfo currentCultureInfo { get; set; } = new CultureInfo("cs-CZ");
 
         private Localization()
         {

@@ -87,7 +87,7 @@ namespace valvivex.interaction
                     var senderResult = sender.JsonSend(gSettings, requestSettings);
                     // Returns 0 on HTTP 200 and the raw status code otherwise. If senderResult is
                     // null, the resulting exception is reported as -1.
-                    if (senderResult.HttpStatus != System.Net.HttpStatusCode.OK)
+                    if (senderResult.HttpStatus != (int)System.Net.HttpStatusCode.OK)
                         ret = (int)senderResult.HttpStatus;
                 }
             }
