@@ -81,10 +81,10 @@ namespace valvivex.interaction.Tests
             var starter = Host(true);
             var output = StreamConventor.FromString(null);
 
-            int status = starter.HighestInteractionXml(StreamConventor.FromString(Input), output);
+            int status = starter.HighestInteractionXml(StreamConventor.FromString(Input.Replace("0012345", "0000001").Replace("0098765", "0000002")), output);
 
             Assert.Equal(200, status);
-            Assert.Equal("Result", new Xml(output).DocumentElement.Name);
+            Assert.Equal("3", new Xml(output).DocumentElement.SelectSingleNode("level").InnerText);
         }
 
         [Fact]
