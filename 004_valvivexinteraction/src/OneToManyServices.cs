@@ -69,7 +69,7 @@ namespace valvivex.interaction
             {
                 // Replaces the plain local storage with a Base64 wrapper. After this call
                 // LocalStorage no longer holds the original XML.
-                LocalStorage = new Xml("<localStorage>" + Tools.Tool.ToBase64(localStorage) + "</localStorage>");
+                LocalStorage = new Xml("<localStorage>" + Tool.ToBase64(localStorage) + "</localStorage>");
             }
             else
             {
