@@ -150,7 +150,7 @@ namespace PDFView
             // 
             // imageList
             // 
-            this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList.ImageStream")));
+            this.imageList.Images.Add((System.Drawing.Image)(resources.GetObject("ARW01LT.ICO")));
             this.imageList.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList.Images.SetKeyName(0, "ARW01LT.ICO");
             // 

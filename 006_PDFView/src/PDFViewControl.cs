@@ -917,14 +917,17 @@ namespace PDFView
             TabControl,
             ToolStripPrinting,
             ToolStrip,
-            None
+            None,
+            PDFView = AllPrinting
         }
 
         public enum DefaultView
         {
             FitWidth,
             FitVisible,
-            Custom
+            Custom,
+            DefaultPage = FitVisible,
+            UserZoom = Custom
         }
 
         #region -- F8 --
