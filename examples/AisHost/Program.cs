@@ -1,12 +1,16 @@
 // Host stand-in: does the AIS host's part and no more. It loads a module by its module name through
 // raldezo's ModuleInitializer (assembly and type, InitializeDoc, version gates, token and credential
-// services), then calls one method of the module's COM starter with the command-line arguments and
-// prints what comes back.
+// services), or creates one COM class by its type (--com), then calls methods of that object with the
+// command-line arguments and prints what comes back.
 //   mono AisHost.exe [--server=..] [--port=..] [--aistype=..] [--aisurl=..] [--dbid=..] [--user=..]
-//                    [--manifest=aisDb.xml] <module> <method> [arg ...]
-// Arguments: string as given ("@file" = the file's text); int/bool/... as given; XmlElement/XmlDocument
-// from a file; IStream/Stream from a file, or "-" for an empty stream whose content is printed after
-// the call; out parameters take no argument and are printed after the call, as are ref parameters.
+//                    [--manifest=aisDb.xml] <module> <method> [arg ...] [+ <method> [arg ...]] [then <method> [arg ...]]
+//   mono AisHost.exe --com=<assembly> <type> <method> [arg ...] ...
+// "+" calls another method of the same object, "then" one of the object the previous call returned.
+// Arguments: string as given ("@file" = the file's text); int/bool/IntPtr/... as given; XmlElement/XmlDocument
+// from a file; IStream (an MSXML document, as the host passes it) or Stream from a file, or "-" for an empty
+// one whose content is printed after the call (also for an MSXML document or object parameter); "-" gives
+// null for a delegate, window or other object; out parameters take no argument and are printed after the
+// call, as are ref parameters.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -17,6 +21,8 @@ using System.Text;
 using System.Xml;
 using raldezo;
 using HostServices;
+using NETMSXML2;
+using System.Runtime.InteropServices;
 using IStream = System.Runtime.InteropServices.ComTypes.IStream;
 
 namespace AisHost
@@ -28,7 +34,7 @@ namespace AisHost
             var options = new Dictionary<string, string>
             {
                 ["server"] = "127.0.0.1", ["port"] = "18080", ["aistype"] = "PCDOKTOR", ["aisurl"] = "cache://127.0.0.1/PCDOKTOR",
-                ["dbid"] = "5a1d3c6e-0b7f-4e2a-9c41-2f6d8e0a7b13", ["user"] = "admin", ["manifest"] = null,
+                ["dbid"] = "5a1d3c6e-0b7f-4e2a-9c41-2f6d8e0a7b13", ["user"] = "admin", ["manifest"] = null, ["com"] = null,
             };
             int i = 0;
             for (; i < args.Length && args[i].StartsWith("--"); i++)
@@ -38,8 +44,22 @@ namespace AisHost
                 options[pair[0]] = pair[1];
             }
             if (args.Length - i < 2) return Usage(null);
-            string module = args[i], methodName = args[i + 1];
-            string[] methodArgs = args.Skip(i + 2).ToArray();
+            string module = args[i];
+            List<Call> calls = Call.Parse(args.Skip(i + 1).ToList());
+
+            if (options["com"] != null)
+            {
+                // the host creates the suite's other COM classes directly, by ProgID (= type name)
+                object comObject = Activator.CreateInstance(Assembly.Load(options["com"]).GetType(module, true));
+                try
+                {
+                    return Run(comObject, calls);
+                }
+                finally
+                {
+                    (comObject as IDisposable)?.Dispose();
+                }
+            }
 
             var initializer = new ModuleInitializer(module);
             var assembly = Assembly.Load(ModuleInitializer.GetAssemblyName(module));
@@ -68,46 +88,107 @@ namespace AisHost
                     FindOne(starterType, "Login", typeof(string))?.Invoke(starter, new object[] { options["user"] });
                 initializer.InicializeModule(starter, new AlcatrazService(), new TokenService());
 
-                MethodInfo method = starterType.GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                    .FirstOrDefault(m => m.Name.Equals(methodName, StringComparison.OrdinalIgnoreCase)
-                                         && m.GetParameters().Count(p => !IsOut(p)) == methodArgs.Length);
-                if (method == null) return Usage(string.Format("{0} has no method {1} taking {2} argument(s)", starterType, methodName, methodArgs.Length));
-
-                ParameterInfo[] parameters = method.GetParameters();
-                var values = new object[parameters.Length];
-                var shown = new List<int>();
-                int a = 0;
-                for (int p = 0; p < parameters.Length; p++)
-                {
-                    Type type = parameters[p].ParameterType.IsByRef ? parameters[p].ParameterType.GetElementType() : parameters[p].ParameterType;
-                    if (IsOut(parameters[p]) || parameters[p].ParameterType.IsByRef) shown.Add(p);
-                    if (IsOut(parameters[p])) continue;
-                    string arg = methodArgs[a++];
-                    if (arg == "-" && (type == typeof(IStream) || typeof(Stream).IsAssignableFrom(type))) shown.Add(p);
-                    values[p] = ToValue(arg, type);
-                }
-
-                object result;
-                try
-                {
-                    result = method.Invoke(starter, values);
-                }
-                catch (TargetInvocationException ex)
-                {
-                    Console.Error.WriteLine(ex.InnerException);
-                    return 1;
-                }
-                foreach (int p in shown)
-                    Console.WriteLine("{0}: {1}", parameters[p].Name, Show(values[p]));
-                if (method.ReturnType != typeof(void))
-                    Console.WriteLine("return: {0}", Show(result));
-                return 0;
+                return Run(starter, calls);
             }
             finally
             {
                 (starter as IDisposable)?.Dispose();
             }
         }
+
+        /// <summary>One call of the command line: "+" calls the same object again, "then" the object the previous call returned.</summary>
+        private class Call
+        {
+            public bool OnResult;
+            public string Method;
+            public string[] Args;
+
+            public static List<Call> Parse(List<string> words)
+            {
+                var calls = new List<Call>();
+                var call = new Call { Method = words[0] };
+                var rest = new List<string>();
+                for (int w = 1; w <= words.Count; w++)
+                {
+                    if (w < words.Count && words[w] != "+" && words[w] != "then")
+                    {
+                        rest.Add(words[w]);
+                        continue;
+                    }
+                    call.Args = rest.ToArray();
+                    calls.Add(call);
+                    if (w + 1 >= words.Count) break;
+                    call = new Call { OnResult = words[w] == "then", Method = words[++w] };
+                    rest = new List<string>();
+                }
+                return calls;
+            }
+        }
+
+        private static int Run(object target, List<Call> calls)
+        {
+            object last = null;
+            foreach (Call call in calls)
+            {
+                if (call.OnResult) target = last;
+                if (target == null) return Usage(call.Method + ": the previous call returned nothing");
+                int rc = Invoke(target, call.Method, call.Args, out last);
+                if (rc != 0) return rc;
+            }
+            return 0;
+        }
+
+        /// <summary>The object's public methods; for a class with ClassInterfaceType.None those of its interfaces, as COM calls it.</summary>
+        private static IEnumerable<MethodInfo> ComMethods(Type type)
+        {
+            var classInterface = type.GetCustomAttribute<ClassInterfaceAttribute>();
+            if (classInterface == null || classInterface.Value != ClassInterfaceType.None)
+                return type.GetMethods(BindingFlags.Public | BindingFlags.Instance);
+            return type.GetInterfaces().SelectMany(t => t.GetMethods());
+        }
+
+        private static int Invoke(object target, string methodName, string[] methodArgs, out object result)
+        {
+            result = null;
+            Type targetType = target.GetType();
+            MethodInfo method = ComMethods(targetType)
+                .FirstOrDefault(m => m.Name.Equals(methodName, StringComparison.OrdinalIgnoreCase)
+                                     && m.GetParameters().Count(p => !IsOut(p)) == methodArgs.Length);
+            if (method == null) return Usage(string.Format("{0} has no method {1} taking {2} argument(s)", targetType, methodName, methodArgs.Length));
+
+            ParameterInfo[] parameters = method.GetParameters();
+            var values = new object[parameters.Length];
+            var shown = new List<int>();
+            int a = 0;
+            for (int p = 0; p < parameters.Length; p++)
+            {
+                Type type = parameters[p].ParameterType.IsByRef ? parameters[p].ParameterType.GetElementType() : parameters[p].ParameterType;
+                if (IsOut(parameters[p]) || parameters[p].ParameterType.IsByRef) shown.Add(p);
+                if (IsOut(parameters[p])) continue;
+                string arg = methodArgs[a++];
+                if (arg == "-" && IsOutputDocument(type)) shown.Add(p);
+                values[p] = ToValue(arg, type);
+            }
+
+            try
+            {
+                result = method.Invoke(target, values);
+            }
+            catch (TargetInvocationException ex)
+            {
+                Console.Error.WriteLine(ex.InnerException);
+                return 1;
+            }
+            foreach (int p in shown)
+                Console.WriteLine("{0}: {1}", parameters[p].Name, Show(values[p]));
+            if (method.ReturnType != typeof(void))
+                Console.WriteLine("return: {0}", Show(result));
+            return 0;
+        }
+
+        /// <summary>A parameter that "-" fills with an empty stream or MSXML document, printed after the call.</summary>
+        private static bool IsOutputDocument(Type type) =>
+            type == typeof(IStream) || typeof(Stream).IsAssignableFrom(type) || type == typeof(object) || type.Namespace == "NETMSXML2";
 
         private static bool IsOut(ParameterInfo p) => p.IsOut && !p.IsIn && p.ParameterType.IsByRef;
 
@@ -117,12 +198,22 @@ namespace AisHost
 
         private static object ToValue(string arg, Type type)
         {
+            if (arg == "-" && (type == typeof(object) || type == typeof(IStream) || type.Namespace == "NETMSXML2"))
+                return new DOMDocument60Class();
             if (type == typeof(string) || type == typeof(object))
                 return arg.StartsWith("@") ? File.ReadAllText(arg.Substring(1)) : arg;
-            if (type == typeof(IStream))
-                return new ComStream(arg == "-" ? new MemoryStream() : new MemoryStream(File.ReadAllBytes(arg)));
+            if (type == typeof(IStream) || type.Namespace == "NETMSXML2")
+            {
+                // the host passes MSXML documents; a file that is no XML goes as a plain stream
+                var document = new DOMDocument60Class();
+                return document.load(Path.GetFullPath(arg)) ? document : (object)new ComStream(new MemoryStream(File.ReadAllBytes(arg)));
+            }
+            if (type == typeof(IntPtr))
+                return new IntPtr(long.Parse(arg, CultureInfo.InvariantCulture));
             if (typeof(Stream).IsAssignableFrom(type))
                 return arg == "-" ? new MemoryStream() : new MemoryStream(File.ReadAllBytes(arg));
+            if (arg == "-" && (typeof(Delegate).IsAssignableFrom(type) || type.IsInterface || (type.IsClass && type != typeof(string))))
+                return null;
             if (type == typeof(XmlDocument) || type == typeof(XmlElement) || type == typeof(XmlNode))
             {
                 var doc = new XmlDocument { XmlResolver = null };
@@ -162,7 +253,10 @@ namespace AisHost
                 }
                 return Encoding.UTF8.GetString(content.ToArray());
             }
+            if (value is DOMDocument60Class document) return document.xml;
             if (value is XmlNode node) return node.OuterXml;
+            if (value is Array array && !(value is byte[]))
+                return string.Join(Environment.NewLine, array.Cast<object>().Select(Show));
             return value == null ? "(null)" : Convert.ToString(value, CultureInfo.InvariantCulture);
         }
 
@@ -170,8 +264,10 @@ namespace AisHost
         {
             if (error != null) Console.Error.WriteLine(error);
             Console.Error.WriteLine("usage: mono AisHost.exe [--server=127.0.0.1] [--port=18080] [--aistype=PCDOKTOR] [--aisurl=cache://127.0.0.1/PCDOKTOR]");
-            Console.Error.WriteLine("         [--dbid=<guid>] [--user=admin] [--manifest=aisDb.xml] <module> <method> [arg ...]");
-            Console.Error.WriteLine("  arg: value; @file = file's text for a string; file for XmlElement/XmlDocument/IStream/Stream; - = empty output stream, printed after");
+            Console.Error.WriteLine("         [--dbid=<guid>] [--user=admin] [--manifest=aisDb.xml] <module> <method> [arg ...] [+ <method> [arg ...]] [then <method> [arg ...]]");
+            Console.Error.WriteLine("   or: mono AisHost.exe --com=<assembly> <type> <method> [arg ...] [+ ...] [then ...]");
+            Console.Error.WriteLine("  arg: value; @file = file's text for a string; file for XmlElement/XmlDocument/IStream (an MSXML document)/Stream;");
+            Console.Error.WriteLine("       - = empty output stream or MSXML document, printed after; - = null for a delegate, window or other object; 0 = no window handle");
             return 2;
         }
     }
