@@ -73,7 +73,7 @@ namespace EDokument {
                         configurationUser.configuration.SigningCertificate.CertificateInfo.Thumbprint);
                 }
                 Tools.Certifikaty.CertificateHelper ch = new Tools.Certifikaty.CertificateHelper();
-                System.Security.Cryptography.X509Certificates.X509Certificate2 cert = ch.FindCertificateWithinPersonalStore(ci);
+                System.Security.Cryptography.X509Certificates.X509Certificate2 cert = ch.FindCertificateWithinPersonalStore(ci).InnerCertificate;
                 certificateViewer1.Certificate = cert;
             }
             catch { }

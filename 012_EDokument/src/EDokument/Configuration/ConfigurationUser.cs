@@ -76,7 +76,7 @@ namespace EDokument.Configuration
             using (XmlWriter writer = XmlWriter.Create(result, settings))
             {
                 writer.WriteStartDocument();
-                XmlHelper.XmlSerializeObjectToWriter<XmlConfiguration>(configuration, writer);
+                XmlHelper.XmlSerializeObjectToWriter(configuration, writer);
                 writer.WriteEndDocument();
                 writer.Close();
             }

@@ -127,7 +127,8 @@ namespace EDokument.SafePDF
 			{
                 using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
                 {
-                    Org.BouncyCastle.Pkcs.Pkcs12Store pk12 = new Org.BouncyCastle.Pkcs.Pkcs12Store(fs, password.ToCharArray());
+                    Org.BouncyCastle.Pkcs.Pkcs12Store pk12 = new Org.BouncyCastle.Pkcs.Pkcs12StoreBuilder().Build();
+                    pk12.Load(fs, password.ToCharArray());
                     fs.Close();
                     // Takes the first alias holding a private key; if none is found,
                     // aliasForPrivateKey stays null and the lookup below decides the outcome.

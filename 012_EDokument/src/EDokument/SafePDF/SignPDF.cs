@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.IO;//Path
-using cgcLib;
-using WPFrnAmiLC;
 using EDokument.Configuration;
 using EDokument.Tools.Certifikaty;
 using EDokument.Tools.UI.Common;
