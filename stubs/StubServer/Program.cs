@@ -63,11 +63,10 @@ namespace StubServer
             try
             {
                 string path = context.Request.Url.AbsolutePath;
-                string body;
-                using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
-                {
-                    body = reader.ReadToEnd();
-                }
+                var raw = new MemoryStream();
+                context.Request.InputStream.CopyTo(raw);
+                RequestBytes = raw.ToArray();
+                string body = Encoding.UTF8.GetString(RequestBytes);
                 IStubService service = services.FirstOrDefault(s => path.StartsWith(s.Prefix, StringComparison.OrdinalIgnoreCase));
                 if (service == null)
                 {
@@ -82,6 +81,9 @@ namespace StubServer
                 catch (Exception) { } // the listener may have answered and closed it already (e.g. 411)
             }
         }
+
+        /// <summary>The body of the request being handled on this thread, as sent (binary protocols).</summary>
+        [ThreadStatic] public static byte[] RequestBytes;
 
         /// <summary>Writes an answer and closes the request.</summary>
         public static void Reply(HttpListenerContext context, int status, string contentType, string text)

@@ -365,7 +365,14 @@ namespace EDokument.SafePDF
 			}
 
 			// Test if need provider (smartcard)
-			if (akp == null)
+			// A key in no named container (Mono's software keys) cannot be reopened by name: a provider
+			// rebuilt from its CspKeyContainerInfo would hold a new random key, so the key's own provider signs.
+			RSACryptoServiceProvider ownProvider = akp == null ? certificate.InnerCertificate.PrivateKey as RSACryptoServiceProvider : null;
+			if (ownProvider != null && string.IsNullOrEmpty(ownProvider.CspKeyContainerInfo.KeyContainerName))
+			{
+				provider = ownProvider;
+			}
+			else if (akp == null)
 			{
                 RSACryptoServiceProvider csp = (RSACryptoServiceProvider)certificate.InnerCertificate.PrivateKey;
 
