@@ -1,7 +1,7 @@
 // Stand-in for the vendor's QTS time-stamp service (cgmtscom/activate, deactivate, qtscheck, qts) used by 012
 // EDokument: activation of a doctor's serial number and stamps, allowed only with a valid licence. The licence
-// is judged by LicenseService, which always refuses, so activation answers "1;..." and a stamp request
-// 403 (401 without any licence key, SapID or token).
+// is judged by LicenseService, which always refuses, so activation answers "1;..." and a stamp request is
+// refused: 403 with a licence key and SapID, 401 with the host's token (no token is entitled) or nothing.
 using System.Net;
 
 namespace StubServer
@@ -16,8 +16,8 @@ namespace StubServer
             bool token = (context.Request.Headers["Authorization"] ?? "").StartsWith("Bearer ");
             if (operation == "qts")
             {
-                bool credentials = token || (!string.IsNullOrEmpty(context.Request.Headers["X-License-Key"]) && !string.IsNullOrEmpty(context.Request.Headers["X-SapID"]));
-                Program.Reply(context, credentials ? 403 : 401, "text/plain", credentials ? "licence refused" : "no credentials");
+                bool key = !token && !string.IsNullOrEmpty(context.Request.Headers["X-License-Key"]) && !string.IsNullOrEmpty(context.Request.Headers["X-SapID"]);
+                Program.Reply(context, key ? 403 : 401, "text/plain", key ? "licence refused" : "not entitled");
                 return;
             }
             if (operation != "activate" && operation != "deactivate" && operation != "qtscheck")

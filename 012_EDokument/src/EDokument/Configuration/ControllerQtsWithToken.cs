@@ -21,13 +21,13 @@ namespace EDokument.Configuration
         internal ITokenService QtsAuthTokenService { get; set; }
 
         /// <summary>
-        /// Adresa licenční služby; appSetting "EDokument.LicenseUrl", jinak výchozí.
+        /// Adresa licenční služby; nastavení "EDokument.LicenseUrl", jinak výchozí.
         /// </summary>
         internal string UrlLicense
         {
             get
             {
-                string url = System.Configuration.ConfigurationManager.AppSettings["EDokument.LicenseUrl"];
+                string url = Settings.Get("EDokument.LicenseUrl");
                 return string.IsNullOrEmpty(url) ? "https://license.token-timestamp.example/license/qts" : url;
             }
         }

@@ -61,7 +61,7 @@ namespace EDokument.Configuration
         /// Base address for the token-authenticated service, which uses the same endpoint paths as
         /// Parametry. It must also end with a slash.
         /// </summary>
-        internal string UrlQtsWithToken = System.Configuration.ConfigurationManager.AppSettings["EDokument.UrlQtsWithToken"] ?? "https://qts.token-timestamp.example/";
+        internal string UrlQtsWithToken = Settings.Get("EDokument.UrlQtsWithToken") ?? "https://qts.token-timestamp.example/";
 
         internal string UrlQTS
         {

@@ -1,0 +1,233 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Windows.Forms;
+using System.Xml;
+using Xunit;
+
+namespace EDokument.Tests
+{
+    /// <summary>
+    /// The jobs of module "edokument" (012, with 006's viewer) driven as the AIS host drives them, against
+    /// StubServer's CA, TSA, QTS and licence stand-ins, Mono's certificate stores and msqlcnet over SQLite.
+    /// </summary>
+    public class StarterTests : IClassFixture<Host>
+    {
+        private readonly Host host;
+
+        public StarterTests(Host host)
+        {
+            this.host = host;
+        }
+
+        private string Config(string timeStamp, bool tsa = true)
+        {
+            return "<configuration><SigningCertificate><CertificateInfo><Issuer>" + host.Issuer + "</Issuer><SerialNumber>" + host.SerialNumber
+                + "</SerialNumber><Thumbprint>" + host.Thumbprint + "</Thumbprint></CertificateInfo><Tsa>" + (tsa ? "true" : "false")
+                + "</Tsa><Crl>true</Crl><Ocsp>true</Ocsp></SigningCertificate>" + timeStamp
+                + "<SignatureAppearance><Reason>Zpráva</Reason><Visible>true</Visible></SignatureAppearance>"
+                + "<WareHouse><AbsolutePath>" + Path.Combine(host.Dir, "wh") + "</AbsolutePath><FolderTree>MONTH</FolderTree></WareHouse></configuration>";
+        }
+
+        private string Input(string name, DateTime created)
+        {
+            string pdf = Path.Combine(host.Dir, name + ".pdf");
+            Host.WritePdf(pdf);
+            return "<InputData><Input>" + pdf + "</Input><Output>" + Path.Combine(host.Dir, name + "-out.pdf") + "</Output><Create>" + created.ToString("s")
+                + "</Create><IdPac>4711</IdPac><InsurancePac>111</InsurancePac><SurNamePac>Dvořák</SurNamePac><ForeNamePac>Petr</ForeNamePac><DocType>LZ</DocType></InputData>";
+        }
+
+        private string TsaConfig => Config("<TimeStamp><Url>" + host.Url("tsa") + "</Url></TimeStamp>");
+
+        private bool Sign(EDokument.Starter starter, MemoryStream result, out System.Collections.Generic.List<string> boxes)
+        {
+            bool signed = false;
+            boxes = Host.Answer(() => signed = starter.SignPDF(0, 0, result, "", 1));
+            return signed;
+        }
+
+        [Fact]
+        public void J012_01_SetUpForTheHost()
+        {
+            using (EDokument.Starter starter = Host.Module("pcdoktor|tsa|db1|amb2"))
+            {
+                starter.FormScalingFactor = 125;
+                starter.SapID = "12345678";
+                starter.UrlValvivexTS = host.Url("").TrimEnd('/');
+                starter.AutoValvivexTS = 1;
+                starter.LicenseKeyQTS = "ABCDEFGHIJKLMNO";
+
+                Assert.Equal("PCDOKTOR|TSA|DB1|AMB2", starter.ProductName);
+                Assert.Equal(host.Url(""), starter.UrlValvivexTS);
+                Assert.Equal(125, starter.FormScalingFactor);
+                Assert.Equal(1, starter.AutoValvivexTS);
+                Assert.Throws<ArgumentOutOfRangeException>(() => starter.SapID = "123");
+                Assert.Throws<ArgumentOutOfRangeException>(() => starter.ProductName = "JINY|ADMIN");
+            }
+        }
+
+        [Fact]
+        public void J012_02_OpenCloseDB_RegisterMadeFromSchemaV1()
+        {
+            using (EDokument.Starter starter = Host.Module())
+            {
+                starter.OpenDB("127.0.0.1");
+                var list = new MemoryStream(Encoding.UTF8.GetBytes("<BookSignedPDF><DataArray><Data><File>/nikde.pdf</File></Data></DataArray></BookSignedPDF>"));
+                var result = new MemoryStream();
+                Assert.Equal(0, starter.FillingBookSignedPDF(list, result));
+                Assert.Contains("<Signed>0</Signed>", Encoding.UTF8.GetString(result.ToArray()));
+                starter.CloseDB();
+
+                var boxes = Host.Answer(() => starter.FillingBookSignedPDF(new MemoryStream(), new MemoryStream()));
+                Assert.Contains(boxes, b => b.Contains("eparafa není připojena"));
+            }
+            Assert.True(File.Exists(Path.Combine(host.Dir, "msql", "eparafa.pg.sqlite")));
+        }
+
+        [Fact]
+        public void J012_02_RegisterOfSchemaVersion2IsNotUsed()
+        {
+            string folder = Path.Combine(host.Dir, "msql-v2");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "eparafa.pg.sql"), File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sql", "eparafa.pg.sql"))
+                .Replace("('schemaVersion', '1')", "('schemaVersion', '2')"));
+            var trace = new StringWriter();
+            var listener = new TextWriterTraceListener(trace);
+            Trace.Listeners.Add(listener);
+            Environment.SetEnvironmentVariable("MSQL.Folder", folder);
+            try
+            {
+                using (EDokument.Starter starter = Host.Module())
+                    starter.OpenDB("127.0.0.1");
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MSQL.Folder", Path.Combine(host.Dir, "msql"));
+                Trace.Listeners.Remove(listener);
+            }
+            Assert.Contains("Its version is '2', but required version is '1'", trace.ToString());
+        }
+
+        [Fact]
+        public void J012_03_Configuration()
+        {
+            using (EDokument.Starter starter = Host.Module())
+            {
+                starter.ConfigXML = TsaConfig;
+                Assert.Contains("<Url>" + host.Url("tsa") + "</Url>", starter.ConfigXML);
+
+                var got = new MemoryStream();
+                starter.ConfigGet(got);
+                starter.ConfigSet(new MemoryStream(Encoding.UTF8.GetBytes("<x><configuration><TimeStamp><Url>http://127.0.0.1:1/jina</Url></TimeStamp></configuration></x>")));
+                Assert.Contains("http://127.0.0.1:1/jina", starter.ConfigXML);
+                starter.ConfigSet(new MemoryStream(got.ToArray()));
+                Assert.Contains("<Url>" + host.Url("tsa") + "</Url>", starter.ConfigXML);
+
+                string shown = null;
+                Host.Answer(() => starter.ShowConfigDialog(0), form => { shown = form.GetType().Name; return true; });
+                Assert.Equal("ConfigurationFrm", shown);
+                Assert.Contains("<Url>" + host.Url("tsa") + "</Url>", starter.ConfigXML);
+            }
+        }
+
+        [Fact]
+        public void J012_04_InputData()
+        {
+            using (EDokument.Starter starter = Host.Module())
+            {
+                starter.InputDataXML = Input("vstup", new DateTime(2026, 1, 2, 3, 4, 5));
+                Assert.Contains("<IdPac>4711</IdPac>", starter.InputDataXML);
+                starter.InputData(new MemoryStream(Encoding.UTF8.GetBytes("<InputData><IdPac>99</IdPac><DocType>VY</DocType></InputData>")));
+                Assert.Contains("<IdPac>99</IdPac>", starter.InputDataXML);
+                Assert.Contains("<DocType>VY</DocType>", starter.InputDataXML);
+            }
+        }
+
+        [Fact]
+        public void J012_05_SignPDF_StampedFiledAndRegistered()
+        {
+            using (EDokument.Starter starter = Host.Module())
+            {
+                starter.ConfigXML = TsaConfig;
+                starter.InputDataXML = Input("podpis", DateTime.Now);
+                starter.OpenDB("127.0.0.1");
+                var result = new MemoryStream();
+                Assert.True(Sign(starter, result, out var boxes), string.Join("\n", boxes));
+
+                var xml = new XmlDocument();
+                xml.Load(result);
+                XmlElement signature = (XmlElement)xml.SelectSingleNode("/SignatureList/Signature");
+                Assert.Equal("1", signature.GetAttribute("valid"));
+                Assert.Contains("SERIALNUMBER=ICA-778899", signature.GetAttribute("subject"));
+                Assert.NotEqual("", signature.GetAttribute("timeStamp"));
+                string filed = xml.DocumentElement.GetAttribute("file");
+                // warehouse: <root>/<yyyyMM>/<yyyyMMdd>_<IdPac 9>_<insurance 10>_<surname 10>_<forename 5>_<type>_<8>.pdf, without diacritics
+                Assert.Equal(Path.Combine(host.Dir, "wh", DateTime.Now.ToString("yyyyMM")), Path.GetDirectoryName(filed));
+                Assert.Matches("^" + DateTime.Now.ToString("yyyyMMdd") + "_000004711_111________Dvorak_____Petr__LZ_[0-9a-f]{8}\\.pdf$", Path.GetFileName(filed));
+                Assert.True(File.Exists(filed));
+
+                var list = new MemoryStream(Encoding.UTF8.GetBytes("<BookSignedPDF><DataArray><Data><File>" + filed + "</File></Data></DataArray></BookSignedPDF>"));
+                var enriched = new MemoryStream();
+                Assert.Equal(1, starter.FillingBookSignedPDF(list, enriched));
+                Assert.Contains("<SubCnSig>MUDr Test Podpis</SubCnSig>", Encoding.UTF8.GetString(enriched.ToArray()));
+            }
+        }
+
+        [Fact]
+        public void J012_05_RevokedCertificateIsNotUsed()
+        {
+            using (var web = new WebClient())
+            {
+                string pfx = Path.Combine(host.Dir, "revoked.pfx");
+                web.DownloadFile(host.Url("ca/issue?cn=MUDr%20Odvolany&sn=ICA-000001&password=heslo"), pfx);
+                var cert = new System.Security.Cryptography.X509Certificates.X509Certificate2(pfx, "heslo");
+                foreach (string[] args in new[] { new[] { "-add", "-c", "-p", "heslo", "My", pfx }, new[] { "-importKey", "-c", "-p", "heslo", "My", pfx } })
+                    using (Process p = Process.Start(new ProcessStartInfo("certmgr", string.Join(" ", args)) { UseShellExecute = false, RedirectStandardOutput = true }))
+                    {
+                        p.StandardOutput.ReadToEnd();
+                        p.WaitForExit();
+                    }
+                web.UploadString(host.Url("ca/revoke?serial=" + cert.SerialNumber), "");
+
+                using (EDokument.Starter starter = Host.Module())
+                {
+                    // no cached CRL: the one fetched now lists the revocation
+                    starter.ConfigXML = TsaConfig.Replace(host.SerialNumber, cert.SerialNumber).Replace(host.Thumbprint, cert.Thumbprint)
+                        .Replace("</configuration>", "<Web><CacheInterval>0</CacheInterval><RequestTimeout>30</RequestTimeout></Web></configuration>");
+                    starter.InputDataXML = Input("odvolany", DateTime.Now);
+                    Assert.False(Sign(starter, new MemoryStream(), out var boxes));
+                    Assert.Contains(boxes, b => b.Contains("Certifikát byl odvolán."));
+                }
+            }
+        }
+
+        [Fact]
+        public void J012_05_QtsWithTokenRefusedWithTheDemoMessage()
+        {
+            using (EDokument.Starter starter = Host.Module())
+            {
+                starter.ConfigXML = Config("<TimeStamp><ValvivexQts>true</ValvivexQts><ValvivexQtsSubject>SERIALNUMBER=ICA-778899</ValvivexQtsSubject>"
+                    + "<ValvivexQtsSubjectSN>ICA-778899</ValvivexQtsSubjectSN></TimeStamp>");
+                starter.InputDataXML = Input("qts", DateTime.Now);
+                Assert.False(Sign(starter, new MemoryStream(), out var boxes));
+                Assert.Contains(boxes, b => b.Contains("Demo režim"));
+            }
+        }
+
+        [Fact]
+        public void J012_05_MonthOldDocumentGetsNoQtsStamp()
+        {
+            using (EDokument.Starter starter = Host.Module())
+            {
+                starter.LicenseKeyQTS = "ABCDEFGHIJKLMNO";
+                starter.ConfigXML = Config("<TimeStamp><ValvivexQts>true</ValvivexQts></TimeStamp>");
+                starter.InputDataXML = Input("stary", DateTime.Now.AddMonths(-1).AddDays(-1));
+                Assert.False(Sign(starter, new MemoryStream(), out var boxes));
+                Assert.Contains(boxes, b => b.Contains("starší než jeden měsíc"));
+            }
+        }
+    }
+}
