@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using VALVIVEX.Tools.Certificates;
 using VALVIVEX.Tools;
-using VALVIVEX.Tools.ComTypes;
+using IStream = System.Runtime.InteropServices.ComTypes.IStream;
 using System.Security.Cryptography.X509Certificates;
 using System.IO;
 using System.Windows.Forms;

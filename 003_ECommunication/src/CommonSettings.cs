@@ -10,9 +10,7 @@ using System.Xml.Schema;
 using System.Linq;
 using VALVIVEX.Tools.XML;
 using VALVIVEX.Tools.Helpers;
-using VALVIVEX.Tools.ComTypes;
-using VALVIVEX.Tools.Configuration;
-
+using IStream = System.Runtime.InteropServices.ComTypes.IStream;
 using ECommunication.BatchExport;
 using ECommunication.BookOfSubmissions;
 using ECommunication.Mailboxes;

@@ -7,14 +7,13 @@ using System.Xml;
 using System.Xml.Serialization;
 using VALVIVEX.Tools;
 using VALVIVEX.Tools.Certificates;
-using VALVIVEX.Tools.ComTypes;
 using VALVIVEX.Tools.Helpers;
 using VALVIVEX.Tools.XML;
 using ECommunication.PortalZP;
 using ECommunication.PVZP;
 using ECommunication.VZP;
 using ECommunication.SOLBEDEX;
-using IStream = VALVIVEX.Tools.ComTypes.IStream;
+using IStream = System.Runtime.InteropServices.ComTypes.IStream;
 
 namespace ECommunication
 {
@@ -285,7 +284,7 @@ namespace ECommunication
 
 		    // Signing certificates for PortalZP count only when that portal authenticates by
 		    // certificate.
-		    if (PortalZpSettings.AuthenticationType == AuthenticationMethod.Certificate)
+		    if (PortalZpSettings.AuthenticationType == PortalZPAuthenticationType.Certificate)
 		    {
 		        foreach (PortalZpSpecificSettings settings in PortalZpSettings.SpecificSettings)
 		        {

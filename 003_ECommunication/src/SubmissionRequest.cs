@@ -6,7 +6,7 @@ using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 using VALVIVEX.Tools;
-using VALVIVEX.Tools.ComTypes;
+using IStream = System.Runtime.InteropServices.ComTypes.IStream;
 using VALVIVEX.Tools.Helpers;
 using VALVIVEX.Tools.ValidationSupport;
 using VALVIVEX.Tools.ValidationSupport.PropertyValueChecking;

@@ -43,6 +43,7 @@ namespace ECommunication.Configuration
                             break;
                         }
                     }
+                    _loaded = true;
                 }
             }
         }
@@ -52,8 +53,14 @@ namespace ECommunication.Configuration
         /// </summary>
         public override bool IsReadOnly()
         {
-            return true;
+            return _loaded;
         }
+
+        /// <summary>
+        /// Read-only only once loaded: Mono's DeserializeElement cannot fill the collections of a
+        /// section that is read-only while it loads.
+        /// </summary>
+        private bool _loaded;
 
         [ConfigurationProperty("Common")]
         public CommonDefaults Common

@@ -1,4 +1,3 @@
-using ECommunication.Log;
 using System;
 using System.Text.RegularExpressions;
 

@@ -1,4 +1,3 @@
-using ECommunication.CodeLists;
 using System;
 
 namespace ECommunication.HIFileObjects

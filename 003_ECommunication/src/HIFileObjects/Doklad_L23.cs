@@ -1,5 +1,3 @@
-using ECommunication.CodeLists;
-using ECommunication.Log;
 using System;
 
 namespace ECommunication.HIFileObjects

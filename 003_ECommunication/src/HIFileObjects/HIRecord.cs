@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using VALVIVEX.Tools.Extensions;
 using System.ComponentModel;
 
 namespace ECommunication.HIFileObjects

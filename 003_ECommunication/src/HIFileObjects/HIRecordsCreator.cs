@@ -2,8 +2,6 @@ namespace ECommunication.HIFileObjects
 {
 	using System;
 	using System.Collections.Generic;
-	using VALVIVEXDomProcessor.Base;
-
 	/// <summary>
 	/// Trieda vytvarajuca zaznamy pre hromadne spravy
 	/// </summary>

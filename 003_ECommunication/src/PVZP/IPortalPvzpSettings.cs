@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using VALVIVEX.Tools.ComTypes;
+using IStream = System.Runtime.InteropServices.ComTypes.IStream;
 using VALVIVEX.Tools.XML;
 
 namespace ECommunication.PVZP

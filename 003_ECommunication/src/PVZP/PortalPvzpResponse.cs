@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Xml.Serialization;
-using VALVIVEX.Tools.ComTypes;
+using IStream = System.Runtime.InteropServices.ComTypes.IStream;
 using VALVIVEX.Tools.Helpers;
 
 namespace ECommunication.PVZP

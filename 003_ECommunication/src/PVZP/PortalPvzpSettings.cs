@@ -4,7 +4,7 @@ using System.Text;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using VALVIVEX.Tools.ComTypes;
+using IStream = System.Runtime.InteropServices.ComTypes.IStream;
 using VALVIVEX.Tools.Helpers;
 using VALVIVEX.Tools.XML;
 

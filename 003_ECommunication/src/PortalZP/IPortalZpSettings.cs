@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using valvivex.lib.Certificates;
 
 using VALVIVEX.Tools;
-using VALVIVEX.Tools.ComTypes;
+using IStream = System.Runtime.InteropServices.ComTypes.IStream;
 using VALVIVEX.Tools.XML;
 
 using IO = System.IO;

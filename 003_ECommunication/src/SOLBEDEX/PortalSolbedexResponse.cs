@@ -3,7 +3,7 @@ using System.IO;
 using System.Text;
 
 using VALVIVEX.Tools;
-using VALVIVEX.Tools.ComTypes;
+using IStream = System.Runtime.InteropServices.ComTypes.IStream;
 using VALVIVEX.Tools.Helpers;
 
 using ECommunication.SOLBEDEX.XML;

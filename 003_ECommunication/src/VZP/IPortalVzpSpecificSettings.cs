@@ -1,6 +1,6 @@
 using valvivex.lib.Certificates;
 using VALVIVEX.Tools;
-using VALVIVEX.Tools.ComTypes;
+using IStream = System.Runtime.InteropServices.ComTypes.IStream;
 using VALVIVEX.Tools.XML;
 using System;
 using System.Runtime.InteropServices;

@@ -1,5 +1,5 @@
 using VALVIVEX.Tools;
-using VALVIVEX.Tools.ComTypes;
+using IStream = System.Runtime.InteropServices.ComTypes.IStream;
 using VALVIVEX.Tools.Helpers;
 using VALVIVEX.Tools.XML;
 using System;

@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using System.Collections;
 using ECommunication.Properties;
 using System.Xml.Serialization;
-using ECommunication.Interfaces;
-
 namespace ECommunication.VZP
 {
     /// <summary>

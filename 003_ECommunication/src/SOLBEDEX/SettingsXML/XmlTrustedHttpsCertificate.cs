@@ -1,11 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
-using VALVIVEX.Tools.Extensions;
 using VALVIVEX.Tools.Helpers;
-using VALVIVEX.Tools.IO;
-using VALVIVEX.Tools.Vldtn;
-using VALVIVEX.Tools.Vldtn.Integrity;
 using VALVIVEX.Tools.XML;
 using System.Text;
 using VALVIVEX.Tools.Exceptions;

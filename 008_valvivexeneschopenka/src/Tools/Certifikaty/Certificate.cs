@@ -5,7 +5,9 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Text.RegularExpressions;
 
-namespace valvivex.eneschopenka.Tools.Certifikaty
+using valvivex.lib.Certificates;
+
+namespace VALVIVEX.Tools.Certificates
 {
 	/// <summary>
 	/// Wraps an X509Certificate2 for data binding; the grid columns bind to the property names
@@ -112,8 +114,8 @@ namespace valvivex.eneschopenka.Tools.Certifikaty
 							// A resource named after the flag gives the display text; the flag
 							// name is used when there is none.
 							string cat =
-								valvivex.eneschopenka.Properties.Resources.ResourceManager.GetString(flag.ToString(),
-									valvivex.eneschopenka.Properties.Resources.Culture);
+								VALVIVEX.Tools.Properties.Resources.ResourceManager.GetString(flag.ToString(),
+									VALVIVEX.Tools.Properties.Resources.Culture);
 							if (string.IsNullOrEmpty(cat))
 							{
 								result.Append(flag.ToString());

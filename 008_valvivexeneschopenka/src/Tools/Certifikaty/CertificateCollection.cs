@@ -3,7 +3,9 @@ using System.Collections;
 using System.ComponentModel;
 using System.Security.Cryptography.X509Certificates;
 
-namespace valvivex.eneschopenka.Tools.Certifikaty
+using valvivex.lib.Certificates;
+
+namespace VALVIVEX.Tools.Certificates
 {
 	public class CertificateCollection : System.ComponentModel.BindingList<Certificate>, ICertificateCollection, IComponent, IDisposable
 	{

@@ -1,12 +1,16 @@
 using System;
 using System.IO;
+using System.Runtime.InteropServices.ComTypes;
 using System.Security.Cryptography.X509Certificates;
+using VALVIVEX.Tools.Helpers;
 
-namespace valvivex.eneschopenka.Tools.Certifikaty {
+using valvivex.lib.Certificates;
+
+namespace VALVIVEX.Tools.Certificates {
 	/// <summary>
 	/// Pomocná třída k práci s certifikáty.
 	/// </summary>
-	public class CertificateHelper : ICertificateHelper {
+	public class CertificateTools {
 		/// <summary>
 		/// Nahraje X509 certifikát ze souboru.
 		/// </summary>
@@ -146,7 +150,7 @@ namespace valvivex.eneschopenka.Tools.Certifikaty {
 		/// </summary>
 		/// <param name="certInfo">Informace o požadovaném certifikátu.</param>
 		/// <returns>Hledaný certifikát, nebo null pokud nebyl nalezen.</returns>
-		public Certificate FindCertificateWithinPersonalStore(ICertificateInfo certInfo) {
+		public Certificate FindCertificateInPersonalStore(ICertificateInfo certInfo) {
 			Certificate resultCert = null;
 			X509Store store = null;
 			try {
@@ -233,6 +237,45 @@ namespace valvivex.eneschopenka.Tools.Certifikaty {
 			}
 
 			return resultCert;
+		}
+
+		/// <summary>
+		/// Nahraje certifikát z COM proudu.
+		/// </summary>
+		public Certificate LoadCertificateFromComStream(IStream stream) {
+			if (stream == null)
+				throw new ArgumentNullException("stream");
+
+			using (var ds = new DataStreamFromComStream(stream))
+				return LoadCertificateFromStream(ds);
+		}
+
+		/// <summary>
+		/// Vyhledá certifikát v úložišti aktuálního uživatele podle vydavatele a sériového čísla.
+		/// </summary>
+		public X509Certificate2 FindCertificateByIssuerSerial(StoreName storeName, string issuer, string serial) {
+			X509Store store = new X509Store(storeName, StoreLocation.CurrentUser);
+			try {
+				store.Open(OpenFlags.ReadOnly);
+				foreach (var cert in store.Certificates) {
+					if (string.Equals(cert.Issuer, issuer, StringComparison.OrdinalIgnoreCase)
+						&& string.Equals(cert.SerialNumber, serial, StringComparison.OrdinalIgnoreCase))
+						return cert;
+				}
+			} finally {
+				store.Close();
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Shoda vydavatele a sériového čísla (bez ohledu na velikost písmen); dvě null jsou shodné.
+		/// </summary>
+		public bool Equals(ICertificateInfo a, ICertificateInfo b) {
+			if (a == null || b == null)
+				return a == null && b == null;
+			return string.Equals(a.Issuer, b.Issuer, StringComparison.CurrentCultureIgnoreCase)
+				&& string.Equals(a.SerialNumber, b.SerialNumber, StringComparison.CurrentCultureIgnoreCase);
 		}
 	}
 }

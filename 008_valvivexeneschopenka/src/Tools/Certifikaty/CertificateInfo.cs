@@ -1,6 +1,8 @@
 using System;
 
-namespace valvivex.eneschopenka.Tools.Certifikaty {
+using valvivex.lib.Certificates;
+
+namespace VALVIVEX.Tools.Certificates {
 	/// <summary>
 	/// Informace o certifikátu.
 	/// </summary>

@@ -78,10 +78,10 @@ namespace valvivex.eneschopenka.Tools.UI.Certifikaty
 			{
 				frm.Certificates = certificateCollection;
 				valvivex.eneschopenka.Tools.Certifikaty.CertificateHelper helper = new valvivex.eneschopenka.Tools.Certifikaty.CertificateHelper();
-				// The preselection is looked up through FindCertificateWithinPersonalStore, not
+				// The preselection is looked up through FindCertificateInPersonalStore, not
 				// within certificateCollection, so the preferred certificate is resolved against
 				// the personal store whichever collection is shown.
-				frm.SelectedCertificate = helper.FindCertificateWithinPersonalStore(preferredCertificate);
+				frm.SelectedCertificate = helper.FindCertificateInPersonalStore(preferredCertificate);
 				if (frm.ShowDialog(dlgOwnerWindow) == DialogResult.OK)
 				{
 					return frm.SelectedCertificate;
