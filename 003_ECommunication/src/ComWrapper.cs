@@ -98,7 +98,7 @@ namespace ECommunication
                     delegate(Type type){
                         // Type.GUID is the value given by GuidAttribute when one is present, so it
                         // matches the CLSID that COM clients see.
-                        return type.IsClass && type.GUID==gClsid && Marshal.IsTypeVisibleFromCom(type);
+                        return type.IsClass && type.GUID==gClsid && IsTypeVisibleFromCom(type);
                     });
 
                 //check that we have found the specified class
@@ -131,6 +131,22 @@ namespace ECommunication
         }
 
         /// <summary>
+        /// ComVisible of the type, else of its assembly (visible when neither says); Mono has no
+        /// Marshal.IsTypeVisibleFromCom.
+        /// </summary>
+        private static Type[] GetComInterfaces(Type type)
+        {
+            return Array.FindAll(type.GetInterfaces(), i => i.Assembly == type.Assembly && IsTypeVisibleFromCom(i));
+        }
+
+        private static bool IsTypeVisibleFromCom(Type type)
+        {
+            var attr = (ComVisibleAttribute)Attribute.GetCustomAttribute(type, typeof(ComVisibleAttribute), false)
+                ?? (ComVisibleAttribute)Attribute.GetCustomAttribute(type.Assembly, typeof(ComVisibleAttribute));
+            return type.IsPublic && !type.IsGenericType && (attr == null || attr.Value);
+        }
+
+        /// <summary>
         /// Same as InitializeByCLSID, but the class is looked up by ProgID, and the comparison is
         /// case sensitive.
         /// </summary>
@@ -150,7 +166,7 @@ namespace ECommunication
                     delegate(Type type){
                         // Where a class has no ProgIdAttribute, its ProgID is taken to be its full
                         // type name, so "ECommunication.ComWrapper" would match this class.
-                        return type.IsClass && Marshal.IsTypeVisibleFromCom(type) &&
+                        return type.IsClass && IsTypeVisibleFromCom(type) &&
                             GetProgId(type)==progid;
                     });
 
@@ -515,10 +531,9 @@ namespace ECommunication
 
             //if the underlaying type implements some interface then we will invoke
             //method on interface so we can invoke even methods marked with dispinterface attrubute
-            Type[] ints=t.GetInterfaces();
-            // Only the first interface that GetInterfaces reports is used. That order is not
-            // guaranteed, and members declared only on the class or on other interfaces will not
-            // be found once any interface exists.
+            Type[] ints=GetComInterfaces(t);
+            // Only the first of the class's own COM visible interfaces is used; members declared
+            // only on the class or on other interfaces will not be found once one exists.
             if(ints.Length>0)
                 t=ints[0];
 
@@ -549,7 +564,7 @@ namespace ECommunication
 
             //if the underlaying type implements some interface then we will invoke
             //method on interface so we can invoke even methods marked with dispinterface attrubute
-            Type[] ints=t.GetInterfaces();
+            Type[] ints=GetComInterfaces(t);
             // Resolves the property on the first interface when there is one; same caveat as in
             // InvokeMethodCore.
             if(ints.Length>0)
@@ -585,7 +600,7 @@ namespace ECommunication
 
             //if the underlaying type implements some interface then we will invoke
             //method on interface so we can invoke even methods marked with dispinterface attrubute
-            Type[] ints=t.GetInterfaces();
+            Type[] ints=GetComInterfaces(t);
             // Resolves the property on the first interface when there is one; same caveat as in
             // InvokeMethodCore.
             if(ints.Length>0)

@@ -81,8 +81,8 @@ namespace VALVIVEX.Tools.Certificates {
 
 			X509Store store = null;
 			try {
-				// Without a StoreName this opens the current user's personal store ("My").
-				store = new X509Store(StoreLocation.CurrentUser);
+				// The personal store "My"; Mono keeps the default name "MY" as another store.
+				store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
 				store.Open(OpenFlags.ReadWrite);
 
 				store.Add(certificate.InnerCertificate);
@@ -102,7 +102,7 @@ namespace VALVIVEX.Tools.Certificates {
 
 			X509Store store = null;
 			try {
-				store = new X509Store(StoreLocation.CurrentUser);
+				store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
 				store.Open(OpenFlags.ReadWrite);
 
 				Certificate cert;
@@ -130,7 +130,7 @@ namespace VALVIVEX.Tools.Certificates {
 			CertificateCollection certCol = new CertificateCollection();
 			X509Store store = null;
 			try {
-				store = new X509Store(StoreLocation.CurrentUser);
+				store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
 				store.Open(OpenFlags.ReadOnly);
 
 				// Every certificate in the store is wrapped with no filtering; an empty store
@@ -220,7 +220,7 @@ namespace VALVIVEX.Tools.Certificates {
 			Certificate resultCert = null;
 			X509Store store = null;
 			try {
-				store = new X509Store(StoreLocation.CurrentUser);
+				store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
 				store.Open(OpenFlags.ReadOnly);
 
 				foreach (var cert in store.Certificates) {

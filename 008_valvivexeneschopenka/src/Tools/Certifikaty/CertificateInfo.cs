@@ -42,5 +42,20 @@ namespace VALVIVEX.Tools.Certificates {
 			Issuer = issuer;
 			SerialNumber = serialNumber;
 		}
+
+		/// <summary>
+		/// Shoda vydavatele a sériového čísla bez ohledu na velikost písmen, jako Certificate.Equals.
+		/// </summary>
+		public override bool Equals(object obj) {
+			ICertificateInfo ci = obj as ICertificateInfo;
+			return ci != null
+				&& string.Equals(Issuer, ci.Issuer, StringComparison.OrdinalIgnoreCase)
+				&& string.Equals(SerialNumber, ci.SerialNumber, StringComparison.OrdinalIgnoreCase);
+		}
+
+		public override int GetHashCode() {
+			return StringComparer.OrdinalIgnoreCase.GetHashCode(Issuer ?? string.Empty)
+				^ StringComparer.OrdinalIgnoreCase.GetHashCode(SerialNumber ?? string.Empty);
+		}
 	}
 }
