@@ -25,5 +25,25 @@ namespace valvivex.lib
 
             return (T)Activator.CreateInstance(type);
         }
+
+        /// <summary>
+        ///     Ohlásí selhání: zapíše výjimku se zdrojem a zásobníkem do trasování; v interaktivní relaci ji i zobrazí
+        /// </summary>
+        public static void FailException(Exception ex, string source, System.Diagnostics.StackTrace stackTrace, string[] trackLines = null, object owner = null)
+        {
+            LogException(ex, source, stackTrace, trackLines);
+            if (Environment.UserInteractive)
+            {
+                System.Windows.Forms.MessageBox.Show(source + Environment.NewLine + ex?.Message, "Chyba", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
+        ///     Zapíše výjimku se zdrojem, zásobníkem a sledovanými řádky do trasování
+        /// </summary>
+        public static void LogException(Exception ex, string source, System.Diagnostics.StackTrace stackTrace, string[] trackLines = null)
+        {
+            System.Diagnostics.Trace.TraceError("{0}: {1}{2}{3}{2}{4}", source, ex, Environment.NewLine, stackTrace, trackLines == null ? "" : string.Join(Environment.NewLine, trackLines));
+        }
     }
 }

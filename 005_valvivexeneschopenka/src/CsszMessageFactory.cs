@@ -165,7 +165,7 @@ namespace valvivex.eNeschopenka
         #region userCertificate
         public static X509Certificate2 GetCertificate(X509Certificate2 _certificate)
         {
-            ICertificateInfo certificateInfo = null;
+            CertificateInfo certificateInfo = null;
 
             // The current certificate only preselects the entry in the selection dialog.
             if (_certificate != null)

@@ -50,7 +50,7 @@ namespace valvivex.eNeschopenka
                 // A web failure always leaves an exception set, with code 10300 when the sender
                 // gave none.
                 if (ex == null)
-                    ex = new CsszException(10300, "WebException", null);
+                    ex = new CsszException(10300, "WebException", (System.Reflection.MethodBase)null);
                 return tmpResult;
             }
             // generalFailure

@@ -4,7 +4,7 @@ namespace valvivex.eNeschopenka
 {
     using valvivex.eneschopenka.logger;
     using valvivex.eNeschopenka.UI.Forms;
-    using valvivex.UI;
+    using System.Windows.Forms;
     using System;
     using System.Net;
     using System.Reflection;

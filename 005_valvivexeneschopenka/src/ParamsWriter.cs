@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Xml;
-using valvivex.lib.common;
 
 namespace valvivex.eNeschopenka
 {
@@ -49,6 +48,7 @@ namespace valvivex.eNeschopenka
             this.MessageXml = messageXml;
             this.UserXml = userXml;
             this.functionId = functionId;
+            this.InitializeXml = initializeXml;
         }
 
         /// <summary>
@@ -66,6 +66,7 @@ namespace valvivex.eNeschopenka
             this.MessageXml = csszMessage.xmlCsszMessage.xmlMessage;
             this.UserXml = userXml;
             this.functionId = functionId;
+            this.InitializeXml = initializeXml;
         }
 
         /// <summary>

@@ -119,12 +119,12 @@ namespace valvivex.eNeschopenka
                 }
                 else
                 {
-                    throw new CsszException(10302, "Modul eNeschopenka není na VALVIVEX serveru nainstalován.", null, null);
+                    throw new CsszException(10302, "Modul eNeschopenka není na VALVIVEX serveru nainstalován.", (System.Reflection.MethodBase)null, null);
                 }
             }
             else
             {
-                throw new CsszException(10303, "Není nastavena konfigurace VALVIVEX Serveru.", null, null);
+                throw new CsszException(10303, "Není nastavena konfigurace VALVIVEX Serveru.", (System.Reflection.MethodBase)null, null);
             }
 
             Logger.Result(MethodBase.GetCurrentMethod(), new LoggerParams("return", result));

@@ -1,3 +1,4 @@
+using logger = valvivex.eneschopenka.logger;
 namespace valvivex.eNeschopenka
 {
     using System;

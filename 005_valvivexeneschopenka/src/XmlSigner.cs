@@ -83,7 +83,7 @@ namespace valvivex.eNeschopenka
                     }
                     else
                     {
-                        throw new CsszException(10011, txtMsgCert, null, null);
+                        throw new CsszException(10011, txtMsgCert, (System.Reflection.MethodBase)null, null);
                     }
                 }
                 else return;
@@ -109,7 +109,7 @@ namespace valvivex.eNeschopenka
                     }
                     else
                     {
-                        throw new CsszException(10026, txtMsgPK, null, null);
+                        throw new CsszException(10026, txtMsgPK, (System.Reflection.MethodBase)null, null);
                     }
                 }
             }
@@ -134,7 +134,7 @@ namespace valvivex.eNeschopenka
                     }
                     else
                     {
-                        throw new CsszException(10027, txtMsgValidity, null, null);
+                        throw new CsszException(10027, txtMsgValidity, (System.Reflection.MethodBase)null, null);
                     }
                 }
             }

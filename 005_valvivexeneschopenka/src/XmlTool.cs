@@ -19,7 +19,7 @@ namespace valvivex.eNeschopenka
         /// xmlns:a="u"&gt; becomes &lt;x&gt;. Prefixed non-declaration attributes keep their
         /// namespace.
         /// </summary>
-        internal static void RemoveAllNamespaces(XElement xEl)
+        internal static void RemoveAllNamespaces(this XElement xEl)
         {
                 foreach (var xSub in xEl.DescendantsAndSelf())
                 {

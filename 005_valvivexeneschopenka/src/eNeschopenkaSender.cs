@@ -1,5 +1,4 @@
 using valvivex.eNeschopenka;
-using valvivex.eNeschopenka.Signature;
 using valvivex.eNeschopenka.Threads;
 using valvivex.eNeschopenka.UI;
 using valvivex.eNeschopenka.UI.Forms;
@@ -1542,6 +1541,7 @@ namespace valvivex.eNeschopenka
                     setting.CisloRozhodnuti = cisloRozhodnuti;
                     setting.Icpe = icpe;
                     setting.UseDetailPripadu = useDetailPripadu;
+                    setting.serverCertificate = CsszServerCertPolicy;
                     factory.Build(setting);
                 }
                 pripaduDone = factory.Pripad;
@@ -2112,8 +2112,8 @@ namespace valvivex.eNeschopenka
         [ComVisible(false)]
         public List<X509Certificate2> ExternalStore
         {
-            get { return valvivex.eNeschopenka.Signature.CertStoreHelper.ExternalStore; }
-            set { valvivex.eNeschopenka.Signature.CertStoreHelper.ExternalStore = value; }
+            get { return CertStoreHelper.ExternalStore; }
+            set { CertStoreHelper.ExternalStore = value; }
         }
 
         #endregion
@@ -2314,7 +2314,7 @@ namespace valvivex.eNeschopenka
                             returnValue.ToXml("Result", xmlReturn, trans.csszResult);
                             // CsszSenderResult holds resources, so it is disposed as soon as it
                             // has been written. It must not be used after ToXml.
-                            if (returnValue is eNeschopenka.Threads.CsszSenderResult safeDispose)
+                            if (returnValue is CsszSenderResult safeDispose)
                             {
                                 safeDispose.Dispose();
                             }

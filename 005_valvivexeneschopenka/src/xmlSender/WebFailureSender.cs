@@ -107,7 +107,7 @@ namespace valvivex.eNeschopenka.xmlSender
                     }
                 }
 
-                XmlNamespaceManager nsmrg = new NamespaceManagerBuilder().Create(doc.NameTable, null as XmlReader);
+                XmlNamespaceManager nsmrg = new NamespaceManagerBuilder().Create(doc.NameTable, null as CsszSoapFaktory);
                 XmlNode soapNode = doc.SelectSingleNode("/soapenv:Envelope/soapenv:Body", nsmrg);
                 if (soapNode == null)
                 {

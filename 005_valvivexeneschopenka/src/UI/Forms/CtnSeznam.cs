@@ -769,7 +769,7 @@ namespace valvivex.eNeschopenka.UI.Forms
                             JObject podani = new JObject();
                             // Načtu xml daného záznamu
 
-                            podani = ws.DejPodani(rowData.idProtokol, nahled: true, xml: false);
+                            podani = ws.DejPodani(rowData.idProtokol, isViewOnly: true, isExport: false);
 
                             rowData.detailJson = podani;
                         }

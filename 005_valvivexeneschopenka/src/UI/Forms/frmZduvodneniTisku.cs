@@ -1,8 +1,3 @@
-using valvivex.eNeschopenka.Data.Interfaces;
-using valvivex.eNeschopenka.DataLayerDS;
-using valvivex.eNeschopenka.UI.Controls;
-using valvivex.eNeschopenka.UI.Properties;
-using valvivex.eNeschopenka.UI.Tools.UI.Common;
 using valvivex.eNeschopenka.UI.Forms.DetailPodaniView;
 using valvivex.eneschopenka.logger;
 using Newtonsoft.Json.Linq;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using valvivex.eNeschopenka.Tools.UI;
 using valvivex.eNeschopenka.Properties;
 using valvivex.eNeschopenka.UI.Components;
-using valvivex.eNeschopenka.Tools.Localization;
 using valvivex.eNeschopenka.Tools.UI.Common;
 using valvivex.eneschopenka.logger;
 using System.Reflection;
