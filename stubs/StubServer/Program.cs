@@ -1,6 +1,6 @@
 // Stand-in server for the outside web services that the modules call. It listens on 127.0.0.1 only;
 // each service is one IStubService class in its own file and answers from the request it gets.
-// Start: mono StubServer.exe [port]   (default 18080); it runs until Enter is pressed or stdin closes.
+// Start: mono StubServer.exe [port] [https port]   (default 18080); it runs until Enter is pressed or stdin closes.
 using System;
 using System.IO;
 using System.Linq;
@@ -27,6 +27,7 @@ namespace StubServer
             using (HttpListener listener = Start(port))
             {
                 Console.WriteLine("StubServer listening on http://127.0.0.1:{0}/", port);
+                if (args.Length > 1) HttpsPort.Add(listener, int.Parse(args[1]));
                 Console.In.ReadLine();
                 listener.Stop();
             }
