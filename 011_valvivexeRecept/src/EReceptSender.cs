@@ -240,7 +240,7 @@ namespace valvivex.eRecept {
 
             TraceHelper.WriteLine(this, "!", $"{nameof(IStream)}.Save()");
 			string filePath = Path.Combine(Path.GetTempPath(), "LekovyZaznam.xml");
-			Type domDocType60 = Type.GetTypeFromProgID("Msxml2.DOMDocument.6.0");
+			Type domDocType60 = typeof(NETMSXML2.DOMDocument60Class);
 			// The save is invoked late-bound through the MSXML 6 type on the result object, so
 			// tempCallResult must be an MSXML DOM document.
 			domDocType60.InvokeMember("save", BindingFlags.InvokeMethod, null, tempCallResult, new object[] { filePath });

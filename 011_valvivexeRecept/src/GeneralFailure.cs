@@ -28,14 +28,14 @@ namespace valvivex.eRecept
 
         public bool IsSuccessful => false;
 
-        public bool NeedFillFailMessage => false;
+        public virtual bool NeedFillFailMessage => false;
 
         /// <summary>
         /// Writes the failure as elementName/Failure with the concrete type name, the State, the
         /// exception and the input parameters. Both elements opened here are closed before
         /// returning, so the caller's writer ends at the depth it started.
         /// </summary>
-        public void ToXml(string elementName, XmlWriter w)
+        public virtual void ToXml(string elementName, XmlWriter w)
         {
             w.WriteStartElement(elementName);
 

@@ -84,7 +84,7 @@ namespace valvivex.eRecept
         /// </summary>
         public override void Flush()
         {
-            inner.Commit((int)System.Runtime.InteropServices.ComTypes.STGC.STGC_DEFAULT);
+            inner.Commit(0);
         }
 
         /// <summary>

@@ -111,9 +111,8 @@ namespace valvivex.eRecept
 		///</summary>
 		public static IStream FromString(string source)
 		{
-			// Needs MSXML 6.0 registered; without it the ProgID lookup gives null and creating the
-			// instance fails.
-			var program_id = new Type[] { Type.GetTypeFromProgID("Msxml2.DOMDocument.6.0") };
+			// The MSXML 6.0 document class (same CLSID as the ProgID Msxml2.DOMDocument.6.0).
+			var program_id = new Type[] { typeof(NETMSXML2.DOMDocument60Class) };
 
 			var stream = Activator.CreateInstance(program_id[0]) as IStream;
 

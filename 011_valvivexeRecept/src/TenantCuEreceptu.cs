@@ -110,37 +110,37 @@ namespace valvivex.eRecept
                 switch (functionId)
                 {
                     case SuklApi.AppPingZEPCU:
-                        x = response.SelectSingleNode(String.Format(@"Result/Success/Response/{0}/Zprava/ID_Podani", nameof(suklMessage.AppPingZEPOdpoved)));
+                        x = response.SelectSingleNode(String.Format(@"Result/Success/Response/{0}/Zprava/ID_Podani", "AppPingZEPOdpoved"));
                         if (x == null)
                         {
-                            errMsg = String.Format(errMsg, nameof(suklMessage.AppPingZEPOdpoved));
+                            errMsg = String.Format(errMsg, "AppPingZEPOdpoved");
                             TraceHelper.WriteLine(this, "?", errMsg);
                             throw new NullReferenceException(errMsg);
                         }
                         break;
                     case SuklApi.ZalozitPredpisCU:
-                        x = response.SelectSingleNode(String.Format(@"Result/Success/Response/{0}/Zprava/ID_Podani", nameof(suklMessage.ZalozeniPredpisuOdpoved)));
+                        x = response.SelectSingleNode(String.Format(@"Result/Success/Response/{0}/Zprava/ID_Podani", "ZalozeniPredpisuOdpoved"));
                         if (x == null)
                         {
-                            errMsg = String.Format(errMsg, nameof(suklMessage.ZalozeniPredpisuOdpoved));
+                            errMsg = String.Format(errMsg, "ZalozeniPredpisuOdpoved");
                             TraceHelper.WriteLine(this, "?", errMsg);
                             throw new NullReferenceException(errMsg);
                         }
                         break;
                     case SuklApi.ZrusitPredpisCU:
-                        x = response.SelectSingleNode(String.Format(@"Result/Success/Response/{0}/Zprava/ID_Podani", nameof(suklMessage.ZruseniPredpisuOdpoved)));
+                        x = response.SelectSingleNode(String.Format(@"Result/Success/Response/{0}/Zprava/ID_Podani", "ZruseniPredpisuOdpoved"));
                         if (x == null)
                         {
-                            errMsg = String.Format(errMsg, nameof(suklMessage.ZruseniPredpisuOdpoved));
+                            errMsg = String.Format(errMsg, "ZruseniPredpisuOdpoved");
                             TraceHelper.WriteLine(this, "?", errMsg);
                             throw new NullReferenceException(errMsg);
                         }
                         break;
                     case SuklApi.ZmenitPredpisCU:
-                        x = response.SelectSingleNode(String.Format(@"Result/Success/Response/{0}/Zprava/ID_Podani", nameof(suklMessage.ZmenaPredpisuOdpoved)));
+                        x = response.SelectSingleNode(String.Format(@"Result/Success/Response/{0}/Zprava/ID_Podani", "ZmenaPredpisuOdpoved"));
                         if (x == null)
                         {
-                            errMsg = String.Format(errMsg, nameof(suklMessage.ZmenaPredpisuOdpoved));
+                            errMsg = String.Format(errMsg, "ZmenaPredpisuOdpoved");
                             TraceHelper.WriteLine(this, "?", errMsg);
                             throw new NullReferenceException(errMsg);
                         }
@@ -210,10 +210,10 @@ namespace valvivex.eRecept
 
                 if (r.IsSuccessful)
                 {
-                    var xz = xml_.SelectSingleNode(string.Format(@"Result/Success/Response/{0}/Zprava/ID_Podani", nameof(SuklMessage.NacteniPredpisuOdpoved)));
+                    var xz = xml_.SelectSingleNode(string.Format(@"Result/Success/Response/{0}/Zprava/ID_Podani", "NacteniPredpisuOdpoved"));
                     if (xz == null)
                     {
-                        errMsg = String.Format(errMsg, nameof(SuklMessage.NacteniPredpisuOdpoved));
+                        errMsg = String.Format(errMsg, "NacteniPredpisuOdpoved");
                         throw new NullReferenceException(errMsg);
                     }
                     if (!String.Equals(xz.InnerText, suklMessage.ID_Zpravy, StringComparison.OrdinalIgnoreCase))
@@ -231,7 +231,7 @@ namespace valvivex.eRecept
 
                     System.Xml.XmlElement xResponse = xmlDoc.CreateElement("Response"); // XMLReceiptResponse.ELEMENT_NAME
                     xRecept.AppendChild(xResponse);
-                    System.Xml.XmlNode xNacteniPredpisu = xml_.SelectSingleNode(string.Format(@"Result/Success/Response/{0}", nameof(SuklMessage.NacteniPredpisuOdpoved)));
+                    System.Xml.XmlNode xNacteniPredpisu = xml_.SelectSingleNode(string.Format(@"Result/Success/Response/{0}", "NacteniPredpisuOdpoved"));
 
                     if (xNacteniPredpisu == null)
                     {
@@ -291,7 +291,7 @@ namespace valvivex.eRecept
                             // xml_ now holds the follow-up reply, and that is what the method
                             // returns.
                             xml_ = SuklToolbox.ResponseToXmlDocument(r);
-                            var zxzxz = xml_.SelectSingleNode(string.Format(@"Result/Success/Response/{0}/Zprava/ID_Podani", nameof(SuklMessage.NacteniInformaceOZrusenemPredpisuOdpoved)));
+                            var zxzxz = xml_.SelectSingleNode(string.Format(@"Result/Success/Response/{0}/Zprava/ID_Podani", "NacteniInformaceOZrusenemPredpisuOdpoved"));
                             if (zxzxz == null)
                             {
                                 throw new NullReferenceException("Ze SUKL nebyl vrácen element NacteniInformaceOZrusenemPredpisuOdpoved/Zprava/ID_Podani.");
@@ -312,7 +312,7 @@ namespace valvivex.eRecept
 
                             System.Xml.XmlElement xResponse = xmlDoc.CreateElement("Response"); // XMLReceiptResponse.ELEMENT_NAME
                             xZrusenyPredpis.AppendChild(xResponse);
-                            System.Xml.XmlNode xNacteniInfoZruseni = xml_.SelectSingleNode(string.Format(@"Result/Success/Response/{0}", nameof(SuklMessage.NacteniInformaceOZrusenemPredpisuOdpoved)));
+                            System.Xml.XmlNode xNacteniInfoZruseni = xml_.SelectSingleNode(string.Format(@"Result/Success/Response/{0}", "NacteniInformaceOZrusenemPredpisuOdpoved"));
 
                             if (xNacteniInfoZruseni == null)
                             {
