@@ -66,7 +66,7 @@ namespace valvivex.eRecept
         state = State.ReadingResponse;
         // The response is converted for every outcome, including failures, so the tenant can fill
         // reason before success is checked.
-        XmlDocument xmlDocument = tenantCustom.ResponseToXmlDocument(syncResult, outputMessage, ref reason);
+        XmlDocument xmlDocument = tenantCustom.ResponseToXmlDocument(ref syncResult, outputMessage, ref reason);
         if (syncResult.IsSuccessful)
         {
           state = State.ValidatingResponse;

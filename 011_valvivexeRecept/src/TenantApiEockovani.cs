@@ -73,7 +73,7 @@ namespace valvivex.eRecept
 			return false;
 		}
 
-		public override XmlDocument ResponseToXmlDocument(IResult r, SuklMessage suklMessage, ref string errMsg)
+		public override XmlDocument ResponseToXmlDocument(ref IResult r, SuklMessage suklMessage, ref string errMsg)
 		{
 			return SuklToolbox.ResponseToXmlDocument(r);
 		}

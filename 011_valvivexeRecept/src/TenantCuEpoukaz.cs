@@ -294,7 +294,7 @@ namespace valvivex.eRecept
         /// Converts the result with the shared toolbox routine. No changes specific to this
         /// repository.
         /// </summary>
-        public override XmlDocument ResponseToXmlDocument(IResult r, SuklMessage suklMessage, ref string errMsg)
+        public override XmlDocument ResponseToXmlDocument(ref IResult r, SuklMessage suklMessage, ref string errMsg)
         {
             return SuklToolbox.ResponseToXmlDocument(r);
         }

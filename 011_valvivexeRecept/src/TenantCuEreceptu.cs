@@ -183,12 +183,12 @@ namespace valvivex.eRecept
             return false;
         }
 
-        public override System.Xml.XmlDocument ResponseToXmlDocument(IResult r, SuklMessage suklMessage, ref string errMsg)
+        public override System.Xml.XmlDocument ResponseToXmlDocument(ref IResult r, SuklMessage suklMessage, ref string errMsg)
         {
             // v tenant cuereceptu pouziva a dela se vlastni zpracovani pro fci nacist predpis
             if (this.input.functionId == SuklApi.NacistPredpisCU)
             {
-                return NacistPredpisToXmlDocument(r, suklMessage, ref errMsg);
+                return NacistPredpisToXmlDocument(ref r, suklMessage, ref errMsg);
             }
             else
             {
@@ -196,7 +196,7 @@ namespace valvivex.eRecept
             }
         }
 
-        private System.Xml.XmlDocument NacistPredpisToXmlDocument(IResult r, SuklMessage suklMessage, ref string errMsg)
+        private System.Xml.XmlDocument NacistPredpisToXmlDocument(ref IResult r, SuklMessage suklMessage, ref string errMsg)
         {
             System.Xml.XmlDocument xmlDoc = new System.Xml.XmlDocument { XmlResolver = null };
             System.Xml.XmlElement xResult = xmlDoc.CreateElement("Success"); // XMLRespons.SUCCESS
@@ -273,6 +273,8 @@ namespace valvivex.eRecept
                         // Running Settings again switches this instance to
                         // NacistInformaceOZrusenemPredpisuCU, so Create builds that request.
                         Settings(par);
+                        // Create appends a root element, so the follow-up starts from a new document.
+                        xmlMessage = new System.Xml.XmlDocument { XmlResolver = null };
                         suklMessage = Create();
                         TraceHelper.WriteLine(null, "", "SuklTrans", "send message nacist vydej");
                         State currentState = State.SendingData;

@@ -77,7 +77,7 @@ namespace valvivex.eRecept
                    (functionId == SuklApi.NacistLekovyZaznamV2);
         }
 
-        public override XmlDocument ResponseToXmlDocument(IResult r, SuklMessage suklMessage, ref string errMsg)
+        public override XmlDocument ResponseToXmlDocument(ref IResult r, SuklMessage suklMessage, ref string errMsg)
         {
             return SuklToolbox.ResponseToXmlDocument(r);
         }

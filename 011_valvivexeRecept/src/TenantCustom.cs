@@ -187,7 +187,7 @@ namespace valvivex.eRecept
         /// </summary>
         /// <param name="r"></param>
         /// <returns></returns>
-        public abstract System.Xml.XmlDocument ResponseToXmlDocument(IResult r, SuklMessage suklMessage, ref string errMsg);
+        public abstract System.Xml.XmlDocument ResponseToXmlDocument(ref IResult r, SuklMessage suklMessage, ref string errMsg);
 
         /// <summary>
         /// Příprava SUKL soap požadavků pro úložiště eReceptu.

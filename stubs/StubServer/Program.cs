@@ -1,6 +1,7 @@
 // Stand-in server for the outside web services that the modules call. It listens on 127.0.0.1 only;
 // each service is one IStubService class in its own file and answers from the request it gets.
-// Start: mono StubServer.exe [port]   (default 18080); it runs until Enter is pressed or stdin closes.
+// Start: mono StubServer.exe [port] [https port]   (default 18080 and 18443); it runs until Enter is pressed
+// or stdin closes. The HTTPS port (HttpsPort.cs) serves the same services as https://localhost:<port>/.
 using System;
 using System.IO;
 using System.Linq;
@@ -24,24 +25,31 @@ namespace StubServer
         public static int Main(string[] args)
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : 18080;
+            int httpsPort = args.Length > 1 ? int.Parse(args[1]) : 18443;
             using (HttpListener listener = Start(port))
+            using (HttpListener https = HttpsPort.Start(httpsPort))
             {
-                Console.WriteLine("StubServer listening on http://127.0.0.1:{0}/", port);
+                Console.WriteLine("StubServer listening on http://127.0.0.1:{0}/ and https://localhost:{1}/", port, httpsPort);
                 Console.In.ReadLine();
+                https.Stop();
                 listener.Stop();
             }
             return 0;
         }
 
         /// <summary>Starts serving every IStubService of this assembly on 127.0.0.1:port.</summary>
-        public static HttpListener Start(int port)
+        public static HttpListener Start(int port) => Start(string.Format("http://127.0.0.1:{0}/", port));
+
+        /// <summary>Starts serving every IStubService of this assembly under the prefix (the longest service prefix that matches wins).</summary>
+        public static HttpListener Start(string prefix)
         {
             IStubService[] services = typeof(Program).Assembly.GetTypes()
                 .Where(t => typeof(IStubService).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract)
                 .Select(t => (IStubService)Activator.CreateInstance(t))
+                .OrderByDescending(s => s.Prefix.Length)
                 .ToArray();
             var listener = new HttpListener();
-            listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
+            listener.Prefixes.Add(prefix);
             listener.Start();
             new Thread(() => Serve(listener, services)) { IsBackground = true }.Start();
             return listener;

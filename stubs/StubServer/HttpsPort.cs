@@ -1,0 +1,62 @@
+// The stand-in server's HTTPS port (the SÚKL services are reached over TLS). At start it makes a test CA and a
+// certificate named localhost signed by it (Mono.Security; a 127.0.0.1 name fails Mono's host name check),
+// writes them where Mono's HttpListener takes a port's certificate (~/.config/.mono/httplistener/<port>.cer
+// and .pvk), and trusts the CA in Mono's CurrentUser root stores (Mono's TLS does not see X509Store(Root).Add).
+// The CA also signs the certificates that the SÚKL certificate API (SuklCertService.cs) issues.
+using System;
+using System.IO;
+using System.Net;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using MX = Mono.Security.X509;
+
+namespace StubServer
+{
+    public static class HttpsPort
+    {
+        public static readonly RSA CaKey = new RSACryptoServiceProvider(2048);
+
+        public static readonly byte[] CaCertificate = Issue("CN=StubServer test CA", CaKey, true, 5);
+
+        /// <summary>Makes the port's certificate, trusts the CA and serves https://localhost:port/.</summary>
+        public static HttpListener Start(int port)
+        {
+            var key = new RSACryptoServiceProvider(2048);
+            string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "httplistener");
+            Directory.CreateDirectory(dir);
+            File.WriteAllBytes(Path.Combine(dir, port + ".cer"), Issue("CN=localhost", key, false, 1));
+            new Mono.Security.Authenticode.PrivateKey { RSA = key }.Save(Path.Combine(dir, port + ".pvk"));
+            var ca = new MX.X509Certificate(CaCertificate);
+            MX.X509StoreManager.NewCurrentUser.TrustedRoot.Import(ca);
+            MX.X509StoreManager.CurrentUser.TrustedRoot.Import(ca);
+            return Program.Start(string.Format("https://localhost:{0}/", port));
+        }
+
+        /// <summary>A certificate for the key, signed by the CA (DER).</summary>
+        public static byte[] Issue(string subject, RSA key, bool ca, int years)
+        {
+            var builder = new MX.X509CertificateBuilder(3)
+            {
+                SerialNumber = Guid.NewGuid().ToByteArray(),
+                IssuerName = "CN=StubServer test CA",
+                SubjectName = subject,
+                NotBefore = DateTime.UtcNow.AddDays(-1),
+                NotAfter = DateTime.UtcNow.AddYears(years),
+                SubjectPublicKey = key,
+                Hash = "SHA256",
+            };
+            if (ca)
+                builder.Extensions.Add(new MX.Extensions.BasicConstraintsExtension { CertificateAuthority = true });
+            return builder.Sign(CaKey);
+        }
+
+        /// <summary>PKCS#12 of a certificate and its key under the password.</summary>
+        public static byte[] Pkcs12(byte[] certificate, RSA key, string password)
+        {
+            var pkcs12 = new MX.PKCS12 { Password = password };
+            pkcs12.AddCertificate(new MX.X509Certificate(certificate));
+            pkcs12.AddPkcs8ShroudedKeyBag(key);
+            return pkcs12.GetBytes();
+        }
+    }
+}
