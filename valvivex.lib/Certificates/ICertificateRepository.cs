@@ -3,10 +3,12 @@ using System.Collections.Generic;
 namespace valvivex.lib.Certificates
 {
     /// <summary>
-    ///     Úložiště certifikátů, ze kterého se vybírá
+    ///     Úložiště certifikátů
     /// </summary>
     public interface ICertificateRepository
     {
-        IEnumerable<ICertificateDescriptor> GetCertificates();
+        string Name { get; }
+
+        IEnumerable<ICertificateDescriptor> Certificates { get; }
     }
 }

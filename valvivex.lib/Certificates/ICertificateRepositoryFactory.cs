@@ -1,7 +1,7 @@
 namespace valvivex.lib.Certificates
 {
     /// <summary>
-    ///     Továrna úložiště certifikátů na serveru
+    ///     Továrna na úložiště certifikátů serveru
     /// </summary>
     public interface ICertificateRepositoryFactory
     {

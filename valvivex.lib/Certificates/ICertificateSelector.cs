@@ -1,10 +1,10 @@
 namespace valvivex.lib.Certificates
 {
     /// <summary>
-    ///     Podmínka výběru certifikátu
+    ///     Podmínky výběru certifikátu
     /// </summary>
     public interface ICertificateSelector
     {
-        bool IsMatch(ICertificateDescriptor certificate);
+        bool IsAdmitted(ICertificateDescriptor certificate);
     }
 }

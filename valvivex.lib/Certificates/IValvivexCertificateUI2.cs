@@ -3,14 +3,14 @@ using System;
 namespace valvivex.lib.Certificates
 {
     /// <summary>
-    ///     Dialog výběru certifikátu z úložiště
+    ///     Výběr certifikátu uživatelem
     /// </summary>
     public interface IValvivexCertificateUI2
     {
         ICertificateSelector CreateCertificateSelector();
 
-        ICertificateSelector LoadCertificateSelector(string options);
+        ICertificateSelector LoadCertificateSelector(string selectorXml);
 
-        ICertificateDescriptor SelectCertificateFromRepository(IntPtr dlgOwner, ICertificateDescriptor preferred, ICertificateSelector selector, ICertificateRepository repository, string caption);
+        ICertificateDescriptor SelectCertificateFromRepository(IntPtr dlgOwner, string message, ICertificateSelector selector, ICertificateRepository repository, string caption);
     }
 }
