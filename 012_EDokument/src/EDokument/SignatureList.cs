@@ -79,7 +79,10 @@ namespace EDokument
             {
                 form.Text = "Certifikát";
                 form.ClientSize = new System.Drawing.Size(520, 300);
+                Button btnClose = new Button() { Text = "Zavřít", Dock = DockStyle.Bottom, DialogResult = DialogResult.Cancel };
                 form.Controls.Add(new EDokument.Tools.UI.Certifikaty.CertificateViewer() { Dock = DockStyle.Fill, Detailed = true, Certificate = cert });
+                form.Controls.Add(btnClose);
+                form.CancelButton = btnClose;
                 form.ShowDialog(UIHelper.WindowFromHandle(dlgOwnerHandle <= 0 ? IntPtr.Zero : new IntPtr(dlgOwnerHandle)));
             }
         }
