@@ -138,13 +138,15 @@ namespace AisHost
             return 0;
         }
 
-        /// <summary>The object's public methods; for a class with ClassInterfaceType.None those of its interfaces, as COM calls it.</summary>
+        /// <summary>The object's public methods; for a class with ClassInterfaceType.None those of its interfaces (if any), as COM calls it.</summary>
         private static IEnumerable<MethodInfo> ComMethods(Type type)
         {
             var classInterface = type.GetCustomAttribute<ClassInterfaceAttribute>();
             if (classInterface == null || classInterface.Value != ClassInterfaceType.None)
                 return type.GetMethods(BindingFlags.Public | BindingFlags.Instance);
-            return type.GetInterfaces().SelectMany(t => t.GetMethods());
+            // a class with no interface at all is reached late-bound (IDispatch) on its public members
+            Type[] interfaces = type.GetInterfaces();
+            return interfaces.Length == 0 ? type.GetMethods(BindingFlags.Public | BindingFlags.Instance) : interfaces.SelectMany(t => t.GetMethods());
         }
 
         private static int Invoke(object target, string methodName, string[] methodArgs, out object result)

@@ -229,5 +229,63 @@ namespace EDokument.Tests
                 Assert.Contains(boxes, b => b.Contains("starší než jeden měsíc"));
             }
         }
+        [Fact]
+        public void J012_07_PDFViewShowsTheDocument()
+        {
+            string pdf = Path.Combine(host.Dir, "nahled.pdf");
+            Host.WritePdf(pdf);
+            using (EDokument.Starter starter = Host.Module())
+            {
+                int pages = -1;
+                bool shown = false;
+                Host.Answer(() => shown = starter.PDFView(0, pdf, "Zpráva", ""), form =>
+                {
+                    var view = Find<PDFView.PDFViewControl>(form);
+                    var document = (O2S.Components.PDFView4NET.PDFDocument)typeof(PDFView.PDFViewControl)
+                        .GetField("pdfDocument", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
+                    pages = document.PageCount;
+                    return true;
+                });
+                Assert.True(shown);
+                Assert.Equal(2, pages);
+            }
+        }
+
+        private static T Find<T>(Control parent) where T : Control
+        {
+            foreach (Control child in parent.Controls)
+            {
+                T found = child as T ?? Find<T>(child);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void J012_14_PdfCreatorBuildsTheReport()
+        {
+            // late-bound, created by its type as the host creates it by ProgID
+            dynamic creator = Activator.CreateInstance(Type.GetType("EDokument.PdfCreator, EDokument", true));
+            string picture = Path.Combine(host.Dir, "obrazek.png");
+            File.WriteAllBytes(picture, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAABAAAAAQCAYAAAAf8/9hAAAAKklEQVR42mNgoDbQ0ND4jw8TZQAuMJwNIBRwBAN01AAqGED1pDywBpAKAMPcFVSh8imyAAAAAElFTkSuQmCC"));
+            string report = Path.Combine(host.Dir, "zprava.pdf");
+            creator.Header = "Lékařská zpráva";
+            creator.Declaration = "Prohlašuji, že údaje jsou pravdivé.";
+            creator.BlobType = 0;
+            creator.Append("<record ID=\"202612131015\" autor=\"MUDr. Test\"><para align=\"L\"><font font=\"B12;Arial\">Anamnéza:</font> bolesti hlavy</para></record>"
+                + "<signature ID=\"202612131020\" autor=\"MUDr. Test\"></signature>");
+            creator.AppendixAddPicture(picture, "Snímek");
+            creator.Execute(report);
+
+            using (var document = UglyToad.PdfPig.PdfDocument.Open(report))
+            {
+                var pages = document.GetPages().ToList();
+                Assert.Equal(2, pages.Count);
+                Assert.Contains("13.12.2026 10:15  MUDr. Test", pages[0].Text);
+                Assert.Contains("Anamnéza: bolesti hlavy", pages[0].Text);
+                Assert.Contains("Prohlašuji, že údaje jsou pravdivé.", pages[0].Text);
+                Assert.Single(pages[1].GetImages());
+            }
+        }
     }
 }
