@@ -287,5 +287,34 @@ namespace EDokument.Tests
                 Assert.Single(pages[1].GetImages());
             }
         }
+        [Fact]
+        public void J006_02_KeysAndZoom()
+        {
+            string pdf = Path.Combine(host.Dir, "klavesy.pdf");
+            Host.WritePdf(pdf);
+            var seen = new System.Collections.Generic.List<string>();
+            using (EDokument.Starter starter = Host.Module())
+            {
+                Host.Answer(() => starter.PDFView(0, pdf, "Zpráva", ""), form =>
+                {
+                    var view = Find<PDFView.PDFViewControl>(form);
+                    if (view == null) return true;
+                    var page = typeof(PDFView.PDFViewControl).GetField("pdfPageView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                    var pageView = (O2S.Components.PDFView4NET.PDFPageView)page.GetValue(view);
+                    view.MyKeyDown(view, new KeyEventArgs(Keys.Control | Keys.End));
+                    seen.Add("page " + pageView.PageNumber);
+                    view.ViewDefault = PDFView.PDFViewControl.DefaultView.Custom;
+                    view.Zoom = 150;
+                    view.MyKeyDown(view, new KeyEventArgs(Keys.Control | Keys.Oemplus));
+                    seen.Add("zoom " + view.Zoom);
+                    view.MyKeyDown(view, new KeyEventArgs(Keys.F8));
+                    seen.Add("F8 " + view.ViewControl);
+                    view.MyKeyDown(view, new KeyEventArgs(Keys.F8));
+                    seen.Add("F8 " + view.ViewControl);
+                    return true;
+                });
+            }
+            Assert.Equal(new[] { "page 1", "zoom 175", "F8 None", "F8 AllPrinting" }, seen);
+        }
     }
 }
