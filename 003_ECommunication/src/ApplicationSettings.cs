@@ -135,6 +135,14 @@ namespace ECommunication
         }
 
         /// <summary>
+        /// Kolik dni pred koncem platnosti se upozornuje na certifikat (Defaults.xml).
+        /// </summary>
+        internal static int CertificatesExpirationWarningDaysBefore
+        {
+            get { return Instance.Defaults.Common.Certificates.ExpirationWarningDays; }
+        }
+
+        /// <summary>
         /// Kody pojistoven z Defaults.xml, v jejich poradi.
         /// </summary>
         public string[] GetSupportedHicCodes()
@@ -152,6 +160,52 @@ namespace ECommunication
         {
             CommonSpecificDefaults d = Instance.Defaults.Common.GetSpecificDefaults(hicCode);
             return d == null ? null : d.Name;
+        }
+
+        private static string NullIfEmpty(string s)
+        {
+            return string.IsNullOrWhiteSpace(s) ? null : s.Trim();
+        }
+
+        internal static bool GetHcpAccountNumberPadLeft0(string hicCode)
+        {
+            CommonSpecificDefaults d = Instance.Defaults.Common.GetSpecificDefaults(hicCode);
+            return d != null && d.HcpAccountNumberPadLeft0;
+        }
+
+        internal static bool GetHcpAccountPrefixPadLeft0(string hicCode)
+        {
+            CommonSpecificDefaults d = Instance.Defaults.Common.GetSpecificDefaults(hicCode);
+            return d != null && d.HcpAccountPrefixPadLeft0;
+        }
+
+        internal static string GetEmptyHcpAccountPrefix(string hicCode)
+        {
+            CommonSpecificDefaults d = Instance.Defaults.Common.GetSpecificDefaults(hicCode);
+            return d == null ? null : NullIfEmpty(d.EmptyHcpAccountPrefix);
+        }
+
+        /// <summary>
+        /// ZUHR pojistovny z Defaults.xml, jen u podani s kapitaci; jinak null (hodnota se nemeni).
+        /// </summary>
+        internal static string GetZUHR(string hicCode, decimal? finKapitace)
+        {
+            CommonSpecificDefaults d = string.IsNullOrEmpty(hicCode) ? null : Instance.Defaults.Common.GetSpecificDefaults(hicCode);
+            return d == null || finKapitace == null ? null : NullIfEmpty(d.ZUHR);
+        }
+
+        /// <summary>
+        /// Druh FDAVKA: bez faktury zadna; jinak podle pravidla pojistovny (FDavkaTypeRules), bez
+        /// pravidla zadost o vyuctovani (FVD).
+        /// </summary>
+        internal static FDavkaType GetFDavkaType(string hicCode, InvoiceType invoiceType, int? ddpp, bool hasD99)
+        {
+            if (invoiceType == InvoiceType.None)
+                return FDavkaType.NO_FDAVKA;
+            foreach (FDavkaTypeRuleElement rule in Instance.Defaults.Common.FDavkaTypeRules)
+                if (rule.Code == hicCode)
+                    return rule.Type;
+            return FDavkaType.FDAVKA_FVD;
         }
 
         /// <summary>

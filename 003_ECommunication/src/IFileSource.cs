@@ -7,9 +7,9 @@ namespace ECommunication
     /// </summary>
     internal interface IFileSource
     {
-        string Name { get; set; }
-        byte[] Content { get; set; }
-        FileType Type { get; set; }
-        DateTime? Date { get; set; }
+        string Name { get; }
+        byte[] Content { get; }
+        FileType Type { get; }
+        DateTime? Date { get; }
     }
 }

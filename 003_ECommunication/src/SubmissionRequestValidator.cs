@@ -2,7 +2,6 @@ using System;
 using VALVIVEX.Tools.ValidationSupport;
 using ECommunication.Properties;
 using System.Text.RegularExpressions;
-using valvivex.lib.Validation;
 using VALVIVEX.Tools.ValidationSupport.PropertyValueChecking;
 using ECommunication.Helpers;
 
@@ -34,7 +33,7 @@ namespace ECommunication
                 err.Message = TranslatePropNameInMessage(err);
             }
 
-            if (request.SubmissionType == SubmissionTypeEnum.MessageFile)
+            if (request.SubmissionType == SubmissionTypeEnum.KDavkaFile)
             {
                 if (string.IsNullOrEmpty(request.Kdavka))
                 {

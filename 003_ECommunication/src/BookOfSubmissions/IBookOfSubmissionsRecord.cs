@@ -8,7 +8,7 @@ namespace ECommunication.BookOfSubmissions
 	/// </summary>
     [ComVisible(true)]
 	[Guid("870A34A5-2B60-4e47-9DF4-04CB3C8A9C1B")]
-	public interface IBookOfSubmissionsRecord
+	public interface IBookOfSubmissionsRecord : IBookOfSubmissionsRecordInfo
 	{
 		/// <summary>
 		/// Read-only members are set only by the persistor, or through SetServerResponse for the

@@ -125,6 +125,46 @@ namespace ECommunication.Configuration
             get { return (string)this["DefaultPortal"]; }
             set { this["DefaultPortal"] = value; }
         }
+
+        /// <summary>
+        /// Doplnit cislo uctu nulami zleva na 10 znaku.
+        /// </summary>
+        [ConfigurationProperty("HcpAccountNumberPadLeft0", DefaultValue = false)]
+        public bool HcpAccountNumberPadLeft0
+        {
+            get { return (bool)this["HcpAccountNumberPadLeft0"]; }
+            set { this["HcpAccountNumberPadLeft0"] = value; }
+        }
+
+        /// <summary>
+        /// Doplnit predcisli uctu nulami zleva na 6 znaku.
+        /// </summary>
+        [ConfigurationProperty("HcpAccountPrefixPadLeft0", DefaultValue = false)]
+        public bool HcpAccountPrefixPadLeft0
+        {
+            get { return (bool)this["HcpAccountPrefixPadLeft0"]; }
+            set { this["HcpAccountPrefixPadLeft0"] = value; }
+        }
+
+        /// <summary>
+        /// Predcisli uctu, kdyz zadne neni vyplneno; prazdne = ponechat.
+        /// </summary>
+        [ConfigurationProperty("EmptyHcpAccountPrefix")]
+        public string EmptyHcpAccountPrefix
+        {
+            get { return (string)this["EmptyHcpAccountPrefix"]; }
+            set { this["EmptyHcpAccountPrefix"] = value; }
+        }
+
+        /// <summary>
+        /// Druh uhrady (ZUHR) vety Z ve FDAVKA; prazdny = nemenit.
+        /// </summary>
+        [ConfigurationProperty("ZUHR")]
+        public string ZUHR
+        {
+            get { return (string)this["ZUHR"]; }
+            set { this["ZUHR"] = value; }
+        }
     }
 
     /// <summary>

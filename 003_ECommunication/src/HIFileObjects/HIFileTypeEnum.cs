@@ -24,5 +24,6 @@ namespace ECommunication.HIFileObjects
         KDavka23,
         KDavka21,
         KDavka10,
+        UNDEFINED,
   }
 }

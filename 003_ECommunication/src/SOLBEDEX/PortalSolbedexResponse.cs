@@ -10,7 +10,6 @@ using ECommunication.SOLBEDEX.XML;
 
 namespace ECommunication.SOLBEDEX
 {
-    using IStream=VALVIVEX.Tools.ComTypes.IStream;
     /// <summary>
     /// 3.2  SIMPLE RESPONSE MESSAGES (Protocol response) -> 3.2.3  Server-client error (100)
     ///      https://www.solbedex.cz/~/media/Files/ePrihlaska/standard/dokumenty%20k%20portalu/CLIENT_TO_SERVER_COMMUNICATION_PROTOCOL_V1.4.pdf
@@ -84,12 +83,12 @@ namespace ECommunication.SOLBEDEX
             }
         }
 
-        public Execution.SentResultEnum SentResult{
+        public SentResultEnum SentResult{
             get {
                 if(!this.Success){
-                    return Execution.SentResultEnum.Failure;
+                    return SentResultEnum.Failure;
                 }
-                return Execution.SentResultEnum.Success;
+                return SentResultEnum.Success;
             }
         }
 

@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+
+namespace ECommunication.BookOfSubmissions
+{
+    /// <summary>
+    /// Prilohy podani v poradi Order; priloha bez poradi dostane nasledujici cislo.
+    /// </summary>
+    [Serializable]
+    public class BookOfSubmissionAttachments : IBookOfSubmissionAttachments
+    {
+        private readonly List<IBookOfSubmissionAttachment> _items = new List<IBookOfSubmissionAttachment>();
+
+        public int Count
+        {
+            get { return _items.Count; }
+        }
+
+        public IBookOfSubmissionAttachment this[int index]
+        {
+            get { return _items[index]; }
+        }
+
+        public void AddAttachment(string zipFileName, byte[] zipContent, bool hasAlreadyBeenSent, int? order)
+        {
+            int next = _items.Count == 0 ? 1 : _items[_items.Count - 1].Order + 1;
+            AddAttachment(new BookOfSubmissionAttachment(order ?? next, zipFileName, zipContent, hasAlreadyBeenSent));
+        }
+
+        public void AddAttachment(IBookOfSubmissionAttachment attachment)
+        {
+            if (attachment == null)
+                throw new ArgumentNullException("attachment");
+            int i = _items.FindLastIndex(a => a.Order <= attachment.Order);
+            _items.Insert(i + 1, attachment);
+        }
+    }
+}
