@@ -288,9 +288,10 @@ namespace valvivex.eRecept {
                 // Flushes so that the adapter pushes the written data back into the COM stream
                 // before it is disposed.
                 myStreamOut.Flush();
-                if (testTheResult)
+                // An MSXML DOM target gets the written bytes loaded into it.
+                if (xmlLekovyZaznamOut is DOMDocument)
                 {
-                    var docOut = (DOMDocument)myStreamOut;
+                    var docOut = (DOMDocument)xmlLekovyZaznamOut;
                     byte[] arrOut = ((MemoryStream)myStreamOut).ToArray();
                     if (!docOut.load(arrOut))
                         throw new COMException("Nepodařilo se načíst návratové XML, " + nameof(LekovyZaznamNaXslt) + ".");

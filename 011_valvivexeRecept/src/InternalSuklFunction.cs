@@ -267,11 +267,15 @@ namespace valvivex.eRecept
 			{
 				TraceHelper.WriteLine(this, "+", "ZavolejXsl,ComVisible(true),Istream," + functionId.ToString());
 
+				bool htmlIsDOM = StreamAdaptor.IsDOMDocument(pHtml);
 				using (Stream msgdata = StreamAdaptor.CreateFromIStream(pMessageXml))
 				{
 					using (Stream htmldata = StreamAdaptor.CreateFromIStream(pHtml))
 					{
 						this.ZavolejXsl(functionId, msgdata, htmldata, pArgsList);
+						// A DOM target gets the bytes loaded into it, as in ZavolejSuklFunkcion.
+						if (htmlIsDOM)
+							StreamConventor.ToIStream(pHtml, ((MemoryStream)htmldata).ToArray());
 					}
 				}
 

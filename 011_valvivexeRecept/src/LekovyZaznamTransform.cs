@@ -8,7 +8,7 @@ namespace valvivex.eRecept
     /// <summary>
     /// Převede lékový záznam (Result z NactiLekovyZaznam) na vstup šablony ZaznamyPacientaDoHtml:
     /// ZaznamyPacienta/Zaznam/Polozka[@nazev]. Záznamem je každý prvek odpovědi (mimo Zprava),
-    /// jehož potomci jsou jen hodnoty.
+    /// položkami všechny jeho hodnoty.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
     public class LekovyZaznamTransform
@@ -22,10 +22,10 @@ namespace valvivex.eRecept
 
         public bool Save(Stream vystup)
         {
-            var odpoved = vstup.Descendants("Response").FirstOrDefault() ?? vstup.Root;
-            var zaznamy = odpoved.Descendants()
-                .Where(e => e.Name.LocalName != "Zprava" && e.Parent?.Name.LocalName != "Zprava" && e.HasElements && e.Elements().All(p => !p.HasElements))
-                .Select(e => new XElement("Zaznam", e.Elements().Select(p => new XElement("Polozka", new XAttribute("nazev", p.Name.LocalName), p.Value))))
+            var odpoved = vstup.Descendants("Response").FirstOrDefault()?.Elements().FirstOrDefault() ?? vstup.Root;
+            var zaznamy = odpoved.Elements()
+                .Where(e => e.Name.LocalName != "Zprava")
+                .Select(e => new XElement("Zaznam", e.Descendants().Where(p => !p.HasElements).Select(p => new XElement("Polozka", new XAttribute("nazev", p.Name.LocalName), p.Value))))
                 .ToList();
             using (var w = XmlWriter.Create(vystup, new XmlWriterSettings { Encoding = new System.Text.UTF8Encoding(false), CloseOutput = false }))
                 new XElement("ZaznamyPacienta", zaznamy).WriteTo(w);

@@ -35,6 +35,7 @@ namespace valvivex.eRecept
                 }
                 Stream memstream = new MemoryStream();
                 doc.Save(memstream);
+                memstream.Position = 0;
                 return memstream;
             }
             else
@@ -127,13 +128,15 @@ namespace valvivex.eRecept
             {
                 throw new ArgumentException("musi byt nula", "offset");
             }
-            IntPtr pnBytes = new IntPtr(0);
-            // The buffer is cleared first because the byte count is taken from the first zero
-            // byte. The count pointer passed below is zero, so IStream.Read never writes the count
-            // and bytescopied stays 0.
+            // IStream.Read writes the byte count through the pointer, so binary data (zero bytes
+            // included) is counted right. The buffer is cleared first for a stream that does not
+            // report the count: then the count is taken from the first zero byte.
+            IntPtr pnBytes = Marshal.AllocHGlobal(sizeof(int));
+            Marshal.WriteInt32(pnBytes, 0);
             Array.Clear(buffer, 0, buffer.Length);
             inner.Read(buffer, count, pnBytes);
-            int bytescopied = pnBytes.ToInt32();
+            int bytescopied = Marshal.ReadInt32(pnBytes);
+            Marshal.FreeHGlobal(pnBytes);
 
             if (bytescopied == 0)
             {

@@ -14,16 +14,28 @@ namespace StubServer
 {
     public static class HttpsPort
     {
-        public static readonly RSA CaKey = new RSACryptoServiceProvider(2048);
+        private const string CaName = "CN=StubServer SUKL test CA";
 
-        public static readonly byte[] CaCertificate = Issue("CN=StubServer test CA", CaKey, true, 5);
+        private static readonly string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "httplistener");
+
+        public static readonly RSA CaKey = File.Exists(Path.Combine(dir, "ca.pvk"))
+            ? Mono.Security.Authenticode.PrivateKey.CreateFromFile(Path.Combine(dir, "ca.pvk")).RSA
+            : new RSACryptoServiceProvider(2048);
+
+        public static readonly byte[] CaCertificate = File.Exists(Path.Combine(dir, "ca.cer"))
+            ? File.ReadAllBytes(Path.Combine(dir, "ca.cer"))
+            : Issue(CaName, CaKey, true, 5);
 
         /// <summary>Makes the port's certificate, trusts the CA and serves https://localhost:port/.</summary>
         public static HttpListener Start(int port)
         {
             var key = new RSACryptoServiceProvider(2048);
-            string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "httplistener");
             Directory.CreateDirectory(dir);
+            if (!File.Exists(Path.Combine(dir, "ca.cer")))
+            {
+                new Mono.Security.Authenticode.PrivateKey { RSA = CaKey }.Save(Path.Combine(dir, "ca.pvk"));
+                File.WriteAllBytes(Path.Combine(dir, "ca.cer"), CaCertificate);
+            }
             File.WriteAllBytes(Path.Combine(dir, port + ".cer"), Issue("CN=localhost", key, false, 1));
             new Mono.Security.Authenticode.PrivateKey { RSA = key }.Save(Path.Combine(dir, port + ".pvk"));
             var ca = new MX.X509Certificate(CaCertificate);
@@ -38,7 +50,7 @@ namespace StubServer
             var builder = new MX.X509CertificateBuilder(3)
             {
                 SerialNumber = Guid.NewGuid().ToByteArray(),
-                IssuerName = "CN=StubServer test CA",
+                IssuerName = CaName,
                 SubjectName = subject,
                 NotBefore = DateTime.UtcNow.AddDays(-1),
                 NotAfter = DateTime.UtcNow.AddYears(years),

@@ -2,7 +2,7 @@
 // reached as /sukl/<service>-[test]invoke/<SSL thumbprint>. A request <X>Dotaz gets <X>Odpoved in its namespace;
 // its Zprava carries ID_Podani = the request's ID_Zpravy. A signature present is checked (and required for the
 // operations a service names, unless the caller sends a SÚKL token); a bad one gives a SOAP fault. What was issued
-// is kept (in memory, shared by the services) for reads, changes, cancels, lists and PDFs; a SÚKL error is a SOAP
+// is kept (in memory, per service) for reads, changes, cancels, lists and PDFs; a SÚKL error is a SOAP
 // fault with detail/Chyba/Kod and Popis (D001 unknown document, D002 not cancelled, D003 cancelled).
 using System;
 using System.Collections.Concurrent;
@@ -20,8 +20,10 @@ namespace StubServer
     {
         private static readonly XNamespace S = "http://schemas.xmlsoap.org/soap/envelope/";
 
-        /// <summary>Documents issued, by their ID; a cancelled one has a DatumZruseni element.</summary>
-        private static readonly ConcurrentDictionary<string, XElement> store = new ConcurrentDictionary<string, XElement>(StringComparer.OrdinalIgnoreCase);
+        /// <summary>Documents issued per service, by their ID; a cancelled one has a DatumZruseni element.</summary>
+        private static readonly ConcurrentDictionary<Type, ConcurrentDictionary<string, XElement>> stores = new ConcurrentDictionary<Type, ConcurrentDictionary<string, XElement>>();
+
+        private ConcurrentDictionary<string, XElement> store => stores.GetOrAdd(GetType(), t => new ConcurrentDictionary<string, XElement>(StringComparer.OrdinalIgnoreCase));
 
         public abstract string Prefix { get; }
 
