@@ -5,7 +5,8 @@
 //   mono AisHost.exe [--server=..] [--port=..] [--aistype=..] [--aisurl=..] [--dbid=..] [--user=..]
 //                    [--manifest=aisDb.xml] <module> <method> [arg ...] [+ <method> [arg ...]] [then <method> [arg ...]]
 //   mono AisHost.exe --com=<assembly> <type> <method> [arg ...] ...
-// "+" calls another method of the same object, "then" one of the object the previous call returned.
+// "+" calls another method of the same object, "then" one of the object the previous call returned;
+// "+ sleep <ms>" waits, as the host does between polls.
 // Arguments: string as given ("@file" = the file's text); int/bool/IntPtr/... as given; XmlElement/XmlDocument
 // from a file; IStream (an MSXML document, as the host passes it) or Stream from a file, or "-" for an empty
 // one whose content is printed after the call (also for an MSXML document or object parameter); "-" gives
@@ -130,6 +131,12 @@ namespace AisHost
             object last = null;
             foreach (Call call in calls)
             {
+                if (call.Method == "sleep" && call.Args.Length == 1)
+                {
+                    // the host polls on a timer: "+ sleep <ms>" waits before the next call
+                    System.Threading.Thread.Sleep(int.Parse(call.Args[0]));
+                    continue;
+                }
                 if (call.OnResult) target = last;
                 if (target == null) return Usage(call.Method + ": the previous call returned nothing");
                 int rc = Invoke(target, call.Method, call.Args, out last);
