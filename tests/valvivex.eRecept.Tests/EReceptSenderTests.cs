@@ -275,17 +275,27 @@ namespace valvivex.eRecept.Tests
             listener.Start();
             new Thread(() =>
             {
-                HttpListenerContext c = listener.GetContext();
-                StubServer.Program.Reply(c, 200, "text/xml", "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><AppPingZEPOdpoved>"
-                    + "<Zprava><ID_Podani>" + Guid.NewGuid() + "</ID_Podani></Zprava></AppPingZEPOdpoved></soap:Body></soap:Envelope>");
+                try
+                {
+                    HttpListenerContext c = listener.GetContext();
+                    StubServer.Program.Reply(c, 200, "text/xml", "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><AppPingZEPOdpoved>"
+                        + "<Zprava><ID_Podani>" + Guid.NewGuid() + "</ID_Podani></Zprava></AppPingZEPOdpoved></soap:Body></soap:Envelope>");
+                }
+                catch (Exception) { }   // closed before a request came
             }) { IsBackground = true }.Start();
-            using (EReceptSender other = SuklFixture.Load(port))
+            try
             {
-                var ret = new DOMDocument60Class();
-                other.AppPingZEP(Doc(User()), ret);
-                Assert.Equal("ID odesílané a přijaté zprávy ze SÚKLu nejsou shodné.", Text(Xml(ret.xml), "/Result/Failure/Exception"));
+                using (EReceptSender other = SuklFixture.Load(port))
+                {
+                    var ret = new DOMDocument60Class();
+                    other.AppPingZEP(Doc(User()), ret);
+                    Assert.Equal("ID odesílané a přijaté zprávy ze SÚKLu nejsou shodné.", Text(Xml(ret.xml), "/Result/Failure/Exception"));
+                }
             }
-            listener.Close();
+            finally
+            {
+                listener.Close();
+            }
         }
 
         [Fact]
