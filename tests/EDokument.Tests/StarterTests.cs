@@ -316,5 +316,28 @@ namespace EDokument.Tests
             }
             Assert.Equal(new[] { "page 1", "zoom 175", "F8 None", "F8 AllPrinting" }, seen);
         }
+        [Fact]
+        public void J012_06_ActivationForQtsIsRefused()
+        {
+            using (EDokument.Starter starter = Host.Module())
+            {
+                starter.ConfigXML = Config("<TimeStamp><ValvivexQts>true</ValvivexQts></TimeStamp>");
+                int ticks = 0;
+                var boxes = Host.Answer(() => starter.ShowConfigDialog(0), form =>
+                {
+                    var page = Find<EDokument.Configuration.ConfControlTimeStamp>(form);
+                    if (page == null) return true;
+                    if (ticks++ == 0)
+                    {
+                        var activate = (Button)typeof(EDokument.Configuration.ConfControlTimeStamp)
+                            .GetField("btnAktSN", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page);
+                        // clicked after this tick, as a user would, so its message box is answered too
+                        form.BeginInvoke((MethodInvoker)activate.PerformClick);
+                    }
+                    return ticks > 4;
+                });
+                Assert.Contains(boxes, b => b.Contains("není platná (activate ICA-778899)"));
+            }
+        }
     }
 }
