@@ -118,9 +118,18 @@ namespace EDokument.Tests
                             boxes.Add(form.Text + ": " + text);
                             form.Close();
                         }
-                        else if (inspect == null || inspect(form))
+                        else
                         {
-                            form.Close();
+                            bool close = true;
+                            try
+                            {
+                                close = inspect == null || inspect(form);
+                            }
+                            catch (Exception ex)
+                            {
+                                boxes.Add(form.Text + ": " + ex);
+                            }
+                            if (close) form.Close();
                         }
                     }
                 };

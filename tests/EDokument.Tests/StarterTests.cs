@@ -339,5 +339,87 @@ namespace EDokument.Tests
                 Assert.Contains(boxes, b => b.Contains("není platná (activate ICA-778899)"));
             }
         }
+        /// <summary>A signed, stamped and registered document of patient 4711.</summary>
+        private string Signed(EDokument.Starter starter, string name)
+        {
+            starter.ConfigXML = TsaConfig;
+            starter.InputDataXML = Input(name, DateTime.Now);
+            starter.OpenDB("127.0.0.1");
+            var result = new MemoryStream();
+            Assert.True(Sign(starter, result, out var boxes), string.Join("\n", boxes));
+            var xml = new XmlDocument();
+            xml.Load(result);
+            return xml.DocumentElement.GetAttribute("file");
+        }
+
+        [Fact]
+        public void J012_08_ViewCertificateOfTheTimeStamp()
+        {
+            using (EDokument.Starter starter = Host.Module())
+            {
+                string file = Signed(starter, "certifikat");
+                string subject = null;
+                Host.Answer(() => starter.ViewCertificate(file, 1, "TS", 0), form =>
+                {
+                    subject = Find<EDokument.Tools.UI.Certifikaty.CertificateViewer>(form)?.Certificate?.Subject;
+                    return true;
+                });
+                Assert.Contains("CN=StubServer TSA", subject);
+            }
+        }
+
+        [Fact]
+        public void J012_09_SelectCertificateFromTheStore()
+        {
+            using (EDokument.Starter starter = Host.Module())
+            {
+                EDokument.Tools.Certifikaty.Certificate chosen = null;
+                string offered = null;
+                var boxes = Host.Answer(() => chosen = starter.SelectCertificate(host.Issuer, host.SerialNumber, "Podpisový certifikát", 0), form =>
+                {
+                    if (offered != null) return true;
+                    var grid = Find<DataGridView>(form);
+                    offered = grid.Rows.Count + " rows, current " + (grid.CurrentRow == null ? -1 : grid.CurrentRow.Index);
+                    // OK pressed after this tick, as a user would
+                    form.BeginInvoke((MethodInvoker)(() => form.DialogResult = DialogResult.OK));
+                    return false;
+                });
+                Assert.True(chosen != null, offered + " " + string.Join("|", boxes));
+                Assert.Equal(host.Thumbprint, chosen.Thumbprint);
+                Assert.Equal("ICA-778899", chosen.SubjectSerialNumber);
+            }
+        }
+
+        [Fact]
+        public void J012_10_OpenFileDialogCancelled()
+        {
+            using (EDokument.Starter starter = Host.Module())
+            {
+                string path = "zadny.pdf";
+                string answer = null;
+                Host.Answer(() => answer = starter.OpenFileDialog(0, ref path, host.Dir, "PDF|*.pdf", "Soubor"));
+                Assert.Equal("Cancel", answer);
+                Assert.Equal("zadny.pdf", path);
+            }
+        }
+
+        [Fact]
+        public void J012_11_BookOfSignedPDFsOfThePatient()
+        {
+            using (EDokument.Starter starter = Host.Module())
+            {
+                string file = Signed(starter, "kniha");
+                var files = new System.Collections.Generic.List<string>();
+                bool shown = false;
+                Host.Answer(() => shown = starter.BookSignedPDF(0, 4711), form =>
+                {
+                    var grid = Find<DataGridView>(form);
+                    if (grid != null) foreach (DataGridViewRow row in grid.Rows) files.Add((string)row.Cells["file"].Value);
+                    return true;
+                });
+                Assert.True(shown);
+                Assert.Contains(file, files);
+            }
+        }
     }
 }

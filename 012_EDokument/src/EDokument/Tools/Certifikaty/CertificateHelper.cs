@@ -78,7 +78,7 @@ namespace EDokument.Tools.Certifikaty {
 			X509Store store = null;
 			try {
 				// Without a StoreName this opens the current user's personal store ("My").
-				store = new X509Store(StoreLocation.CurrentUser);
+				store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
 				store.Open(OpenFlags.ReadWrite);
 
 				store.Add(certificate.InnerCertificate);
@@ -98,7 +98,7 @@ namespace EDokument.Tools.Certifikaty {
 
 			X509Store store = null;
 			try {
-				store = new X509Store(StoreLocation.CurrentUser);
+				store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
 				store.Open(OpenFlags.ReadWrite);
 
 				Certificate cert;
@@ -126,7 +126,7 @@ namespace EDokument.Tools.Certifikaty {
 			CertificateCollection certCol = new CertificateCollection();
 			X509Store store = null;
 			try {
-				store = new X509Store(StoreLocation.CurrentUser);
+				store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
 				store.Open(OpenFlags.ReadOnly);
 
 				// Every certificate in the store is wrapped with no filtering; an empty store
@@ -225,7 +225,7 @@ namespace EDokument.Tools.Certifikaty {
 			Certificate resultCert = null;
 			X509Store store = null;
 			try {
-				store = new X509Store(StoreLocation.CurrentUser);
+				store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
 				store.Open(OpenFlags.ReadOnly);
 
 				foreach (var cert in store.Certificates) {
