@@ -10,8 +10,8 @@ namespace MSQL
 
 		void Detach(string dbName);
 
-		/// <summary>Fills <paramref name="values"/> from the row whose key equals the key column's value.</summary>
-		void Get(string dbName, string table, string[] colNames, ref object[] values);
+		/// <summary>Fills <paramref name="values"/> from the row whose key equals the key column's value; false when there is none.</summary>
+		bool Get(string dbName, string table, string[] colNames, ref object[] values);
 
 		/// <summary>Inserts the row or updates the given columns of the row with the same key.</summary>
 		void Set(string dbName, string table, string[] colNames, object[] values);
@@ -24,6 +24,12 @@ namespace MSQL
 
 		/// <summary>Next page: the rows whose key follows the key in <paramref name="values"/> (the last row read).</summary>
 		object NextV(string dbName, string table, string[] colNames, object[] values, int count);
+
+		/// <summary>First page of all rows (index null) or of those whose <paramref name="index"/> columns equal their values.</summary>
+		object NextVFirst(string dbName, string table, string[] colNames, object[] values, int count, string[] index);
+
+		/// <summary>Next page after the key in <paramref name="values"/>, of all rows or of those matching the index columns.</summary>
+		object NextV(string dbName, string table, string[] colNames, object[] values, int count, string[] index);
 
 		/// <summary>Runs a select with named parameters; object[rows, columns].</summary>
 		object Query(string dbName, string select, string[] sqlParams, object[] paramValues);

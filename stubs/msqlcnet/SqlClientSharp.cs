@@ -100,7 +100,7 @@ namespace MSQL
 			return cmd;
 		}
 
-		public void Get(string dbName, string table, string[] colNames, ref object[] values)
+		public bool Get(string dbName, string table, string[] colNames, ref object[] values)
 		{
 			SqliteConnection connection = Connection(dbName);
 			string key = Key(connection, table);
@@ -109,9 +109,10 @@ namespace MSQL
 			using (SqliteCommand cmd = Command(connection, sql, new[] { "@key" }, new[] { values[k] }))
 			using (SqliteDataReader reader = cmd.ExecuteReader())
 			{
-				if (!reader.Read()) throw new KeyNotFoundException(string.Format("No row of {0} has {1} = {2}.", table, key, values[k]));
+				if (!reader.Read()) return false;
 				for (int i = 0; i < colNames.Length; i++) values[i] = reader.IsDBNull(i) ? null : reader.GetValue(i);
 			}
+			return true;
 		}
 
 		public void Set(string dbName, string table, string[] colNames, object[] values)
@@ -164,6 +165,27 @@ namespace MSQL
 			string key = Key(connection, table);
 			int k = KeyIndex(colNames, key);
 			return Page(connection, table, colNames, " WHERE " + Name(key) + " > @after", new List<string> { "@after" }, new List<object> { values[k] }, count);
+		}
+
+		public object NextVFirst(string dbName, string table, string[] colNames, object[] values, int count, string[] index)
+		{
+			return NextVIndexed(dbName, table, colNames, values, count, index, false);
+		}
+
+		public object NextV(string dbName, string table, string[] colNames, object[] values, int count, string[] index)
+		{
+			return NextVIndexed(dbName, table, colNames, values, count, index, true);
+		}
+
+		/// <summary>Rows whose index columns equal their values in <paramref name="values"/>; with <paramref name="after"/> only those after its key.</summary>
+		object NextVIndexed(string dbName, string table, string[] colNames, object[] values, int count, string[] index, bool after)
+		{
+			SqliteConnection connection = Connection(dbName);
+			string[] names = (index ?? new string[0]).Concat(after ? new[] { Key(connection, table) } : new string[0]).ToArray();
+			object[] bound = names.Select(n => values[KeyIndex(colNames, n)]).ToArray();
+			string[] terms = names.Select((n, i) => Name(n) + (after && i == names.Length - 1 ? " > @w" : " = @w") + i).ToArray();
+			string where = terms.Length == 0 ? "" : " WHERE " + string.Join(" AND ", terms);
+			return Page(connection, table, colNames, where, names.Select((n, i) => "@w" + i).ToList(), bound.ToList(), count);
 		}
 
 		object Page(SqliteConnection connection, string table, string[] colNames, string where, List<string> names, List<object> bound, int count)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ECommunication.BookOfSubmissions
 {
@@ -25,6 +26,16 @@ namespace ECommunication.BookOfSubmissions
         {
             int next = _items.Count == 0 ? 1 : _items[_items.Count - 1].Order + 1;
             AddAttachment(new BookOfSubmissionAttachment(order ?? next, zipFileName, zipContent, hasAlreadyBeenSent));
+        }
+
+        /// <summary>
+        /// Seřadí přílohy podle Order (stejné Order ponechá v pořadí přidání).
+        /// </summary>
+        public void SortByOrder()
+        {
+            var sorted = _items.OrderBy(a => a.Order).ToList();
+            _items.Clear();
+            _items.AddRange(sorted);
         }
 
         public void AddAttachment(IBookOfSubmissionAttachment attachment)

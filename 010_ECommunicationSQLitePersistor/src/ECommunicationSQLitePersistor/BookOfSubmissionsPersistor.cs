@@ -99,7 +99,7 @@ namespace ECommunicationSQLitePersistor
         public IBookOfSubmissionsRecordInfo[] LoadInfoRecords(IBookOfSubmissionsFilter filter, object dbTransactionContext)
         {
             // Filters of the first interface version are copied into a version 2 filter.
-            // SubmissionType is set to All, so these callers never filter by type.
+            // SubmissionType is set to NONE, so these callers never filter by type.
             return this.LoadInfoRecords2(
                 BOSFilter.Create(filter),
                 dbTransactionContext);
@@ -190,10 +190,10 @@ namespace ECommunicationSQLitePersistor
 
                 // Each state flag is an inclusion switch. When a flag is false, records in that
                 // state are removed. States that no flag covers are always kept. Note that
-                // StateCancelledByUser maps to DeletedByUser and StateReadyToSend maps to NotSent.
-                if (!filter.StateCancelledByUser) { dbVals.RemoveAll(X => X.State == SubmissionStateEnum.DeletedByUser); }
+                // StateCancelledByUser maps to CancelledByUser and StateReadyToSend maps to ReadyToSend.
+                if (!filter.StateCancelledByUser) { dbVals.RemoveAll(X => X.State == SubmissionStateEnum.CancelledByUser); }
                 if (!filter.StateDeleted) { dbVals.RemoveAll(X => X.State == SubmissionStateEnum.Deleted); }
-                if (!filter.StateReadyToSend) { dbVals.RemoveAll(X => X.State == SubmissionStateEnum.NotSent); }
+                if (!filter.StateReadyToSend) { dbVals.RemoveAll(X => X.State == SubmissionStateEnum.ReadyToSend); }
                 if (!filter.StateSentOK) { dbVals.RemoveAll(X => X.State == SubmissionStateEnum.SentOK); }
                 if (!filter.StateServerReturnedError) { dbVals.RemoveAll(X => X.State == SubmissionStateEnum.ServerReturnedError); }
                 if (!filter.StateSendingFailed) { dbVals.RemoveAll(X => X.State == SubmissionStateEnum.SendingFailed); }
@@ -201,7 +201,7 @@ namespace ECommunicationSQLitePersistor
                 if (!filter.StatePartiallySentOK) { dbVals.RemoveAll(X => X.State == SubmissionStateEnum.PartiallySentOK); }
                 if (!filter.StateManuallyMarkedAsSent) { dbVals.RemoveAll(X => X.State == SubmissionStateEnum.ManuallyMarkedAsSent); }
 
-                if (filter.SubmissionType != ECommunication.SubmissionTypeFilterEnum.All)
+                if (filter.SubmissionType != ECommunication.SubmissionTypeFilterEnum.NONE)
                 {
                     // The filter value and the record's RequestType are compared as integers. This
                     // only works while both enums use the same numeric values for the same types.
@@ -474,7 +474,7 @@ namespace ECommunicationSQLitePersistor
             public static BOSFilter Create(IBookOfSubmissionsFilter filter)
             {
                 // Every field of the older filter is copied as it is. Only SubmissionType, which
-                // the old interface lacks, is fixed to All. The filter argument must not be null,
+                // the old interface lacks, is fixed to NONE. The filter argument must not be null,
                 // because its properties are read without a check.
                 return new BOSFilter()
                 {
@@ -494,7 +494,7 @@ namespace ECommunicationSQLitePersistor
                     UniqueID = filter.UniqueID,
                     Creator = filter.Creator,
                     SubmissionID = filter.SubmissionID,
-                    SubmissionType = ECommunication.SubmissionTypeFilterEnum.All
+                    SubmissionType = ECommunication.SubmissionTypeFilterEnum.NONE
                 };
             }
 

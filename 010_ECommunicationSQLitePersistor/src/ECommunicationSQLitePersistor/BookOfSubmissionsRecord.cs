@@ -1,5 +1,4 @@
 using System;
-using VALVIVEX.Tools.Data;
 using ECommunication.BookOfSubmissions;
 
 namespace ECommunicationSQLitePersistor
@@ -12,15 +11,15 @@ namespace ECommunicationSQLitePersistor
         #region Constructor
 
         /// <summary>
-        /// A new record gets a fresh GUID, the local creation time, request type RESERVED and state
-        /// PREPARED. Fill overwrites all of these except the attachments when loading from storage.
+        /// A new record gets a fresh GUID, the local creation time, the default request type and state
+        /// ReadyToSend. Fill overwrites all of these except the attachments when loading from storage.
         /// </summary>
         internal BookOfSubmissionsRecord()
         {
             this.GUID = Guid.NewGuid();
             this.Created = DateTime.Now;
-            this.RequestType = ECommunication.SubmissionTypeEnum.RESERVED;
-            this.State = ECommunication.BookOfSubmissions.SubmissionStateEnum.PREPARED;
+            this.RequestType = default(ECommunication.SubmissionTypeEnum);
+            this.State = ECommunication.BookOfSubmissions.SubmissionStateEnum.ReadyToSend;
 
             this.Attachments = new BookOfSubmissionAttachments();
         }
@@ -280,6 +279,18 @@ namespace ECommunicationSQLitePersistor
         /// Created empty in the constructor; Fill does not replace it.
         /// </summary>
         public IBookOfSubmissionAttachments Attachments { get; private set; }
+
+        #region IBookOfSubmissionsRecordInfo (IBookOfSubmissionsRecord ji rozšiřuje)
+
+        string IBookOfSubmissionsRecordInfo.UniqueID { get { return ((IBookOfSubmissionsRecord)this).UniqueID; } }
+        DateTime IBookOfSubmissionsRecordInfo.PeriodFrom { get { return ((IBookOfSubmissionsRecord)this).PeriodFrom; } }
+        DateTime IBookOfSubmissionsRecordInfo.PeriodTo { get { return ((IBookOfSubmissionsRecord)this).PeriodTo; } }
+        decimal IBookOfSubmissionsRecordInfo.TotalSum { get { return ((IBookOfSubmissionsRecord)this).TotalSum; } }
+        DateTime IBookOfSubmissionsRecordInfo.SentDate { get { return ((IBookOfSubmissionsRecord)this).SentDate; } }
+        IBookOfSubmissionMessages IBookOfSubmissionsRecordInfo.Messages { get { return null; } }
+        int IBookOfSubmissionsRecordInfo.AttachmentsCount { get { return this.Attachments.Count; } }
+
+        #endregion
 
         /// <summary>
         /// Metoda třídí pole příloh podle Order ASC.

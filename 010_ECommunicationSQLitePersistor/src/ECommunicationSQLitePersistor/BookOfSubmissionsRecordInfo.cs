@@ -1,5 +1,4 @@
 using System;
-using VALVIVEX.Tools.Data;
 using ECommunication.BookOfSubmissions;
 
 namespace ECommunicationSQLitePersistor

@@ -1,6 +1,5 @@
 using ECommunication.BookOfSubmissions;
 using ECommunication.Mailboxes;
-using ECommunication.Mailboxes.EDavkaMessage;
 using MSQL;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ECommunication.BookOfSubmissions;
-using MSQLclib;
 using ECommunication.Mailboxes;
 
 namespace ECommunicationSQLitePersistor

@@ -30,7 +30,7 @@ namespace ECommunicationSQLitePersistor
     {
       // The arguments to WriteLineIf, including the ID list, are built even when tracing is
       // disabled, because C# evaluates arguments before the call.
-      Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|+SaveMailboxes|{2}", ssIntf.DisplayName, DateTime.Now.ToString("s"), string.Join(separator: "^", values: Array.ConvertAll(records ?? new IMailboxRecord[0], r => string.Format("{0}", r.UniqueID)))));
+      Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|+SaveMailboxes|{2}", ssIntf.DisplayName, DateTime.Now.ToString("s"), string.Join("^", Array.ConvertAll(records ?? new IMailboxRecord[0], r => string.Format("{0}", r.UniqueID)))));
       // A null array is a no-op. A null element throws in saveMailbox after the earlier elements
       // have already been written.
       if (records != null)
@@ -69,13 +69,13 @@ namespace ECommunicationSQLitePersistor
 
       IMailboxRecord[] result = records.ToArray();
 
-      Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|-LoadMailboxes|{2}", ssIntf.DisplayName, DateTime.Now.ToString("s"), string.Join(separator: "^", values: Array.ConvertAll(result, r => string.Format("{0}", r.UniqueID)))));
+      Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|-LoadMailboxes|{2}", ssIntf.DisplayName, DateTime.Now.ToString("s"), string.Join("^", Array.ConvertAll(result, r => string.Format("{0}", r.UniqueID)))));
       return result;
     }
 
     public void SaveMessages(IMailboxMessageRecord[] records, object dbTransactionContext)
     {
-      Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|+SaveMessages|{2}", ssIntf.DisplayName, DateTime.Now.ToString("s"), string.Join(separator: "^", values: Array.ConvertAll(records ?? new IMailboxMessageRecord[0], r => string.Format("{0}", r.UniqueID)))));
+      Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|+SaveMessages|{2}", ssIntf.DisplayName, DateTime.Now.ToString("s"), string.Join("^", Array.ConvertAll(records ?? new IMailboxMessageRecord[0], r => string.Format("{0}", r.UniqueID)))));
       // A null array is a no-op. A null element throws partway through, and records saved before
       // it stay written.
       if (records != null)
@@ -88,7 +88,7 @@ namespace ECommunicationSQLitePersistor
 
     public void SaveMessageInfos(IMailboxMessageInfoRecord[] records, object dbTransactionContext)
     {
-      Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|+SaveMessageInfos|{2}", ssIntf.DisplayName, DateTime.Now.ToString("s"), string.Join(separator: "^", values: Array.ConvertAll(records ?? new IMailboxMessageInfoRecord[0], r => string.Format("{0}", r.UniqueID)))));
+      Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|+SaveMessageInfos|{2}", ssIntf.DisplayName, DateTime.Now.ToString("s"), string.Join("^", Array.ConvertAll(records ?? new IMailboxMessageInfoRecord[0], r => string.Format("{0}", r.UniqueID)))));
       if (records != null)
       {
         foreach (IMailboxMessageInfoRecord record in records)
@@ -146,7 +146,7 @@ namespace ECommunicationSQLitePersistor
       }
 
       List<MailboxMessageRecord> result = records.FindAll(m => ConditionIsSatisfied(filter, m));
-      Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|-LoadMessages|{2}", ssIntf.DisplayName, DateTime.Now.ToString("s"), string.Join(separator: "^", values: result.ConvertAll(r => string.Format("{0}", r.UniqueID)).ToArray())));
+      Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|-LoadMessages|{2}", ssIntf.DisplayName, DateTime.Now.ToString("s"), string.Join("^", result.ConvertAll(r => string.Format("{0}", r.UniqueID)).ToArray())));
       return result.ToArray();
     }
 
@@ -162,13 +162,13 @@ namespace ECommunicationSQLitePersistor
         {
           MailboxMessageInfoRecord messageInfo = new MailboxMessageInfoRecord(record);
           IMailboxMessageInfoRecord[] result = new IMailboxMessageInfoRecord[] { messageInfo };
-          Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|-LoadMessageInfos|{2}", ssIntf.DisplayName, DateTime.Now.ToString("s"), string.Join(separator: "^", values: Array.ConvertAll(result, r => string.Format("{0}", r.UniqueID)))));
+          Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|-LoadMessageInfos|{2}", ssIntf.DisplayName, DateTime.Now.ToString("s"), string.Join("^", Array.ConvertAll(result, r => string.Format("{0}", r.UniqueID)))));
           return result;
         }
         else
         {
           IMailboxMessageInfoRecord[] result = new IMailboxMessageInfoRecord[0];
-          Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|-LoadMessageInfos|{2}", ssIntf.DisplayName, DateTime.Now.ToString("s"), string.Join(separator: "^", values: Array.ConvertAll(result, r => string.Format("{0}", r.UniqueID)))));
+          Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|-LoadMessageInfos|{2}", ssIntf.DisplayName, DateTime.Now.ToString("s"), string.Join("^", Array.ConvertAll(result, r => string.Format("{0}", r.UniqueID)))));
           return result;
         }
       }
@@ -196,13 +196,13 @@ namespace ECommunicationSQLitePersistor
           }
 
           IMailboxMessageInfoRecord[] result = records.FindAll(m => ConditionIsSatisfied(filter, m)).ToArray();
-          Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|-LoadMessageInfos|{2}", ssIntf.DisplayName, DateTime.Now.ToString("s"), string.Join(separator: "^", values: Array.ConvertAll(result, r => string.Format("{0}", r.UniqueID)))));
+          Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|-LoadMessageInfos|{2}", ssIntf.DisplayName, DateTime.Now.ToString("s"), string.Join("^", Array.ConvertAll(result, r => string.Format("{0}", r.UniqueID)))));
           return result;
         }
         else
         {
           IMailboxMessageInfoRecord[] result = records.ToArray();
-          Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|-LoadMessageInfos|{2}", ssIntf.DisplayName, DateTime.Now.ToString("s"), string.Join(separator: "^", values: Array.ConvertAll(result, r => string.Format("{0}", r.UniqueID)))));
+          Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|-LoadMessageInfos|{2}", ssIntf.DisplayName, DateTime.Now.ToString("s"), string.Join("^", Array.ConvertAll(result, r => string.Format("{0}", r.UniqueID)))));
           return result;
         }
       }
@@ -318,15 +318,15 @@ namespace ECommunicationSQLitePersistor
 
         switch (filter.Attachments)
         {
-          case AttachmentFilteringEnum.OnlyWithAttachments:
+          case AttachmentFilteringEnum.WithAttachment:
             if (!hasAttachments)
               return false;
             break;
-          case AttachmentFilteringEnum.OnlyWithOutAttachments:
+          case AttachmentFilteringEnum.WithoutAttachment:
             if (hasAttachments)
               return false;
             break;
-          case AttachmentFilteringEnum.NoFilter:
+          case AttachmentFilteringEnum.All:
             break;
           // An enum value outside the three handled cases throws, instead of being treated as no
           // filter.
@@ -336,15 +336,15 @@ namespace ECommunicationSQLitePersistor
 
         switch (filter.Read)
         {
-          case ReadFilteringEnum.OnlyRead:
+          case ReadFilteringEnum.Read:
             if (!isRead)
               return false;
             break;
-          case ReadFilteringEnum.OnlyUnRead:
+          case ReadFilteringEnum.Unread:
             if (isRead)
               return false;
             break;
-          case ReadFilteringEnum.NoFilter:
+          case ReadFilteringEnum.All:
             break;
           default:
             throw new NotImplementedException(string.Format("filter.Read='{0}'", filter.Read.ToString()));
@@ -352,15 +352,15 @@ namespace ECommunicationSQLitePersistor
 
         switch (filter.New)
         {
-          case NewFilteringEnum.OnlyNew:
+          case NewFilteringEnum.NewOnly:
             if (!isNew)
               return false;
             break;
-          case NewFilteringEnum.NonNew:
+          case NewFilteringEnum.OldOnly:
             if (isNew)
               return false;
             break;
-          case NewFilteringEnum.NoFilter:
+          case NewFilteringEnum.All:
             break;
           default:
             throw new NotImplementedException(string.Format("filter.New='{0}'", filter.New.ToString()));

@@ -2,7 +2,6 @@ using ECommunication;
 using ECommunication.BookOfSubmissions;
 using ECommunication.eDavky;
 using ECommunication.Mailboxes;
-using ECommunication.Mailboxes.EDavkaMessage;
 using MSQL;
 using System;
 

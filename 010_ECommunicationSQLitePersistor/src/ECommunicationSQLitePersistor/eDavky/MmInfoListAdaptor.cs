@@ -1,6 +1,5 @@
 using System.Linq;
 using System.ServiceModel;
-using ECommunicationServer;
 
 namespace ECommunicationSQLitePersistor.eDavky
 {

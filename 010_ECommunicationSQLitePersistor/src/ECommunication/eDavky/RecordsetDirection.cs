@@ -1,0 +1,11 @@
+namespace ECommunication.eDavky
+{
+	/// <summary>
+	/// Směr stránkování seznamu od referenčního záznamu.
+	/// </summary>
+	public enum RecordsetDirection
+	{
+		Forward,
+		Backward
+	}
+}
