@@ -28,6 +28,7 @@ namespace StubServer
             int httpsPort = args.Length > 1 ? int.Parse(args[1]) : 18443;
             using (HttpListener listener = Start(port))
             using (HttpListener https = HttpsPort.Start(httpsPort))
+            using ((IDisposable)EDavkyService.Start(port))
             {
                 Console.WriteLine("StubServer listening on http://127.0.0.1:{0}/ and https://localhost:{1}/", port, httpsPort);
                 Console.In.ReadLine();
