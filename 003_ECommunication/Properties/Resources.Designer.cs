@@ -1,0 +1,555 @@
+//------------------------------------------------------------------------------
+// Texty a ikony modulu: texty z Properties/Resources.resx, ikony z vlozenych souboru Resources/*.ico.
+// Vytvoreno z Resources.resx; pri zmene textu se soubor pregeneruje.
+//------------------------------------------------------------------------------
+
+namespace ECommunication.Properties {
+    using System;
+    using System.Drawing;
+    using System.Globalization;
+    using System.Resources;
+
+    internal class Resources {
+
+        private static ResourceManager resourceMan;
+
+        private static CultureInfo resourceCulture;
+
+        internal Resources() {
+        }
+
+        internal static ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    resourceMan = new ResourceManager("ECommunication.Properties.Resources", typeof(Resources).Assembly);
+                }
+                return resourceMan;
+            }
+        }
+
+        internal static CultureInfo Culture {
+            get { return resourceCulture; }
+            set { resourceCulture = value; }
+        }
+
+        private static Icon GetIcon(string name) {
+            using (var stream = typeof(Resources).Assembly.GetManifestResourceStream("ECommunication.Resources." + name + ".ico")) {
+                return new Icon(stream);
+            }
+        }
+
+
+        internal static string ACCOUNT_CONTRACTUAL_0 {
+            get { return ResourceManager.GetString("ACCOUNT_CONTRACTUAL_0", resourceCulture); }
+        }
+
+        internal static string ACCOUNT_ON_INVOICE_0 {
+            get { return ResourceManager.GetString("ACCOUNT_ON_INVOICE_0", resourceCulture); }
+        }
+
+        internal static string ACCOUNT_PREFIX_CONTRACTUAL_0 {
+            get { return ResourceManager.GetString("ACCOUNT_PREFIX_CONTRACTUAL_0", resourceCulture); }
+        }
+
+        internal static string BANK_CODE_CONTRACTUAL_0 {
+            get { return ResourceManager.GetString("BANK_CODE_CONTRACTUAL_0", resourceCulture); }
+        }
+
+        internal static string BATCH_NUMBER_NOT_FOUND_MESSAGE {
+            get { return ResourceManager.GetString("BATCH_NUMBER_NOT_FOUND_MESSAGE", resourceCulture); }
+        }
+
+        internal static string BATCH_NUMBER_VALUE_ERROR_MESSAGE {
+            get { return ResourceManager.GetString("BATCH_NUMBER_VALUE_ERROR_MESSAGE", resourceCulture); }
+        }
+
+        internal static string BATCH_NUMBER_VALUE_IS_ZERO_ERROR_MESSAGE {
+            get { return ResourceManager.GetString("BATCH_NUMBER_VALUE_IS_ZERO_ERROR_MESSAGE", resourceCulture); }
+        }
+
+        internal static string CERTIFICATES_EXPIRED_DATE_0 {
+            get { return ResourceManager.GetString("CERTIFICATES_EXPIRED_DATE_0", resourceCulture); }
+        }
+
+        internal static string CERTIFICATE_INFO_FORMAT {
+            get { return ResourceManager.GetString("CERTIFICATE_INFO_FORMAT", resourceCulture); }
+        }
+
+        internal static string CERTIFICATE_IS_EXPIRED {
+            get { return ResourceManager.GetString("CERTIFICATE_IS_EXPIRED", resourceCulture); }
+        }
+
+        internal static string CERTIFICATE_IS_FOR_TEST_PURPOSES_ONLY {
+            get { return ResourceManager.GetString("CERTIFICATE_IS_FOR_TEST_PURPOSES_ONLY", resourceCulture); }
+        }
+
+        internal static string CERTIFICATE_IS_QUALIFIED {
+            get { return ResourceManager.GetString("CERTIFICATE_IS_QUALIFIED", resourceCulture); }
+        }
+
+        internal static string CERTIFICATE_WILL_EXPIRE_SOON {
+            get { return ResourceManager.GetString("CERTIFICATE_WILL_EXPIRE_SOON", resourceCulture); }
+        }
+
+        internal static string CERTIFICATE_WILL_EXPIRE_SOON_DATE_0 {
+            get { return ResourceManager.GetString("CERTIFICATE_WILL_EXPIRE_SOON_DATE_0", resourceCulture); }
+        }
+
+        internal static string CITY_CONTRACTUAL_0 {
+            get { return ResourceManager.GetString("CITY_CONTRACTUAL_0", resourceCulture); }
+        }
+
+        internal static string CITY_ON_INVOICE_0 {
+            get { return ResourceManager.GetString("CITY_ON_INVOICE_0", resourceCulture); }
+        }
+
+        internal static string DISKETTE_EXCEPTION {
+            get { return ResourceManager.GetString("DISKETTE_EXCEPTION", resourceCulture); }
+        }
+
+        internal static string Davka05Description {
+            get { return ResourceManager.GetString("Davka05Description", resourceCulture); }
+        }
+
+        internal static string Davka10Description {
+            get { return ResourceManager.GetString("Davka10Description", resourceCulture); }
+        }
+
+        internal static string Davka12Description {
+            get { return ResourceManager.GetString("Davka12Description", resourceCulture); }
+        }
+
+        internal static string Davka13Description {
+            get { return ResourceManager.GetString("Davka13Description", resourceCulture); }
+        }
+
+        internal static string Davka14Description {
+            get { return ResourceManager.GetString("Davka14Description", resourceCulture); }
+        }
+
+        internal static string Davka16Description {
+            get { return ResourceManager.GetString("Davka16Description", resourceCulture); }
+        }
+
+        internal static string Davka21Description {
+            get { return ResourceManager.GetString("Davka21Description", resourceCulture); }
+        }
+
+        internal static string Davka23Description {
+            get { return ResourceManager.GetString("Davka23Description", resourceCulture); }
+        }
+
+        internal static string Davka34Description {
+            get { return ResourceManager.GetString("Davka34Description", resourceCulture); }
+        }
+
+        internal static string Davka36Description {
+            get { return ResourceManager.GetString("Davka36Description", resourceCulture); }
+        }
+
+        internal static string Davka37Description {
+            get { return ResourceManager.GetString("Davka37Description", resourceCulture); }
+        }
+
+        internal static string Davka80Description {
+            get { return ResourceManager.GetString("Davka80Description", resourceCulture); }
+        }
+
+        internal static string Davka81Description {
+            get { return ResourceManager.GetString("Davka81Description", resourceCulture); }
+        }
+
+        internal static string Davka90Description {
+            get { return ResourceManager.GetString("Davka90Description", resourceCulture); }
+        }
+
+        internal static string Davka98Description {
+            get { return ResourceManager.GetString("Davka98Description", resourceCulture); }
+        }
+
+        internal static string Davka99Description {
+            get { return ResourceManager.GetString("Davka99Description", resourceCulture); }
+        }
+
+        internal static string EMAIL_CONTRACTUAL_0 {
+            get { return ResourceManager.GetString("EMAIL_CONTRACTUAL_0", resourceCulture); }
+        }
+
+        internal static string EMAIL_ON_INVOICE_0 {
+            get { return ResourceManager.GetString("EMAIL_ON_INVOICE_0", resourceCulture); }
+        }
+
+        internal static string EXPORT_BATCH_EXCEPTION {
+            get { return ResourceManager.GetString("EXPORT_BATCH_EXCEPTION", resourceCulture); }
+        }
+
+        internal static string FDAVKA_FK_DESCRIPTION {
+            get { return ResourceManager.GetString("FDAVKA_FK_DESCRIPTION", resourceCulture); }
+        }
+
+        internal static string FDAVKA_FVD_DESCRIPTION {
+            get { return ResourceManager.GetString("FDAVKA_FVD_DESCRIPTION", resourceCulture); }
+        }
+
+        internal static string FDAVKA_FZ_DESCRIPTION {
+            get { return ResourceManager.GetString("FDAVKA_FZ_DESCRIPTION", resourceCulture); }
+        }
+
+        internal static string FDAVKA_PARSE_EXCEPTION {
+            get { return ResourceManager.GetString("FDAVKA_PARSE_EXCEPTION", resourceCulture); }
+        }
+
+        internal static string FILTER_CONDITION_INVALID_YEAR {
+            get { return ResourceManager.GetString("FILTER_CONDITION_INVALID_YEAR", resourceCulture); }
+        }
+
+        internal static string FOR_INVOICE_TYPE_0_IS_FIELD_1_REQUIRED {
+            get { return ResourceManager.GetString("FOR_INVOICE_TYPE_0_IS_FIELD_1_REQUIRED", resourceCulture); }
+        }
+
+        internal static string FOR_SUBMISSION_TYPE_0_IS_FIELD_1_REQUIRED {
+            get { return ResourceManager.GetString("FOR_SUBMISSION_TYPE_0_IS_FIELD_1_REQUIRED", resourceCulture); }
+        }
+
+        internal static string HCP_CONTRACTUAL_0 {
+            get { return ResourceManager.GetString("HCP_CONTRACTUAL_0", resourceCulture); }
+        }
+
+        internal static string HCP_ID_CONTRACTUAL_0 {
+            get { return ResourceManager.GetString("HCP_ID_CONTRACTUAL_0", resourceCulture); }
+        }
+
+        internal static string HCP_ID_ON_INVOICE_0 {
+            get { return ResourceManager.GetString("HCP_ID_ON_INVOICE_0", resourceCulture); }
+        }
+
+        internal static string HCP_ON_INVOICE_0 {
+            get { return ResourceManager.GetString("HCP_ON_INVOICE_0", resourceCulture); }
+        }
+
+        internal static string HCP_ORG_ID_CONTRACTUAL_0 {
+            get { return ResourceManager.GetString("HCP_ORG_ID_CONTRACTUAL_0", resourceCulture); }
+        }
+
+        internal static string HCP_ORG_ID_ON_INVOICE_0 {
+            get { return ResourceManager.GetString("HCP_ORG_ID_ON_INVOICE_0", resourceCulture); }
+        }
+
+        internal static string HELPLINE_AMICUS {
+            get { return ResourceManager.GetString("HELPLINE_AMICUS", resourceCulture); }
+        }
+
+        internal static string HELPLINE_DENTIST {
+            get { return ResourceManager.GetString("HELPLINE_DENTIST", resourceCulture); }
+        }
+
+        internal static string HELPLINE_MEDICUS {
+            get { return ResourceManager.GetString("HELPLINE_MEDICUS", resourceCulture); }
+        }
+
+        internal static string HELPLINE_PCDENT {
+            get { return ResourceManager.GetString("HELPLINE_PCDENT", resourceCulture); }
+        }
+
+        internal static string HELPLINE_PCDOKTOR {
+            get { return ResourceManager.GetString("HELPLINE_PCDOKTOR", resourceCulture); }
+        }
+
+        internal static string HIC_CODE_CONTRACTUAL_0 {
+            get { return ResourceManager.GetString("HIC_CODE_CONTRACTUAL_0", resourceCulture); }
+        }
+
+        internal static string HIC_CODE_ON_INVOICE_0 {
+            get { return ResourceManager.GetString("HIC_CODE_ON_INVOICE_0", resourceCulture); }
+        }
+
+        internal static string INCOMPLETE_ACCOUNT_NUMBER_PREFIX_0_ACCOUNT_1_BANKCODE_2 {
+            get { return ResourceManager.GetString("INCOMPLETE_ACCOUNT_NUMBER_PREFIX_0_ACCOUNT_1_BANKCODE_2", resourceCulture); }
+        }
+
+        internal static string INVALID_FOLDER_NAME_EXCEPTION {
+            get { return ResourceManager.GetString("INVALID_FOLDER_NAME_EXCEPTION", resourceCulture); }
+        }
+
+        internal static string INVALID_RECORD_TYPE_SEQUENCE_MESSAGE {
+            get { return ResourceManager.GetString("INVALID_RECORD_TYPE_SEQUENCE_MESSAGE", resourceCulture); }
+        }
+
+        internal static string INVALID_UNC_PATH {
+            get { return ResourceManager.GetString("INVALID_UNC_PATH", resourceCulture); }
+        }
+
+        internal static string INVOICE_TOTAL_SUM_CANNOT_BE_NEGATIVE {
+            get { return ResourceManager.GetString("INVOICE_TOTAL_SUM_CANNOT_BE_NEGATIVE", resourceCulture); }
+        }
+
+        internal static string ITEM_0_IS_INITIALIZING_BY_1 {
+            get { return ResourceManager.GetString("ITEM_0_IS_INITIALIZING_BY_1", resourceCulture); }
+        }
+
+        internal static string ITEM_ERROR_MESSAGE {
+            get { return ResourceManager.GetString("ITEM_ERROR_MESSAGE", resourceCulture); }
+        }
+
+        internal static string InvoiceType_HealthCareInvoice {
+            get { return ResourceManager.GetString("InvoiceType_HealthCareInvoice", resourceCulture); }
+        }
+
+        internal static string InvoiceType_None {
+            get { return ResourceManager.GetString("InvoiceType_None", resourceCulture); }
+        }
+
+        internal static string KDAVKA_MUST_START_WITH_D {
+            get { return ResourceManager.GetString("KDAVKA_MUST_START_WITH_D", resourceCulture); }
+        }
+
+        internal static string KDAVKA_PARSE_EXCEPTION {
+            get { return ResourceManager.GetString("KDAVKA_PARSE_EXCEPTION", resourceCulture); }
+        }
+
+        internal static string KDAVKA_ROW_0_MUST_START_WITH_1 {
+            get { return ResourceManager.GetString("KDAVKA_ROW_0_MUST_START_WITH_1", resourceCulture); }
+        }
+
+        internal static string KDAVKA_TYPE_0_NOT_SUPPORTED {
+            get { return ResourceManager.GetString("KDAVKA_TYPE_0_NOT_SUPPORTED", resourceCulture); }
+        }
+
+        internal static string LOCALIZED_AND_RAW_PROP_NAME {
+            get { return ResourceManager.GetString("LOCALIZED_AND_RAW_PROP_NAME", resourceCulture); }
+        }
+
+        internal static string NAME_CONTRACTUAL_0 {
+            get { return ResourceManager.GetString("NAME_CONTRACTUAL_0", resourceCulture); }
+        }
+
+        internal static string NAME_ON_INVOICE_0 {
+            get { return ResourceManager.GetString("NAME_ON_INVOICE_0", resourceCulture); }
+        }
+
+        internal static string NOT_SPECIFIED_FOLDER_EXCEPTION {
+            get { return ResourceManager.GetString("NOT_SPECIFIED_FOLDER_EXCEPTION", resourceCulture); }
+        }
+
+        internal static string NO_BATCHES_MESSAGE {
+            get { return ResourceManager.GetString("NO_BATCHES_MESSAGE", resourceCulture); }
+        }
+
+        internal static string NO_ERROR_MESSAGE {
+            get { return ResourceManager.GetString("NO_ERROR_MESSAGE", resourceCulture); }
+        }
+
+        internal static string ORG_UNITS_WITH_SIMILAR_HCP_ORG_NUM_FOUND {
+            get { return ResourceManager.GetString("ORG_UNITS_WITH_SIMILAR_HCP_ORG_NUM_FOUND", resourceCulture); }
+        }
+
+        internal static string PRODUCT_NAME_FOR_AMICUS {
+            get { return ResourceManager.GetString("PRODUCT_NAME_FOR_AMICUS", resourceCulture); }
+        }
+
+        internal static string PRODUCT_NAME_FOR_DENTIST {
+            get { return ResourceManager.GetString("PRODUCT_NAME_FOR_DENTIST", resourceCulture); }
+        }
+
+        internal static string PRODUCT_NAME_FOR_MEDICUS {
+            get { return ResourceManager.GetString("PRODUCT_NAME_FOR_MEDICUS", resourceCulture); }
+        }
+
+        internal static string PRODUCT_NAME_FOR_PCDENT {
+            get { return ResourceManager.GetString("PRODUCT_NAME_FOR_PCDENT", resourceCulture); }
+        }
+
+        internal static string PRODUCT_NAME_FOR_PCDOKTOR {
+            get { return ResourceManager.GetString("PRODUCT_NAME_FOR_PCDOKTOR", resourceCulture); }
+        }
+
+        internal static string QUALIFIED_CERTIFICATE_PURPOSE_INFO {
+            get { return ResourceManager.GetString("QUALIFIED_CERTIFICATE_PURPOSE_INFO", resourceCulture); }
+        }
+
+        internal static string SET_ITEM_BY_NULL_EXCEPTION_0 {
+            get { return ResourceManager.GetString("SET_ITEM_BY_NULL_EXCEPTION_0", resourceCulture); }
+        }
+
+        internal static string SET_ITEM_BY_TOO_LONG_VALUE {
+            get { return ResourceManager.GetString("SET_ITEM_BY_TOO_LONG_VALUE", resourceCulture); }
+        }
+
+        internal static string SOME_ROWS_IN_FILE_WERE_NOT_PARSED {
+            get { return ResourceManager.GetString("SOME_ROWS_IN_FILE_WERE_NOT_PARSED", resourceCulture); }
+        }
+
+        internal static string SPECIFIC_SYMBOL_CONTRACTUAL_0 {
+            get { return ResourceManager.GetString("SPECIFIC_SYMBOL_CONTRACTUAL_0", resourceCulture); }
+        }
+
+        internal static string SPECIFIC_SYMBOL_ON_INVOICE_0 {
+            get { return ResourceManager.GetString("SPECIFIC_SYMBOL_ON_INVOICE_0", resourceCulture); }
+        }
+
+        internal static string STREET_CONTRACTUAL_0 {
+            get { return ResourceManager.GetString("STREET_CONTRACTUAL_0", resourceCulture); }
+        }
+
+        internal static string STREET_ON_INVOICE_0 {
+            get { return ResourceManager.GetString("STREET_ON_INVOICE_0", resourceCulture); }
+        }
+
+        internal static string SubmissionState_CancelledByUser {
+            get { return ResourceManager.GetString("SubmissionState_CancelledByUser", resourceCulture); }
+        }
+
+        internal static string SubmissionState_Deleted {
+            get { return ResourceManager.GetString("SubmissionState_Deleted", resourceCulture); }
+        }
+
+        internal static string SubmissionState_ManuallyMarkedAsSent {
+            get { return ResourceManager.GetString("SubmissionState_ManuallyMarkedAsSent", resourceCulture); }
+        }
+
+        internal static string SubmissionState_PartiallySentOK {
+            get { return ResourceManager.GetString("SubmissionState_PartiallySentOK", resourceCulture); }
+        }
+
+        internal static string SubmissionState_ReadyToSend {
+            get { return ResourceManager.GetString("SubmissionState_ReadyToSend", resourceCulture); }
+        }
+
+        internal static string SubmissionState_SavedToDisk {
+            get { return ResourceManager.GetString("SubmissionState_SavedToDisk", resourceCulture); }
+        }
+
+        internal static string SubmissionState_SendingFailed {
+            get { return ResourceManager.GetString("SubmissionState_SendingFailed", resourceCulture); }
+        }
+
+        internal static string SubmissionState_SentOK {
+            get { return ResourceManager.GetString("SubmissionState_SentOK", resourceCulture); }
+        }
+
+        internal static string SubmissionState_ServerReturnedError {
+            get { return ResourceManager.GetString("SubmissionState_ServerReturnedError", resourceCulture); }
+        }
+
+        internal static string SubmissionType_B2BCertificateRegistration {
+            get { return ResourceManager.GetString("SubmissionType_B2BCertificateRegistration", resourceCulture); }
+        }
+
+        internal static string SubmissionType_HealthCareBilling {
+            get { return ResourceManager.GetString("SubmissionType_HealthCareBilling", resourceCulture); }
+        }
+
+        internal static string SubmissionType_KDavkaFile {
+            get { return ResourceManager.GetString("SubmissionType_KDavkaFile", resourceCulture); }
+        }
+
+        internal static string SubmissionType_PZPCertificateRegistration {
+            get { return ResourceManager.GetString("SubmissionType_PZPCertificateRegistration", resourceCulture); }
+        }
+
+        internal static string SubmissionType_RegistrationCards {
+            get { return ResourceManager.GetString("SubmissionType_RegistrationCards", resourceCulture); }
+        }
+
+        internal static string TEST_CERTIFICATE_PURPOSE_INFO {
+            get { return ResourceManager.GetString("TEST_CERTIFICATE_PURPOSE_INFO", resourceCulture); }
+        }
+
+        internal static string TOTAL_SUM_IS_LESS_THAN_ZUM_MESSAGE {
+            get { return ResourceManager.GetString("TOTAL_SUM_IS_LESS_THAN_ZUM_MESSAGE", resourceCulture); }
+        }
+
+        internal static string TOTAL_SUM_VALUE_ERROR_MESSAGE {
+            get { return ResourceManager.GetString("TOTAL_SUM_VALUE_ERROR_MESSAGE", resourceCulture); }
+        }
+
+        internal static string VALUE_IS_NOT_ALLOWED_FOR_THIS_ITEM {
+            get { return ResourceManager.GetString("VALUE_IS_NOT_ALLOWED_FOR_THIS_ITEM", resourceCulture); }
+        }
+
+        internal static string ZIP_CODE_CONTRACTUAL_0 {
+            get { return ResourceManager.GetString("ZIP_CODE_CONTRACTUAL_0", resourceCulture); }
+        }
+
+        internal static string ZIP_CODE_ON_INVOICE_0 {
+            get { return ResourceManager.GetString("ZIP_CODE_ON_INVOICE_0", resourceCulture); }
+        }
+
+        internal static Icon AMICUS {
+            get { return GetIcon("AMICUS"); }
+        }
+
+        internal static Icon CancelledByUserIcon {
+            get { return GetIcon("CancelledByUserIcon"); }
+        }
+
+        internal static Icon DENTIST {
+            get { return GetIcon("DENTIST"); }
+        }
+
+        internal static Icon DeletedIcon {
+            get { return GetIcon("DeletedIcon"); }
+        }
+
+        internal static Icon ErrorIcon {
+            get { return GetIcon("ErrorIcon"); }
+        }
+
+        internal static Icon MEDICUS {
+            get { return GetIcon("MEDICUS"); }
+        }
+
+        internal static Icon ManuallyMarkedAsSentIcon {
+            get { return GetIcon("ManuallyMarkedAsSentIcon"); }
+        }
+
+        internal static Icon PCDENT {
+            get { return GetIcon("PCDENT"); }
+        }
+
+        internal static Icon PCDOKTOR {
+            get { return GetIcon("PCDOKTOR"); }
+        }
+
+        internal static Icon PartiallySendOKIcon {
+            get { return GetIcon("PartiallySendOKIcon"); }
+        }
+
+        internal static Icon ReadyToSendIcon {
+            get { return GetIcon("ReadyToSendIcon"); }
+        }
+
+        internal static Icon SavedToDiskIcon {
+            get { return GetIcon("SavedToDiskIcon"); }
+        }
+
+        internal static Icon SendFinishedSuccessfulyIcon {
+            get { return GetIcon("SendFinishedSuccessfulyIcon"); }
+        }
+
+        internal static Icon SendFinishedWithErrorIcon {
+            get { return GetIcon("SendFinishedWithErrorIcon"); }
+        }
+
+        internal static Icon SendOKIcon {
+            get { return GetIcon("SendOKIcon"); }
+        }
+
+        internal static Icon SendingFailedIcon {
+            get { return GetIcon("SendingFailedIcon"); }
+        }
+
+        internal static Icon SendingIcon {
+            get { return GetIcon("SendingIcon"); }
+        }
+
+        internal static Icon ServerReturnedErrorIcon {
+            get { return GetIcon("ServerReturnedErrorIcon"); }
+        }
+
+        internal static Icon SigningIcon {
+            get { return GetIcon("SigningIcon"); }
+        }
+
+    }
+}
