@@ -32,6 +32,12 @@ namespace ECommunication.Properties {
             set { resourceCulture = value; }
         }
 
+        private static Bitmap GetBitmap(string name) {
+            using (var stream = typeof(Resources).Assembly.GetManifestResourceStream("ECommunication.Resources." + name + ".png")) {
+                return new Bitmap(stream);
+            }
+        }
+
         private static Icon GetIcon(string name) {
             using (var stream = typeof(Resources).Assembly.GetManifestResourceStream("ECommunication.Resources." + name + ".ico")) {
                 return new Icon(stream);
@@ -473,6 +479,390 @@ namespace ECommunication.Properties {
 
         internal static string ZIP_CODE_ON_INVOICE_0 {
             get { return ResourceManager.GetString("ZIP_CODE_ON_INVOICE_0", resourceCulture); }
+        }
+
+        internal static string ATTACHMENT_0_EXPORTING {
+            get { return ResourceManager.GetString("ATTACHMENT_0_EXPORTING", resourceCulture); }
+        }
+
+        internal static string BATCH_EXPORT {
+            get { return ResourceManager.GetString("BATCH_EXPORT", resourceCulture); }
+        }
+
+        internal static string BATCH_EXPORT_EXCEPTION_PREFIX_MESSAGE {
+            get { return ResourceManager.GetString("BATCH_EXPORT_EXCEPTION_PREFIX_MESSAGE", resourceCulture); }
+        }
+
+        internal static string BOOK_OF_SUBMISSIONS {
+            get { return ResourceManager.GetString("BOOK_OF_SUBMISSIONS", resourceCulture); }
+        }
+
+        internal static string CANCEL {
+            get { return ResourceManager.GetString("CANCEL", resourceCulture); }
+        }
+
+        internal static string CERTIFICATES_EXPIRATION_WARING_DATE_0 {
+            get { return ResourceManager.GetString("CERTIFICATES_EXPIRATION_WARING_DATE_0", resourceCulture); }
+        }
+
+        internal static string CERTIFICATES_EXPIRED_ANOTHER_WILL_EXPIRE_SOON_DATE_0 {
+            get { return ResourceManager.GetString("CERTIFICATES_EXPIRED_ANOTHER_WILL_EXPIRE_SOON_DATE_0", resourceCulture); }
+        }
+
+        internal static string CERTIFICATE_EXPIRED_ANOTHER_WILL_EXPIRE_SOON_DATE_0 {
+            get { return ResourceManager.GetString("CERTIFICATE_EXPIRED_ANOTHER_WILL_EXPIRE_SOON_DATE_0", resourceCulture); }
+        }
+
+        internal static string CERTIFICATE_EXPIRED_DATE_0 {
+            get { return ResourceManager.GetString("CERTIFICATE_EXPIRED_DATE_0", resourceCulture); }
+        }
+
+        internal static string CLOSE {
+            get { return ResourceManager.GetString("CLOSE", resourceCulture); }
+        }
+
+        internal static string COMMENT {
+            get { return ResourceManager.GetString("COMMENT", resourceCulture); }
+        }
+
+        internal static string COMMON_SETTINGS {
+            get { return ResourceManager.GetString("COMMON_SETTINGS", resourceCulture); }
+        }
+
+        internal static string COMMUNICATION {
+            get { return ResourceManager.GetString("COMMUNICATION", resourceCulture); }
+        }
+
+        internal static string COMMUNICATION_VERIFICATION_FAILED_WITH_CODE_0 {
+            get { return ResourceManager.GetString("COMMUNICATION_VERIFICATION_FAILED_WITH_CODE_0", resourceCulture); }
+        }
+
+        internal static string COMMUNICATION_VERIFIED_SUCCESSFULY {
+            get { return ResourceManager.GetString("COMMUNICATION_VERIFIED_SUCCESSFULY", resourceCulture); }
+        }
+
+        internal static string CONTACT_PHONE_0 {
+            get { return ResourceManager.GetString("CONTACT_PHONE_0", resourceCulture); }
+        }
+
+        internal static string CROSSROADS_CAPTION {
+            get { return ResourceManager.GetString("CROSSROADS_CAPTION", resourceCulture); }
+        }
+
+        internal static string CROSSROADS_INFO_0_1_2 {
+            get { return ResourceManager.GetString("CROSSROADS_INFO_0_1_2", resourceCulture); }
+        }
+
+        internal static string DELETE_PASSWORD {
+            get { return ResourceManager.GetString("DELETE_PASSWORD", resourceCulture); }
+        }
+
+        internal static string DIRECTORY_NOT_FOUND_EXCEPTION_0 {
+            get { return ResourceManager.GetString("DIRECTORY_NOT_FOUND_EXCEPTION_0", resourceCulture); }
+        }
+
+        internal static string DISK_EXCEPTION {
+            get { return ResourceManager.GetString("DISK_EXCEPTION", resourceCulture); }
+        }
+
+        internal static string ERROR {
+            get { return ResourceManager.GetString("ERROR", resourceCulture); }
+        }
+
+        internal static string ERROR_LOADING_SETTINGS_WANT_CONTINUE_QUESTION {
+            get { return ResourceManager.GetString("ERROR_LOADING_SETTINGS_WANT_CONTINUE_QUESTION", resourceCulture); }
+        }
+
+        internal static string EXPORT_COVER_LETTER_CONTETN_FAILED {
+            get { return ResourceManager.GetString("EXPORT_COVER_LETTER_CONTETN_FAILED", resourceCulture); }
+        }
+
+        internal static string E_SENDING_BATCHES_TO_HIC_0_IS_NOT_SUPPORTED_YET {
+            get { return ResourceManager.GetString("E_SENDING_BATCHES_TO_HIC_0_IS_NOT_SUPPORTED_YET", resourceCulture); }
+        }
+
+        internal static string FDAVKA_EXPORTING_0 {
+            get { return ResourceManager.GetString("FDAVKA_EXPORTING_0", resourceCulture); }
+        }
+
+        internal static string FDAVKA_FILE_TYPE_DESCRIPTION {
+            get { return ResourceManager.GetString("FDAVKA_FILE_TYPE_DESCRIPTION", resourceCulture); }
+        }
+
+        internal static string FDAVKA_SENDING_CANCELLED_BY_USER {
+            get { return ResourceManager.GetString("FDAVKA_SENDING_CANCELLED_BY_USER", resourceCulture); }
+        }
+
+        internal static string FILE_0_ALREADY_EXISTS {
+            get { return ResourceManager.GetString("FILE_0_ALREADY_EXISTS", resourceCulture); }
+        }
+
+        internal static string FOLDER_FOR_BATCH_EXPORT_DIALOG_DESCRIPTION {
+            get { return ResourceManager.GetString("FOLDER_FOR_BATCH_EXPORT_DIALOG_DESCRIPTION", resourceCulture); }
+        }
+
+        internal static string HCP_0 {
+            get { return ResourceManager.GetString("HCP_0", resourceCulture); }
+        }
+
+        internal static string HCP_ID {
+            get { return ResourceManager.GetString("HCP_ID", resourceCulture); }
+        }
+
+        internal static string HCP_ID_IS_REQUIRED {
+            get { return ResourceManager.GetString("HCP_ID_IS_REQUIRED", resourceCulture); }
+        }
+
+        internal static string HCP_ID_MUST_BE_PROVIDED {
+            get { return ResourceManager.GetString("HCP_ID_MUST_BE_PROVIDED", resourceCulture); }
+        }
+
+        internal static string HTTPS_CERTIFICATE_NOT_TRUSTED_0_1_2_3 {
+            get { return ResourceManager.GetString("HTTPS_CERTIFICATE_NOT_TRUSTED_0_1_2_3", resourceCulture); }
+        }
+
+        internal static string INFORMATION {
+            get { return ResourceManager.GetString("INFORMATION", resourceCulture); }
+        }
+
+        internal static string INVALID_PORTAL_URL {
+            get { return ResourceManager.GetString("INVALID_PORTAL_URL", resourceCulture); }
+        }
+
+        internal static string KDAVKA_EXPORTING_0 {
+            get { return ResourceManager.GetString("KDAVKA_EXPORTING_0", resourceCulture); }
+        }
+
+        internal static string KDAVKA_FILE_TYPE_DESCRIPTION {
+            get { return ResourceManager.GetString("KDAVKA_FILE_TYPE_DESCRIPTION", resourceCulture); }
+        }
+
+        internal static string KDAVKA_SENDING_CANCELLED_BY_USER {
+            get { return ResourceManager.GetString("KDAVKA_SENDING_CANCELLED_BY_USER", resourceCulture); }
+        }
+
+        internal static string NO {
+            get { return ResourceManager.GetString("NO", resourceCulture); }
+        }
+
+        internal static string NO_FILES_HAVE_BEEN_EXPORTED {
+            get { return ResourceManager.GetString("NO_FILES_HAVE_BEEN_EXPORTED", resourceCulture); }
+        }
+
+        internal static string OK {
+            get { return ResourceManager.GetString("OK", resourceCulture); }
+        }
+
+        internal static string ORG_NUM_0 {
+            get { return ResourceManager.GetString("ORG_NUM_0", resourceCulture); }
+        }
+
+        internal static string OVERVRITE_FILES_QUESTION {
+            get { return ResourceManager.GetString("OVERVRITE_FILES_QUESTION", resourceCulture); }
+        }
+
+        internal static string OVERWRITE_FILE_QUESTION {
+            get { return ResourceManager.GetString("OVERWRITE_FILE_QUESTION", resourceCulture); }
+        }
+
+        internal static string PARSE_ERROR {
+            get { return ResourceManager.GetString("PARSE_ERROR", resourceCulture); }
+        }
+
+        internal static string PASSWORD {
+            get { return ResourceManager.GetString("PASSWORD", resourceCulture); }
+        }
+
+        internal static string PORTAL_URL_IS_REQUIRED {
+            get { return ResourceManager.GetString("PORTAL_URL_IS_REQUIRED", resourceCulture); }
+        }
+
+        internal static string PORTAL_URL_MUST_BEGIN_WITH_HTTPS {
+            get { return ResourceManager.GetString("PORTAL_URL_MUST_BEGIN_WITH_HTTPS", resourceCulture); }
+        }
+
+        internal static string PORTAL_URL_MUST_BEGIN_WITH_HTTP_OR_HTTPS {
+            get { return ResourceManager.GetString("PORTAL_URL_MUST_BEGIN_WITH_HTTP_OR_HTTPS", resourceCulture); }
+        }
+
+        internal static string PRUVODKA_EXPORTING_0 {
+            get { return ResourceManager.GetString("PRUVODKA_EXPORTING_0", resourceCulture); }
+        }
+
+        internal static string PVZP_ACCESS_REQUEST_EMAIL_ADDRESS {
+            get { return ResourceManager.GetString("PVZP_ACCESS_REQUEST_EMAIL_ADDRESS", resourceCulture); }
+        }
+
+        internal static string PVZP_ACCESS_REQUEST_EMAIL_ADDRESS2 {
+            get { return ResourceManager.GetString("PVZP_ACCESS_REQUEST_EMAIL_ADDRESS2", resourceCulture); }
+        }
+
+        internal static string PVZP_ACCESS_REQUEST_EMAIL_BODY {
+            get { return ResourceManager.GetString("PVZP_ACCESS_REQUEST_EMAIL_BODY", resourceCulture); }
+        }
+
+        internal static string PVZP_ACCESS_REQUEST_EMAIL_SUBJECT {
+            get { return ResourceManager.GetString("PVZP_ACCESS_REQUEST_EMAIL_SUBJECT", resourceCulture); }
+        }
+
+        internal static string PWD_SAVED_ALCATRAZ_WATERMARK {
+            get { return ResourceManager.GetString("PWD_SAVED_ALCATRAZ_WATERMARK", resourceCulture); }
+        }
+
+        internal static string QUESTION {
+            get { return ResourceManager.GetString("QUESTION", resourceCulture); }
+        }
+
+        internal static string RECORD_DELETED_BY_AIS {
+            get { return ResourceManager.GetString("RECORD_DELETED_BY_AIS", resourceCulture); }
+        }
+
+        internal static string REFRESH {
+            get { return ResourceManager.GetString("REFRESH", resourceCulture); }
+        }
+
+        internal static string REPAIR_EXPORT_SETTINGS_AND_TRY_AGAIN_MESSAGE {
+            get { return ResourceManager.GetString("REPAIR_EXPORT_SETTINGS_AND_TRY_AGAIN_MESSAGE", resourceCulture); }
+        }
+
+        internal static string SAVED_PWD_DELETE_CONFIRMATION {
+            get { return ResourceManager.GetString("SAVED_PWD_DELETE_CONFIRMATION", resourceCulture); }
+        }
+
+        internal static string SAVED_TO_DISK_STATE_INFO {
+            get { return ResourceManager.GetString("SAVED_TO_DISK_STATE_INFO", resourceCulture); }
+        }
+
+        internal static string SAVE_TO_DISK {
+            get { return ResourceManager.GetString("SAVE_TO_DISK", resourceCulture); }
+        }
+
+        internal static string SEND {
+            get { return ResourceManager.GetString("SEND", resourceCulture); }
+        }
+
+        internal static string SEND_LATER {
+            get { return ResourceManager.GetString("SEND_LATER", resourceCulture); }
+        }
+
+        internal static string SETTINGS {
+            get { return ResourceManager.GetString("SETTINGS", resourceCulture); }
+        }
+
+        internal static string SPECIFIC_BATCH_EXPORT_SETTINGS {
+            get { return ResourceManager.GetString("SPECIFIC_BATCH_EXPORT_SETTINGS", resourceCulture); }
+        }
+
+        internal static string SUBMISSION_CREATED {
+            get { return ResourceManager.GetString("SUBMISSION_CREATED", resourceCulture); }
+        }
+
+        internal static string SUBMISSION_REFUSED_WITH_ERROR_0 {
+            get { return ResourceManager.GetString("SUBMISSION_REFUSED_WITH_ERROR_0", resourceCulture); }
+        }
+
+        internal static string SUBMISSION_SENDING_CANCELLED_BY_USER {
+            get { return ResourceManager.GetString("SUBMISSION_SENDING_CANCELLED_BY_USER", resourceCulture); }
+        }
+
+        internal static string SUBMISSION_SENDING_STARTED {
+            get { return ResourceManager.GetString("SUBMISSION_SENDING_STARTED", resourceCulture); }
+        }
+
+        internal static string SUBMISSION_WAS_DELAYED_BY_USER {
+            get { return ResourceManager.GetString("SUBMISSION_WAS_DELAYED_BY_USER", resourceCulture); }
+        }
+
+        internal static string SUBMISSION_WAS_SENT_PARTIALLY_SUCCESSFULY {
+            get { return ResourceManager.GetString("SUBMISSION_WAS_SENT_PARTIALLY_SUCCESSFULY", resourceCulture); }
+        }
+
+        internal static string SUBMISSION_WAS_SENT_SUCCESSFULY {
+            get { return ResourceManager.GetString("SUBMISSION_WAS_SENT_SUCCESSFULY", resourceCulture); }
+        }
+
+        internal static string SUBMISSION_WAS_SUPERSEDED_BY_NEW_SUBMISSION_FROM_0 {
+            get { return ResourceManager.GetString("SUBMISSION_WAS_SUPERSEDED_BY_NEW_SUBMISSION_FROM_0", resourceCulture); }
+        }
+
+        internal static string THERE_ARE_FILES_TO_OVERWRITE_IN_FOLDER_0 {
+            get { return ResourceManager.GetString("THERE_ARE_FILES_TO_OVERWRITE_IN_FOLDER_0", resourceCulture); }
+        }
+
+        internal static string UNKNOWN_DAVKA_FILE {
+            get { return ResourceManager.GetString("UNKNOWN_DAVKA_FILE", resourceCulture); }
+        }
+
+        internal static string USER {
+            get { return ResourceManager.GetString("USER", resourceCulture); }
+        }
+
+        internal static string USERNAME_IS_REQUIRED {
+            get { return ResourceManager.GetString("USERNAME_IS_REQUIRED", resourceCulture); }
+        }
+
+        internal static string USER_CANCELLED_EXCEPTION {
+            get { return ResourceManager.GetString("USER_CANCELLED_EXCEPTION", resourceCulture); }
+        }
+
+        internal static string USER_IS_REQUIRED {
+            get { return ResourceManager.GetString("USER_IS_REQUIRED", resourceCulture); }
+        }
+
+        internal static string USE_ALWAYS {
+            get { return ResourceManager.GetString("USE_ALWAYS", resourceCulture); }
+        }
+
+        internal static string WARNING {
+            get { return ResourceManager.GetString("WARNING", resourceCulture); }
+        }
+
+        internal static string WITH_REGARDS_0 {
+            get { return ResourceManager.GetString("WITH_REGARDS_0", resourceCulture); }
+        }
+
+        internal static string WIZARD_FOOTER_TEXT {
+            get { return ResourceManager.GetString("WIZARD_FOOTER_TEXT", resourceCulture); }
+        }
+
+        internal static string WIZARD_FOOTER_TIME_FORMAT {
+            get { return ResourceManager.GetString("WIZARD_FOOTER_TIME_FORMAT", resourceCulture); }
+        }
+
+        internal static string WORKPLACE_CODE_0 {
+            get { return ResourceManager.GetString("WORKPLACE_CODE_0", resourceCulture); }
+        }
+
+        internal static string YES {
+            get { return ResourceManager.GetString("YES", resourceCulture); }
+        }
+
+        internal static string ZP_CONFIGURATION_CAPTION_0 {
+            get { return ResourceManager.GetString("ZP_CONFIGURATION_CAPTION_0", resourceCulture); }
+        }
+
+        internal static Bitmap HeaderColor {
+            get { return GetBitmap("HeaderColor"); }
+        }
+
+        internal static Bitmap header {
+            get { return GetBitmap("header"); }
+        }
+
+        internal static Bitmap close {
+            get { return GetBitmap("close"); }
+        }
+
+        internal static Bitmap otaznik {
+            get { return GetBitmap("otaznik"); }
+        }
+
+        internal static Bitmap Settings {
+            get { return GetBitmap("Settings"); }
+        }
+
+        internal static Bitmap Working48x48 {
+            get { return GetBitmap("Working48x48"); }
         }
 
         internal static Icon AMICUS {

@@ -417,7 +417,7 @@ namespace ECommunication
                         request.SubmissionType,
                         request.HcpPersonName,
                         request.Kdavka,
-                        request.GetFDavkaType() != ExamType.Undefined
+                        request.GetFDavkaType() != FDavkaType.Undefined
                             ? request.CreateFDavkaInternal().ToString()
                             : null,
                         ((ISubmissionRequest) request).PeriodFrom,

@@ -442,7 +442,7 @@ namespace ECommunication.BatchExport
             decimal sum = 0;
             foreach (Davka item in kDavka.Rows)
             {
-                sum = sum + item.Price;
+                sum = sum + item.GetPrice();
                 body = body + item.GetCoverLetter();
             }
 

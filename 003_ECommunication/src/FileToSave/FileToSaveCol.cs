@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using VALVIVEX.Tools.Collections;
+using valvivex.eNeschopenka.UI.Components;
 
 namespace ECommunication.FileToSave
 {

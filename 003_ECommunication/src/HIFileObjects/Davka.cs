@@ -150,5 +150,16 @@ namespace ECommunication.HIFileObjects
                 result += doklad.ToString();
             return result;
         }
+    
+        /// <summary>
+        /// Blok pruvodniho listu za tuto davku: cislo, typ, pocet dokladu a cena.
+        /// </summary>
+        public string GetCoverLetter()
+        {
+            return "Číslo dávky:" + Header["DCID"].Value.Trim() + "\r\n"
+                + "Typ dávky:" + Header["DTYP"].Value.Trim() + "\r\n"
+                + "Počet dokladů:" + Rows.Count.ToString() + "\r\n"
+                + "Cena dávky:" + GetPrice().ToString() + "\r\n";
+        }
     }
 }

@@ -1081,5 +1081,13 @@ namespace ECommunication.HIFileObjects
           break;
       }
     }
+  
+    /// <summary>
+    /// Polozka, do ktere patri znak na dane pozici vety; null za koncem vety.
+    /// </summary>
+    public HIItem GetItemByCharIndex(int index)
+    {
+      return Items == null ? null : Items.Find(X => index >= X.StartPosition && index < X.StartPosition + X.Length);
+    }
   }
 }

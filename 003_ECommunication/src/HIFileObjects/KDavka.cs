@@ -109,5 +109,25 @@ namespace ECommunication.HIFileObjects
                 result += davka.ToString();
             return result;
         }
+    
+        /// <summary>
+        /// Vsechny vety davky v poradi souboru; null, neni-li nic nacteno.
+        /// </summary>
+        public List<HIRecord> GetHIRows()
+        {
+            if (Rows == null || Rows.Count == 0)
+                return null;
+            List<HIRecord> records = new List<HIRecord>();
+            foreach (Davka davka in Rows)
+            {
+                records.Add(davka.Header);
+                foreach (Doklad doklad in davka.Rows)
+                {
+                    records.Add(doklad.Header);
+                    records.AddRange(doklad.Rows);
+                }
+            }
+            return records;
+        }
     }
 }

@@ -58,5 +58,40 @@ namespace ECommunication.IOTools
             using (var fs = new FileStream(path, fileMode, FileAccess.Write, FileShare.None))
                 fs.Write(content, 0, content.Length);
         }
+
+        /// <summary>
+        /// Zapise text v danem kodovani; chybu zapisu ohlasi jako UserException s popisem operace.
+        /// </summary>
+        public static void WriteTextFile(System.Windows.Forms.IWin32Window owner, string operation, string content, string path, System.Text.Encoding encoding, FileMode fileMode)
+        {
+            WriteFile(owner, operation, encoding.GetBytes(content), path, fileMode);
+        }
+
+        public static void WriteFile(System.Windows.Forms.IWin32Window owner, string operation, byte[] content, string path, FileMode fileMode)
+        {
+            try
+            {
+                WriteFile(content, path, fileMode);
+            }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                throw new VALVIVEX.Tools.Exceptions.UserException(operation + "\r\n" + ex.Message, ex);
+            }
+        }
+
+        /// <summary>
+        /// Nastavi jmenovku media; kde to system neumi, ohlasi UserException.
+        /// </summary>
+        public static void WriteVolumeLabelChecked(string drive, string label)
+        {
+            try
+            {
+                new DriveInfo(drive).VolumeLabel = label;
+            }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException || ex is PlatformNotSupportedException)
+            {
+                throw new VALVIVEX.Tools.Exceptions.UserException(ex.Message, ex);
+            }
+        }
     }
 }

@@ -4,9 +4,7 @@ using System.Drawing;
 using System.Security;
 using System.Threading;
 using System.Windows.Forms;
-using VALVIVEX.Tools.ExceptionHandling;
 using VALVIVEX.Tools.Exceptions;
-using VALVIVEX.Tools.Misc;
 using VALVIVEX.Tools.UI.Common;
 
 namespace ECommunication.UI

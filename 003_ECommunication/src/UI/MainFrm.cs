@@ -1,12 +1,9 @@
 using System;
 using VALVIVEX.Tools.UI.Common;
 using System.Windows.Forms;
-using VALVIVEX.ECommunication.GUI;
-using VALVIVEX.Tools.UI.Tools;
-using VALVIVEX.Tools.Common;
 using VALVIVEX.Tools;
 using System.Drawing;
-using ECommunication.GridSupport;
+using XmlProps;
 using VALVIVEX.Tools.XML;
 using VALVIVEX.Tools.Helpers;
 using System.ComponentModel;
@@ -510,7 +507,7 @@ namespace ECommunication.UI
         private void InitializeComponent()
         {
             this.pnlMain = new System.Windows.Forms.Panel();
-            this.tabControl1 = new VALVIVEX.Tools.UI.Tools.MultiViewTabControl();
+            this.tabControl1 = new VALVIVEX.Tools.UI.Common.MultiViewTabControl();
             this.tpBookOfSubmission = new System.Windows.Forms.TabPage();
             this.bookOfSubmissionsViewer1 = new ECommunication.UI.BookOfSubmissions.BookOfSubmissionsViewer();
             this.tpMailboxes = new System.Windows.Forms.TabPage();

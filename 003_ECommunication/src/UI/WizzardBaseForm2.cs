@@ -6,6 +6,7 @@ using System.Drawing.Imaging;
 using System.Drawing.Text;
 using System.Windows.Forms;
 using ECommunication.Properties;
+using VALVIVEX.Tools.UI.Common;
 
 namespace ECommunication.UI
 {

@@ -45,5 +45,103 @@ namespace VALVIVEX.Tools.UI.Common
 			else
 				MessageBox.Show(owner, TextHelper.FormatExceptionMessage(exception), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
+
+		/// <summary>
+		/// Tema napovedy formulare, pripojene k adrese napovedy modulu.
+		/// </summary>
+		public string HelpParam { get; set; }
+
+		public void ShowHelp()
+		{
+			string url = new T().DefaultHelpUrl;
+			if (!string.IsNullOrEmpty(url))
+				Help.ShowHelp(this, url, HelpNavigator.KeywordIndex, HelpParam);
+		}
+
+		/// <summary>
+		/// Ukaze chybu s timto formularem jako vlastnikem.
+		/// </summary>
+		public void ShowError(Exception exception)
+		{
+			ShowError(this, exception);
+		}
+
+		/// <summary>
+		/// Volano pri nacteni, pred prvnim zobrazenim.
+		/// </summary>
+		protected virtual void OnShowing(EventArgs e) { }
+
+		protected override void OnLoad(EventArgs e)
+		{
+			RestoreUserPreferences();
+			OnShowing(e);
+			base.OnLoad(e);
+		}
+
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			SaveUserPreferences();
+			base.OnFormClosed(e);
+		}
+
+		/// <summary>
+		/// Nastaveni formulare pod jeho klicem; null, kdyz modul nema uloziste nastaveni.
+		/// </summary>
+		protected virtual FormPreferencesWrapper SaveUserPreferences()
+		{
+			FormPreferencesWrapper prefs = CreatePreferencesWrapper();
+			if (prefs != null && AutoPersistBounds && WindowState == FormWindowState.Normal)
+				prefs[BOUNDS_KEY] = new RectangleConverter().ConvertToInvariantString(Bounds);
+			return prefs;
+		}
+
+		protected virtual FormPreferencesWrapper RestoreUserPreferences()
+		{
+			FormPreferencesWrapper prefs = CreatePreferencesWrapper();
+			string bounds = prefs == null || !AutoPersistBounds ? null : prefs[BOUNDS_KEY];
+			if (!string.IsNullOrEmpty(bounds))
+				Bounds = (Rectangle)new RectangleConverter().ConvertFromInvariantString(bounds);
+			return prefs;
+		}
+
+		private const string BOUNDS_KEY = "Bounds";
+
+		/// <summary>
+		/// Polohu a velikost okna si formular uklada do nastaveni uzivatele.
+		/// </summary>
+		public bool AutoPersistBounds { get; set; }
+
+		private FormPreferencesWrapper CreatePreferencesWrapper()
+		{
+			IUserPreferencesPersistor persistor = new T().UserPreferencesPersistor;
+			return persistor == null ? null
+				: new FormPreferencesWrapper(persistor, string.IsNullOrEmpty(CustomPreferencesKey) ? GetType().FullName : CustomPreferencesKey);
+		}
+
+		/// <summary>
+		/// Hodnoty jednoho formulare v ulozisti nastaveni.
+		/// </summary>
+		public class FormPreferencesWrapper
+		{
+			private readonly IUserPreferencesPersistor _persistor;
+			private readonly string _key;
+
+			public FormPreferencesWrapper(IUserPreferencesPersistor persistor, string key)
+			{
+				_persistor = persistor;
+				_key = key;
+			}
+
+			public string this[string name]
+			{
+				get { return _persistor[_key, name]; }
+				set { _persistor[_key, name] = value; }
+			}
+
+			public void Save()
+			{
+				_persistor.Save();
+			}
+		}
 	}
 }

@@ -379,7 +379,7 @@ namespace ECommunication.UI.BatchExport
 			base.CancelButton = btOK;
 			base.ClientSize = new Size(502, 266);
 			base.Controls.Add(gb);
-			base.Icon = (Icon)resources.GetObject("$this.Icon");
+			base.Icon = UIHelper.GetDefaultIcon();
 			MinimumSize = new Size(518, 302);
 			base.Name = "BatchExportSumaryFrm";
 			base.Padding = new Padding(10);

@@ -214,10 +214,10 @@ namespace ECommunication.UI.PVZP
 			}
 			CheckUrlValidity(url);
 
-			string msg = authParamsCtr.ValidateData();
-			if(!string.IsNullOrEmpty(msg))
+			string validationMsg = authParamsCtr.ValidateData();
+			if(!string.IsNullOrEmpty(validationMsg))
 			{
-				throw new UserException(msg);
+				throw new UserException(validationMsg);
 			}
 
 			string hcpId = authParamsCtr.HcpId;

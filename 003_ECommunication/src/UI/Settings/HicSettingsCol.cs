@@ -1,4 +1,4 @@
-using VALVIVEX.Tools.Collections;
+using valvivex.eNeschopenka.UI.Components;
 using ECommunication.Properties;
 using System.ComponentModel;
 using System.Diagnostics;

@@ -1,0 +1,95 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using ECommunication.Mailboxes;
+using XmlProps;
+
+namespace ECommunication.UI.Mailboxes
+{
+    /// <summary>
+    /// Zpravy ze schranek: seznam zprav z persistoru a cas posledniho stazeni.
+    /// </summary>
+    internal class MailboxMessagesViewer : UserControl
+    {
+        private readonly DataGridView grid = new DataGridView();
+        private readonly Label lblLastDownload = new Label();
+        private readonly Button btnClose = new Button();
+        private IMailboxMessageInfoRecord[] _records = new IMailboxMessageInfoRecord[0];
+
+        public event EventHandler CloseButtonClick;
+
+        public MailboxMessagesViewer()
+        {
+            grid.Dock = DockStyle.Fill;
+            grid.ReadOnly = true;
+            grid.AllowUserToAddRows = false;
+            grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            grid.AutoGenerateColumns = false;
+            foreach (string name in new[] { "UniqueID", "Delivered", "HICCode", "MailboxName", "SubmissionID", "Text" })
+                grid.Columns.Add(new DataGridViewTextBoxColumn { Name = name, HeaderText = name, DataPropertyName = name });
+            lblLastDownload.Dock = DockStyle.Top;
+            btnClose.Text = Properties.Resources.CLOSE;
+            btnClose.Dock = DockStyle.Bottom;
+            btnClose.Click += (s, e) => { if (CloseButtonClick != null) CloseButtonClick(this, EventArgs.Empty); };
+            Controls.Add(grid);
+            Controls.Add(lblLastDownload);
+            Controls.Add(btnClose);
+        }
+
+        public string InitUniqueID { get; set; }
+
+        public bool CaptionVisible { get; set; }
+
+        public int DetailHeight { get; set; }
+
+        public PortalSettings Settings { get; set; }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            LoadRecords();
+            RefreshLastMessageDownloadTime();
+        }
+
+        private void LoadRecords()
+        {
+            IMailboxMessagePersistor persistor = ApplicationSettings.Instance.MailboxMessagePersistor;
+            _records = persistor == null ? new IMailboxMessageInfoRecord[0]
+                : persistor.LoadMessageInfos(new MailboxMessageFilterObj(), null) ?? new IMailboxMessageInfoRecord[0];
+            grid.DataSource = _records.ToList();
+            for (int i = 0; i < _records.Length; i++)
+                if (_records[i].UniqueID == InitUniqueID)
+                    grid.CurrentCell = grid.Rows[i].Cells[0];
+        }
+
+        public void RefreshLastMessageDownloadTime()
+        {
+            IMailboxMessagePersistor persistor = ApplicationSettings.Instance.MailboxMessagePersistor;
+            if (persistor != null)
+                lblLastDownload.Text = persistor.LoadLastMessageDownloadTime(null).ToString();
+        }
+
+        public IMailboxMessageInfoRecord GetCurrentRecord()
+        {
+            return grid.CurrentRow == null ? null : _records[grid.CurrentRow.Index];
+        }
+
+        public ColumnInfoCol GetColumnInfo()
+        {
+            ColumnInfoCol col = new ColumnInfoCol();
+            foreach (DataGridViewColumn c in grid.Columns)
+                col.Add(new ColumnInfoObj { Name = c.Name, Width = c.Width, Visible = c.Visible, DisplayIndex = c.DisplayIndex });
+            return col;
+        }
+
+        public void ApplyColumnInfo(ColumnInfoCol columnInfo)
+        {
+            foreach (ColumnInfoObj info in columnInfo)
+                if (grid.Columns.Contains(info.Name))
+                {
+                    grid.Columns[info.Name].Width = info.Width;
+                    grid.Columns[info.Name].Visible = info.Visible;
+                }
+        }
+    }
+}

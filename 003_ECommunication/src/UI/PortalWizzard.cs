@@ -1,0 +1,61 @@
+using System;
+using System.Windows.Forms;
+using VALVIVEX.Tools.Exceptions;
+using ECommunication.Properties;
+
+namespace ECommunication.UI
+{
+    /// <summary>
+    /// Vybere portal pojistovny podle jejiho kodu a spusti jeho pruvodce odeslanim nebo
+    /// nastavenim.
+    /// </summary>
+    internal class PortalWizzard
+    {
+        private PortalSettings _settings = new PortalSettings();
+
+        public PortalSettings Settings
+        {
+            get { return _settings; }
+            set
+            {
+                if (value == null)
+                    throw new ArgumentNullException("value");
+                _settings = value;
+            }
+        }
+
+        public event SubmissionRequestHeaderChangedEventHandler SubmissionRequestHeaderChanged;
+
+        protected virtual void OnSubmissionRequestHeaderChanged(SubmissionRequestHeaderChangedEventArgs e)
+        {
+            if (SubmissionRequestHeaderChanged != null)
+                SubmissionRequestHeaderChanged(this, e);
+        }
+
+        public bool SupportsHic(string hicCode)
+        {
+            return ApplicationSettings.GetDefaultPortalTypeForHic(hicCode) != null;
+        }
+
+        public DialogResult ShowConfiguration(string hicCode, IntPtr dlgOwnerHandle)
+        {
+            UIHelper.ApplyVisualSettings();
+            return Starter.ShowZPConfiguration(Settings, hicCode, UIHelper.WindowFromHandle(dlgOwnerHandle));
+        }
+
+        /// <summary>
+        /// Odesle podani portalem pojistovny; null, kdyz uzivatel pruvodce zrusil.
+        /// </summary>
+        public IServerResponse SendSubmission(SubmissionRequest request, IntPtr dlgOwnerHandle)
+        {
+            if (request == null)
+                throw new ArgumentNullException("request");
+            PortalType? portalType = ApplicationSettings.GetDefaultPortalTypeForHic(request.HicCode);
+            switch (portalType)
+            {
+                default:
+                    throw new UserException(string.Format(Resources.E_SENDING_BATCHES_TO_HIC_0_IS_NOT_SUPPORTED_YET, request.HicCode));
+            }
+        }
+    }
+}
