@@ -1,0 +1,21 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace ECommunication.eDavky.Mailboxes
+{
+    /// <summary>
+    /// Filtr schranek (IMailboxFilter).
+    /// </summary>
+    [DataContract]
+    public class MailboxFilterDto
+    {
+        [DataMember]
+        public string MailboxID { get; set; }
+
+        [DataMember]
+        public string HICCode { get; set; }
+
+        [DataMember]
+        public bool IncludeEmptyMailboxes { get; set; }
+    }
+}

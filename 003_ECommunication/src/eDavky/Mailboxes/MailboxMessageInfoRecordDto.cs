@@ -1,0 +1,57 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace ECommunication.eDavky.Mailboxes
+{
+    /// <summary>
+    /// Prehledovy zaznam zpravy schranky (IMailboxMessageInfoRecord).
+    /// </summary>
+    [DataContract]
+    public class MailboxMessageInfoRecordDto
+    {
+        [DataMember]
+        public string UniqueID { get; set; }
+
+        [DataMember]
+        public DateTime Created { get; set; }
+
+        [DataMember]
+        public string Creator { get; set; }
+
+        [DataMember]
+        public string MessageID { get; set; }
+
+        [DataMember]
+        public string MailboxID { get; set; }
+
+        [DataMember]
+        public string MailboxName { get; set; }
+
+        [DataMember]
+        public string HICCode { get; set; }
+
+        [DataMember]
+        public string SubmissionID { get; set; }
+
+        [DataMember]
+        public DateTime Delivered { get; set; }
+
+        [DataMember]
+        public string Text { get; set; }
+
+        [DataMember]
+        public string Notice { get; set; }
+
+        [DataMember]
+        public bool HasAttachments { get; set; }
+
+        [DataMember]
+        public bool IsNew { get; set; }
+
+        [DataMember]
+        public bool IsRead { get; set; }
+
+        [DataMember]
+        public bool IsDeleted { get; set; }
+    }
+}
