@@ -51,6 +51,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("ACCOUNT_PREFIX_CONTRACTUAL_0", resourceCulture); }
         }
 
+        internal static string ATTACHMENT_0_EXPORTING {
+            get { return ResourceManager.GetString("ATTACHMENT_0_EXPORTING", resourceCulture); }
+        }
+
         internal static string BANK_CODE_CONTRACTUAL_0 {
             get { return ResourceManager.GetString("BANK_CODE_CONTRACTUAL_0", resourceCulture); }
         }
@@ -179,8 +183,24 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("EMAIL_ON_INVOICE_0", resourceCulture); }
         }
 
+        internal static string ERROR_LOADING_SETTINGS_WANT_CONTINUE_QUESTION {
+            get { return ResourceManager.GetString("ERROR_LOADING_SETTINGS_WANT_CONTINUE_QUESTION", resourceCulture); }
+        }
+
         internal static string EXPORT_BATCH_EXCEPTION {
             get { return ResourceManager.GetString("EXPORT_BATCH_EXCEPTION", resourceCulture); }
+        }
+
+        internal static string EXPORT_COVER_LETTER_CONTETN_FAILED {
+            get { return ResourceManager.GetString("EXPORT_COVER_LETTER_CONTETN_FAILED", resourceCulture); }
+        }
+
+        internal static string E_SENDING_BATCHES_TO_HIC_0_IS_NOT_SUPPORTED_YET {
+            get { return ResourceManager.GetString("E_SENDING_BATCHES_TO_HIC_0_IS_NOT_SUPPORTED_YET", resourceCulture); }
+        }
+
+        internal static string FDAVKA_EXPORTING_0 {
+            get { return ResourceManager.GetString("FDAVKA_EXPORTING_0", resourceCulture); }
         }
 
         internal static string FDAVKA_FK_DESCRIPTION {
@@ -197,6 +217,14 @@ namespace ECommunication.Properties {
 
         internal static string FDAVKA_PARSE_EXCEPTION {
             get { return ResourceManager.GetString("FDAVKA_PARSE_EXCEPTION", resourceCulture); }
+        }
+
+        internal static string FDAVKA_SENDING_CANCELLED_BY_USER {
+            get { return ResourceManager.GetString("FDAVKA_SENDING_CANCELLED_BY_USER", resourceCulture); }
+        }
+
+        internal static string FILE_0_ALREADY_EXISTS {
+            get { return ResourceManager.GetString("FILE_0_ALREADY_EXISTS", resourceCulture); }
         }
 
         internal static string FILTER_CONDITION_INVALID_YEAR {
@@ -267,6 +295,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("INCOMPLETE_ACCOUNT_NUMBER_PREFIX_0_ACCOUNT_1_BANKCODE_2", resourceCulture); }
         }
 
+        internal static string INFORMATION {
+            get { return ResourceManager.GetString("INFORMATION", resourceCulture); }
+        }
+
         internal static string INVALID_FOLDER_NAME_EXCEPTION {
             get { return ResourceManager.GetString("INVALID_FOLDER_NAME_EXCEPTION", resourceCulture); }
         }
@@ -299,6 +331,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("InvoiceType_None", resourceCulture); }
         }
 
+        internal static string KDAVKA_EXPORTING_0 {
+            get { return ResourceManager.GetString("KDAVKA_EXPORTING_0", resourceCulture); }
+        }
+
         internal static string KDAVKA_MUST_START_WITH_D {
             get { return ResourceManager.GetString("KDAVKA_MUST_START_WITH_D", resourceCulture); }
         }
@@ -309,6 +345,10 @@ namespace ECommunication.Properties {
 
         internal static string KDAVKA_ROW_0_MUST_START_WITH_1 {
             get { return ResourceManager.GetString("KDAVKA_ROW_0_MUST_START_WITH_1", resourceCulture); }
+        }
+
+        internal static string KDAVKA_SENDING_CANCELLED_BY_USER {
+            get { return ResourceManager.GetString("KDAVKA_SENDING_CANCELLED_BY_USER", resourceCulture); }
         }
 
         internal static string KDAVKA_TYPE_0_NOT_SUPPORTED {
@@ -339,8 +379,24 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("NO_ERROR_MESSAGE", resourceCulture); }
         }
 
+        internal static string NO_FILES_HAVE_BEEN_EXPORTED {
+            get { return ResourceManager.GetString("NO_FILES_HAVE_BEEN_EXPORTED", resourceCulture); }
+        }
+
         internal static string ORG_UNITS_WITH_SIMILAR_HCP_ORG_NUM_FOUND {
             get { return ResourceManager.GetString("ORG_UNITS_WITH_SIMILAR_HCP_ORG_NUM_FOUND", resourceCulture); }
+        }
+
+        internal static string OVERVRITE_FILES_QUESTION {
+            get { return ResourceManager.GetString("OVERVRITE_FILES_QUESTION", resourceCulture); }
+        }
+
+        internal static string OVERWRITE_FILE_QUESTION {
+            get { return ResourceManager.GetString("OVERWRITE_FILE_QUESTION", resourceCulture); }
+        }
+
+        internal static string PARSE_ERROR {
+            get { return ResourceManager.GetString("PARSE_ERROR", resourceCulture); }
         }
 
         internal static string PRODUCT_NAME_FOR_AMICUS {
@@ -363,8 +419,24 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("PRODUCT_NAME_FOR_PCDOKTOR", resourceCulture); }
         }
 
+        internal static string PRUVODKA_EXPORTING_0 {
+            get { return ResourceManager.GetString("PRUVODKA_EXPORTING_0", resourceCulture); }
+        }
+
         internal static string QUALIFIED_CERTIFICATE_PURPOSE_INFO {
             get { return ResourceManager.GetString("QUALIFIED_CERTIFICATE_PURPOSE_INFO", resourceCulture); }
+        }
+
+        internal static string QUESTION {
+            get { return ResourceManager.GetString("QUESTION", resourceCulture); }
+        }
+
+        internal static string RECORD_DELETED_BY_AIS {
+            get { return ResourceManager.GetString("RECORD_DELETED_BY_AIS", resourceCulture); }
+        }
+
+        internal static string SAVED_TO_DISK_STATE_INFO {
+            get { return ResourceManager.GetString("SAVED_TO_DISK_STATE_INFO", resourceCulture); }
         }
 
         internal static string SET_ITEM_BY_NULL_EXCEPTION_0 {
@@ -393,6 +465,34 @@ namespace ECommunication.Properties {
 
         internal static string STREET_ON_INVOICE_0 {
             get { return ResourceManager.GetString("STREET_ON_INVOICE_0", resourceCulture); }
+        }
+
+        internal static string SUBMISSION_CREATED {
+            get { return ResourceManager.GetString("SUBMISSION_CREATED", resourceCulture); }
+        }
+
+        internal static string SUBMISSION_REFUSED_WITH_ERROR_0 {
+            get { return ResourceManager.GetString("SUBMISSION_REFUSED_WITH_ERROR_0", resourceCulture); }
+        }
+
+        internal static string SUBMISSION_SENDING_CANCELLED_BY_USER {
+            get { return ResourceManager.GetString("SUBMISSION_SENDING_CANCELLED_BY_USER", resourceCulture); }
+        }
+
+        internal static string SUBMISSION_SENDING_STARTED {
+            get { return ResourceManager.GetString("SUBMISSION_SENDING_STARTED", resourceCulture); }
+        }
+
+        internal static string SUBMISSION_WAS_DELAYED_BY_USER {
+            get { return ResourceManager.GetString("SUBMISSION_WAS_DELAYED_BY_USER", resourceCulture); }
+        }
+
+        internal static string SUBMISSION_WAS_SENT_PARTIALLY_SUCCESSFULY {
+            get { return ResourceManager.GetString("SUBMISSION_WAS_SENT_PARTIALLY_SUCCESSFULY", resourceCulture); }
+        }
+
+        internal static string SUBMISSION_WAS_SENT_SUCCESSFULY {
+            get { return ResourceManager.GetString("SUBMISSION_WAS_SENT_SUCCESSFULY", resourceCulture); }
         }
 
         internal static string SubmissionState_CancelledByUser {
@@ -455,6 +555,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("TEST_CERTIFICATE_PURPOSE_INFO", resourceCulture); }
         }
 
+        internal static string THERE_ARE_FILES_TO_OVERWRITE_IN_FOLDER_0 {
+            get { return ResourceManager.GetString("THERE_ARE_FILES_TO_OVERWRITE_IN_FOLDER_0", resourceCulture); }
+        }
+
         internal static string TOTAL_SUM_IS_LESS_THAN_ZUM_MESSAGE {
             get { return ResourceManager.GetString("TOTAL_SUM_IS_LESS_THAN_ZUM_MESSAGE", resourceCulture); }
         }
@@ -465,6 +569,10 @@ namespace ECommunication.Properties {
 
         internal static string VALUE_IS_NOT_ALLOWED_FOR_THIS_ITEM {
             get { return ResourceManager.GetString("VALUE_IS_NOT_ALLOWED_FOR_THIS_ITEM", resourceCulture); }
+        }
+
+        internal static string WARNING {
+            get { return ResourceManager.GetString("WARNING", resourceCulture); }
         }
 
         internal static string ZIP_CODE_CONTRACTUAL_0 {
