@@ -69,7 +69,8 @@ namespace valvivex.eNeschopenka.Tests
             }
             if (line == null)
                 throw new InvalidOperationException("StubServer did not start: " + Server.StandardError.ReadToEnd());
-            ServerThumbprint = line.Substring(line.LastIndexOf(' ') + 1).TrimEnd(')');
+            ServerThumbprint = new X509Certificate2(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
+                ".mono", "httplistener", HttpsPort + ".cer")).Thumbprint;
         }
 
         private static void Run(string program, string arguments)

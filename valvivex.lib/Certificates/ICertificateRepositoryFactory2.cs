@@ -1,10 +1,10 @@
 namespace valvivex.lib.Certificates
 {
     /// <summary>
-    ///     Továrna místního úložiště certifikátů daného druhu (např. "SuklCertificate")
+    ///     Továrna na místní úložiště certifikátů daného druhu (např. "SuklPersonalQulifiedCertificate")
     /// </summary>
-    public interface ICertificateRepositoryFactory2 : ICertificateRepositoryFactory
+    public interface ICertificateRepositoryFactory2
     {
-        ICertificateRepository CreateLocalCertificateRepository(int dlgOwner, string kind);
+        ICertificateRepository CreateLocalCertificateRepository(int dlgOwner, string repositoryName);
     }
 }

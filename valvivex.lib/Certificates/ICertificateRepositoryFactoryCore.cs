@@ -1,11 +1,12 @@
 namespace valvivex.lib.Certificates
 {
     /// <summary>
-    ///     Jádro modulu, pro které továrna vytváří úložiště certifikátů na serveru (adresa serveru)
+    ///     Údaje modulu, podle kterých továrna najde úložiště certifikátů na serveru
     /// </summary>
     public interface ICertificateRepositoryFactoryCore
     {
         string ServerName { get; }
+
         string ServerPort { get; }
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
-using VALVIVEX.Tools.Certificates;
+using valvivex.lib.Certificates;
 
 namespace VALVIVEX.Tools.UI.Certificates
 {

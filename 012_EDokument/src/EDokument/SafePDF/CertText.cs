@@ -127,7 +127,8 @@ namespace EDokument.SafePDF
 			{
                 using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
                 {
-                    Org.BouncyCastle.Pkcs.Pkcs12Store pk12 = new Org.BouncyCastle.Pkcs.Pkcs12Store(fs, password.ToCharArray());
+                    Org.BouncyCastle.Pkcs.Pkcs12Store pk12 = new Org.BouncyCastle.Pkcs.Pkcs12StoreBuilder().Build();
+                    pk12.Load(fs, password.ToCharArray());
                     fs.Close();
                     // Takes the first alias holding a private key; if none is found,
                     // aliasForPrivateKey stays null and the lookup below decides the outcome.
@@ -364,7 +365,14 @@ namespace EDokument.SafePDF
 			}
 
 			// Test if need provider (smartcard)
-			if (akp == null)
+			// A key in no named container (Mono's software keys) cannot be reopened by name: a provider
+			// rebuilt from its CspKeyContainerInfo would hold a new random key, so the key's own provider signs.
+			RSACryptoServiceProvider ownProvider = akp == null ? certificate.InnerCertificate.PrivateKey as RSACryptoServiceProvider : null;
+			if (ownProvider != null && string.IsNullOrEmpty(ownProvider.CspKeyContainerInfo.KeyContainerName))
+			{
+				provider = ownProvider;
+			}
+			else if (akp == null)
 			{
                 RSACryptoServiceProvider csp = (RSACryptoServiceProvider)certificate.InnerCertificate.PrivateKey;
 
