@@ -288,6 +288,29 @@ namespace valvivex.eNeschopenka.Tests
         }
 
         [Fact]
+        public void J005_13_TakesOverHospitalisedCase()
+        {
+            var sender = Sender();
+            string hol = "<PozadavekData><PodaniHol><CisloRozhodnuti>E000000777</CisloRozhodnuti><Pojistenec><RodneCislo>8001010072</RodneCislo></Pojistenec>"
+                + "<PrevzetiDoPece><Datum>2026-12-11</Datum></PrevzetiDoPece><ZmenaHospitalizace><DatumOd>2026-12-12</DatumOd></ZmenaHospitalizace></PodaniHol></PozadavekData>";
+            Assert.Equal(0, sender.PrevezmiVratPripad(hol, User(), out string returnXml));
+            XmlDocument result = Xml(returnXml);
+            Assert.Equal("3", result.SelectSingleNode("Result/VALVIVEX/IdProtokolu").InnerText);
+            Assert.Equal(2, result.SelectNodes("Result/Output/RawData/*/OdpovedData/NezpracovanaPodani/PodaniHol").Count);
+        }
+
+        [Fact]
+        public void J005_14_ReadsAndConfirmsNotifications()
+        {
+            var sender = Sender();
+            Submit(sender, "8001010083");
+            Assert.Equal(0, sender.VratNotifikaceStr("<PozadavekData><RodneCislo>8001010083</RodneCislo></PozadavekData>", User(), out string list));
+            string id = Xml(list).SelectSingleNode("Result/Output/RawData/*/OdpovedData/Notifikace/NotifikaceId").InnerText;
+            Assert.Equal(0, sender.PotvrdNotifikaceStr("<PozadavekData><RodneCislo>8001010083</RodneCislo><NotifikaceId>" + id + "</NotifikaceId></PozadavekData>", User(), out string confirmed));
+            Assert.Equal("1", Xml(confirmed).SelectSingleNode("Result/Output/RawData/*/OdpovedData/PocetPotvrzenych").InnerText);
+        }
+
+        [Fact]
         public void J005_15_ManagesIcpe()
         {
             var sender = Sender();
