@@ -1,16 +1,17 @@
+using System;
 using System.Runtime.InteropServices;
 
 namespace ECommunication
 {
     /// <summary>
-    /// Udalosti tridy Starter pro COM (zdrojove rozhrani).
+    /// Source interface of Starter's events for COM sinks.
     /// </summary>
     [ComVisible(true)]
-    [Guid("8E4A2C6F-1B3D-4F5A-9C7E-0D2B4F6A8C19")]
+    [Guid("8B1E5C73-2D4A-4F96-B7E3-9C0A6D2F1E58")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface IPortalWizzardEvents
     {
         [DispId(1)]
-        void SubmissionRequestHeaderChanged(object sender, SubmissionRequestHeaderChangedEventArgs e);
+        void SubmissionRequestHeaderChanged([MarshalAs(UnmanagedType.Interface)] object sender, SubmissionRequestHeaderChangedEventArgs e);
     }
 }

@@ -7,10 +7,10 @@ using ECommunication.UI;
 namespace ECommunication
 {
     /// <summary>
-    /// COM rozhrani tridy Starter (vstup AIS do modulu).
+    /// COM interface of Starter; window handles come as Int32 from the AIS.
     /// </summary>
     [ComVisible(true)]
-    [Guid("3D9F5B17-6A2E-4C81-B0F4-8E2A6C4D1B93")]
+    [Guid("2F7C4D19-6B3E-4E85-9A1D-C5E7B0F38A62")]
     public interface IStarter
     {
         IApplicationSettings ApplicationSettings { get; }

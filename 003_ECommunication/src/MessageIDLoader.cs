@@ -1,39 +1,49 @@
 using System;
 using System.Globalization;
-using System.Xml.Linq;
+using System.IO;
+using System.Xml;
 using ECommunication.Mailboxes;
 
 namespace ECommunication
 {
     /// <summary>
-    /// Zpravy pojistoven k podanim (persistor zprav schranek) jako XML:
-    /// &lt;Messages&gt;&lt;Message SubmissionID=".." MessageID=".." .../&gt;&lt;/Messages&gt;, v poradi zadanych podani.
+    /// Nacita zpravy pojistoven k podanim (podle ID podani) a vraci je jako XML:
+    /// Submissions/Submission[@ID]/Message.
     /// </summary>
     internal static class MessageIDLoader
     {
-        internal static string LoadAsXml(string[] submissionIDs)
+        public static string LoadAsXml(string[] submissionIDs)
         {
             if (submissionIDs == null)
                 throw new ArgumentNullException("submissionIDs");
             IMailboxMessagePersistor persistor = ApplicationSettings.Instance.MailboxMessagePersistor;
             if (persistor == null)
-                throw new InvalidOperationException("Mailbox message persistor is not initialized.");
-
-            var root = new XElement("Messages");
-            foreach (string submissionID in submissionIDs)
-                foreach (IMailboxMessageInfoRecord info in persistor.LoadMessageInfos(MailboxMessageFilterObj.GetFilterOnSubmissionID(submissionID), null))
-                    root.Add(new XElement("Message",
-                        new XAttribute("SubmissionID", submissionID),
-                        new XAttribute("MessageID", info.MessageID ?? string.Empty),
-                        new XAttribute("UniqueID", info.UniqueID ?? string.Empty),
-                        new XAttribute("HICCode", info.HICCode ?? string.Empty),
-                        new XAttribute("MailboxID", info.MailboxID ?? string.Empty),
-                        new XAttribute("Delivered", info.Delivered.ToString("s", CultureInfo.InvariantCulture)),
-                        new XAttribute("IsNew", info.IsNew),
-                        new XAttribute("IsRead", info.IsRead),
-                        new XAttribute("HasAttachments", info.HasAttachments),
-                        info.Text ?? string.Empty));
-            return root.ToString();
+                throw new InvalidOperationException("No Persistor specified.");
+            StringWriter sw = new StringWriter(CultureInfo.InvariantCulture);
+            using (XmlWriter w = XmlWriter.Create(sw, new XmlWriterSettings { OmitXmlDeclaration = true }))
+            {
+                w.WriteStartElement("Submissions");
+                foreach (string id in submissionIDs)
+                {
+                    w.WriteStartElement("Submission");
+                    w.WriteAttributeString("ID", id);
+                    IMailboxMessageInfoRecord[] messages = persistor.LoadMessageInfos(MailboxMessageFilterObj.GetFilterOnSubmissionID(id), null);
+                    foreach (IMailboxMessageInfoRecord m in messages ?? new IMailboxMessageInfoRecord[0])
+                    {
+                        w.WriteStartElement("Message");
+                        w.WriteAttributeString("UniqueID", m.UniqueID);
+                        w.WriteAttributeString("MessageID", m.MessageID);
+                        w.WriteAttributeString("MailboxID", m.MailboxID);
+                        w.WriteAttributeString("HICCode", m.HICCode);
+                        w.WriteAttributeString("Delivered", XmlConvert.ToString(m.Delivered, XmlDateTimeSerializationMode.Unspecified));
+                        w.WriteString(m.Text);
+                        w.WriteEndElement();
+                    }
+                    w.WriteEndElement();
+                }
+                w.WriteEndElement();
+            }
+            return sw.ToString();
         }
     }
 }
