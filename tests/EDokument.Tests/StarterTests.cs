@@ -244,7 +244,7 @@ namespace EDokument.Tests
                     var document = (O2S.Components.PDFView4NET.PDFDocument)typeof(PDFView.PDFViewControl)
                         .GetField("pdfDocument", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
                     pages = document.PageCount;
-                    return true;
+                    return pages > 0;   // the window loads the file once shown
                 });
                 Assert.True(shown);
                 Assert.Equal(2, pages);
@@ -301,6 +301,7 @@ namespace EDokument.Tests
                     if (view == null) return true;
                     var page = typeof(PDFView.PDFViewControl).GetField("pdfPageView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
                     var pageView = (O2S.Components.PDFView4NET.PDFPageView)page.GetValue(view);
+                    if (pageView.Document.PageCount == 0) return false;   // the window loads the file once shown
                     view.MyKeyDown(view, new KeyEventArgs(Keys.Control | Keys.End));
                     seen.Add("page " + pageView.PageNumber);
                     view.ViewDefault = PDFView.PDFViewControl.DefaultView.Custom;
