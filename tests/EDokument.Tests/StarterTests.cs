@@ -422,5 +422,25 @@ namespace EDokument.Tests
                 Assert.Contains(file, files);
             }
         }
+        [Fact]
+        public void J012_13_DeleteUserPreferences()
+        {
+            string pdf = Path.Combine(host.Dir, "predvolby.pdf");
+            Host.WritePdf(pdf);
+            DateTime before = DateTime.Now.AddSeconds(-2);
+            using (EDokument.Starter starter = Host.Module())
+            {
+                Host.Answer(() => starter.PDFView(0, pdf, "Zpráva", ""));
+                // Mono keeps the module's isolated storage (the preferences) under ~/.config/.isolated-storage
+                string store = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".isolated-storage");
+                string saved = Directory.GetFiles(store, "UserPreferencesEDokument.xml", SearchOption.AllDirectories)
+                    .FirstOrDefault(f => File.GetLastWriteTime(f) >= before);
+                Assert.NotNull(saved);
+                Assert.Contains("Bounds", File.ReadAllText(saved));
+
+                starter.DeleteUserPreferences();
+                Assert.False(File.Exists(saved));
+            }
+        }
     }
 }
