@@ -442,5 +442,24 @@ namespace EDokument.Tests
                 Assert.False(File.Exists(saved));
             }
         }
+        [Fact]
+        public void J012_14_DentistBlobIsReadAsQuotedPrintableHtml()
+        {
+            dynamic creator = Activator.CreateInstance(Type.GetType("EDokument.PdfCreator, EDokument", true));
+            string report = Path.Combine(host.Dir, "zubar.pdf");
+            creator.BlobType = 1;
+            creator.Append("Content-Type: text/html; charset=\"utf-8\"\nContent-Transfer-Encoding: quoted-printable\n\n"
+                + "<html><body><span id=3D\"datum\">13. 12. 2026</span>\n<span id=3D\"lekar\">MUDr. Zub</span>\n"
+                + "<span id=3D\"general\"><b>Ext=C3=BAn</b> 36<br><ul><li>kontrola</li></ul></span></body></html>\n");
+            creator.Execute(report);
+
+            using (var document = UglyToad.PdfPig.PdfDocument.Open(report))
+            {
+                string text = document.GetPage(1).Text;
+                Assert.Contains("13.12.2026 00:00  MUDr. Zub", text);
+                Assert.Contains("Extún 36", text);
+                Assert.Contains("kontrola", text);
+            }
+        }
     }
 }
