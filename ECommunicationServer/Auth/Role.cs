@@ -1,0 +1,8 @@
+namespace ECommunicationServer.Auth
+{
+	public enum Role
+	{
+		User,
+		Admin
+	}
+}

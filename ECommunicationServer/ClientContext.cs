@@ -1,0 +1,277 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Xml;
+using System.Xml.Serialization;
+using ECommunicationServer.Auth;
+using ECommunicationServer.Cache;
+using ECommunicationServer.Configuration;
+using ECommunicationServer.Persistence;
+using ECommunicationServer.Services.InfoRegPojKeKapitaciWebReference;
+using ECommunicationServer.Services.OvereniPoskytnutePeceWebReference;
+using ECommunicationServer.Services.RegistracePojistenceWebReference;
+using ECommunicationServer.Services.StavPojisteniWebReference;
+using ECommunicationServer.Services.StavSmlouvyWebReference;
+using ECommunicationServer.Services.WebReferences;
+using ECommunicationServer.Tasks;
+
+namespace ECommunicationServer
+{
+	/// <summary>
+	/// Klient služeb B2B eKontroly: pošle dotaz SOAP na adresu služby podle ServerSettings (s certifikátem klienta)
+	/// a odpověď uloží do cache v LocalPersistor, je-li nastaven; platnou odpověď z cache vrací bez volání služby.
+	/// </summary>
+	public class ClientContext
+	{
+		private const string SoapNs = "http://schemas.xmlsoap.org/soap/envelope/";
+
+		/// <summary>Úložiště cache všech kontextů procesu (klient eKontroly i server 001).</summary>
+		public static IEKontrolPersistor LocalPersistor { get; set; }
+
+		public ClientContext(ClientCommunicationSettings communicationSettings)
+		{
+			CommunicationSettings = communicationSettings ?? new ClientCommunicationSettings();
+			Computer = Environment.MachineName;
+		}
+
+		public ClientCommunicationSettings CommunicationSettings { get; private set; }
+		public bool UsesTestUrls { get; set; }
+		public string Employee { get; set; }
+		public string User { get; set; }
+		public string Computer { get; set; }
+
+		public stavPojisteniB2BOdpoved Process_stavPojisteniB2B(stavPojisteniB2B request, ServerSettings settings, bool bypassCacheSearch)
+		{
+			return Process<stavPojisteniB2B, stavPojisteniB2BOdpoved>(RecordType.B2BStavPojisteni, "stavPojisteniB2B", request.cisloPojistence, request.kDatu, request, settings, bypassCacheSearch);
+		}
+
+		public stavSmlouvyICPICPPB2BOdpoved Process_stavSmlouvyICPICPPB2B(stavSmlouvyICPICPPB2BZadost request, ServerSettings settings, bool bypassCacheSearch)
+		{
+			return Process<stavSmlouvyICPICPPB2BZadost, stavSmlouvyICPICPPB2BOdpoved>(RecordType.B2BStavSmlouvy, "stavSmlouvyICPICPPB2B", request.ICP_ICPP.ToString(), request.kDatu, request, settings, bypassCacheSearch);
+		}
+
+		public kapitacniRegistraceResponse Process_InfoRegPojKeKapitaciB2B(kapitacniRegistrace request, ServerSettings settings, bool bypassCacheSearch)
+		{
+			return Process<kapitacniRegistrace, kapitacniRegistraceResponse>(RecordType.B2BPojKeKapitaciRegistrace, "infoRegPojKeKapitaciB2B", request.cisloPojistence, request.kDatu, request, settings, bypassCacheSearch);
+		}
+
+		public registracePojistenceResponse Process_RegistracePojistencePZSB2B(registracePojistenceTyp request, ServerSettings settings, bool bypassCacheSearch)
+		{
+			string key = request.cisloPojistence + "|" + String.Join(",", (request.seznamOdbornosti ?? new registracePojistenceTypKodOdbornosti[0]).Select(o => o.ToString()));
+			return Process<registracePojistenceTyp, registracePojistenceResponse>(RecordType.B2BRegistracePojistence, "registracePojistencePZSB2B", key, request.kDatu, request, settings, bypassCacheSearch);
+		}
+
+		public overeniPoskytnutePeceOdpovedTyp Process_OvereniPoskytnutePeceB2B(overeniPoskytnutePeceTyp request, ServerSettings settings, bool bypassCacheSearch)
+		{
+			// Každé ověření má vlastní idZpravy, z cache se neodpovídá; odpověď se jen uloží.
+			string key = request.teloPozadavku == null ? null : request.teloPozadavku.cisloPojistence;
+			return Process<overeniPoskytnutePeceTyp, overeniPoskytnutePeceOdpovedTyp>(RecordType.B2BOvereniPoskytnutePece, "overeniPoskytnutePeceB2B", key, DateTime.Today, request, settings, true);
+		}
+
+		/// <summary>Vykoná úlohy postupně; chyba jedné úlohy zůstane v její Error.</summary>
+		public void ExecuteTasks(B2BTask[] tasks)
+		{
+			foreach (B2BTask task in tasks)
+			{
+				try
+				{
+					task.Execute(this);
+				}
+				catch (Exception exc)
+				{
+					task.Error = exc;
+				}
+			}
+		}
+
+		/// <summary>Ověří spojení se serverem služeb; "Test OK", odpoví-li.</summary>
+		public string Test()
+		{
+			ServerSettings settings = LoadServerSettings();
+			HttpWebRequest req = CreateRequest(settings, settings.GetServiceUrl("stavPojisteniB2B", UsesTestUrls));
+			req.Method = "GET";
+			try
+			{
+				using (req.GetResponse()) { }
+			}
+			catch (WebException exc)
+			{
+				if (exc.Response == null)
+				{
+					throw;
+				}
+				exc.Response.Close();
+			}
+			return "Test OK";
+		}
+
+		public ServerSettings LoadServerSettings()
+		{
+			if (CommunicationSettings.UseGateway)
+			{
+				throw new NotSupportedException("Gateway communication is provided by the ECommunicationServerService host.");
+			}
+			return CommunicationSettings.LocalServerSettings ?? (CommunicationSettings.LocalServerSettings = new ServerSettings());
+		}
+
+		public void SaveServerSettings(ServerSettings settings)
+		{
+			if (CommunicationSettings.UseGateway)
+			{
+				throw new NotSupportedException("Gateway communication is provided by the ECommunicationServerService host.");
+			}
+			CommunicationSettings.LocalServerSettings = settings;
+		}
+
+		/// <summary>Přímo připojený klient spravuje své nastavení sám.</summary>
+		public bool HasAuthorization(Role role)
+		{
+			return !CommunicationSettings.UseGateway;
+		}
+
+		public bool GetServerUsesTestUrls()
+		{
+			return UsesTestUrls;
+		}
+
+		public CacheInfoRecord[] LoadCacheHistory(CacheFilter filter)
+		{
+			return LocalPersistor == null ? new CacheInfoRecord[0] : LocalPersistor.LoadCacheInfoRecords(filter);
+		}
+
+		public CacheRecord[] LoadCacheRecords(CacheFilter filter)
+		{
+			return LocalPersistor == null ? new CacheRecord[0] : LocalPersistor.LoadCacheRecords(filter);
+		}
+
+		private TResp Process<TReq, TResp>(RecordType type, string service, string key, DateTime? datum, TReq request, ServerSettings settings, bool bypassCacheSearch)
+			where TReq : class where TResp : class, new()
+		{
+			if (request == null)
+			{
+				throw new ArgumentNullException("request");
+			}
+			settings = settings ?? LoadServerSettings();
+			IEKontrolPersistor persistor = LocalPersistor;
+			if (persistor != null && !bypassCacheSearch && !String.IsNullOrEmpty(key))
+			{
+				CacheRecord cached = persistor.LoadCacheRecords(new CacheFilter { Type = type, Key = key, ValidityDate = datum, MinCreated = settings.GetCacheMinCreated(DateTime.Now) })
+					.OrderByDescending(r => r.Created).FirstOrDefault();
+				if (cached != null)
+				{
+					return ResponseSerializer.DeserializeResponse<TResp>(cached.Data);
+				}
+			}
+
+			TResp response = Call<TReq, TResp>(settings, service, request);
+
+			if (persistor != null && !String.IsNullOrEmpty(key))
+			{
+				persistor.SaveCacheRecord(new CacheRecord
+				{
+					Type = type, Key = key, ValidityDate = datum, Created = DateTime.Now, Data = ResponseSerializer.SerializeResponse(response),
+					Employee = Employee, User = User, Computer = Computer, GwUser = null
+				});
+			}
+			return response;
+		}
+
+		private HttpWebRequest CreateRequest(ServerSettings settings, string url)
+		{
+			if (settings.SecurityProtocol != SecurityProtocolType.SystemDefault)
+			{
+				ServicePointManager.SecurityProtocol = settings.SecurityProtocol;
+			}
+			HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
+			req.Timeout = settings.B2BServicesTimeout * 1000;
+			if (settings.AuthenticationCertificateInfo != null)
+			{
+				var cert = settings.AuthenticationCertificateInfo.FindCertificate();
+				if (cert != null)
+				{
+					req.ClientCertificates.Add(cert);
+				}
+			}
+			return req;
+		}
+
+		private TResp Call<TReq, TResp>(ServerSettings settings, string service, TReq request) where TResp : class, new()
+		{
+			string url = settings.GetServiceUrl(service, UsesTestUrls);
+			Trace.WriteLine(String.Format("ClientContext|{0}|{1}", service, url));
+
+			StringBuilder sb = new StringBuilder();
+			using (XmlWriter w = XmlWriter.Create(sb, new XmlWriterSettings { OmitXmlDeclaration = true }))
+			{
+				w.WriteStartElement("soap", "Envelope", SoapNs);
+				w.WriteStartElement("soap", "Body", SoapNs);
+				new XmlSerializer(typeof(TReq)).Serialize(w, request);
+				w.WriteEndElement();
+				w.WriteEndElement();
+			}
+			byte[] body = Encoding.UTF8.GetBytes(sb.ToString());
+
+			HttpWebRequest req = CreateRequest(settings, url);
+			req.Method = "POST";
+			req.ContentType = "text/xml; charset=utf-8";
+			req.Headers.Add("SOAPAction", "\"" + service + "\"");
+			using (Stream s = req.GetRequestStream())
+			{
+				s.Write(body, 0, body.Length);
+			}
+
+			string contentType, text;
+			try
+			{
+				using (HttpWebResponse resp = (HttpWebResponse)req.GetResponse())
+				using (StreamReader rd = new StreamReader(resp.GetResponseStream(), Encoding.UTF8))
+				{
+					contentType = resp.ContentType ?? "";
+					text = rd.ReadToEnd();
+				}
+			}
+			catch (WebException exc) when (exc.Response != null)
+			{
+				using (StreamReader rd = new StreamReader(exc.Response.GetResponseStream(), Encoding.UTF8))
+				{
+					contentType = exc.Response.ContentType ?? "";
+					text = rd.ReadToEnd();
+				}
+				if (!contentType.Contains("xml"))
+				{
+					if (contentType.Contains("html"))
+					{
+						throw new HtmlResponseException(exc.Message, text);
+					}
+					throw;
+				}
+			}
+			if (contentType.Contains("html"))
+			{
+				throw new HtmlResponseException("The service answered with an HTML page.", text);
+			}
+
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml(text);
+			XmlNamespaceManager nsm = new XmlNamespaceManager(doc.NameTable);
+			nsm.AddNamespace("soap", SoapNs);
+			XmlElement first = doc.SelectSingleNode("/soap:Envelope/soap:Body/*", nsm) as XmlElement;
+			if (first == null)
+			{
+				throw new InvalidDataException("The SOAP answer has an empty body.");
+			}
+			if (first.LocalName == "Fault" && first.NamespaceURI == SoapNs)
+			{
+				XmlNode fs = first.SelectSingleNode("faultstring");
+				throw new WebException(fs != null ? fs.InnerText : first.InnerText);
+			}
+			using (XmlReader r = new XmlNodeReader(first))
+			{
+				return (TResp)new XmlSerializer(typeof(TResp)).Deserialize(r);
+			}
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace ECommunicationServer.Configuration
+{
+	public enum TimeUnits
+	{
+		Minutes,
+		Hours,
+		Days,
+		Years
+	}
+}
