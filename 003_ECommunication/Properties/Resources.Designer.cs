@@ -9,7 +9,7 @@ namespace ECommunication.Properties {
     using System.Globalization;
     using System.Resources;
 
-    internal class Resources {
+    internal partial class Resources {
 
         private static ResourceManager resourceMan;
 

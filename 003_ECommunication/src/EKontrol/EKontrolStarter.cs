@@ -604,10 +604,10 @@ namespace ECommunication.EKontrol
                 OvereniPoskytnutePeceB2BClientTask task = new OvereniPoskytnutePeceB2BClientTask(
                     cisloPojistence: op.cpoj,
                     kodyPece: kody,
-                    hcp: null,
-                    druhPece: null,
-                    cisloLPZ: op.icz,
-                    duvodOvereni: op.pozadavek_overeniposkytnutepece_duvod
+                    kvadrant: null,
+                    zub: null,
+                    idSubjektu: op.icz,
+                    duvodVolani: op.pozadavek_overeniposkytnutepece_duvod
                     );
 
                 allTasks.Add(task);

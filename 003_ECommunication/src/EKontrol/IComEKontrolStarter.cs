@@ -1,6 +1,6 @@
 using System;
 using VALVIVEX.Tools;
-using VALVIVEX.Tools.ComTypes;
+using System.Runtime.InteropServices.ComTypes;
 using System.Runtime.InteropServices;
 using ECommunication.Configuration;
 

@@ -26,6 +26,22 @@ namespace VALVIVEX.Tools.UI.Common
 		}
 
 		/// <summary>
+		/// Chyba ukazana nad timto formularem.
+		/// </summary>
+		public void ShowError(Exception exception)
+		{
+			ShowError(this, exception);
+		}
+
+		/// <summary>
+		/// Text chyby ukazany nad timto formularem.
+		/// </summary>
+		public void ShowError(string message)
+		{
+			MessageBox.Show(this, message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+		}
+
+		/// <summary>
 		/// Uzivatelska chyba (UserException) se ukaze jako upozorneni s jejim textem; ostatni
 		/// predava resolveru kritickych chyb, a neni-li, ukaze se jako chyba s texty vnitrnich vyjimek.
 		/// </summary>

@@ -85,7 +85,7 @@ namespace ECommunication.EKontrol.ClientTasks
                 // Item1 is the enum member this check treats as a successful request status; a
                 // response with any other status counts as unsuccessful even if it carries data.
                 return B2BData != null &&
-                       B2BData.stavVyrizeniPozadavku == ECommunicationServer.Services.InfoRegPojKeKapitaciWebReference.StavVyrizeniPozadavkuTyp.Item1 &&
+                       B2BData.stavVyrizeniPozadavku == ECommunicationServer.Services.InfoRegPojKeKapitaciWebReference.StavVyrizeniPozadavkuTyp.OK &&
                        B2BData.kapitace != null;
             }
         }

@@ -1,5 +1,5 @@
 using VALVIVEX.Tools;
-using VALVIVEX.Tools.ComTypes;
+using System.Runtime.InteropServices.ComTypes;
 using ECommunication.EKontrol;
 using ECommunicationServer.Persistence;
 using System.Runtime.InteropServices;

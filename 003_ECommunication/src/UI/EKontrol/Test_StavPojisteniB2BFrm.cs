@@ -144,7 +144,7 @@ namespace ECommunication.UI.EKontrol
 
         private void InitializeComponent()
         {
-            this.pnlContent = new ECommunication.UI.EKontrol.RoundCornerPanel();
+            this.pnlContent = new RoundCornerPanel();
             this.btnCancel = new System.Windows.Forms.Button();
             this.btnSend = new System.Windows.Forms.Button();
             this.dtpKDatu = new System.Windows.Forms.DateTimePicker();

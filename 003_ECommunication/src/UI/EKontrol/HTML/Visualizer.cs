@@ -6,6 +6,7 @@ namespace ECommunication.UI.EKontrol.HTML
   using System.Windows.Forms;
   using System.IO;
   using System.Reflection;
+  using System.Web;
   using VALVIVEX.Tools;
   using ECommunication.EKontrol;
   using ECommunication.EKontrol.AIS;

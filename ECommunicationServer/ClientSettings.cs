@@ -1,6 +1,8 @@
 using System;
 
-namespace ECommunicationServer.Configuration
+using ECommunicationServer.Configuration;
+
+namespace ECommunicationServer
 {
 	/// <summary>
 	/// Nastavení klienta eKontroly (AIS je předává jako XML).

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace ECommunicationServer.Auth
+namespace ECommunicationServer
 {
 	/// <summary>
 	/// Volání serveru z dialogu: přímé spojení se službami B2B se prokazuje certifikátem klienta, o přihlašovací údaje se tedy nežádá.
