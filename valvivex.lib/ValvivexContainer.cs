@@ -6,7 +6,7 @@ namespace valvivex.lib
     /// <summary>
     ///     Kontejner sluzeb: vyda implementaci rozhrani z nactenych sestav
     /// </summary>
-    public class ValvivexContainer
+    public class ValvivexContainer : IValvivexContainer
     {
         /// <summary>
         ///     Vytvori instanci prvni verejne tridy nactenych sestav, ktera implementuje <typeparamref name="T" />

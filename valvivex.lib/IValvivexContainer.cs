@@ -1,0 +1,10 @@
+namespace valvivex.lib
+{
+	/// <summary>
+	///     Kontejner sluzeb: vyda implementaci rozhrani
+	/// </summary>
+	public interface IValvivexContainer
+	{
+		T Resolve<T>();
+	}
+}

@@ -1,0 +1,7 @@
+namespace valvivex.lib.cgmserver
+{
+	public interface ICgmserverInvokerFactory
+	{
+		ICgmserverInvoker CreateCgmserverInvoker(int hwnd, ICgmserverInvokerCore2 core);
+	}
+}
