@@ -227,6 +227,12 @@ namespace AisHost
                 doc.Load(arg);
                 return type == typeof(XmlDocument) ? doc : (object)doc.DocumentElement;
             }
+            if (type.IsClass && type != typeof(string) && File.Exists(arg))
+            {
+                // one of the module's own classes (InitData, ClientSettings, operaceType, CacheFilter) from its XML
+                using (var reader = XmlReader.Create(arg))
+                    return new System.Xml.Serialization.XmlSerializer(type).Deserialize(reader);
+            }
             type = Nullable.GetUnderlyingType(type) ?? type;
             return type.IsEnum ? Enum.Parse(type, arg, true) : Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
         }
@@ -262,6 +268,15 @@ namespace AisHost
             }
             if (value is DOMDocument60Class document) return document.xml;
             if (value is XmlNode node) return node.OuterXml;
+            if (value != null && (value.GetType().IsDefined(typeof(System.Xml.Serialization.XmlTypeAttribute), false)
+                                  || value.GetType().IsDefined(typeof(System.Xml.Serialization.XmlRootAttribute), false)
+                                  || value is System.Xml.Serialization.IXmlSerializable))
+            {
+                // an answer of the module's own classes, shown as XML
+                var text = new StringWriter();
+                new System.Xml.Serialization.XmlSerializer(value.GetType()).Serialize(text, value);
+                return text.ToString();
+            }
             if (value is Array array && !(value is byte[]))
                 return string.Join(Environment.NewLine, array.Cast<object>().Select(Show));
             return value == null ? "(null)" : Convert.ToString(value, CultureInfo.InvariantCulture);
