@@ -92,10 +92,6 @@ namespace ECommunication.Properties {
             get { return EKontrolResourceManager.GetString("EKR_LITE_STAV_SML", resourceCulture); }
         }
 
-        internal static string ERROR {
-            get { return EKontrolResourceManager.GetString("ERROR", resourceCulture); }
-        }
-
         internal static string ERROR_COMMUNICATING_WITH_PORTAL_B2B_ {
             get { return EKontrolResourceManager.GetString("ERROR_COMMUNICATING_WITH_PORTAL_B2B_", resourceCulture); }
         }
@@ -126,10 +122,6 @@ namespace ECommunication.Properties {
 
         internal static string HOURS {
             get { return EKontrolResourceManager.GetString("HOURS", resourceCulture); }
-        }
-
-        internal static string INFORMATION {
-            get { return EKontrolResourceManager.GetString("INFORMATION", resourceCulture); }
         }
 
         internal static string INSURANCE_STATE_ {
@@ -240,14 +232,6 @@ namespace ECommunication.Properties {
             get { return EKontrolResourceManager.GetString("UNKNOWN_RECORD_TYPE", resourceCulture); }
         }
 
-        internal static string WARNING {
-            get { return EKontrolResourceManager.GetString("WARNING", resourceCulture); }
-        }
-
-        internal static string WIZARD_FOOTER_TEXT {
-            get { return EKontrolResourceManager.GetString("WIZARD_FOOTER_TEXT", resourceCulture); }
-        }
-
         internal static string WORKPLACE_ {
             get { return EKontrolResourceManager.GetString("WORKPLACE_", resourceCulture); }
         }
@@ -262,32 +246,6 @@ namespace ECommunication.Properties {
 
         internal static string YOU_USE_TRIAL_VERSION_VALID_TO_0 {
             get { return EKontrolResourceManager.GetString("YOU_USE_TRIAL_VERSION_VALID_TO_0", resourceCulture); }
-        }
-
-        /// <summary>Křížek zavření okna (bílý na průhledném).</summary>
-        internal static Bitmap close {
-            get {
-                Bitmap bmp = new Bitmap(40, 40);
-                using (Graphics g = Graphics.FromImage(bmp))
-                using (Pen pen = new Pen(Color.White, 3)) {
-                    g.SmoothingMode = SmoothingMode.AntiAlias;
-                    g.DrawLine(pen, 12, 12, 28, 28);
-                    g.DrawLine(pen, 28, 12, 12, 28);
-                }
-                return bmp;
-            }
-        }
-
-        /// <summary>Barevný přechod hlavičky okna.</summary>
-        internal static Bitmap HeaderColor {
-            get {
-                Bitmap bmp = new Bitmap(1, 70);
-                using (Graphics g = Graphics.FromImage(bmp))
-                using (LinearGradientBrush br = new LinearGradientBrush(new Rectangle(0, 0, 1, 70), Color.FromArgb(7, 124, 192), Color.FromArgb(3, 84, 150), LinearGradientMode.Vertical)) {
-                    g.FillRectangle(br, 0, 0, 1, 70);
-                }
-                return bmp;
-            }
         }
 
         /// <summary>Logo eKontroly v hlavičce.</summary>

@@ -1,24 +1,21 @@
-using System.ComponentModel;
+using System.Windows.Forms;
 
 namespace VALVIVEX.Tools.UI.Common
 {
 	/// <summary>
-	/// Komponenta pro návrhář, přes kterou se ovládací prvky vážou na jeden objekt (InternalObject).
+	/// Zdroj vazeb nad jednim objektem; ovladace se vazou na jmena jeho vlastnosti.
 	/// </summary>
-	public class BindableComponent<T> : Component where T : class
+	public class BindableComponent<T> : BindingSource where T : class, new()
 	{
-		private T _internalObject;
+		public BindableComponent()
+		{
+			DataSource = new T();
+		}
 
 		public T InternalObject
 		{
-			get { return _internalObject; }
-			set
-			{
-				_internalObject = value;
-				InternalObjectChanged?.Invoke(this, System.EventArgs.Empty);
-			}
+			get { return DataSource as T; }
+			set { DataSource = value ?? new T(); }
 		}
-
-		public event System.EventHandler InternalObjectChanged;
 	}
 }

@@ -1,18 +1,13 @@
 namespace VALVIVEX.Tools.UI.Common
 {
 	/// <summary>
-	/// Výsledek WM_NCHITTEST: část okna pod bodem.
+	/// Hodnoty WM_NCHITTEST.
 	/// </summary>
 	public enum FormHitTest
 	{
-		HTERROR = -2,
-		HTTRANSPARENT = -1,
 		HTNOWHERE = 0,
 		HTCLIENT = 1,
 		HTCAPTION = 2,
-		HTSYSMENU = 3,
-		HTMINBUTTON = 8,
-		HTMAXBUTTON = 9,
 		HTLEFT = 10,
 		HTRIGHT = 11,
 		HTTOP = 12,
@@ -21,7 +16,8 @@ namespace VALVIVEX.Tools.UI.Common
 		HTBOTTOM = 15,
 		HTBOTTOMLEFT = 16,
 		HTBOTTOMRIGHT = 17,
-		HTBORDER = 18,
-		HTCLOSE = 20
+		HTOBJECT = 19,
+		HTCLOSE = 20,
+		HTHELP = 21
 	}
 }

@@ -1,23 +1,23 @@
-using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace VALVIVEX.Tools.UI.Common
 {
 	/// <summary>
-	/// Myš v neklientské části okna: tlačítko, bod na obrazovce a část okna pod ním.
+	/// Udalost mysi nad neklientskou casti okna; HitTest rika nad kterou.
 	/// </summary>
-	public class NcMouseEventArgs : HandledEventArgs
+	public class NcMouseEventArgs : MouseEventArgs
 	{
-		public NcMouseEventArgs(MouseButtons button, Point location, FormHitTest hitTest)
+		public NcMouseEventArgs(FormHitTest hitTest, MouseButtons button, int clicks, int x, int y, int delta)
+			: base(button, clicks, x, y, delta)
 		{
-			Button = button;
-			Location = location;
 			HitTest = hitTest;
 		}
 
-		public MouseButtons Button { get; private set; }
-		public Point Location { get; private set; }
 		public FormHitTest HitTest { get; private set; }
+
+		/// <summary>
+		/// Udalost byla obslouzena; vychozi zpracovani zpravy se neprovede.
+		/// </summary>
+		public bool Handled { get; set; }
 	}
 }
