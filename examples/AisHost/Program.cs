@@ -141,6 +141,10 @@ namespace AisHost
                 if (target == null) return Usage(call.Method + ": the previous call returned nothing");
                 int rc = Invoke(target, call.Method, call.Args, out last);
                 if (rc != 0) return rc;
+                // the host hands its notification bubbles to an object it gets (e.g. eKontrol's starter)
+                PropertyInfo display = last?.GetType().GetProperty("NotificationDisplay");
+                if (display != null && display.CanWrite && display.PropertyType.IsAssignableFrom(typeof(NotificationDisplay)) && display.GetValue(last) == null)
+                    display.SetValue(last, new NotificationDisplay());
             }
             return 0;
         }

@@ -151,6 +151,21 @@ namespace valvivex.etransaction.Tests
         }
 
         [Fact]
+        public void J003_32_ResultsAsBubbles()
+        {
+            EKontrolStarter ekontrol = EKontrol(false);
+            var display = new HostServices.NotificationDisplay(null);
+            ekontrol.NotificationDisplay = display;
+            var task = new ECommunication.EKontrol.ClientTasks.stavPojisteniB2BClientTask(Insured, KDatu) { CeleJmenoPojistence = "Jan Novák", AISData = new stavPojisteniAIS { kodPojistovny = "205" } };
+            ekontrol.Invoke(new ECommunication.EKontrol.ClientTasks.B2BClientTask[] { task });
+            ekontrol.ShowBubble(new ECommunication.EKontrol.ClientTasks.B2BClientTask[] { task });
+            string html = Assert.Single(display.Shown);
+            Assert.Contains(Insured, html);
+            Assert.Contains("eK_a.png", html);   // a difference in the insurer is an error
+            Assert.Throws<ArgumentNullException>(() => ekontrol.ShowCommonMessageBubble("x", null, null, null, MessageIcon.Success));
+        }
+
+        [Fact]
         public void Lite_RefusesCapitationAndContract()
         {
             EKontrolStarter ekontrol = EKontrol(true);
