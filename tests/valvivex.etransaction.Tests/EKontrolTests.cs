@@ -83,6 +83,9 @@ namespace valvivex.etransaction.Tests
             object module = Module();
             Assert.IsType<valvivex.eneschopenka.EpnStarter>(CreateObject(module, "valvivex.eneschopenka.epnstarter"));
             Assert.IsType<EKontrolStarter>(CreateObject(module, "ECommunication.EKontrol.EKontrolStarter"));
+            // eMessage (stand-in, version above 1.0.0.58) gets the module's InitializeDoc
+            var sms = Assert.IsType<EMessage.Sms.Starter>(CreateObject(module, "emessage.sms.starter"));
+            Assert.Equal("127.0.0.1:18080", sms.Server);
             Assert.Null(CreateObject(module, "no.such.starter"));
         }
 
