@@ -7,8 +7,6 @@ using Npgsql;
 using NpgsqlTypes;
 
 using Zalnerix.Collections;
-using Zalnerix.ISec.PersistenceLayer;
-using Zalnerix.ISec;
 using Zalnerix;
 using DbObjects;
 

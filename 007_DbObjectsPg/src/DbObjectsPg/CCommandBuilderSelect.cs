@@ -6,7 +6,6 @@ using Npgsql;
 using NpgsqlTypes;
 
 using Zalnerix.Data;
-using Zalnerix.DataSchemaLib.Persistor.Ado;
 using Type = System.Type;
 
 namespace DbObjectsPg

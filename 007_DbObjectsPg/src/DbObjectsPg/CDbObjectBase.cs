@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Reflection;
 
 using Zalnerix.Data;
-using Zalnerix.Tools;
 
 using DbObjects;
 

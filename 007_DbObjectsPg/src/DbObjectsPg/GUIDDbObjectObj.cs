@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using DbObjects.Properties;
 using System.ComponentModel;
 
 

@@ -1,0 +1,11 @@
+namespace DbObjects
+{
+	public enum DbJoinType
+	{
+		Inner,
+		Left,
+		Right,
+		FullOuter,
+		InnerJoin = Inner
+	}
+}

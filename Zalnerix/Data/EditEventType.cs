@@ -1,0 +1,9 @@
+namespace Zalnerix.Data
+{
+	public enum EditEventType
+	{
+		Begin,
+		End,
+		Cancel
+	}
+}
