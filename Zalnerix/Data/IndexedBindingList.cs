@@ -14,6 +14,11 @@ namespace Zalnerix.Data
 		private bool initializing;
 
 		/// <summary>
+		/// The property that the list is sorted by when no other order is given.
+		/// </summary>
+		public string DefaultSort { get; set; }
+
+		/// <summary>
 		/// False between <see cref="BeginInit"/> and <see cref="EndInit"/>, while no list change is raised.
 		/// </summary>
 		public bool IsInitialized

@@ -1,6 +1,7 @@
 using Zalnerix.Data;
 using DbObjects;
 using DbObjectsPg;
+using ECommunication;
 using ECommunication.BookOfSubmissions;
 using System;
 using System.ComponentModel;
@@ -131,6 +132,12 @@ namespace Sollaza.EDavkyPersistence.BookOfSubmissions
 		{
 			get { return this["UserDescription"].ToString(); }
 		}
+
+		/// <summary>
+		/// The book here keeps no attachments: none unless a loader sets them.
+		/// </summary>
+		[DbColumn(false)]
+		public int AttachmentsCount { get; set; }
 
 		[DbColumn(false)]
 		DateTime IBookOfSubmissionsRecordInfo.PeriodFrom

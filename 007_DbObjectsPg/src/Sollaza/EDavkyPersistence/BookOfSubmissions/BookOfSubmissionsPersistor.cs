@@ -7,9 +7,8 @@ using System.Data;
 using System.Globalization;   // InvariantCulture
 using Npgsql;
 using DbObjectsPg;
+using ECommunication;
 using ECommunication.BookOfSubmissions;
-using ECommunication.BookOfSubmissions.Documents;
-using Sollaza.EDavkyPersistence.BookOfSubmissions.Documents;
 using Zalnerix.Data;
 using Zalnerix;
 
@@ -172,93 +171,93 @@ namespace Sollaza.EDavkyPersistence.BookOfSubmissions
                 Filter filter4 = null;
                 if (filter.StateSentOK)
                 {
-                    filter4 |= new Filter("State", Operator.je_rovne, (int)SubmissionState.RECEIVED_BY_SERVER_WITHOUT_ERRORS);
+                    filter4 |= new Filter("State", Operator.je_rovne, (int)SubmissionStateEnum.SentOK);
                 }
 
                 if (filter.StateServerReturnedError)
                 {
-                    filter4 |= new Filter("State", Operator.je_rovne, (int)SubmissionState.RECEIVED_BY_SERVER_WITH_ERRORS);
+                    filter4 |= new Filter("State", Operator.je_rovne, (int)SubmissionStateEnum.ServerReturnedError);
                 }
 
                 if (filter.StateReadyToSend)
                 {
-                    filter4 |= new Filter("State", Operator.je_rovne, (int)SubmissionState.READY_TO_SEND);
+                    filter4 |= new Filter("State", Operator.je_rovne, (int)SubmissionStateEnum.ReadyToSend);
                 }
 
                 if (filter.StateCancelledByUser)
                 {
-                    filter4 |= new Filter("State", Operator.je_rovne, (int)SubmissionState.CANCELED_BY_USER);
+                    filter4 |= new Filter("State", Operator.je_rovne, (int)SubmissionStateEnum.CancelledByUser);
                 }
 
                 if (filter.StateDeleted)
                 {
-                    filter4 |= new Filter("State", Operator.je_rovne, (int)SubmissionState.STORNO);
+                    filter4 |= new Filter("State", Operator.je_rovne, (int)SubmissionStateEnum.Deleted);
                 }
 
                 if (filter.StateSendingFailed)
                 {
-                    filter4 |= new Filter("State", Operator.je_rovne, (int)SubmissionState.SENDING_FAILED);
+                    filter4 |= new Filter("State", Operator.je_rovne, (int)SubmissionStateEnum.SendingFailed);
                 }
 
                 if (filter.StateSavedToDisk)
                 {
-                    filter4 |= new Filter("State", Operator.je_rovne, (int)SubmissionState.SAVED_TO_DISK);
+                    filter4 |= new Filter("State", Operator.je_rovne, (int)SubmissionStateEnum.SavedToDisk);
                 }
 
                 if (filter.StatePartiallySentOK)
                 {
-                    filter4 |= new Filter("State", Operator.je_rovne, (int)SubmissionState.RECEIVED_BY_SERVER_PARTIALLY_WITHOUT_ERRORS);
+                    filter4 |= new Filter("State", Operator.je_rovne, (int)SubmissionStateEnum.PartiallySentOK);
                 }
 
                 if (filter.StateManuallyMarkedAsSent)
                 {
-                    filter4 |= new Filter("State", Operator.je_rovne, (int)SubmissionState.MANUALLY_MARKED_AS_SENT);
+                    filter4 |= new Filter("State", Operator.je_rovne, (int)SubmissionStateEnum.ManuallyMarkedAsSent);
                 }
 
                 Filter filter5 = null;
                 if (!filter.StateSentOK)
                 {
-                    filter5 &= new Filter("State", Operator.je_rozne, (int)SubmissionState.RECEIVED_BY_SERVER_WITHOUT_ERRORS);
+                    filter5 &= new Filter("State", Operator.je_rozne, (int)SubmissionStateEnum.SentOK);
                 }
 
                 if (!filter.StateServerReturnedError)
                 {
-                    filter5 &= new Filter("State", Operator.je_rozne, (int)SubmissionState.RECEIVED_BY_SERVER_WITH_ERRORS);
+                    filter5 &= new Filter("State", Operator.je_rozne, (int)SubmissionStateEnum.ServerReturnedError);
                 }
 
                 if (!filter.StateReadyToSend)
                 {
-                    filter5 &= new Filter("State", Operator.je_rozne, (int)SubmissionState.READY_TO_SEND);
+                    filter5 &= new Filter("State", Operator.je_rozne, (int)SubmissionStateEnum.ReadyToSend);
                 }
 
                 if (!filter.StateCancelledByUser)
                 {
-                    filter5 &= new Filter("State", Operator.je_rozne, (int)SubmissionState.CANCELED_BY_USER);
+                    filter5 &= new Filter("State", Operator.je_rozne, (int)SubmissionStateEnum.CancelledByUser);
                 }
 
                 if (!filter.StateDeleted)
                 {
-                    filter5 &= new Filter("State", Operator.je_rozne, (int)SubmissionState.STORNO);
+                    filter5 &= new Filter("State", Operator.je_rozne, (int)SubmissionStateEnum.Deleted);
                 }
 
                 if (!filter.StateSendingFailed)
                 {
-                    filter5 &= new Filter("State", Operator.je_rozne, (int)SubmissionState.SENDING_FAILED);
+                    filter5 &= new Filter("State", Operator.je_rozne, (int)SubmissionStateEnum.SendingFailed);
                 }
 
                 if (!filter.StateSavedToDisk)
                 {
-                    filter5 &= new Filter("State", Operator.je_rozne, (int)SubmissionState.SAVED_TO_DISK);
+                    filter5 &= new Filter("State", Operator.je_rozne, (int)SubmissionStateEnum.SavedToDisk);
                 }
 
                 if (!filter.StatePartiallySentOK)
                 {
-                    filter5 &= new Filter("State", Operator.je_rozne, (int)SubmissionState.RECEIVED_BY_SERVER_PARTIALLY_WITHOUT_ERRORS);
+                    filter5 &= new Filter("State", Operator.je_rozne, (int)SubmissionStateEnum.PartiallySentOK);
                 }
 
                 if (!filter.StateManuallyMarkedAsSent)
                 {
-                    filter5 &= new Filter("State", Operator.je_rozne, (int)SubmissionState.MANUALLY_MARKED_AS_SENT);
+                    filter5 &= new Filter("State", Operator.je_rozne, (int)SubmissionStateEnum.ManuallyMarkedAsSent);
                 }
 
                 // The OR of chosen states is ANDed with "not equal" for every unchosen state. If

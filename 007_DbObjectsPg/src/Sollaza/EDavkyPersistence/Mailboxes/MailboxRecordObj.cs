@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using Arkus.Data;
+using Filter = Zalnerix.Data.Filter;
+using Operator = Zalnerix.Data.Operator;
 using DbObjects;
 using DbObjectsPg;
 using ECommunication.Mailboxes;
