@@ -235,7 +235,7 @@ namespace ECommunicationServerNpgsqlPersistor
 			Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|ConnectionStringTemplate:get|{1}", ssIntf.DisplayName, DateTime.Now.ToString("o")));
 			
 			ValvivexServerConfig config = new ValvivexServerConfig();
-			_connectionStringTemplate = String.Format("Server=127.0.0.1;Port={0};User ID={1};Password={1};Encoding=Unicode;CommandTimeout=180;Pooling=True;MaxPoolSize=2;", config.ResolvePostgressPort(), "ecommunication");
+			_connectionStringTemplate = String.Format("Server=127.0.0.1;Port={0};User ID={1};Password={1};Encoding=UTF8;CommandTimeout=180;Pooling=True;MaxPoolSize=2;", config.ResolvePostgressPort(), "ecommunication");
 
 			Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|ConnectionStringTemplate:get|{1}|{2}"
 				, ssIntf.DisplayName, DateTime.Now.ToString("o"), HidePassword(_connectionStringTemplate)));
