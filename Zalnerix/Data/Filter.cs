@@ -42,6 +42,11 @@ namespace Zalnerix.Data
 
 		public object ROperand2 { get; private set; }
 
+		public static Filter Create(object lOperand, Operator oper, object rOperand)
+		{
+			return new Filter(lOperand, oper, rOperand, null);
+		}
+
 		public static Filter Create(object lOperand, Operator oper, object rOperand, object rOperand2)
 		{
 			return new Filter(lOperand, oper, rOperand, rOperand2);

@@ -78,11 +78,11 @@ namespace ECommunicationSQLitePersistor.eDavky
                         // stored records.
                         if (refVal is SubmissionStateEnumDto)
                         {
-                            ret.ReferenceItemValues[i] = (Sollaza.EDavkyPersistence.BookOfSubmissions.SubmissionStateEnum)((SubmissionStateEnumDto)refVal).Value;
+                            ret.ReferenceItemValues[i] = (BoS.SubmissionStateEnum)((SubmissionStateEnumDto)refVal).Value;
                         }
                         else if (refVal is SubmissionTypeEnumDto)
                         {
-                            ret.ReferenceItemValues[i] = (Sollaza.EDavkyPersistence.BookOfSubmissions.SubmissionTypeEnum)((SubmissionTypeEnumDto)refVal).Value;
+                            ret.ReferenceItemValues[i] = (ECommunication.SubmissionTypeEnum)((SubmissionTypeEnumDto)refVal).Value;
                         }
                         else if (refVal is BookOfSubmissionMessagesDto)
                         {
@@ -171,7 +171,7 @@ namespace ECommunicationSQLitePersistor.eDavky
                     SubmissionID = bookOfSubmissionsFilterDto.SubmissionID,
                     UniqueID = bookOfSubmissionsFilterDto.UniqueID,
                     Year = bookOfSubmissionsFilterDto.Year,
-                    SubmissionType = (SubmissionTypeFilterEnum)bookOfSubmissionsFilterDto.SubmissionType
+                    SubmissionType = (ECommunication.SubmissionTypeFilterEnum)bookOfSubmissionsFilterDto.SubmissionType
                 };
             }
             return null;

@@ -9,7 +9,6 @@ using ECommunication.BookOfSubmissions;
 using ECommunication.eDavky.Mailboxes;
 using ECommunication.Mailboxes;
 using ECommunicationServerPgPersistor.eDavky;
-using ECommunicationServerPgPersistor.Mailboxes;
 using DbObjectsPg;
 using Npgsql;
 
