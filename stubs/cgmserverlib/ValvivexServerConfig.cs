@@ -7,7 +7,7 @@ using System.Configuration;
 
 namespace cgmserverlib
 {
-	public class ValvivexServerConfig
+	public class ValvivexServerConfig : valvivex.lib.IValvivexServerConfig2
 	{
 		/// <summary>
 		/// The server's root folder (deploy.xml, logs/).

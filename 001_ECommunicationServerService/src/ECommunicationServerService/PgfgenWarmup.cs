@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
-using System.Concurrency;
+using System.Reactive.Concurrency;
+using System.Reactive.Linq;
 using System.Linq;
 using System.IO;
 using System.Net;

@@ -1,6 +1,5 @@
 using valvivex.lib;
 using valvivex.lib.service;
-using cgmbackup;
 using cgmserverlib;
 using cz.valvivex.com.EBooking;
 using ECommunicationServerService.eMessage.eBooking;
@@ -15,7 +14,6 @@ using System.Xml;
 using ECommunicationServerNpgsqlPersistor;
 using System.Globalization;
 using Npgsql;
-using valvivex.servermanager;
 using valvivex.servercore;
 using valvivex.lib.cgmserver;
 using System.Text;

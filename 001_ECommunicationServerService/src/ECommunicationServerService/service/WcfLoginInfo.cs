@@ -1,4 +1,3 @@
-using valvivex.lib.net;
 using valvivex.lib.service;
 using ECommunicationServerNpgsqlPersistor;
 using System;

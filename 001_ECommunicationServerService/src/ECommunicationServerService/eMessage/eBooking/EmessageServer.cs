@@ -1,6 +1,5 @@
 using valvivex.lib;
 using valvivex.lib.service;
-using cgmbackup;
 using cgmserverlib;
 using cz.valvivex.com.EBooking;
 using ECommunicationServerService.eMessage.eBooking;
@@ -11,7 +10,6 @@ using System.Diagnostics;
 using System.Xml;
 using ECommunicationServerNpgsqlPersistor;
 using Npgsql;
-using valvivex.servermanager;
 using valvivex.lib.cgmserver;
 
 namespace ECommunicationServerService.eMessage.eBooking
@@ -19,7 +17,7 @@ namespace ECommunicationServerService.eMessage.eBooking
     class EBookingCli
     {
         private EBookingProxy ebServer;
-        public EBookingCli(valvivex.lib.service.ILoginInfoClientSide loginInfo)
+        public EBookingCli(ECommunicationServerService.service.ILoginInfoClientSide loginInfo)
         {
             var proxySettings = System.Configuration.ConfigurationManager.AppSettings["proxy"];
             string eBookingHostName;

@@ -1,0 +1,10 @@
+namespace valvivex.lib
+{
+    /// <summary>
+    /// Nastavení serveru i s portem PostgreSQL.
+    /// </summary>
+    public interface IValvivexServerConfig2 : IValvivexServerConfig
+    {
+        int ResolvePostgressPort();
+    }
+}
