@@ -112,16 +112,16 @@ namespace ECommunicationServerService {
 
                     binding.Security.Mode = BasicHttpSecurityMode.None;
 
+                    // ---   MSQL   ---
+                    Uri ep1Uri = new Uri(string.Format("http://{0}:12399/ecommunication/ecommunication-1/msql.svc", System.Net.IPAddress.Loopback.ToString()));
+                    var ep1 = createMsqlEndpoint(ep1Uri);
+                    _serviceHost.Description.Endpoints.Add(ep1);
                     var epMain = new EndpointAddress(msqlUri);
                     var endpointMain = new ServiceEndpoint(ContractDescription.GetContract(typeof(IValvivexServerHost)),
                         binding,
                         epMain);
                     _serviceHost.Description.Endpoints.Add(endpointMain);
 
-                    // ---   MSQL   ---
-                    Uri ep1Uri = new Uri(string.Format("http://{0}:12399/ecommunication/ecommunication-1/msql.svc", System.Net.IPAddress.Loopback.ToString()));
-                    var ep1 = createMsqlEndpoint(ep1Uri);
-                    _serviceHost.Description.Endpoints.Add(ep1);
 
 
 

@@ -71,7 +71,7 @@ namespace ECommunicationServerService.eMessage
             EmessageEventDoc[] eventsEmsg;
             try
             {
-                var ConnectionString = string.Format("Server=127.0.0.1;Port={0};Database={1};User ID=emessage;Password=DB_PASSWORD_PLACEHOLDER;Encoding=Unicode;CommandTimeout=180;Pooling=True;MaxPoolSize=2", postgresPort,
+                var ConnectionString = string.Format("Server=127.0.0.1;Port={0};Database={1};User ID=emessage;Password=DB_PASSWORD_PLACEHOLDER;Encoding=UTF8;CommandTimeout=180;Pooling=True;MaxPoolSize=2", postgresPort,
                    string.Format("ais{0}", loginInfo.AisDbId.ToString("N")));
                 using (NpgsqlConnection connection = new NpgsqlConnection(ConnectionString))
                 {

@@ -76,9 +76,12 @@ namespace valvivex.tools {
         	{
                 listener = (TraceListener)loadedAssembly.CreateInstance("Microsoft.VisualBasic.Logging.FileLogTraceListener", false);
         		listener.GetType().GetProperty("BaseFileName").SetValue(listener, logbasename, null);
+        		var location = listener.GetType().GetProperty("Location");
+        		location.SetValue(listener, Enum.Parse(location.PropertyType, "Custom"), null);
         		listener.GetType().GetProperty("CustomLocation").SetValue(listener, logdirectory, null);
         		listener.GetType().GetProperty("AutoFlush").SetValue(listener, true, null);
-        		listener.GetType().GetProperty("LogFileCreationSchedule").SetValue(listener, LogFileCreationScheduleOption.Daily, null);
+        		var schedule = listener.GetType().GetProperty("LogFileCreationSchedule");
+        		schedule.SetValue(listener, Enum.ToObject(schedule.PropertyType, (int)LogFileCreationScheduleOption.Daily), null);
                 // Size values are decimal bytes: 1,000,000,000 reserved free space and 900,000,000
                 // maximum file size.
                 listener.GetType().GetProperty("ReserveDiskSpace").SetValue(listener, 1000 * 1000 * 1000, null);

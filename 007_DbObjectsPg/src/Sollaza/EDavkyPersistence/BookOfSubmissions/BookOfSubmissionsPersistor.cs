@@ -87,7 +87,7 @@ namespace Sollaza.EDavkyPersistence.BookOfSubmissions
             using (NpgsqlDataReader dr = new NpgsqlCommand(sql, t.Connection, (Npgsql.NpgsqlTransaction)t).ExecuteReader())
             {
                 while (dr.Read())
-                    res.Add(dr["rok"]);
+                    if (!(dr["rok"] is DBNull)) res.Add(dr["rok"]);
             }
             res.Sort();
 
