@@ -1,9 +1,9 @@
 namespace valvivex.lib.service
 {
     /// <summary>
-    /// Přihlašovací údaje platné pro celý proces (ne jen pro jedno volání).
+    ///     Údaje o přihlášení platné pro celý proces (modul přihlášený v AIS)
     /// </summary>
-    public interface ILoginInfoGlobal
+    public interface ILoginInfoGlobal : ILoginInfo
     {
     }
 }
