@@ -87,3 +87,17 @@ RESET ROLE;
 
 -- 001's eMessage server
 CREATE SCHEMA IF NOT EXISTS emessage AUTHORIZATION emessage;
+SET ROLE emessage;
+CREATE TABLE IF NOT EXISTS emessage.archiv (
+	smsid uuid PRIMARY KEY,
+	datetimeserver text NOT NULL,
+	statussms integer NOT NULL,
+	iduser integer NOT NULL,
+	replysmsid uuid,
+	replysmsresult integer
+);
+CREATE TABLE IF NOT EXISTS emessage.dosle (
+	smsid uuid PRIMARY KEY,
+	receivetimekonzulta text
+);
+RESET ROLE;

@@ -195,6 +195,7 @@ namespace ECommunicationServerService {
                         metaBehavior.HttpGetEnabled = true;
                     }
                     _serviceHost.Description.Behaviors.Add(new ExceptionLoggingServiceBehavior());
+                    _serviceHost.Description.Behaviors.Add(new NetDoKnownTypesAttribute());
 
                     Trace.WriteLineIf(ssIntf.Enabled, $"[{ssIntf.DisplayName}]|_serviceHost.BeginOpen|{DateTime.Now:o}");
                     if (ct.IsCancellationRequested) return;

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
@@ -29,12 +30,16 @@ namespace ECommunicationServerService
     /// (cache v LocalPersistor), asynchronní EKontrol, eMessage a eDavky (PostgreSQL).
     /// </summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall, ConcurrencyMode = ConcurrencyMode.Multiple)]
-    [NetDoKnownTypes]
     public class ValvivexServerHostService : IValvivexServerHost
     {
         static BooleanSwitch ssIntf = new BooleanSwitch(typeof(ValvivexServerHostService).Name.ToLowerInvariant(), $"Protokoluje {typeof(ValvivexServerHostService).Name}", "1");
 
         private static readonly EmessageServer emessageServer = new EmessageServer();
+
+        /// <summary>
+        /// Klient MSQL serveru: připojené databáze (Attach) platí pro všechna další volání.
+        /// </summary>
+        private static readonly MSQL.ISqlClient sqlClient = new MSQL.SqlClientSharp();
 
         #region IMSQLWcfInterface
 
@@ -61,7 +66,7 @@ namespace ECommunicationServerService
             {
                 args[i] = ConvertSlot(slots[i], parameters[i].ParameterType);
             }
-            object result = method.Invoke(new MSQL.SqlClientSharp(), args);
+            object result = method.Invoke(sqlClient, args);
             for (int i = 0; i < parameters.Length; i++)
             {
                 if (parameters[i].ParameterType.IsByRef)
@@ -186,13 +191,49 @@ namespace ECommunicationServerService
 
         public EmessageEventDoc[] GetEventsSmsTrueStatus(Guid[] previewStateItems)
         {
+            ForgetAisDbIdSlot();
             var port = new cgmserverlib.ValvivexServerConfig().ResolvePostgressPort();
             return emessageServer.GetEventsSmsTrueStatus(previewStateItems, new WcfLoginInfo(new WcfPlusLocalStorageDbidResolver()), port.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
 
         public XmlElement GetSchedulledMessages(string datumOd, string datumDo)
         {
-            return emessageServer.GetSchedulledMessages(datumOd, datumDo, new WcfLoginInfo(new WcfPlusLocalStorageDbidResolver()));
+            ForgetAisDbIdSlot();
+            return emessageServer.GetSchedulledMessages(datumOd, datumDo, new LoginInfoSnapshot(new WcfLoginInfo(new WcfPlusLocalStorageDbidResolver())));
+        }
+
+        /// <summary>
+        /// Slot AisDbId vlákna z fondu drží databázi z dřívějšího požadavku: zde platí databáze z hlaviček tohoto.
+        /// </summary>
+        private static void ForgetAisDbIdSlot()
+        {
+            Thread.SetData(Thread.GetNamedDataSlot("AisDbId"), null);
+        }
+
+        /// <summary>
+        /// Přihlášení volajícího přečtené jednou na vlákně požadavku: GetSchedulledMessages se ptá paralelně (PLINQ)
+        /// a na Mono tam OperationContext.Current (hlavičky X-VALVIVEX-*) není.
+        /// </summary>
+        class LoginInfoSnapshot : valvivex.lib.service.ILoginInfoServerSide2
+        {
+            public LoginInfoSnapshot(valvivex.lib.service.ILoginInfo login)
+            {
+                AisAuthUserId = login.AisAuthUserId; AisType = login.AisType; AisUrl = login.AisUrl; AisDbId = login.AisDbId; AisUserId = login.AisUserId;
+                ClientId = login.ClientId; ClientVer = login.ClientVer; CompName = login.CompName; G2ExtendedInfo = login.G2ExtendedInfo;
+                text = login.ToString();
+            }
+
+            private readonly string text;
+            public string AisAuthUserId { get; private set; }
+            public string AisType { get; private set; }
+            public string AisUrl { get; private set; }
+            public Guid AisDbId { get; private set; }
+            public int AisUserId { get; private set; }
+            public string ClientId { get; private set; }
+            public string ClientVer { get; private set; }
+            public string CompName { get; private set; }
+            public string G2ExtendedInfo { get; private set; }
+            public override string ToString() { return text; }
         }
 
         #endregion
@@ -226,30 +267,58 @@ namespace ECommunicationServerService
     }
 
     /// <summary>
-    /// Mono nečte [ServiceKnownType] u operací: NetDo dostane string[] a object[] jako známé typy zde.
+    /// Mono nečte [ServiceKnownType] ani známé typy synchronních operací: NetDo dostane string[] a object[] přes serializér
+    /// svého DataContractSerializerOperationBehavior (na serveru i v klientovi: <see cref="Apply"/>).
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]
     public class NetDoKnownTypesAttribute : Attribute, IServiceBehavior
     {
+        public static void Apply(ContractDescription contract)
+        {
+            foreach (var operation in contract.Operations.Where(o => o.Name == "NetDo"))
+            {
+                var current = operation.Behaviors.Find<DataContractSerializerOperationBehavior>();
+                if (current is NetDoSerializerBehavior)
+                {
+                    continue;
+                }
+                operation.Behaviors.Remove(current);
+                operation.Behaviors.Add(new NetDoSerializerBehavior(operation));
+            }
+        }
+
         public void AddBindingParameters(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase, Collection<ServiceEndpoint> endpoints, BindingParameterCollection bindingParameters)
         {
+            Validate(serviceDescription, serviceHostBase);
         }
 
         public void ApplyDispatchBehavior(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase)
         {
+            Validate(serviceDescription, serviceHostBase);
         }
 
         public void Validate(ServiceDescription serviceDescription, ServiceHostBase serviceHostBase)
         {
-            foreach (var operation in serviceDescription.Endpoints.SelectMany(e => e.Contract.Operations).Where(o => o.Name == "NetDo"))
+            foreach (var endpoint in serviceDescription.Endpoints)
             {
-                foreach (var type in new[] { typeof(string[]), typeof(object[]) })
-                {
-                    if (!operation.KnownTypes.Contains(type))
-                    {
-                        operation.KnownTypes.Add(type);
-                    }
-                }
+                Apply(endpoint.Contract);
+            }
+        }
+
+        class NetDoSerializerBehavior : DataContractSerializerOperationBehavior
+        {
+            public NetDoSerializerBehavior(OperationDescription operation) : base(operation)
+            {
+            }
+
+            public override XmlObjectSerializer CreateSerializer(Type type, string name, string ns, System.Collections.Generic.IList<Type> knownTypes)
+            {
+                return base.CreateSerializer(type, name, ns, knownTypes.Concat(new[] { typeof(string[]), typeof(object[]) }).ToList());
+            }
+
+            public override XmlObjectSerializer CreateSerializer(Type type, XmlDictionaryString name, XmlDictionaryString ns, System.Collections.Generic.IList<Type> knownTypes)
+            {
+                return base.CreateSerializer(type, name, ns, knownTypes.Concat(new[] { typeof(string[]), typeof(object[]) }).ToList());
             }
         }
     }

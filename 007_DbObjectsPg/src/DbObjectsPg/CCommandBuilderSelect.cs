@@ -210,8 +210,6 @@ namespace DbObjectsPg
 					//hack - enumy z nejakeho dovodu Npgsql.AddWithValue zabali do array - tak ich explicitne pretypujem
 					if (r is Enum)
 						r = (int) r;
-					else if (r is Boolean)
-						r = (bool) r ? 1 : 0;
 
 					c.Parameters.AddWithValue(name, r);
 					r = name;

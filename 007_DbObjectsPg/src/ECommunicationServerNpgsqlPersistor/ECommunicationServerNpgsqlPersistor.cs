@@ -539,10 +539,10 @@ namespace ECommunicationServerNpgsqlPersistor
 						// the precision kept by NormalizeDateTime.
 						cmd.Parameters.AddWithValue("@datecreated", record.Created.ToString("yyyy-MM-dd HH:mm:ss.ffffzzz", DateTimeFormatInfo.InvariantInfo));
 						cmd.Parameters.AddWithValue("@data", record.Data);
-						cmd.Parameters.AddWithValue("@Employee", record.Employee);
-						cmd.Parameters.AddWithValue("@User", record.User);
-						cmd.Parameters.AddWithValue("@Computer", record.Computer);
-						cmd.Parameters.AddWithValue("@GwUser", record.GwUser);
+						cmd.Parameters.AddWithValue("@Employee", (object)record.Employee ?? DBNull.Value);
+						cmd.Parameters.AddWithValue("@User", (object)record.User ?? DBNull.Value);
+						cmd.Parameters.AddWithValue("@Computer", (object)record.Computer ?? DBNull.Value);
+						cmd.Parameters.AddWithValue("@GwUser", (object)record.GwUser ?? DBNull.Value);
 						cmd.Parameters.AddWithValue("@dbid", dbid);
 						cmd.ExecuteNonQuery();
 					}

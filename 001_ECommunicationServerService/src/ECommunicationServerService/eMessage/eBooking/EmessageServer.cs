@@ -83,11 +83,15 @@ namespace ECommunicationServerService.eMessage.eBooking
             var eBookingEndpoint = new System.ServiceModel.EndpointAddress(new System.Uri(eBookingUrl));
             ebServer = new EBookingProxy(customBinding, eBookingEndpoint, loginInfo);
             var serviceChannelFactory = ebServer.ChannelFactory;
+            try // Mono has no SslCertificateAuthentication (NotImplementedException); the http endpoint uses none
+            {
             if (serviceChannelFactory.Credentials.ServiceCertificate.SslCertificateAuthentication == null)
             {
                 serviceChannelFactory.Credentials.ServiceCertificate.SslCertificateAuthentication = new System.ServiceModel.Security.X509ServiceCertificateAuthentication();
             }
             serviceChannelFactory.Credentials.ServiceCertificate.SslCertificateAuthentication.CertificateValidationMode = System.ServiceModel.Security.X509CertificateValidationMode.ChainTrust;
+            }
+            catch (NotImplementedException) { }
         }
 
         public XmlElement GetSchedulledMessages(DateTime scheduledOd, DateTime scheduledDo)
