@@ -43,7 +43,7 @@ namespace ECommunicationServerService
 		    // The first try is after one second, then once a minute, for at most 60 ticks, which
 		    // is about an hour; ticks after a success are filtered out and send nothing.
 		    warmupSubjectSubscription = Observable.Timer(TimeSpan.FromSeconds(1), TimeSpan.FromMinutes(1))
-                .ObserveOn(Scheduler.NewThread)
+                .ObserveOn(new NewThreadScheduler(start => new System.Threading.Thread(start) { IsBackground = true })) // Rx v1: NewThread threads were background
 		        .Take(60)
 		        .Where(dummy => !warmupSuccessful)
 		        .Do(tick =>

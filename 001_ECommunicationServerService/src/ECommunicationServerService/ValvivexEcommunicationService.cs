@@ -352,7 +352,7 @@ namespace ECommunicationServerService {
             Trace.WriteLineIf(ssIntf.Enabled, $"[{ssIntf.DisplayName}]|+StartWarmupTimer|{DateTime.Now:o}");
 
             warmupSubjectSubscription = Observable.Timer(TimeSpan.FromSeconds(1), TimeSpan.FromMinutes(1))
-                .ObserveOn(Scheduler.NewThread)
+                .ObserveOn(new NewThreadScheduler(start => new Thread(start) { IsBackground = true })) // Rx v1: NewThread threads were background
                 .Take(60)
                 .Where(dummy => !warmupSuccessful)
                 .Do((tick) => {
