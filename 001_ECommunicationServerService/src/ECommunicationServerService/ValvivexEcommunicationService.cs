@@ -11,7 +11,6 @@ using System.ServiceModel.Configuration;
 using System.ServiceModel.Description;
 using ECommunicationServer;
 using ECommunicationServerNpgsqlPersistor;
-using valvivex.servermanager.Constants;
 using ECommunicationServer.Portal.Hosts;
 using System.Xml;
 using System.IO;
@@ -21,7 +20,8 @@ using System.Text.RegularExpressions;
 using System.Diagnostics;
 using System.Net;
 using System.Reflection;
-using System.Concurrency;
+using System.Reactive.Concurrency;
+using System.Reactive.Linq;
 using valvivex.tools;
 using VALVIVEX.Tools.Wcf;
 using System.Threading.Tasks;
@@ -112,16 +112,16 @@ namespace ECommunicationServerService {
 
                     binding.Security.Mode = BasicHttpSecurityMode.None;
 
+                    // ---   MSQL   ---
+                    Uri ep1Uri = new Uri(string.Format("http://{0}:12399/ecommunication/ecommunication-1/msql.svc", System.Net.IPAddress.Loopback.ToString()));
+                    var ep1 = createMsqlEndpoint(ep1Uri);
+                    _serviceHost.Description.Endpoints.Add(ep1);
                     var epMain = new EndpointAddress(msqlUri);
                     var endpointMain = new ServiceEndpoint(ContractDescription.GetContract(typeof(IValvivexServerHost)),
                         binding,
                         epMain);
                     _serviceHost.Description.Endpoints.Add(endpointMain);
 
-                    // ---   MSQL   ---
-                    Uri ep1Uri = new Uri(string.Format("http://{0}:12399/ecommunication/ecommunication-1/msql.svc", System.Net.IPAddress.Loopback.ToString()));
-                    var ep1 = createMsqlEndpoint(ep1Uri);
-                    _serviceHost.Description.Endpoints.Add(ep1);
 
 
 
@@ -195,6 +195,7 @@ namespace ECommunicationServerService {
                         metaBehavior.HttpGetEnabled = true;
                     }
                     _serviceHost.Description.Behaviors.Add(new ExceptionLoggingServiceBehavior());
+                    _serviceHost.Description.Behaviors.Add(new NetDoKnownTypesAttribute());
 
                     Trace.WriteLineIf(ssIntf.Enabled, $"[{ssIntf.DisplayName}]|_serviceHost.BeginOpen|{DateTime.Now:o}");
                     if (ct.IsCancellationRequested) return;
@@ -351,7 +352,7 @@ namespace ECommunicationServerService {
             Trace.WriteLineIf(ssIntf.Enabled, $"[{ssIntf.DisplayName}]|+StartWarmupTimer|{DateTime.Now:o}");
 
             warmupSubjectSubscription = Observable.Timer(TimeSpan.FromSeconds(1), TimeSpan.FromMinutes(1))
-                .ObserveOn(Scheduler.NewThread)
+                .ObserveOn(new NewThreadScheduler(start => new Thread(start) { IsBackground = true })) // Rx v1: NewThread threads were background
                 .Take(60)
                 .Where(dummy => !warmupSuccessful)
                 .Do((tick) => {

@@ -6,7 +6,6 @@ using Npgsql;
 using NpgsqlTypes;
 
 using Zalnerix.Data;
-using Zalnerix.DataSchemaLib.Persistor.Ado;
 using Type = System.Type;
 
 namespace DbObjectsPg
@@ -211,8 +210,6 @@ namespace DbObjectsPg
 					//hack - enumy z nejakeho dovodu Npgsql.AddWithValue zabali do array - tak ich explicitne pretypujem
 					if (r is Enum)
 						r = (int) r;
-					else if (r is Boolean)
-						r = (bool) r ? 1 : 0;
 
 					c.Parameters.AddWithValue(name, r);
 					r = name;
