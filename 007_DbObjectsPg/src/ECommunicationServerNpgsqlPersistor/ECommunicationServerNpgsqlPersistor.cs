@@ -235,7 +235,7 @@ namespace ECommunicationServerNpgsqlPersistor
 			Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|ConnectionStringTemplate:get|{1}", ssIntf.DisplayName, DateTime.Now.ToString("o")));
 			
 			ValvivexServerConfig config = new ValvivexServerConfig();
-			_connectionStringTemplate = String.Format("Server=127.0.0.1;Port={0};User ID={1};Password={1};Encoding=Unicode;CommandTimeout=180;Pooling=True;MaxPoolSize=2;", config.ResolvePostgressPort(), "ecommunication");
+			_connectionStringTemplate = String.Format("Server=127.0.0.1;Port={0};User ID={1};Password={1};Encoding=UTF8;CommandTimeout=180;Pooling=True;MaxPoolSize=2;", config.ResolvePostgressPort(), "ecommunication");
 
 			Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|ConnectionStringTemplate:get|{1}|{2}"
 				, ssIntf.DisplayName, DateTime.Now.ToString("o"), HidePassword(_connectionStringTemplate)));
@@ -539,10 +539,10 @@ namespace ECommunicationServerNpgsqlPersistor
 						// the precision kept by NormalizeDateTime.
 						cmd.Parameters.AddWithValue("@datecreated", record.Created.ToString("yyyy-MM-dd HH:mm:ss.ffffzzz", DateTimeFormatInfo.InvariantInfo));
 						cmd.Parameters.AddWithValue("@data", record.Data);
-						cmd.Parameters.AddWithValue("@Employee", record.Employee);
-						cmd.Parameters.AddWithValue("@User", record.User);
-						cmd.Parameters.AddWithValue("@Computer", record.Computer);
-						cmd.Parameters.AddWithValue("@GwUser", record.GwUser);
+						cmd.Parameters.AddWithValue("@Employee", (object)record.Employee ?? DBNull.Value);
+						cmd.Parameters.AddWithValue("@User", (object)record.User ?? DBNull.Value);
+						cmd.Parameters.AddWithValue("@Computer", (object)record.Computer ?? DBNull.Value);
+						cmd.Parameters.AddWithValue("@GwUser", (object)record.GwUser ?? DBNull.Value);
 						cmd.Parameters.AddWithValue("@dbid", dbid);
 						cmd.ExecuteNonQuery();
 					}

@@ -1,6 +1,5 @@
 using valvivex.lib;
 using valvivex.lib.service;
-using cgmbackup;
 using cgmserverlib;
 using cz.valvivex.com.EBooking;
 using ECommunicationServerService.eMessage.eBooking;
@@ -15,7 +14,6 @@ using System.Xml;
 using ECommunicationServerNpgsqlPersistor;
 using System.Globalization;
 using Npgsql;
-using valvivex.servermanager;
 using valvivex.servercore;
 using valvivex.lib.cgmserver;
 using System.Text;
@@ -73,7 +71,7 @@ namespace ECommunicationServerService.eMessage
             EmessageEventDoc[] eventsEmsg;
             try
             {
-                var ConnectionString = string.Format("Server=127.0.0.1;Port={0};Database={1};User ID=emessage;Password=DB_PASSWORD_PLACEHOLDER;Encoding=Unicode;CommandTimeout=180;Pooling=True;MaxPoolSize=2", postgresPort,
+                var ConnectionString = string.Format("Server=127.0.0.1;Port={0};Database={1};User ID=emessage;Password=DB_PASSWORD_PLACEHOLDER;Encoding=UTF8;CommandTimeout=180;Pooling=True;MaxPoolSize=2", postgresPort,
                    string.Format("ais{0}", loginInfo.AisDbId.ToString("N")));
                 using (NpgsqlConnection connection = new NpgsqlConnection(ConnectionString))
                 {
