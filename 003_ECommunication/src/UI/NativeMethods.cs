@@ -58,7 +58,22 @@ namespace ECommunication.UI
         [DllImport("user32.dll", SetLastError = true)]
         public static extern bool TrackMouseEvent(ref TRACKMOUSEEVENT lpEventTrack);
 
-        [DllImport("user32.dll")]
-        public static extern bool LockWindowUpdate(IntPtr hWndLock);
+        [DllImport("user32.dll", EntryPoint = "LockWindowUpdate")]
+        private static extern bool LockWindowUpdateNative(IntPtr hWndLock);
+
+        /// <summary>
+        /// Mono's user32 has no LockWindowUpdate: there the window is just not locked (false).
+        /// </summary>
+        public static bool LockWindowUpdate(IntPtr hWndLock)
+        {
+            try
+            {
+                return LockWindowUpdateNative(hWndLock);
+            }
+            catch (EntryPointNotFoundException)
+            {
+                return false;
+            }
+        }
     }
 }

@@ -347,9 +347,16 @@ namespace ECommunication.UI
                     tme.cbSize = unchecked((uint)Marshal.SizeOf(tme));
                     tme.dwFlags = NativeMethods.TME.TME_LEAVE | NativeMethods.TME.TME_NONCLIENT;
                     tme.hWnd = Handle;
-                    if (!NativeMethods.TrackMouseEvent(ref tme))
+                    try
                     {
-                        Marshal.ThrowExceptionForHR(Marshal.GetHRForLastWin32Error());
+                        if (!NativeMethods.TrackMouseEvent(ref tme))
+                        {
+                            Marshal.ThrowExceptionForHR(Marshal.GetHRForLastWin32Error());
+                        }
+                    }
+                    catch (EntryPointNotFoundException)
+                    {
+                        // Mono's user32 has no TrackMouseEvent: no WM_NCMOUSELEAVE comes.
                     }
                 }
             }
@@ -438,7 +445,15 @@ namespace ECommunication.UI
             {
                 // The window DC covers the whole window, including the frame, with its origin at
                 // the window's top-left corner.
-                hdc = NativeMethods.GetWindowDC(new HandleRef(this, Handle));
+                try
+                {
+                    hdc = NativeMethods.GetWindowDC(new HandleRef(this, Handle));
+                }
+                catch (EntryPointNotFoundException)
+                {
+                    // Mono's user32 has no GetWindowDC: the frame stays as Mono draws it.
+                    return;
+                }
                 if (hdc == IntPtr.Zero)
                 {
                     Marshal.ThrowExceptionForHR(Marshal.GetHRForLastWin32Error());

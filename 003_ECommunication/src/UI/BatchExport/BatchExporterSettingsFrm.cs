@@ -1,5 +1,9 @@
+using System;
+using System.ComponentModel;
+using System.IO;
 using System.Windows.Forms;
 using ECommunication.BatchExport;
+using ECommunication.BatchExport.Exceptions;
 
 namespace ECommunication.UI.BatchExport
 {
@@ -34,6 +38,38 @@ namespace ECommunication.UI.BatchExport
         {
             get { return settingsCtr.BatchExporterSettings; }
             set { settingsCtr.BatchExporterSettings = value; }
+        }
+
+        /// <summary>
+        /// OK: chybejici slozku exportu zalozi (smi-li),
+        /// neprazdnou vycisti (ma-li).
+        /// </summary>
+        protected override void OnClosing(CancelEventArgs e)
+        {
+            base.OnClosing(e);
+            if (DialogResult != DialogResult.OK || e.Cancel)
+                return;
+            try
+            {
+                BatchExportSettings settings = BatchExporterSettings;
+                string folder = settings.GetFullExportFolder();
+                if (!Directory.Exists(folder))
+                {
+                    if (!settings.CreateNewExportFolderIfNotExists)
+                        throw new BatchExportException(string.Format(Properties.Resources.DIRECTORY_NOT_FOUND_EXCEPTION_0, folder));
+                    Directory.CreateDirectory(folder);
+                }
+                else if (settings.ClearNotEmptyExportFolder)
+                {
+                    foreach (string file in Directory.GetFiles(folder))
+                        File.Delete(file);
+                }
+            }
+            catch (Exception ex)
+            {
+                e.Cancel = true;
+                ShowError(ex);
+            }
         }
     }
 }

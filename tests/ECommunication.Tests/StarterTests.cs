@@ -1,0 +1,215 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using ECommunication.BookOfSubmissions;
+using Xunit;
+
+namespace ECommunication.Tests
+{
+    /// <summary>
+    /// J003-01, 03, 04, 10..14, 19, 22, 23 through ECommunication.Starter created by its type as the
+    /// AIS does by ProgID, with SamplePersistor installed by CreatePersistorByName. Windows open
+    /// under Xvfb; a WinForms timer on the test's thread finds the open form and presses its buttons.
+    /// </summary>
+    [Collection("ApplicationSettings")]
+    public class StarterTests
+    {
+        private static IStarter NewStarter()
+        {
+            IStarter starter = ComClassTests.Create<IStarter>("ECommunication.Starter");
+            starter.ApplicationSettings.CreatePersistorByName("ECommunication.SamplePersistor, ECommunication", null);
+            return starter;
+        }
+
+        /// <summary>
+        /// Runs the steps one after another on the form in front: a step returns true when done.
+        /// </summary>
+        private static Timer Drive(params Func<Form, bool>[] steps)
+        {
+            var queue = new Queue<Func<Form, bool>>(steps);
+            var timer = new Timer { Interval = 150 };
+            timer.Tick += (s, e) =>
+            {
+                Form front = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
+                if (front == null || queue.Count == 0)
+                    return;
+                if (queue.Peek()(front))
+                    queue.Dequeue();
+                if (queue.Count == 0)
+                    timer.Stop();
+            };
+            timer.Start();
+            return timer;
+        }
+
+        private static Func<Form, bool> Press(string buttonText)
+        {
+            return form =>
+            {
+                Button button = Find<Button>(form).FirstOrDefault(b => b.Text.Replace("&", "") == buttonText);
+                if (button == null)
+                    return false;
+                // after this tick: a modal window opened by the click runs its own loop
+                form.BeginInvoke((Action)button.PerformClick);
+                return true;
+            };
+        }
+
+        private static Func<Form, bool> Close(string formTypeName)
+        {
+            return form =>
+            {
+                if (form.GetType().Name != formTypeName)
+                    return false;
+                form.BeginInvoke((Action)form.Close);
+                return true;
+            };
+        }
+
+        private static IEnumerable<T> Find<T>(Control control) where T : Control
+        {
+            foreach (Control child in control.Controls)
+            {
+                if (child is T)
+                    yield return (T)child;
+                foreach (T inner in Find<T>(child))
+                    yield return inner;
+            }
+        }
+
+        private static string Sample(string name)
+        {
+            using (var s = typeof(StarterTests).Assembly.GetManifestResourceStream(name))
+            using (var r = new StreamReader(s))
+                return r.ReadToEnd();
+        }
+
+        private static ISubmissionRequest Request(IStarter starter)
+        {
+            ISubmissionRequest r = starter.CreateEmptySubmissionRequest();
+            r.SubmissionType = SubmissionTypeEnum.HealthCareBilling;
+            r.InvoiceType = InvoiceType.HealthCareInvoice;
+            r.InvoiceNumber = "2026110001";
+            r.DateOfIssue = new DateTime(2026, 12, 1);
+            r.DateOfMaturity = new DateTime(2026, 12, 15);
+            r.HcpCode = "12345678";
+            r.HcpOrgNum = "12345678";
+            r.HicCode = "111";
+            r.HcpAccountNumber = "123456789";
+            r.HcpAccountBankCode = "0100";
+            r.SetKdavkaContent(Sample("KDAVKA81.txt"), true);
+            return r;
+        }
+
+        [Fact]
+        public void J003_01_ApplicationSettings_is_one_singleton_with_the_persistor()
+        {
+            IStarter starter = NewStarter();
+            IStarter other = ComClassTests.Create<IStarter>("ECommunication.Starter");
+            Assert.Same(starter.ApplicationSettings, other.ApplicationSettings);
+            starter.ApplicationSettings.UserName = "MUDr. Test";
+            Assert.Equal("MUDr. Test", other.ApplicationSettings.UserName);
+            Assert.NotNull(other.LoadBookOfSubmissionRecord("2149B246-5D60-4B52-9F77-8F5146BA83E6", null));
+        }
+
+        [Fact]
+        public void J003_03_CreateEmptySubmissionRequest_KDavka_attachment_Validate()
+        {
+            IStarter starter = NewStarter();
+            ISubmissionRequest r = Request(starter);
+            r.AddAttachment("priloha.zip", new byte[] { 1, 2, 3 }, false);
+            Assert.Equal(350m, r.TotalSum);
+            Assert.Equal(0, r.Validate().ErrorCount);
+            r.HcpCode = null;
+            Assert.NotEqual(0, r.Validate().ErrorCount);
+        }
+
+        [Fact]
+        public void J003_13_SetStateToDeleted_marks_the_record_and_its_protocol()
+        {
+            IStarter starter = NewStarter();
+            const string id = "01668994-1204-4034-B5DD-6739DBD00595";
+            starter.SetStateToDeleted(id, null);
+            IBookOfSubmissionsRecord record = starter.LoadBookOfSubmissionRecord(id, null);
+            Assert.Equal(SubmissionStateEnum.Deleted, record.State);
+            Assert.Contains("DeletedByAis", record.Protocol);
+
+            Assert.Throws<ArgumentException>(() => starter.SetStateToDeleted("no-such-record", null));
+            Assert.IsType<ArgumentException>(starter.GetLastError());
+        }
+
+        [Fact]
+        public void J003_14_GetMessagesForSubmissionAsXml_lists_the_messages_of_each_submission()
+        {
+            IStarter starter = NewStarter();
+            XElement xml = XElement.Parse(starter.GetMessagesForSubmissionAsXml("30391|33||none"));
+            XElement[] submissions = xml.Elements("Submission").ToArray();
+            Assert.Equal(new[] { "30391", "33", "none" }, submissions.Select(s => (string)s.Attribute("ID")));
+            Assert.Equal("1", (string)submissions[0].Element("Message").Attribute("UniqueID"));
+            Assert.Equal("3", (string)submissions[1].Element("Message").Attribute("UniqueID"));
+            Assert.Empty(submissions[2].Elements());
+        }
+
+        [Fact]
+        public void J003_04_SendSubmission_delayed_at_the_crossroads_is_recorded_ready_to_send()
+        {
+            IStarter starter = NewStarter();
+            ISubmissionRequest r = Request(starter);
+            using (Drive(Press("Odeslat později")))
+            {
+                IBookOfSubmissionsRecord record = starter.SendSubmission(PortalType.VZP, r, null, 0);
+                Assert.Equal(SubmissionStateEnum.ReadyToSend, record.State);
+                Assert.Contains("SendingDelayed", record.Protocol);
+                Assert.Same(record, starter.LoadBookOfSubmissionRecord(record.UniqueID, null));
+            }
+            using (Drive(Press("Storno")))
+                Assert.Null(starter.SendSubmission(PortalType.VZP, Request(starter), null, 0));
+        }
+
+        [Fact]
+        public void J003_10_SendSubmission_saved_to_disk_writes_the_batches()
+        {
+            IStarter starter = NewStarter();
+            string folder = Path.Combine(Path.GetTempPath(), "j003-10-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var settings = ComClassTests.Create<IPortalSettings>("ECommunication.PortalSettings");
+            settings.FromXml("<Settings><Common><BatchExportSettings CreateNewExportFolderIfNotExists=\"true\">" + folder + "</BatchExportSettings></Common></Settings>");
+            starter.Settings = settings;
+            ISubmissionRequest r = Request(starter);
+            r.AddAttachment("priloha.zip", new byte[] { 1, 2, 3 }, false);
+            using (Drive(Press("Uložit na disk"), Press("OK"), Press("Konec")))
+            {
+                IBookOfSubmissionsRecord record = starter.SendSubmission(PortalType.VZP, r, null, 0);
+                Assert.Equal(SubmissionStateEnum.SavedToDisk, record.State);
+            }
+            string exported = Path.Combine(folder, "111");
+            Assert.Equal(Sample("KDAVKA81.txt"), File.ReadAllText(Path.Combine(exported, "KDAVKA.111"), System.Text.Encoding.GetEncoding(852)));
+            Assert.StartsWith("F", File.ReadAllText(Path.Combine(exported, "FDAVKA.111")));
+            Assert.Contains("IČZ:12345678", File.ReadAllText(Path.Combine(exported, "PRUVODKA.TXT"), System.Text.Encoding.GetEncoding(1250)));
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(exported, "priloha.zip")));
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void J003_11_12_19_22_23_windows_open_and_close()
+        {
+            IStarter starter = NewStarter();
+            using (Drive(Close("MainFrm")))
+                starter.ShowMainForm(0, UI.InitTabEnum.MailboxMessagesTab, "1");
+            using (Drive(Close("BookOfSubmissionsFrm")))
+                starter.ShowBookOfSubmissions(0, null);
+            using (Drive(Press("Storno")))
+                Assert.Equal(DialogResult.Cancel, starter.ShowAllConfiguration(0, "111"));
+            using (Drive(Close("KDavkaViewerFrm")))
+                ((Starter)starter).ShowBatchViewer(Sample("KDAVKA81.txt"), IntPtr.Zero);
+            using (Drive(Close("DavkaEditorFrm")))
+                ((Starter)starter).ShowBatchEditor("111", "KDAVKA.111", Sample("KDAVKA81.txt"), IntPtr.Zero);
+            using (Drive(Press("OK")))
+                starter.ShowError(new Exception("J003-23 chyba"), 0);
+            Assert.Null(starter.GetLastError());
+        }
+    }
+}
