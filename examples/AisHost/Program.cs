@@ -141,17 +141,23 @@ namespace AisHost
                 if (target == null) return Usage(call.Method + ": the previous call returned nothing");
                 int rc = Invoke(target, call.Method, call.Args, out last);
                 if (rc != 0) return rc;
+                // the host hands its notification bubbles to an object it gets (e.g. eKontrol's starter)
+                PropertyInfo display = last?.GetType().GetProperty("NotificationDisplay");
+                if (display != null && display.CanWrite && display.PropertyType.IsAssignableFrom(typeof(NotificationDisplay)) && display.GetValue(last) == null)
+                    display.SetValue(last, new NotificationDisplay());
             }
             return 0;
         }
 
-        /// <summary>The object's public methods; for a class with ClassInterfaceType.None those of its interfaces, as COM calls it.</summary>
+        /// <summary>The object's public methods; for a class with ClassInterfaceType.None those of its interfaces (if any), as COM calls it.</summary>
         private static IEnumerable<MethodInfo> ComMethods(Type type)
         {
             var classInterface = type.GetCustomAttribute<ClassInterfaceAttribute>();
             if (classInterface == null || classInterface.Value != ClassInterfaceType.None)
                 return type.GetMethods(BindingFlags.Public | BindingFlags.Instance);
-            return type.GetInterfaces().SelectMany(t => t.GetMethods());
+            // a class with no interface at all is reached late-bound (IDispatch) on its public members
+            Type[] interfaces = type.GetInterfaces();
+            return interfaces.Length == 0 ? type.GetMethods(BindingFlags.Public | BindingFlags.Instance) : interfaces.SelectMany(t => t.GetMethods());
         }
 
         private static int Invoke(object target, string methodName, string[] methodArgs, out object result)
@@ -227,6 +233,12 @@ namespace AisHost
                 doc.Load(arg);
                 return type == typeof(XmlDocument) ? doc : (object)doc.DocumentElement;
             }
+            if (type.IsClass && type != typeof(string) && File.Exists(arg))
+            {
+                // one of the module's own classes (InitData, ClientSettings, operaceType, CacheFilter) from its XML
+                using (var reader = XmlReader.Create(arg))
+                    return new System.Xml.Serialization.XmlSerializer(type).Deserialize(reader);
+            }
             type = Nullable.GetUnderlyingType(type) ?? type;
             return type.IsEnum ? Enum.Parse(type, arg, true) : Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
         }
@@ -262,6 +274,15 @@ namespace AisHost
             }
             if (value is DOMDocument60Class document) return document.xml;
             if (value is XmlNode node) return node.OuterXml;
+            if (value != null && (value.GetType().IsDefined(typeof(System.Xml.Serialization.XmlTypeAttribute), false)
+                                  || value.GetType().IsDefined(typeof(System.Xml.Serialization.XmlRootAttribute), false)
+                                  || value is System.Xml.Serialization.IXmlSerializable))
+            {
+                // an answer of the module's own classes, shown as XML
+                var text = new StringWriter();
+                new System.Xml.Serialization.XmlSerializer(value.GetType()).Serialize(text, value);
+                return text.ToString();
+            }
             if (value is Array array && !(value is byte[]))
                 return string.Join(Environment.NewLine, array.Cast<object>().Select(Show));
             return value == null ? "(null)" : Convert.ToString(value, CultureInfo.InvariantCulture);
