@@ -6,7 +6,7 @@
 //                    [--manifest=aisDb.xml] <module> <method> [arg ...] [+ <method> [arg ...]] [then <method> [arg ...]]
 //   mono AisHost.exe --com=<assembly> <type> <method> [arg ...] ...
 // "+" calls another method of the same object, "then" one of the object the previous call returned;
-// "+ sleep <ms>" waits, as the host does between polls.
+// "+ sleep <ms>" waits, as the host does between polls; "+ back" turns again to the first object.
 // Arguments: string as given ("@file" = the file's text); int/bool/IntPtr/... as given; XmlElement/XmlDocument
 // from a file; IStream (an MSXML document, as the host passes it) or Stream from a file, or "-" for an empty
 // one whose content is printed after the call (also for an MSXML document or object parameter); "-" gives
@@ -128,9 +128,15 @@ namespace AisHost
 
         private static int Run(object target, List<Call> calls)
         {
-            object last = null;
+            object last = null, first = target;
             foreach (Call call in calls)
             {
+                if (call.Method == "back" && call.Args.Length == 0)
+                {
+                    // the host keeps the object it created: "+ back" calls it again after a "then"
+                    target = first;
+                    continue;
+                }
                 if (call.Method == "sleep" && call.Args.Length == 1)
                 {
                     // the host polls on a timer: "+ sleep <ms>" waits before the next call
