@@ -10,7 +10,7 @@ using Xunit;
 namespace ECommunication.Tests
 {
     /// <summary>
-    /// J003-01, 03, 04, 10..14, 19, 22, 23 through ECommunication.Starter created by its type as the
+    /// J003-01, 03, 04, 10..14, 18, 19, 22, 23 through ECommunication.Starter created by its type as the
     /// AIS does by ProgID, with SamplePersistor installed by CreatePersistorByName. Windows open
     /// under Xvfb; a WinForms timer on the test's thread finds the open form and presses its buttons.
     /// </summary>
@@ -191,6 +191,31 @@ namespace ECommunication.Tests
             Assert.Contains("IČZ:12345678", File.ReadAllText(Path.Combine(exported, "PRUVODKA.TXT"), System.Text.Encoding.GetEncoding(1250)));
             Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(exported, "priloha.zip")));
             Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void J003_18_ShowZPConfiguration_keeps_an_insurers_own_export_settings()
+        {
+            IStarter starter = NewStarter();
+            var settings = ComClassTests.Create<IPortalSettings>("ECommunication.PortalSettings");
+            settings.FromXml("<Settings><Common><BatchExportSettings>/tmp/export</BatchExportSettings></Common></Settings>");
+            starter.Settings = settings;
+            Func<Form, bool> ownExport = form =>
+            {
+                CheckBox own = Find<CheckBox>(form).FirstOrDefault(c => c.Text == "Vlastní nastavení exportu pro tuto pojišťovnu");
+                if (own == null)
+                    return false;
+                form.BeginInvoke((Action)(() => own.Checked = true));
+                return true;
+            };
+            using (Drive(ownExport, Press("OK")))
+                Assert.Equal(DialogResult.OK, starter.ShowZPConfiguration("205", 0));
+            Assert.Equal("/tmp/export", settings.CommonSettings.SpecificSettings["205"].BatchExportSettings.MainExportFolder);
+            Assert.Equal("205", settings.PortalZpSettings.SpecificSettings.GetItem(0).HicCode);
+
+            using (Drive(Press("Storno")))
+                Assert.Equal(DialogResult.Cancel, starter.ShowConfiguration(PortalType.VZP, "111", 0));
+            Assert.Throws<VALVIVEX.Tools.Exceptions.UserException>(() => starter.ShowConfiguration(PortalType.VZP, "999", 0));
         }
 
         [Fact]
