@@ -49,7 +49,7 @@ namespace ECommunication.Tests
         {
             return form =>
             {
-                Button button = Find<Button>(form).FirstOrDefault(b => b.Text.Replace("&", "") == buttonText);
+                Button button = Find<Button>(form).FirstOrDefault(b => b.Visible && b.Text.Replace("&", "") == buttonText);
                 if (button == null)
                     return false;
                 // after this tick: a modal window opened by the click runs its own loop
@@ -235,6 +235,70 @@ namespace ECommunication.Tests
             using (Drive(Press("OK")))
                 starter.ShowError(new Exception("J003-23 chyba"), 0);
             Assert.Null(starter.GetLastError());
+        }
+   
+        private static Func<Form, bool> TypePassword(string password)
+        {
+            return form =>
+            {
+                TextBox box = Find<TextBox>(form).FirstOrDefault(t => t.Visible && t.UseSystemPasswordChar);
+                if (box == null)
+                    return false;
+                form.BeginInvoke((Action)(() => box.Text = password));
+                return true;
+            };
+        }
+
+        /// <summary>
+        /// J003-09 through the crossroads' "Odeslat" and the PVZP wizard against StubServer's PvzpService: the
+        /// portal reads the zip's .fak and answers code 0 with its submission id, which the book record keeps;
+        /// a bad password is refused (401) and the wizard, interrupted, sends nothing.
+        /// </summary>
+        [Fact]
+        public void J003_09_SendSubmission_to_PVZP_becomes_a_record_with_the_portals_answer()
+        {
+            const int port = 18391;
+            // No insurer of Defaults.xml has PVZP as its portal: 111 is given PVZP defaults for this test.
+            const System.Reflection.BindingFlags any = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance;
+            object defaults = typeof(ApplicationSettings).GetProperty("Defaults", any).GetValue(ApplicationSettings.Instance);
+            object pvzp = defaults.GetType().GetProperty("PortalPVZP").GetValue(defaults);
+            if (pvzp.GetType().GetMethod("GetSpecificDefaults").Invoke(pvzp, new object[] { "111" }) == null)
+                using (var xml = System.Xml.XmlReader.Create(new StringReader("<PortalPVZP AllowRememberPassword=\"true\"><hics><add Code=\"111\" URL=\"https://pvzp.example/\" ICO=\"00000001\" Name=\"Pojišťovna\" Street=\"Ulice 1\" ZipCode=\"11000\" City=\"Praha\" /></hics></PortalPVZP>")))
+                {
+                    xml.MoveToContent();
+                    typeof(System.Configuration.ConfigurationElement).GetMethod("DeserializeElement", any).Invoke(pvzp, new object[] { xml, false });
+                }
+            object common = defaults.GetType().GetProperty("Common").GetValue(defaults);
+            object hic = common.GetType().GetMethod("GetSpecificDefaults").Invoke(common, new object[] { "111" });
+            System.Reflection.PropertyInfo defaultPortal = hic.GetType().GetProperty("DefaultPortal");
+            using (System.Net.HttpListener server = StubServer.Program.Start(port))
+            try
+            {
+                defaultPortal.SetValue(hic, "PVZP");
+                IStarter starter = NewStarter();
+                var settings = ComClassTests.Create<IPortalSettings>("ECommunication.PortalSettings");
+                settings.FromXml("<Settings><PortalPVZP><Portal Code=\"111\" URL=\"http://127.0.0.1:" + port + "/pvzp/\" HcpId=\"12345678\" User=\"lekar1\" /></PortalPVZP></Settings>");
+                starter.Settings = settings;
+
+                using (Drive(Press("Odeslat"), Press("Další"), TypePassword("Pvzp2026"), Press("Odeslat"), Press("Dokončit")))
+                {
+                    IBookOfSubmissionsRecord record = starter.SendSubmission(PortalType.PVZP, Request(starter), null, 0);
+                    Assert.Equal(SubmissionStateEnum.SentOK, record.State);
+                    Assert.StartsWith("12345678-2026110001-", record.SubmissionID);
+                }
+
+                using (Drive(Press("Odeslat"), Press("Další"), TypePassword("spatne"), Press("Odeslat"),
+                    form => Find<Label>(form).Any(l => l.Visible && l.Text.Contains("401")), Press("Přerušit")))
+                {
+                    IBookOfSubmissionsRecord record = starter.SendSubmission(PortalType.PVZP, Request(starter), null, 0);
+                    Assert.Equal(SubmissionStateEnum.ReadyToSend, record.State);
+                    Assert.Contains("SendingCancelledByUser", record.Protocol);
+                }
+            }
+            finally
+            {
+                defaultPortal.SetValue(hic, "VZP");
+            }
         }
     }
 }

@@ -53,6 +53,16 @@ namespace ECommunication.UI
             PortalType? portalType = ApplicationSettings.GetDefaultPortalTypeForHic(request.HicCode);
             switch (portalType)
             {
+                case PortalType.PVZP:
+                    ECommunication.PVZP.PortalPvzpRequest pvzpRequest = new ECommunication.PVZP.PortalPvzpRequest(request.HicCode);
+                    pvzpRequest.FillFromSubmissionRequest(request);
+                    using (PVZP.WizzardForm frm = new PVZP.WizzardForm())
+                    {
+                        frm.Request = pvzpRequest;
+                        frm.Settings = Settings.PortalPvzpSettings;
+                        frm.ShowDialog(UIHelper.WindowFromHandle(dlgOwnerHandle));
+                        return frm.Response;
+                    }
                 default:
                     throw new UserException(string.Format(Resources.E_SENDING_BATCHES_TO_HIC_0_IS_NOT_SUPPORTED_YET, request.HicCode));
             }

@@ -27,7 +27,7 @@ namespace ECommunication.UI.PVZP {
         private void InitializeComponent() {
             this.tpLogin = new System.Windows.Forms.TabPage();
             this.wizardLoginControl = new ECommunication.UI.PVZP.WizzardLoginControl();
-            this.tcContent = new ECommunication.Utils.MultiViewTabControl();
+            this.tcContent = new VALVIVEX.Tools.UI.Common.MultiViewTabControl();
             this.tpRequestView = new System.Windows.Forms.TabPage();
             this.wizardRequestViewControl = new ECommunication.UI.PVZP.WizzardRequestViewControl();
             this.tpSending = new System.Windows.Forms.TabPage();
@@ -176,7 +176,7 @@ namespace ECommunication.UI.PVZP {
         }
         #endregion
 
-        private ECommunication.Utils.MultiViewTabControl tcContent;
+        private VALVIVEX.Tools.UI.Common.MultiViewTabControl tcContent;
         private System.Windows.Forms.TabPage tpRequestView;
         private System.Windows.Forms.TabPage tpResponse;
         private System.Windows.Forms.TabPage tpLogin;

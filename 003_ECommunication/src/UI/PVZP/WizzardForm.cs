@@ -1,7 +1,6 @@
 using VALVIVEX.Tools.UI.Common;
 using ECommunication.PVZP;
 using ECommunication.Properties;
-using ECommunication.Utils;
 using System;
 using System.ComponentModel;
 using System.Net;
