@@ -252,12 +252,15 @@ namespace ECommunication.Tests
         /// <summary>
         /// J003-09 through the crossroads' "Odeslat" and the PVZP wizard against StubServer's PvzpService: the
         /// portal reads the zip's .fak and answers code 0 with its submission id, which the book record keeps;
-        /// a bad password is refused (401) and the wizard, interrupted, sends nothing.
+        /// a bad password is refused (401) and the wizard, interrupted, sends nothing; an invoice of another ICZ gets code 2 (ServerReturnedError).
         /// </summary>
         [Fact]
         public void J003_09_SendSubmission_to_PVZP_becomes_a_record_with_the_portals_answer()
         {
-            const int port = 18391;
+            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
             // No insurer of Defaults.xml has PVZP as its portal: 111 is given PVZP defaults for this test.
             const System.Reflection.BindingFlags any = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance;
             object defaults = typeof(ApplicationSettings).GetProperty("Defaults", any).GetValue(ApplicationSettings.Instance);
@@ -293,6 +296,14 @@ namespace ECommunication.Tests
                     IBookOfSubmissionsRecord record = starter.SendSubmission(PortalType.PVZP, Request(starter), null, 0);
                     Assert.Equal(SubmissionStateEnum.ReadyToSend, record.State);
                     Assert.Contains("SendingCancelledByUser", record.Protocol);
+                }
+
+                // the portal refuses an invoice whose ICZ is not the one logged in (code 2)
+                settings.FromXml("<Settings><PortalPVZP><Portal Code=\"111\" URL=\"http://127.0.0.1:" + port + "/pvzp/\" HcpId=\"87654321\" User=\"lekar1\" /></PortalPVZP></Settings>");
+                using (Drive(Press("Odeslat"), Press("Další"), TypePassword("Pvzp2026"), Press("Odeslat"), Press("Dokončit")))
+                {
+                    IBookOfSubmissionsRecord record = starter.SendSubmission(PortalType.PVZP, Request(starter), null, 0);
+                    Assert.Equal(SubmissionStateEnum.ServerReturnedError, record.State);
                 }
             }
             finally
