@@ -96,5 +96,6 @@ namespace valvivex.etransaction.Tests
             Assert.Contains("<stav>P</stav>", answer);
             Assert.Contains("<kodPojistovny>111</kodPojistovny>", answer);
         }
+
     }
 }
