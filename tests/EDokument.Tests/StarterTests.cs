@@ -244,7 +244,7 @@ namespace EDokument.Tests
                     var document = (O2S.Components.PDFView4NET.PDFDocument)typeof(PDFView.PDFViewControl)
                         .GetField("pdfDocument", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view);
                     pages = document.PageCount;
-                    return true;
+                    return pages > 0;   // the window loads the file once shown
                 });
                 Assert.True(shown);
                 Assert.Equal(2, pages);
@@ -301,6 +301,7 @@ namespace EDokument.Tests
                     if (view == null) return true;
                     var page = typeof(PDFView.PDFViewControl).GetField("pdfPageView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
                     var pageView = (O2S.Components.PDFView4NET.PDFPageView)page.GetValue(view);
+                    if (pageView.Document.PageCount == 0) return false;   // the window loads the file once shown
                     view.MyKeyDown(view, new KeyEventArgs(Keys.Control | Keys.End));
                     seen.Add("page " + pageView.PageNumber);
                     view.ViewDefault = PDFView.PDFViewControl.DefaultView.Custom;
@@ -315,6 +316,150 @@ namespace EDokument.Tests
                 });
             }
             Assert.Equal(new[] { "page 1", "zoom 175", "F8 None", "F8 AllPrinting" }, seen);
+        }
+        [Fact]
+        public void J012_06_ActivationForQtsIsRefused()
+        {
+            using (EDokument.Starter starter = Host.Module())
+            {
+                starter.ConfigXML = Config("<TimeStamp><ValvivexQts>true</ValvivexQts></TimeStamp>");
+                int ticks = 0;
+                var boxes = Host.Answer(() => starter.ShowConfigDialog(0), form =>
+                {
+                    var page = Find<EDokument.Configuration.ConfControlTimeStamp>(form);
+                    if (page == null) return true;
+                    if (ticks++ == 0)
+                    {
+                        var activate = (Button)typeof(EDokument.Configuration.ConfControlTimeStamp)
+                            .GetField("btnAktSN", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page);
+                        // clicked after this tick, as a user would, so its message box is answered too
+                        form.BeginInvoke((MethodInvoker)activate.PerformClick);
+                    }
+                    return ticks > 4;
+                });
+                Assert.Contains(boxes, b => b.Contains("není platná (activate ICA-778899)"));
+            }
+        }
+        /// <summary>A signed, stamped and registered document of patient 4711.</summary>
+        private string Signed(EDokument.Starter starter, string name)
+        {
+            starter.ConfigXML = TsaConfig;
+            starter.InputDataXML = Input(name, DateTime.Now);
+            starter.OpenDB("127.0.0.1");
+            var result = new MemoryStream();
+            Assert.True(Sign(starter, result, out var boxes), string.Join("\n", boxes));
+            var xml = new XmlDocument();
+            xml.Load(result);
+            return xml.DocumentElement.GetAttribute("file");
+        }
+
+        [Fact]
+        public void J012_08_ViewCertificateOfTheTimeStamp()
+        {
+            using (EDokument.Starter starter = Host.Module())
+            {
+                string file = Signed(starter, "certifikat");
+                string subject = null;
+                Host.Answer(() => starter.ViewCertificate(file, 1, "TS", 0), form =>
+                {
+                    subject = Find<EDokument.Tools.UI.Certifikaty.CertificateViewer>(form)?.Certificate?.Subject;
+                    return true;
+                });
+                Assert.Contains("CN=StubServer TSA", subject);
+            }
+        }
+
+        [Fact]
+        public void J012_09_SelectCertificateFromTheStore()
+        {
+            using (EDokument.Starter starter = Host.Module())
+            {
+                EDokument.Tools.Certifikaty.Certificate chosen = null;
+                string offered = null;
+                var boxes = Host.Answer(() => chosen = starter.SelectCertificate(host.Issuer, host.SerialNumber, "Podpisový certifikát", 0), form =>
+                {
+                    if (offered != null) return true;
+                    var grid = Find<DataGridView>(form);
+                    offered = grid.Rows.Count + " rows, current " + (grid.CurrentRow == null ? -1 : grid.CurrentRow.Index);
+                    // OK pressed after this tick, as a user would
+                    form.BeginInvoke((MethodInvoker)(() => form.DialogResult = DialogResult.OK));
+                    return false;
+                });
+                Assert.True(chosen != null, offered + " " + string.Join("|", boxes));
+                Assert.Equal(host.Thumbprint, chosen.Thumbprint);
+                Assert.Equal("ICA-778899", chosen.SubjectSerialNumber);
+            }
+        }
+
+        [Fact]
+        public void J012_10_OpenFileDialogCancelled()
+        {
+            using (EDokument.Starter starter = Host.Module())
+            {
+                string path = "zadny.pdf";
+                string answer = null;
+                Host.Answer(() => answer = starter.OpenFileDialog(0, ref path, host.Dir, "PDF|*.pdf", "Soubor"));
+                Assert.Equal("Cancel", answer);
+                Assert.Equal("zadny.pdf", path);
+            }
+        }
+
+        [Fact]
+        public void J012_11_BookOfSignedPDFsOfThePatient()
+        {
+            using (EDokument.Starter starter = Host.Module())
+            {
+                string file = Signed(starter, "kniha");
+                var files = new System.Collections.Generic.List<string>();
+                bool shown = false;
+                Host.Answer(() => shown = starter.BookSignedPDF(0, 4711), form =>
+                {
+                    var grid = Find<DataGridView>(form);
+                    if (grid != null) foreach (DataGridViewRow row in grid.Rows) files.Add((string)row.Cells["file"].Value);
+                    return true;
+                });
+                Assert.True(shown);
+                Assert.Contains(file, files);
+            }
+        }
+        [Fact]
+        public void J012_13_DeleteUserPreferences()
+        {
+            string pdf = Path.Combine(host.Dir, "predvolby.pdf");
+            Host.WritePdf(pdf);
+            DateTime before = DateTime.Now.AddSeconds(-2);
+            using (EDokument.Starter starter = Host.Module())
+            {
+                Host.Answer(() => starter.PDFView(0, pdf, "Zpráva", ""));
+                // Mono keeps the module's isolated storage (the preferences) under ~/.config/.isolated-storage
+                string store = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".isolated-storage");
+                string saved = Directory.GetFiles(store, "UserPreferencesEDokument.xml", SearchOption.AllDirectories)
+                    .FirstOrDefault(f => File.GetLastWriteTime(f) >= before);
+                Assert.NotNull(saved);
+                Assert.Contains("Bounds", File.ReadAllText(saved));
+
+                starter.DeleteUserPreferences();
+                Assert.False(File.Exists(saved));
+            }
+        }
+        [Fact]
+        public void J012_14_DentistBlobIsReadAsQuotedPrintableHtml()
+        {
+            dynamic creator = Activator.CreateInstance(Type.GetType("EDokument.PdfCreator, EDokument", true));
+            string report = Path.Combine(host.Dir, "zubar.pdf");
+            creator.BlobType = 1;
+            creator.Append("Content-Type: text/html; charset=\"utf-8\"\nContent-Transfer-Encoding: quoted-printable\n\n"
+                + "<html><body><span id=3D\"datum\">13. 12. 2026</span>\n<span id=3D\"lekar\">MUDr. Zub</span>\n"
+                + "<span id=3D\"general\"><b>Ext=C3=BAn</b> 36<br><ul><li>kontrola</li></ul></span></body></html>\n");
+            creator.Execute(report);
+
+            using (var document = UglyToad.PdfPig.PdfDocument.Open(report))
+            {
+                string text = document.GetPage(1).Text;
+                Assert.Contains("13.12.2026 00:00  MUDr. Zub", text);
+                Assert.Contains("Extún 36", text);
+                Assert.Contains("kontrola", text);
+            }
         }
     }
 }
