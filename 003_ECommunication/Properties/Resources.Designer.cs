@@ -117,6 +117,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("DISKETTE_EXCEPTION", resourceCulture); }
         }
 
+        internal static string DUPLICATE_REQUEST_IDENTIFIED {
+            get { return ResourceManager.GetString("DUPLICATE_REQUEST_IDENTIFIED", resourceCulture); }
+        }
+
         internal static string Davka05Description {
             get { return ResourceManager.GetString("Davka05Description", resourceCulture); }
         }
@@ -245,6 +249,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("FOR_SUBMISSION_TYPE_0_IS_FIELD_1_REQUIRED", resourceCulture); }
         }
 
+        internal static string FOUND_ONE_RECORD_OR_GENERAL_RETURN_VALUE_OK {
+            get { return ResourceManager.GetString("FOUND_ONE_RECORD_OR_GENERAL_RETURN_VALUE_OK", resourceCulture); }
+        }
+
         internal static string HCP_CONTRACTUAL_0 {
             get { return ResourceManager.GetString("HCP_CONTRACTUAL_0", resourceCulture); }
         }
@@ -365,12 +373,20 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("LOCALIZED_AND_RAW_PROP_NAME", resourceCulture); }
         }
 
+        internal static string MESSAGE_IS_INTENDED_FOR_ANOTHER_ENVIRONMENT {
+            get { return ResourceManager.GetString("MESSAGE_IS_INTENDED_FOR_ANOTHER_ENVIRONMENT", resourceCulture); }
+        }
+
         internal static string NAME_CONTRACTUAL_0 {
             get { return ResourceManager.GetString("NAME_CONTRACTUAL_0", resourceCulture); }
         }
 
         internal static string NAME_ON_INVOICE_0 {
             get { return ResourceManager.GetString("NAME_ON_INVOICE_0", resourceCulture); }
+        }
+
+        internal static string NON_DOWNLOADED_MESSAGES_LIMIT_EXCEEDED {
+            get { return ResourceManager.GetString("NON_DOWNLOADED_MESSAGES_LIMIT_EXCEEDED", resourceCulture); }
         }
 
         internal static string NOT_SPECIFIED_FOLDER_EXCEPTION {
@@ -441,8 +457,40 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("RECORD_DELETED_BY_AIS", resourceCulture); }
         }
 
+        internal static string REQUEST_SUCCESSFULY_RECEIVED_PROCESSING_WILL_CONTINUE_EXPECT_FURTHER_RESPONSE {
+            get { return ResourceManager.GetString("REQUEST_SUCCESSFULY_RECEIVED_PROCESSING_WILL_CONTINUE_EXPECT_FURTHER_RESPONSE", resourceCulture); }
+        }
+
+        internal static string RESPONSE_IS_NOT_SIGNED {
+            get { return ResourceManager.GetString("RESPONSE_IS_NOT_SIGNED", resourceCulture); }
+        }
+
+        internal static string RESPONSE_PARSING_ERROR_0 {
+            get { return ResourceManager.GetString("RESPONSE_PARSING_ERROR_0", resourceCulture); }
+        }
+
+        internal static string RESPONSE_SIGNATURE_IS_INVALID {
+            get { return ResourceManager.GetString("RESPONSE_SIGNATURE_IS_INVALID", resourceCulture); }
+        }
+
         internal static string SAVED_TO_DISK_STATE_INFO {
             get { return ResourceManager.GetString("SAVED_TO_DISK_STATE_INFO", resourceCulture); }
+        }
+
+        internal static string SERVER_REFUSED_SUBMISSION_0 {
+            get { return ResourceManager.GetString("SERVER_REFUSED_SUBMISSION_0", resourceCulture); }
+        }
+
+        internal static string SERVER_RETURNED_EMPTY_RESPONSE {
+            get { return ResourceManager.GetString("SERVER_RETURNED_EMPTY_RESPONSE", resourceCulture); }
+        }
+
+        internal static string SERVER_RETURNED_HTML_PAGE {
+            get { return ResourceManager.GetString("SERVER_RETURNED_HTML_PAGE", resourceCulture); }
+        }
+
+        internal static string SERVICE_RECEIVED_REQUEST_THAT_WILL_BE_PROCESSED_LATER {
+            get { return ResourceManager.GetString("SERVICE_RECEIVED_REQUEST_THAT_WILL_BE_PROCESSED_LATER", resourceCulture); }
         }
 
         internal static string SET_ITEM_BY_NULL_EXCEPTION_0 {
@@ -451,6 +499,10 @@ namespace ECommunication.Properties {
 
         internal static string SET_ITEM_BY_TOO_LONG_VALUE {
             get { return ResourceManager.GetString("SET_ITEM_BY_TOO_LONG_VALUE", resourceCulture); }
+        }
+
+        internal static string SOAP_FAULT_0_1 {
+            get { return ResourceManager.GetString("SOAP_FAULT_0_1", resourceCulture); }
         }
 
         internal static string SOME_ROWS_IN_FILE_WERE_NOT_PARSED {
@@ -839,6 +891,10 @@ namespace ECommunication.Properties {
 
         internal static string ZP_CONFIGURATION_CAPTION_0 {
             get { return ResourceManager.GetString("ZP_CONFIGURATION_CAPTION_0", resourceCulture); }
+        }
+
+        internal static string _0_ {
+            get { return ResourceManager.GetString("_0_", resourceCulture); }
         }
 
         internal static Bitmap HeaderColor {
