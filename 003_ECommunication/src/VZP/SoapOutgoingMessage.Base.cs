@@ -63,7 +63,8 @@ namespace ECommunication.VZP
 			XmlElement header = doc.CreateElement("soap", "Header", SoapNs);
 			env.AppendChild(header);
 			XmlElement body = doc.CreateElement("soap", "Body", SoapNs);
-			body.SetAttribute("Id", WsuNs, "Body");
+			env.SetAttribute("xmlns:wsu", WsuNs);
+			body.SetAttributeNode(doc.CreateAttribute("wsu", "Id", WsuNs)).Value = "Body";
 			env.AppendChild(body);
 			if (ParameterObjectInternal != null)
 			{
@@ -84,7 +85,7 @@ namespace ECommunication.VZP
 			XmlElement token = doc.CreateElement("wsse", "BinarySecurityToken", WsseNs);
 			token.SetAttribute("EncodingType", "http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-soap-message-security-1.0#Base64Binary");
 			token.SetAttribute("ValueType", "http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-x509-token-profile-1.0#X509v3");
-			token.SetAttribute("Id", WsuNs, "X509Token");
+			token.SetAttributeNode(doc.CreateAttribute("wsu", "Id", WsuNs)).Value = "X509Token";
 			token.InnerText = Convert.ToBase64String(SigningCertificate.RawData);
 			security.AppendChild(token);
 

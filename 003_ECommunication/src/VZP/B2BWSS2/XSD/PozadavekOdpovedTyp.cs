@@ -8,6 +8,7 @@ namespace ECommunication.VZP.B2BWSS2.XSD {
     public partial class PozadavekOdpovedTyp {
         
         /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute(DataType="integer")]
         public string poradiPozadavku { get; set; }
         
         /// <remarks/>

@@ -1,3 +1,4 @@
+using ECommunication.VZP.B2BWSS2.XSD;
 namespace ECommunication.VZP.XSD.PrevzetiSouboruDavekZdravPeceB2B {
     using System.Xml.Serialization;
     

@@ -1,0 +1,110 @@
+// Stand-in for the VZP B2B web services (003's VZP.CommunicationSession, B2BWSS2 odeslaniZprav): a SOAP POST to
+// /vzpb2b/WSSOdeslaniZprav whose body is signed by WS-Security (wsse:BinarySecurityToken with the signer's
+// certificate, ds:Signature over the soap:Body referenced by wsu:Id). A missing or broken signature is answered
+// with a SOAP fault (HTTP 500, wsse:FailedCheck). Otherwise each request's obsahZpravy (an XML payload with
+// idZpravy, e.g. prevzetiSouboruDavekZdravPeceB2BPozadavek) is read; the answer odeslaniZpravOdpoved gives for
+// each request the id "B2B-<idZpravy>-<n>" and state 2 (accepted, processed later), or M2 (-2, data error)
+// when a payload is no XML or has no idZpravy. Other paths give an HTML page, as the portal's front does.
+using System;
+using System.Linq;
+using System.Net;
+using System.Security.Cryptography.X509Certificates;
+using System.Security.Cryptography.Xml;
+using System.Text;
+using System.Threading;
+using System.Xml;
+using System.Xml.Linq;
+
+namespace StubServer
+{
+    public class VzpB2bService : IStubService
+    {
+        private const string SoapNs = "http://schemas.xmlsoap.org/soap/envelope/";
+        private const string WsseNs = "http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-secext-1.0.xsd";
+        private const string WsuNs = "http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-utility-1.0.xsd";
+        private static readonly XNamespace Wss2 = "http://www.gem.com/b2b/wss/2";
+        private static int received;
+
+        public string Prefix { get { return "/vzpb2b/"; } }
+
+        public void Handle(HttpListenerContext context, string path, string body)
+        {
+            if (!path.EndsWith("/WSSOdeslaniZprav"))
+            {
+                Program.Reply(context, 200, "text/html", "<html><body><h1>VZP B2B</h1><p>Služba " + path + " neexistuje.</p></body></html>");
+                return;
+            }
+            var doc = new XmlDocument { PreserveWhitespace = true };
+            doc.LoadXml(Encoding.UTF8.GetString(Program.RequestBytes));
+            string failure = CheckSignature(doc);
+            if (failure != null)
+            {
+                Program.Reply(context, 500, "text/xml; charset=utf-8",
+                    "<soap:Envelope xmlns:soap=\"" + SoapNs + "\"><soap:Body><soap:Fault><faultcode xmlns:wsse=\"" + WsseNs + "\">wsse:FailedCheck</faultcode><faultstring>"
+                    + SecurityElement(failure) + "</faultstring></soap:Fault></soap:Body></soap:Envelope>");
+                return;
+            }
+            XElement request = XDocument.Parse(doc.OuterXml).Descendants(Wss2 + "odeslaniZpravPozadavek").Single();
+            var answer = new XElement(Wss2 + "odeslaniZpravOdpoved", new XElement(Wss2 + "typZpravy", (string)request.Element(Wss2 + "typZpravy")));
+            string state = "2";
+            foreach (XElement p in request.Elements(Wss2 + "pozadavek"))
+            {
+                string id = null;
+                try
+                {
+                    XElement payload = XDocument.Parse(Encoding.UTF8.GetString(Convert.FromBase64String((string)p.Element(Wss2 + "obsahZpravy"))).TrimStart('\uFEFF')).Root;
+                    id = payload.Descendants().Where(e => e.Name.LocalName == "idZpravy").Select(e => e.Value).FirstOrDefault();
+                }
+                catch (XmlException) { }
+                if (string.IsNullOrEmpty(id))
+                {
+                    state = "-2";
+                    continue;
+                }
+                answer.Add(new XElement(Wss2 + "pozadavek", new XAttribute("poradiPozadavku", (string)p.Attribute("poradiPozadavku")),
+                    new XElement(Wss2 + "idPozadavku", "B2B-" + id + "-" + Interlocked.Increment(ref received))));
+            }
+            answer.Add(new XElement(Wss2 + "stavVyrizeniPozadavku", state));
+            Program.Reply(context, 200, "text/xml; charset=utf-8",
+                new XElement(XName.Get("Envelope", SoapNs), new XAttribute(XNamespace.Xmlns + "soap", SoapNs), new XElement(XName.Get("Body", SoapNs), answer)).ToString());
+        }
+
+        /// <summary>Null when the body is signed by the certificate of the BinarySecurityToken, else why not.</summary>
+        private static string CheckSignature(XmlDocument doc)
+        {
+            var nsm = new XmlNamespaceManager(doc.NameTable);
+            nsm.AddNamespace("soap", SoapNs);
+            nsm.AddNamespace("wsse", WsseNs);
+            nsm.AddNamespace("ds", SignedXml.XmlDsigNamespaceUrl);
+            var token = doc.SelectSingleNode("/soap:Envelope/soap:Header/wsse:Security/wsse:BinarySecurityToken", nsm);
+            var signature = doc.SelectSingleNode("/soap:Envelope/soap:Header/wsse:Security/ds:Signature", nsm) as XmlElement;
+            if (token == null || signature == null)
+                return "Zpráva není podepsána (WS-Security).";
+            var signed = new WsuSignedXml(doc);
+            signed.LoadXml(signature);
+            var body = (XmlElement)doc.SelectSingleNode("/soap:Envelope/soap:Body", nsm);
+            if (signed.SignedInfo.References.Cast<Reference>().All(r => r.Uri != "#" + body.GetAttribute("Id", WsuNs)))
+                return "Podpis nepokrývá tělo zprávy.";
+            var cert = new X509Certificate2(Convert.FromBase64String(token.InnerText.Trim()));
+            return signed.CheckSignature(cert, true) ? null : "Podpis zprávy je neplatný.";
+        }
+
+        private static string SecurityElement(string text) => System.Security.SecurityElement.Escape(text);
+
+        /// <summary>SignedXml that finds referenced elements by wsu:Id too.</summary>
+        private class WsuSignedXml : SignedXml
+        {
+            public WsuSignedXml(XmlDocument doc) : base(doc) { }
+
+            public override XmlElement GetIdElement(XmlDocument document, string idValue)
+            {
+                XmlElement e = base.GetIdElement(document, idValue);
+                if (e != null)
+                    return e;
+                var nsm = new XmlNamespaceManager(document.NameTable);
+                nsm.AddNamespace("wsu", WsuNs);
+                return document.SelectSingleNode("//*[@wsu:Id='" + idValue + "']", nsm) as XmlElement;
+            }
+        }
+    }
+}
