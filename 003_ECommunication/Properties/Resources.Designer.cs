@@ -117,6 +117,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("DISKETTE_EXCEPTION", resourceCulture); }
         }
 
+        internal static string DOCUMENT_IS_EMPTY {
+            get { return ResourceManager.GetString("DOCUMENT_IS_EMPTY", resourceCulture); }
+        }
+
         internal static string Davka05Description {
             get { return ResourceManager.GetString("Davka05Description", resourceCulture); }
         }
@@ -191,6 +195,10 @@ namespace ECommunication.Properties {
 
         internal static string ERROR_LOADING_SETTINGS_WANT_CONTINUE_QUESTION {
             get { return ResourceManager.GetString("ERROR_LOADING_SETTINGS_WANT_CONTINUE_QUESTION", resourceCulture); }
+        }
+
+        internal static string ERROR_PARSING_SERVER_RESPONSE_0 {
+            get { return ResourceManager.GetString("ERROR_PARSING_SERVER_RESPONSE_0", resourceCulture); }
         }
 
         internal static string EXPORT_BATCH_EXCEPTION {
@@ -363,6 +371,10 @@ namespace ECommunication.Properties {
 
         internal static string LOCALIZED_AND_RAW_PROP_NAME {
             get { return ResourceManager.GetString("LOCALIZED_AND_RAW_PROP_NAME", resourceCulture); }
+        }
+
+        internal static string MISSING_ELEMENT_IN_RESPONSE_0 {
+            get { return ResourceManager.GetString("MISSING_ELEMENT_IN_RESPONSE_0", resourceCulture); }
         }
 
         internal static string NAME_CONTRACTUAL_0 {

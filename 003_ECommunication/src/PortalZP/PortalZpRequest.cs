@@ -1,0 +1,192 @@
+using System;
+using System.IO;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
+using VALVIVEX.Tools.Helpers;
+using ECommunication.PortalZP.XML;
+
+namespace ECommunication.PortalZP
+{
+	/// <summary>
+	/// Pozadavek na portal ZP: obalka Komunikace (Data Typ="POZADAVEK" s ucelem, jedinecnym id a soubory),
+	/// podepsana oddelenym podpisem CMS nad prvkem Data, nebo s prihlasenim SMS kodem (Sms-auth).
+	/// Posila se v kodove strance codePage.
+	/// </summary>
+	internal class PortalZpRequest
+	{
+		private readonly Komunikace _komunikace = new Komunikace(true);
+		private readonly RequestAttachmentCollection _attachments = new RequestAttachmentCollection();
+		private readonly Encoding _encoding;
+
+		public PortalZpRequest(PortalZpRequestPurpose purpose, string hicCode, string hicName = null, string uniqueId = null, int codePage = 28592)
+		{
+			if (string.IsNullOrEmpty(hicCode))
+				throw new ArgumentNullException("hicCode");
+			HicCode = hicCode;
+			HicName = hicName;
+			_encoding = Encoding.GetEncoding(codePage);
+			_komunikace.Data.Typ = TypDat.POZADAVEK;
+			_komunikace.Data.Ucel = purpose;
+			SendKDavka = true;
+			SendFDavka = true;
+			if (string.IsNullOrEmpty(uniqueId))
+				GenerateUniqueId();
+			else
+				_komunikace.Data.Prihlaseni.UnikatniInfo = uniqueId;
+		}
+
+		/// <summary>
+		/// Pozadavek na odeslani davek podani: FDAVKA a KDAVKA jako textove soubory (KDAVKA v kodove strance 852).
+		/// </summary>
+		public static PortalZpRequest FromSubmissionRequest(SubmissionRequest subReq)
+		{
+			if (subReq == null)
+				throw new ArgumentNullException("subReq");
+			PortalZpRequestPurpose purpose = subReq.SubmissionType == SubmissionTypeEnum.RegistrationCards ? PortalZpRequestPurpose.ORL : PortalZpRequestPurpose.VYU;
+			PortalZpRequest request = new PortalZpRequest(purpose, subReq.HicCode, subReq.HicName);
+			if (!string.IsNullOrEmpty(subReq.FDavkaContent))
+				request.Attachments.Add(new SimpleFile("FDAVKA." + subReq.HicCode, request._encoding.GetBytes(subReq.FDavkaContent), FileType.FDAVKA), FileFormat.TEXT);
+			if (!string.IsNullOrEmpty(subReq.Kdavka))
+				request.Attachments.Add(new SimpleFile("KDAVKA." + subReq.HicCode, Encoding.GetEncoding(852).GetBytes(subReq.Kdavka), FileType.KDAVKA), FileFormat.BASE64);
+			return request;
+		}
+
+		public string HicCode { get; private set; }
+
+		public string HicName { get; private set; }
+
+		public PortalZpRequestPurpose Purpose
+		{
+			get { return _komunikace.Data.Ucel; }
+		}
+
+		public string UniqueId
+		{
+			get { return _komunikace.Data.Prihlaseni.UnikatniInfo; }
+		}
+
+		public RequestAttachmentCollection Attachments
+		{
+			get { return _attachments; }
+		}
+
+		public bool SendKDavka { get; set; }
+
+		public bool SendFDavka { get; set; }
+
+		public bool ContainsKDavka()
+		{
+			return Contains(FileType.KDAVKA);
+		}
+
+		public bool ContainsFDavka()
+		{
+			return Contains(FileType.FDAVKA);
+		}
+
+		private bool Contains(FileType type)
+		{
+			foreach (RequestAttachment attachment in _attachments)
+				if (attachment.FileSource.Type == type)
+					return true;
+			return false;
+		}
+
+		/// <summary>
+		/// Nove jedinecne id podani; drive vytvoreny podpis tim pozbyva platnosti.
+		/// </summary>
+		public void GenerateUniqueId()
+		{
+			RemoveSignature();
+			_komunikace.Data.Prihlaseni.UnikatniInfo = Guid.NewGuid().ToString("N");
+		}
+
+		/// <summary>
+		/// Prvek Data, jak bude podepsan a odeslan.
+		/// </summary>
+		public string DataString
+		{
+			get { return _komunikace.IsSigned ? _komunikace.SignedData : BuildData(); }
+		}
+
+		public bool IsSigned
+		{
+			get { return _komunikace.IsSigned; }
+		}
+
+		public void RemoveSignature()
+		{
+			_komunikace.Signature = null;
+		}
+
+		/// <summary>
+		/// Zadost o zaslani SMS kodu (prihlasovaci jmeno a heslo k portalu).
+		/// </summary>
+		public void SetSmsRequestParams(string login, string password)
+		{
+			BuildData();
+			_komunikace.SetSmsRequestParams(login, password);
+		}
+
+		public void SetSmsAuthenticationTicket(string login, string smsCode)
+		{
+			BuildData();
+			_komunikace.SetSmsAuthenticationTicket(login, smsCode);
+		}
+
+		/// <summary>
+		/// Podepise prvek Data oddelenym podpisem CMS; digest je algoritmus, kterym se skutecne podepsalo.
+		/// </summary>
+		public void Sign(X509Certificate2 certificate, ref DigestAlgorithm digest, bool silent, IntPtr parentWindow)
+		{
+			if (certificate == null)
+				throw new ArgumentNullException("certificate");
+			string data = BuildData();
+			Oid oid = digest == DigestAlgorithm.SHA1 ? new Oid("1.3.14.3.2.26") : new Oid("2.16.840.1.101.3.4.2.1");
+			byte[] signature = CryptoHelper.SignDetached(_encoding.GetBytes(data), certificate, oid);
+			_komunikace.Signature = Convert.ToBase64String(signature);
+		}
+
+		/// <summary>
+		/// Soubory podani do prvku Data (jen ty, ktere se maji poslat); vraci text prvku Data.
+		/// </summary>
+		private string BuildData()
+		{
+			_komunikace.Data.Soubory.Clear();
+			foreach (RequestAttachment attachment in _attachments)
+			{
+				FileType type = attachment.FileSource.Type;
+				if ((type == FileType.KDAVKA && !SendKDavka) || (type == FileType.FDAVKA && !SendFDavka))
+					continue;
+				_komunikace.Data.Soubory.Add(new Soubor
+				{
+					Typ = type,
+					Jmeno = attachment.FileName,
+					Format = attachment.FileFormat,
+					RawContent = Helper.GetXmlRawContentFromContent(attachment.FileSource.Content, attachment.FileFormat, _encoding),
+				});
+			}
+			return _komunikace.GetDataToSign();
+		}
+
+		/// <summary>
+		/// Obalka Komunikace v kodove strance pozadavku, jak se posila portalu.
+		/// </summary>
+		public byte[] GetRawData()
+		{
+			if (!_komunikace.IsSigned)
+				BuildData();
+			using (MemoryStream ms = new MemoryStream())
+			{
+				new XmlPersistor<Komunikace>(_komunikace).SaveToStream(ms, _encoding);
+				return ms.ToArray();
+			}
+		}
+
+		public Encoding Encoding
+		{
+			get { return _encoding; }
+		}
+	}
+}

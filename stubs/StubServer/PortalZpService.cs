@@ -1,0 +1,127 @@
+// Stand-in for the insurers' PortalZP (003's PortalZP.CommunicationSession): a POST to /portalzp/<insurer>/ of
+// the envelope <Komunikace><Data Typ="POZADAVEK" Ucel=".."><Prihlaseni UnikatniInfo=".."/><Soubor Jmeno=".."
+// Format="TEXT|BASE64">..</Soubor>..</Data> and either <Podpis> (Base64 detached CMS signature over the Data
+// element as sent, in the envelope's encoding) or <Sms-request login=".." (Base64) and password: a new SMS code is "sent" by
+// printing it on the console, standing for the phone) or <Sms-auth login=".." smskod=".."> (the code printed for that login).
+// The answer is <Komunikace><Data Typ="ODPOVED" PZP_IdPodani=".." PZP_Chyba="0"> with a protocol file that
+// lists the files received, signed (detached CMS) by the portal's certificate, which is made at start and
+// served as /portalzp/portal_sign.pem. A bad signature or SMS code is answered with PZP_Chyba 1 or 2.
+using System;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Net;
+using System.Security.Cryptography;
+using System.Security.Cryptography.Pkcs;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Xml.Linq;
+
+namespace StubServer
+{
+    public class PortalZpService : IStubService
+    {
+        private static readonly Lazy<X509Certificate2> signing = new Lazy<X509Certificate2>(() =>
+        {
+            var key = new RSACryptoServiceProvider(2048);
+            byte[] cer = HttpsPort.Issue("CN=PortalZP stand-in signature", key, false, 1);
+            return new X509Certificate2(HttpsPort.Pkcs12(cer, key, "stand-in"), "stand-in");
+        });
+        private static readonly ConcurrentDictionary<string, string> smsCodes = new ConcurrentDictionary<string, string>();
+        private static readonly Random random = new Random();
+        private static int received;
+
+        public string Prefix { get { return "/portalzp/"; } }
+
+        public void Handle(HttpListenerContext context, string path, string body)
+        {
+            if (path.EndsWith("/portal_sign.pem", StringComparison.OrdinalIgnoreCase))
+            {
+                Program.Reply(context, 200, "application/x-pem-file", "-----BEGIN CERTIFICATE-----\n"
+                    + Convert.ToBase64String(signing.Value.RawData, Base64FormattingOptions.InsertLineBreaks) + "\n-----END CERTIFICATE-----\n");
+                return;
+            }
+            string hic = path.Substring(Prefix.Length).Trim('/');
+            Match declared = Regex.Match(Encoding.ASCII.GetString(Program.RequestBytes, 0, Math.Min(200, Program.RequestBytes.Length)), "encoding=\"([^\"]+)\"");
+            Encoding encoding = declared.Success ? Encoding.GetEncoding(declared.Groups[1].Value) : Encoding.UTF8;
+            string text = encoding.GetString(Program.RequestBytes);
+            XElement komunikace = XElement.Parse(text.Substring(text.IndexOf("<Komunikace", StringComparison.Ordinal)));
+            XElement data = komunikace.Element("Data");
+            XElement podpis = komunikace.Element("Podpis"), smsRequest = komunikace.Element("Sms-request"), smsAuth = komunikace.Element("Sms-auth");
+            string ucel = (string)data.Attribute("Ucel");
+            if (smsRequest != null)
+            {
+                string login = Login(smsRequest);
+                string code = random.Next(100000, 999999).ToString();
+                smsCodes[login] = code;
+                Console.WriteLine("PortalZP SMS for {0}: {1}", login, code);
+                Answer(context, ucel, null, "0", "SMS kód byl odeslán.");
+                return;
+            }
+            string error = null;
+            if (podpis != null)
+            {
+                Match signed = Regex.Match(text, @"<Data(>|\s[^>]*>)[\s\S]*?</Data>");
+                try
+                {
+                    var cms = new SignedCms(new ContentInfo(encoding.GetBytes(signed.Value)), true);
+                    cms.Decode(Convert.FromBase64String(podpis.Value.Trim()));
+                    cms.CheckSignature(true);
+                }
+                catch (Exception ex)
+                {
+                    error = "1";
+                    Answer(context, ucel, null, error, "Neplatný podpis podání: " + ex.Message);
+                    return;
+                }
+            }
+            else if (smsAuth != null)
+            {
+                string code;
+                if (!smsCodes.TryRemove(Login(smsAuth), out code) || code != (string)smsAuth.Attribute("smskod"))
+                {
+                    Answer(context, ucel, null, "2", "Neplatný SMS kód.");
+                    return;
+                }
+            }
+            else
+            {
+                Answer(context, ucel, null, "2", "Podání není podepsáno ani ověřeno SMS kódem.");
+                return;
+            }
+            string id = string.Format("PZP-{0}-{1:yyyyMMdd}-{2:D4}", hic, DateTime.Now, Interlocked.Increment(ref received));
+            var protocol = new StringBuilder();
+            protocol.AppendFormat("Protokol o přijetí podání {0} (pojišťovna {1}, účel {2}, jedinečné id {3})\n", id, hic, ucel,
+                (string)data.Element("Prihlaseni")?.Attribute("UnikatniInfo"));
+            foreach (XElement soubor in data.Elements("Soubor"))
+            {
+                string format = (string)soubor.Attribute("Format");
+                int length = format == "TEXT" ? encoding.GetByteCount(soubor.Value) : Convert.FromBase64String(soubor.Value).Length;
+                protocol.AppendFormat("Soubor {0}: {1} bajtů, přijat\n", (string)soubor.Attribute("Jmeno"), length);
+            }
+            Answer(context, ucel, id, "0", protocol.ToString());
+        }
+
+        /// <summary>The login attribute: Base64 of its ISO-8859-2 bytes.</summary>
+        private static string Login(XElement sms)
+        {
+            return Encoding.GetEncoding(28592).GetString(Convert.FromBase64String((string)sms.Attribute("login") ?? ""));
+        }
+
+        /// <summary>The answer envelope; its Data element is signed as it is written (UTF-8).</summary>
+        private static void Answer(HttpListenerContext context, string ucel, string id, string error, string protocol)
+        {
+            var data = new XElement("Data", new XAttribute("Typ", "ODPOVED"), new XAttribute("Ucel", ucel ?? ""));
+            if (id != null)
+                data.Add(new XAttribute("PZP_IdPodani", id));
+            data.Add(new XAttribute("PZP_Chyba", error),
+                new XElement("Soubor", new XAttribute("Jmeno", "PROTOKOL.TXT"), new XAttribute("Format", "TEXT"), protocol));
+            string dataXml = data.ToString(SaveOptions.DisableFormatting);
+            var cms = new SignedCms(new ContentInfo(Encoding.UTF8.GetBytes(dataXml)), true);
+            cms.ComputeSignature(new CmsSigner(signing.Value) { IncludeOption = X509IncludeOption.EndCertOnly }, true);
+            Program.Reply(context, 200, "text/xml", "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<Komunikace>" + dataXml
+                + "<Podpis>" + Convert.ToBase64String(cms.Encode()) + "</Podpis></Komunikace>");
+        }
+    }
+}
