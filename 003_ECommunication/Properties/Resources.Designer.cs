@@ -77,6 +77,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("BATCH_NUMBER_VALUE_IS_ZERO_ERROR_MESSAGE", resourceCulture); }
         }
 
+        internal static string CANCELLING_OPERATION {
+            get { return ResourceManager.GetString("CANCELLING_OPERATION", resourceCulture); }
+        }
+
         internal static string CERTIFICATES_EXPIRED_DATE_0 {
             get { return ResourceManager.GetString("CERTIFICATES_EXPIRED_DATE_0", resourceCulture); }
         }
@@ -113,12 +117,20 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("CITY_ON_INVOICE_0", resourceCulture); }
         }
 
+        internal static string COMMUNICATING_WITH_SERVER {
+            get { return ResourceManager.GetString("COMMUNICATING_WITH_SERVER", resourceCulture); }
+        }
+
         internal static string DISKETTE_EXCEPTION {
             get { return ResourceManager.GetString("DISKETTE_EXCEPTION", resourceCulture); }
         }
 
         internal static string DOCUMENT_IS_EMPTY {
             get { return ResourceManager.GetString("DOCUMENT_IS_EMPTY", resourceCulture); }
+        }
+
+        internal static string DOWNLOADING_RESPONSE_SIGNATURE_CERTIFICATE {
+            get { return ResourceManager.GetString("DOWNLOADING_RESPONSE_SIGNATURE_CERTIFICATE", resourceCulture); }
         }
 
         internal static string Davka05Description {

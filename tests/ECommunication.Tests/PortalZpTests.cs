@@ -58,17 +58,27 @@ namespace ECommunication.Tests
             string url = "http://127.0.0.1:" + port + "/portalzp/205/";
             using (StubServer.Program.Start(port))
             {
-                var session = new CommunicationSession();
-                X509Certificate2 portal = new X509Certificate2(session.DownloadFile("http://127.0.0.1:" + port + "/portalzp/portal_sign.pem"));
-
+                // the wizard's sending step: BackgroundSender posts on its thread, then fetches portal_sign.pem
                 PortalZpRequest request = PortalZpRequest.FromSubmissionRequest(Submission());
                 DigestAlgorithm digest = DigestAlgorithm.SHA256;
                 request.Sign(Signer(), ref digest, true, IntPtr.Zero);
-                PortalZpResponse response = session.SendRequestAndGetResponse(url, request);
+                var sender = new ECommunication.UI.PortalZP.BackgroundSender();
+                bool finished = false;
+                sender.Finished += (s, e) => finished = true;
+                sender.BeginSendRequest(request, url, "http://127.0.0.1:" + port + "/portalzp/portal_sign.pem");
+                for (int i = 0; !finished && i < 1500; i++)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
+                Assert.Null(sender.AsyncException);
+                PortalZpResponse response = sender.Response;
                 Assert.True(response.Success, response.PlainText);
                 Assert.StartsWith("PZP-205-", response.SubmissionId);
                 Assert.Contains("Soubor KDAVKA.205", response.PlainText);
-                response.VerifySignature(portal, true);
+                response.VerifySignature(sender.ResponseSignatureCertificate, true);
+
+                var session = new CommunicationSession();
 
                 // SMS login: the stand-in prints the code (the phone); the ticket goes into the request
                 var console = new StringWriter();

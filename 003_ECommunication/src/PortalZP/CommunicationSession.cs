@@ -15,15 +15,12 @@ namespace ECommunication.PortalZP
 	{
 		private readonly HttpCertificatePolicy _certificatePolicy = new HttpCertificatePolicy();
 
-		public CommunicationSession()
-		{
-			RequestTimeout = 100000;
-		}
-
 		/// <summary>
-		/// Casovy limit pozadavku v milisekundach.
+		/// Casovy limit pozadavku v milisekundach; null = vychozi limit HttpWebRequest.
 		/// </summary>
-		public int RequestTimeout { get; set; }
+		public int? RequestTimeout { get; set; }
+
+		public event VALVIVEX.Tools.UI.Common.ProgressMessageEventHandler ProgressMessage;
 
 		public X509Certificate2 LastServerCertificate { get { return _certificatePolicy.LastServerCertificate; } }
 
@@ -48,6 +45,8 @@ namespace ECommunication.PortalZP
 			{
 				using (Stream s = webRequest.GetRequestStream())
 					s.Write(content, 0, content.Length);
+				if (ProgressMessage != null)
+					ProgressMessage(this, new VALVIVEX.Tools.UI.Common.ProgressMessageEventArgs(Properties.Resources.COMMUNICATING_WITH_SERVER, 50));
 				return new PortalZpResponse(Read(webRequest), request.Encoding);
 			}
 			catch (WebException ex)
@@ -73,7 +72,8 @@ namespace ECommunication.PortalZP
 		private HttpWebRequest CreateRequest(string url)
 		{
 			HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(url);
-			webRequest.Timeout = RequestTimeout;
+			if (RequestTimeout.HasValue)
+				webRequest.Timeout = RequestTimeout.Value;
 			webRequest.ServerCertificateValidationCallback = _certificatePolicy.CertificateValidationMethod;
 			return webRequest;
 		}

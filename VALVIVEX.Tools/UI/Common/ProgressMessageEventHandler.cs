@@ -1,0 +1,4 @@
+namespace VALVIVEX.Tools.UI.Common
+{
+	public delegate void ProgressMessageEventHandler(object sender, ProgressMessageEventArgs e);
+}
