@@ -57,6 +57,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("ACCOUNT_PREFIX_CONTRACTUAL_0", resourceCulture); }
         }
 
+        internal static string ARG_TARGET_INVOCATION_EXCEPTION {
+            get { return ResourceManager.GetString("ARG_TARGET_INVOCATION_EXCEPTION", resourceCulture); }
+        }
+
         internal static string ATTACHMENT_0_EXPORTING {
             get { return ResourceManager.GetString("ATTACHMENT_0_EXPORTING", resourceCulture); }
         }
@@ -75,6 +79,10 @@ namespace ECommunication.Properties {
 
         internal static string BATCH_NUMBER_VALUE_IS_ZERO_ERROR_MESSAGE {
             get { return ResourceManager.GetString("BATCH_NUMBER_VALUE_IS_ZERO_ERROR_MESSAGE", resourceCulture); }
+        }
+
+        internal static string CANCELLED_ON_USER_REQUEST {
+            get { return ResourceManager.GetString("CANCELLED_ON_USER_REQUEST", resourceCulture); }
         }
 
         internal static string CANCELLING_OPERATION {

@@ -12,13 +12,13 @@ using UIGTools = VALVIVEX.Tools.UI;
 using UIDCM   = VALVIVEX.Tools.UI.Common;
 using P04BE   = ECommunication.Properties.Resources;
 
-namespace ECommunication.UI.PortalZP.Update
+namespace ECommunication.UI.PortalZP
 {
     /// <summary>
     /// Wizard step that sends Request to Url through backgroundSender. Outcomes arrive through
     /// events: Finished moves to the next step only when a Response exists.
     /// </summary>
-    internal class CUW3SendingControl : WizzardBaseContentControl
+    internal class WizzardSendingControl : WizzardBaseContentControl
     {
         #region Properties
 
@@ -128,7 +128,7 @@ namespace ECommunication.UI.PortalZP.Update
         /// <summary>
         /// Konstruktor
         /// </summary>
-        public CUW3SendingControl()
+        public WizzardSendingControl()
         {
             InitializeComponent();
         }
@@ -618,7 +618,7 @@ namespace ECommunication.UI.PortalZP.Update
             this.btnSend.UseVisualStyleBackColor = true;
             this.btnSend.Click += new EventHandler(this.btnSend_Click);
             // 
-            // CUW3SendingControl
+            // WizzardSendingControl
             // 
             this.AutoScaleDimensions = new SizeF(96F, 96F);
             this.AutoScaleMode = AutoScaleMode.Dpi;
@@ -627,7 +627,7 @@ namespace ECommunication.UI.PortalZP.Update
             this.Controls.Add(this.pnlButtons);
             this.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(238)));
             this.Margin = new Padding(0);
-            this.Name = "CUW3SendingControl";
+            this.Name = "WizzardSendingControl";
             this.Size = new Size(656, 470);
             this.pnlScroll.ResumeLayout(false);
             this.pnlGroup.ResumeLayout(false);
