@@ -318,6 +318,58 @@ namespace EDokument.Tests
             Assert.Equal(new[] { "page 1", "zoom 175", "F8 None", "F8 AllPrinting" }, seen);
         }
         [Fact]
+        public void J006_03_PrintToTheDefaultQueue()
+        {
+            // .ci/run makes the default CUPS queue a file ("device for q: ///tmp/..." from lpstat -v)
+            string queue = Run("lpstat", "-d");
+            queue = queue.Substring(queue.LastIndexOf(':') + 1).Trim();
+            string device = Run("lpstat", "-v " + queue);
+            string file = "/" + device.Substring(device.IndexOf(": ") + 2).Trim().Replace("file:", "").TrimStart('/');
+            DateTime before = DateTime.Now.AddSeconds(-1);
+            string pdf = Path.Combine(host.Dir, "tisk.pdf");
+            Host.WritePdf(pdf);
+            string dialog = null;
+            System.Collections.Generic.List<string> boxes;
+            using (EDokument.Starter starter = Host.Module())
+            {
+                boxes = Host.Answer(() => starter.PDFView(0, pdf, "Zpráva", ""), form =>
+                {
+                    var view = Find<PDFView.PDFViewControl>(form);
+                    if (view == null)
+                    {
+                        // the print dialog: its print button, pressed after this tick
+                        var ok = form.AcceptButton as Button;
+                        dialog = form.GetType().Name + " " + ok?.Text;
+                        if (ok != null) form.BeginInvoke((MethodInvoker)ok.PerformClick);
+                        return ok == null;
+                    }
+                    if (dialog != null) return dialog != "";   // printed once the dialog is answered
+                    var page = typeof(PDFView.PDFViewControl).GetField("pdfPageView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                    if (((O2S.Components.PDFView4NET.PDFPageView)page.GetValue(view)).Document.PageCount == 0) return false;
+                    form.BeginInvoke((MethodInvoker)(() => view.MyKeyDown(view, new KeyEventArgs(Keys.Alt | Keys.T))));
+                    dialog = "";
+                    return false;
+                });
+            }
+            Assert.True(!string.IsNullOrEmpty(dialog), "no print dialog " + string.Join("|", boxes));
+            for (int i = 0; i < 50 && !(File.Exists(file) && File.GetLastWriteTime(file) >= before); i++)
+                System.Threading.Thread.Sleep(200);
+            Assert.True(File.Exists(file) && File.GetLastWriteTime(file) >= before, dialog + " " + string.Join("|", boxes));
+            string printed = File.ReadAllText(file);
+            Assert.StartsWith("%!PS", printed);
+            Assert.Contains("%%Pages: 2", printed);   // the whole document
+        }
+
+        private static string Run(string program, string args)
+        {
+            using (Process p = Process.Start(new ProcessStartInfo(program, args) { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                string output = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return output;
+            }
+        }
+        [Fact]
         public void J012_06_ActivationForQtsIsRefused()
         {
             using (EDokument.Starter starter = Host.Module())
