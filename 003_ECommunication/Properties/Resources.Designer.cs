@@ -57,6 +57,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("ACCOUNT_PREFIX_CONTRACTUAL_0", resourceCulture); }
         }
 
+        internal static string ARG_TARGET_INVOCATION_EXCEPTION {
+            get { return ResourceManager.GetString("ARG_TARGET_INVOCATION_EXCEPTION", resourceCulture); }
+        }
+
         internal static string ATTACHMENT_0_EXPORTING {
             get { return ResourceManager.GetString("ATTACHMENT_0_EXPORTING", resourceCulture); }
         }
@@ -75,6 +79,14 @@ namespace ECommunication.Properties {
 
         internal static string BATCH_NUMBER_VALUE_IS_ZERO_ERROR_MESSAGE {
             get { return ResourceManager.GetString("BATCH_NUMBER_VALUE_IS_ZERO_ERROR_MESSAGE", resourceCulture); }
+        }
+
+        internal static string CANCELLED_ON_USER_REQUEST {
+            get { return ResourceManager.GetString("CANCELLED_ON_USER_REQUEST", resourceCulture); }
+        }
+
+        internal static string CANCELLING_OPERATION {
+            get { return ResourceManager.GetString("CANCELLING_OPERATION", resourceCulture); }
         }
 
         internal static string CERTIFICATES_EXPIRED_DATE_0 {
@@ -113,12 +125,24 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("CITY_ON_INVOICE_0", resourceCulture); }
         }
 
+        internal static string COMMUNICATING_WITH_SERVER {
+            get { return ResourceManager.GetString("COMMUNICATING_WITH_SERVER", resourceCulture); }
+        }
+
         internal static string DISKETTE_EXCEPTION {
             get { return ResourceManager.GetString("DISKETTE_EXCEPTION", resourceCulture); }
         }
 
         internal static string DUPLICATE_REQUEST_IDENTIFIED {
             get { return ResourceManager.GetString("DUPLICATE_REQUEST_IDENTIFIED", resourceCulture); }
+        }
+
+        internal static string DOCUMENT_IS_EMPTY {
+            get { return ResourceManager.GetString("DOCUMENT_IS_EMPTY", resourceCulture); }
+        }
+
+        internal static string DOWNLOADING_RESPONSE_SIGNATURE_CERTIFICATE {
+            get { return ResourceManager.GetString("DOWNLOADING_RESPONSE_SIGNATURE_CERTIFICATE", resourceCulture); }
         }
 
         internal static string Davka05Description {
@@ -195,6 +219,10 @@ namespace ECommunication.Properties {
 
         internal static string ERROR_LOADING_SETTINGS_WANT_CONTINUE_QUESTION {
             get { return ResourceManager.GetString("ERROR_LOADING_SETTINGS_WANT_CONTINUE_QUESTION", resourceCulture); }
+        }
+
+        internal static string ERROR_PARSING_SERVER_RESPONSE_0 {
+            get { return ResourceManager.GetString("ERROR_PARSING_SERVER_RESPONSE_0", resourceCulture); }
         }
 
         internal static string EXPORT_BATCH_EXCEPTION {
@@ -375,6 +403,10 @@ namespace ECommunication.Properties {
 
         internal static string MESSAGE_IS_INTENDED_FOR_ANOTHER_ENVIRONMENT {
             get { return ResourceManager.GetString("MESSAGE_IS_INTENDED_FOR_ANOTHER_ENVIRONMENT", resourceCulture); }
+        }
+
+        internal static string MISSING_ELEMENT_IN_RESPONSE_0 {
+            get { return ResourceManager.GetString("MISSING_ELEMENT_IN_RESPONSE_0", resourceCulture); }
         }
 
         internal static string NAME_CONTRACTUAL_0 {
