@@ -297,6 +297,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("HIC_CODE_ON_INVOICE_0", resourceCulture); }
         }
 
+        internal static string IF_YOU_CONTINUE_INVOICE_WILL_BE_ADJUSTED {
+            get { return ResourceManager.GetString("IF_YOU_CONTINUE_INVOICE_WILL_BE_ADJUSTED", resourceCulture); }
+        }
+
         internal static string INCOMPLETE_ACCOUNT_NUMBER_PREFIX_0_ACCOUNT_1_BANKCODE_2 {
             get { return ResourceManager.GetString("INCOMPLETE_ACCOUNT_NUMBER_PREFIX_0_ACCOUNT_1_BANKCODE_2", resourceCulture); }
         }
@@ -319,6 +323,10 @@ namespace ECommunication.Properties {
 
         internal static string INVOICE_TOTAL_SUM_CANNOT_BE_NEGATIVE {
             get { return ResourceManager.GetString("INVOICE_TOTAL_SUM_CANNOT_BE_NEGATIVE", resourceCulture); }
+        }
+
+        internal static string IT_IS_NOT_POSSIBLE_RESOLVE_THIS_CONFLICTS {
+            get { return ResourceManager.GetString("IT_IS_NOT_POSSIBLE_RESOLVE_THIS_CONFLICTS", resourceCulture); }
         }
 
         internal static string ITEM_0_IS_INITIALIZING_BY_1 {
@@ -363,6 +371,10 @@ namespace ECommunication.Properties {
 
         internal static string LOCALIZED_AND_RAW_PROP_NAME {
             get { return ResourceManager.GetString("LOCALIZED_AND_RAW_PROP_NAME", resourceCulture); }
+        }
+
+        internal static string NO_ORG_UNITS_AVAILABLE {
+            get { return ResourceManager.GetString("NO_ORG_UNITS_AVAILABLE", resourceCulture); }
         }
 
         internal static string NAME_CONTRACTUAL_0 {
@@ -555,6 +567,10 @@ namespace ECommunication.Properties {
 
         internal static string SubmissionType_RegistrationCards {
             get { return ResourceManager.GetString("SubmissionType_RegistrationCards", resourceCulture); }
+        }
+
+        internal static string SOLBEDEX_INVOICE_CONFLICTS_DESCRIPTION {
+            get { return ResourceManager.GetString("SOLBEDEX_INVOICE_CONFLICTS_DESCRIPTION", resourceCulture); }
         }
 
         internal static string TEST_CERTIFICATE_PURPOSE_INFO {

@@ -237,6 +237,43 @@ namespace ECommunication.Tests
             Assert.Null(starter.GetLastError());
         }
    
+        /// <summary>
+        /// J003-06 through the crossroads' "Odeslat" and the SOLBEDEX wizard against StubServer's SolbedexService:
+        /// login, the org unit of the AIS invoice picked from the contract's two, the header conflict (provider's
+        /// name) accepted and written back into the request, the portal's statuscode 100 and idpodani in the book
+        /// record; the same invoice number sent again is the portal's conflict (ServerReturnedError).
+        /// </summary>
+        [Fact]
+        public void J003_06_SendSubmission_to_SOLBEDEX_becomes_a_record_and_a_second_send_is_a_conflict()
+        {
+            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            using (System.Net.HttpListener server = StubServer.Program.Start(port))
+            {
+                IStarter starter = NewStarter();
+                var settings = ComClassTests.Create<IPortalSettings>("ECommunication.PortalSettings");
+                settings.FromXml("<Settings><PortalSOLBEDEX><Portal Code=\"213\" URL=\"http://127.0.0.1:" + port + "/solbedex/213/\" PIN=\"12345678\" PIN2=\"1111\" /></PortalSOLBEDEX></Settings>");
+                starter.Settings = settings;
+                ISubmissionRequest request = Request(starter);
+                request.HicCode = "213";
+                using (Drive(Press("Odeslat"), Press("Další"), TypePassword("Solb2026"), Press("Přihlásit"), Press("Další"), Press("Pokračovat"), Press("Dokončit")))
+                {
+                    IBookOfSubmissionsRecord record = starter.SendSubmission(PortalType.SOLBEDEX, request, null, 0);
+                    Assert.Equal(SubmissionStateEnum.SentOK, record.State);
+                    Assert.StartsWith("12345678-2026110001-", record.SubmissionID);
+                    Assert.Equal("Ordinace Praha", request.HcpName);
+                }
+                // the header now agrees with the contract: no conflict page; the number sent again is refused
+                using (Drive(Press("Odeslat"), Press("Další"), TypePassword("Solb2026"), Press("Přihlásit"), Press("Další"), Press("Dokončit")))
+                {
+                    IBookOfSubmissionsRecord record = starter.SendSubmission(PortalType.SOLBEDEX, request, null, 0);
+                    Assert.Equal(SubmissionStateEnum.ServerReturnedError, record.State);
+                }
+            }
+        }
+
         private static Func<Form, bool> TypePassword(string password)
         {
             return form =>

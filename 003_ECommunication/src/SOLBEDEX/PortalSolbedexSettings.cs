@@ -40,6 +40,25 @@ namespace ECommunication.SOLBEDEX
             _xmlSettings = new XmlPortalSolbedexSettings();
         }
 
+        public bool AllowRememberPassword
+        {
+            get { return Defaults.AllowRememberPassword; }
+        }
+
+        /// <summary>
+        /// Nastaveni pojistovny; uzel XML se zalozi pri prvnim pristupu.
+        /// </summary>
+        public PortalSolbedexSpecificSettings GetOrCreateSpecificPortalSettings(string hicCode)
+        {
+            XmlPortalSolbedexSpecificSettings xml = _xmlSettings.FindSpecificSettings(hicCode);
+            if (xml == null)
+            {
+                xml = new XmlPortalSolbedexSpecificSettings { Code = hicCode };
+                _xmlSettings.SpecificPortalSettings.Add(xml);
+            }
+            return new PortalSolbedexSpecificSettings(xml);
+        }
+
         internal static string GetAlcatrazTarget(string hicCode)
         {
             return string.Format("EDA:SOLBEDEX:{0}", hicCode);

@@ -63,6 +63,22 @@ namespace ECommunication.UI
                         frm.ShowDialog(UIHelper.WindowFromHandle(dlgOwnerHandle));
                         return frm.Response;
                     }
+                case PortalType.SOLBEDEX:
+                    ECommunication.SOLBEDEX.PortalSolbedexRequest solbedexRequest = new ECommunication.SOLBEDEX.PortalSolbedexRequest();
+                    solbedexRequest.FillFromSubmissionRequest(request);
+                    using (SOLBEDEX.WizzardForm frm = new SOLBEDEX.WizzardForm())
+                    {
+                        frm.Request = solbedexRequest;
+                        frm.Settings = Settings.PortalSolbedexSettings;
+                        // the invoice header adjusted to the portal's goes back into the request
+                        frm.RequestHeaderChanged += delegate
+                        {
+                            solbedexRequest.UpdateSubmissionRequest(request);
+                            OnSubmissionRequestHeaderChanged(new SubmissionRequestHeaderChangedEventArgs(request));
+                        };
+                        frm.ShowDialog(UIHelper.WindowFromHandle(dlgOwnerHandle));
+                        return frm.Response;
+                    }
                 default:
                     throw new UserException(string.Format(Resources.E_SENDING_BATCHES_TO_HIC_0_IS_NOT_SUPPORTED_YET, request.HicCode));
             }

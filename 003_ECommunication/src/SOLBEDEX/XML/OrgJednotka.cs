@@ -17,6 +17,9 @@ namespace ECommunication.SOLBEDEX.XML
         [XmlElement("oznaceni")]
         public string Oznaceni { get; set; }
 
+        [XmlElement("oznaceni2")]
+        public string Oznaceni2 { get; set; }
+
         [XmlElement("ucet")]
         public string Ucet { get; set; }
     }

@@ -74,7 +74,7 @@ namespace ECommunication.UI.SOLBEDEX
             // 
             this.errorProvider.BlinkStyle = ErrorBlinkStyle.NeverBlink;
             this.errorProvider.ContainerControl = this;
-            this.errorProvider.Icon = ((Icon)(resources.GetObject("errorProvider.Icon")));
+            this.errorProvider.Icon = ECommunication.Properties.Resources.ErrorIcon;
             // 
             // tableLayoutPanel
             // 
@@ -495,7 +495,7 @@ namespace ECommunication.UI.SOLBEDEX
             this.lblDescription.Name = "lblDescription";
             this.lblDescription.Size = new Size(738, 60);
             this.lblDescription.TabIndex = 0;
-            this.lblDescription.Text = resources.GetString("lblDescription.Text");
+            this.lblDescription.Text = ECommunication.Properties.Resources.SOLBEDEX_INVOICE_CONFLICTS_DESCRIPTION;
             // 
             // roundCornerPanel2
             // 
@@ -539,7 +539,7 @@ namespace ECommunication.UI.SOLBEDEX
             // 
             this.warningProvider.BlinkStyle = ErrorBlinkStyle.NeverBlink;
             this.warningProvider.ContainerControl = this;
-            this.warningProvider.Icon = ((Icon)(resources.GetObject("warningProvider.Icon")));
+            this.warningProvider.Icon = SystemIcons.Warning;
             // 
             // ConflictResolvingControl
             // 

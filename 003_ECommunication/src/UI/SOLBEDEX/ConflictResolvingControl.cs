@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using ECommunication.SOLBEDEX.XML;
+using static ECommunication.SOLBEDEX.XML.Execution;
 
 namespace ECommunication.UI.SOLBEDEX
 {

@@ -16,7 +16,7 @@ namespace ECommunication.UI.SOLBEDEX
         {
             this.tpLogin = new System.Windows.Forms.TabPage();
             this.wizardLoginControl = new WizzardLoginControl();
-            this.tcContent = new MultiViewTabControl();
+            this.tcContent = new VALVIVEX.Tools.UI.Common.MultiViewTabControl();
             this.tpRequestView = new System.Windows.Forms.TabPage();
             this.wizardRequestViewControl = new WizzardRequestViewControl();
             this.tpResolveConflicts = new System.Windows.Forms.TabPage();
@@ -222,7 +222,7 @@ namespace ECommunication.UI.SOLBEDEX
 
         #endregion
 
-        private MultiViewTabControl tcContent;
+        private VALVIVEX.Tools.UI.Common.MultiViewTabControl tcContent;
         private System.Windows.Forms.TabPage tpRequestView;
         private System.Windows.Forms.TabPage tpResponse;
         private System.Windows.Forms.TabPage tpLogin;

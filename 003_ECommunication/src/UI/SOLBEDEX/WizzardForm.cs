@@ -1,8 +1,8 @@
 using VALVIVEX.Tools.UI.Common;
-using Valvivex.WaitForm;
 using ECommunication.HIFileObjects;
 using ECommunication.SOLBEDEX;
 using ECommunication.SOLBEDEX.XML;
+using static ECommunication.SOLBEDEX.XML.Execution;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
