@@ -19,6 +19,8 @@ namespace ECommunication.UI.SOLBEDEX
             {
                 frm.HicCode = hicCode;
                 frm.PortalSOLBEDEXSettings = settings;
+                // the wizard holds the portal's settings only; the common part of the dialog is not kept
+                frm.CommonSettings = new CommonSettings();
                 return frm.ShowDialog(dlgOwner);
             }
         }
