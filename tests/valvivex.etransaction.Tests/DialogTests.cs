@@ -97,5 +97,23 @@ namespace valvivex.etransaction.Tests
             Assert.Contains("<kodPojistovny>111</kodPojistovny>", answer);
         }
 
+        [Fact]
+        public void J003_30_ConfigurationOpensAndCancelKeepsTheSettings()
+        {
+            EKontrolStarter ekontrol = EKontrol();
+            string title = null;
+            OnNextDialog(form =>
+            {
+                title = form.Text;
+                // the clone never equals the given settings: closing asks whether to drop the changes
+                OnNextDialog(question => question.DialogResult = DialogResult.Yes);
+                form.Refresh();
+                form.DialogResult = DialogResult.Cancel;
+            });
+            ekontrol.ShowConfiguration(null);
+            Assert.False(string.IsNullOrEmpty(title));
+            Assert.EndsWith("/B2BProxy/HttpProxy/", ekontrol.ClientSettings.CommunicationSettings.LocalServerSettings.B2BUrl);
+        }
+
     }
 }
