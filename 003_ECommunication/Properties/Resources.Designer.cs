@@ -57,6 +57,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("ACCOUNT_PREFIX_CONTRACTUAL_0", resourceCulture); }
         }
 
+        internal static string ARG_TARGET_INVOCATION_EXCEPTION {
+            get { return ResourceManager.GetString("ARG_TARGET_INVOCATION_EXCEPTION", resourceCulture); }
+        }
+
         internal static string ATTACHMENT_0_EXPORTING {
             get { return ResourceManager.GetString("ATTACHMENT_0_EXPORTING", resourceCulture); }
         }
@@ -75,6 +79,14 @@ namespace ECommunication.Properties {
 
         internal static string BATCH_NUMBER_VALUE_IS_ZERO_ERROR_MESSAGE {
             get { return ResourceManager.GetString("BATCH_NUMBER_VALUE_IS_ZERO_ERROR_MESSAGE", resourceCulture); }
+        }
+
+        internal static string CANCELLED_ON_USER_REQUEST {
+            get { return ResourceManager.GetString("CANCELLED_ON_USER_REQUEST", resourceCulture); }
+        }
+
+        internal static string CANCELLING_OPERATION {
+            get { return ResourceManager.GetString("CANCELLING_OPERATION", resourceCulture); }
         }
 
         internal static string CERTIFICATES_EXPIRED_DATE_0 {
@@ -113,8 +125,20 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("CITY_ON_INVOICE_0", resourceCulture); }
         }
 
+        internal static string COMMUNICATING_WITH_SERVER {
+            get { return ResourceManager.GetString("COMMUNICATING_WITH_SERVER", resourceCulture); }
+        }
+
         internal static string DISKETTE_EXCEPTION {
             get { return ResourceManager.GetString("DISKETTE_EXCEPTION", resourceCulture); }
+        }
+
+        internal static string DOCUMENT_IS_EMPTY {
+            get { return ResourceManager.GetString("DOCUMENT_IS_EMPTY", resourceCulture); }
+        }
+
+        internal static string DOWNLOADING_RESPONSE_SIGNATURE_CERTIFICATE {
+            get { return ResourceManager.GetString("DOWNLOADING_RESPONSE_SIGNATURE_CERTIFICATE", resourceCulture); }
         }
 
         internal static string Davka05Description {
@@ -191,6 +215,10 @@ namespace ECommunication.Properties {
 
         internal static string ERROR_LOADING_SETTINGS_WANT_CONTINUE_QUESTION {
             get { return ResourceManager.GetString("ERROR_LOADING_SETTINGS_WANT_CONTINUE_QUESTION", resourceCulture); }
+        }
+
+        internal static string ERROR_PARSING_SERVER_RESPONSE_0 {
+            get { return ResourceManager.GetString("ERROR_PARSING_SERVER_RESPONSE_0", resourceCulture); }
         }
 
         internal static string EXPORT_BATCH_EXCEPTION {
@@ -297,6 +325,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("HIC_CODE_ON_INVOICE_0", resourceCulture); }
         }
 
+        internal static string IF_YOU_CONTINUE_INVOICE_WILL_BE_ADJUSTED {
+            get { return ResourceManager.GetString("IF_YOU_CONTINUE_INVOICE_WILL_BE_ADJUSTED", resourceCulture); }
+        }
+
         internal static string INCOMPLETE_ACCOUNT_NUMBER_PREFIX_0_ACCOUNT_1_BANKCODE_2 {
             get { return ResourceManager.GetString("INCOMPLETE_ACCOUNT_NUMBER_PREFIX_0_ACCOUNT_1_BANKCODE_2", resourceCulture); }
         }
@@ -319,6 +351,10 @@ namespace ECommunication.Properties {
 
         internal static string INVOICE_TOTAL_SUM_CANNOT_BE_NEGATIVE {
             get { return ResourceManager.GetString("INVOICE_TOTAL_SUM_CANNOT_BE_NEGATIVE", resourceCulture); }
+        }
+
+        internal static string IT_IS_NOT_POSSIBLE_RESOLVE_THIS_CONFLICTS {
+            get { return ResourceManager.GetString("IT_IS_NOT_POSSIBLE_RESOLVE_THIS_CONFLICTS", resourceCulture); }
         }
 
         internal static string ITEM_0_IS_INITIALIZING_BY_1 {
@@ -363,6 +399,14 @@ namespace ECommunication.Properties {
 
         internal static string LOCALIZED_AND_RAW_PROP_NAME {
             get { return ResourceManager.GetString("LOCALIZED_AND_RAW_PROP_NAME", resourceCulture); }
+        }
+
+        internal static string MISSING_ELEMENT_IN_RESPONSE_0 {
+            get { return ResourceManager.GetString("MISSING_ELEMENT_IN_RESPONSE_0", resourceCulture); }
+        }
+
+        internal static string NO_ORG_UNITS_AVAILABLE {
+            get { return ResourceManager.GetString("NO_ORG_UNITS_AVAILABLE", resourceCulture); }
         }
 
         internal static string NAME_CONTRACTUAL_0 {
@@ -555,6 +599,10 @@ namespace ECommunication.Properties {
 
         internal static string SubmissionType_RegistrationCards {
             get { return ResourceManager.GetString("SubmissionType_RegistrationCards", resourceCulture); }
+        }
+
+        internal static string SOLBEDEX_INVOICE_CONFLICTS_DESCRIPTION {
+            get { return ResourceManager.GetString("SOLBEDEX_INVOICE_CONFLICTS_DESCRIPTION", resourceCulture); }
         }
 
         internal static string TEST_CERTIFICATE_PURPOSE_INFO {
