@@ -34,7 +34,16 @@ namespace StubServer
         {
             var generator = new RsaKeyPairGenerator();
             generator.Init(new KeyGenerationParameters(Random, 2048));
-            return generator.GenerateKeyPair();
+            // Mono keeps a key whose D, DP, DQ or InverseQ is shorter than the modulus (or its half) in its key
+            // store but cannot load it back (the certificate then has no private key): such keys are drawn again
+            while (true)
+            {
+                AsymmetricCipherKeyPair pair = generator.GenerateKeyPair();
+                var key = (Org.BouncyCastle.Crypto.Parameters.RsaPrivateCrtKeyParameters)pair.Private;
+                int half = key.Modulus.BitLength / 2;
+                if (key.Exponent.BitLength > key.Modulus.BitLength - 8 && key.DP.BitLength > half - 8 && key.DQ.BitLength > half - 8 && key.QInv.BitLength > half - 8)
+                    return pair;
+            }
         }
 
         private static X509Certificate MakeCaCert()
