@@ -38,6 +38,25 @@ namespace ECommunication.BookOfSubmissions
             _items.AddRange(sorted);
         }
 
+        /// <summary>
+        /// Jeste neodeslane prilohy (v poradi Order); null pro null.
+        /// </summary>
+        public static BookOfSubmissionAttachments GetUnsent(IBookOfSubmissionAttachments attachments)
+        {
+            if (attachments == null)
+                return null;
+            BookOfSubmissionAttachments result = new BookOfSubmissionAttachments();
+            for (int i = 0; i < attachments.Count; i++)
+                if (!attachments[i].HasAlreadyBeenSent)
+                    result.AddAttachment(attachments[i]);
+            return result;
+        }
+
+        public static bool ExistsNotSentAttachment(IBookOfSubmissionAttachments attachments)
+        {
+            return attachments != null && GetUnsent(attachments).Count > 0;
+        }
+
         public void AddAttachment(IBookOfSubmissionAttachment attachment)
         {
             if (attachment == null)

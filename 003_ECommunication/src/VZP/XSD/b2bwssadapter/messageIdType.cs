@@ -1,0 +1,15 @@
+namespace ECommunication.VZP.XSD.b2bwssadapter
+{
+    using System.Xml.Serialization;
+
+    /// <remarks/>
+    [System.SerializableAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.gem.com/b2b")]
+    [System.Xml.Serialization.XmlRootAttribute("messageIdRequest", Namespace="http://www.gem.com/b2b", IsNullable=false)]
+    public partial class messageIdType {
+
+        /// <remarks/>
+        public string messageId { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+namespace ECommunication.VZP.XSD.b2bwssadapter
+{
+    using System.Xml.Serialization;
+
+    /// <remarks/>
+    [System.SerializableAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.gem.com/b2b")]
+    public partial class messageReadType {
+
+        /// <remarks/>
+        public string messageId { get; set; }
+
+        /// <remarks/>
+        public bool read { get; set; }
+    }
+}
