@@ -23,6 +23,7 @@ namespace ECommunication.PortalZP
         private PortalZpSpecificSettingsCollection _specSettings = new PortalZpSpecificSettingsCollection();
         private SmsAuthenticationTicketCollection _tickets = new SmsAuthenticationTicketCollection();
         private bool _suppressCngProviderWarning;
+        private int _mailboxRequestTimeout;
         private PortalZPAuthenticationType _authenticationType;
         private string _smsLogin;
         private string _smsPassword;
@@ -36,7 +37,7 @@ namespace ECommunication.PortalZP
         {
             get
             {
-                return _specSettings.IsEmpty && _suppressCngProviderWarning == Defaults.DefaultSuppressCngProviderWarning
+                return _specSettings.IsEmpty && _suppressCngProviderWarning == Defaults.DefaultSuppressCngProviderWarning && _mailboxRequestTimeout == Defaults.DefaultMailboxRequestTimeout
                     && _authenticationType == Defaults.DefaultAuthenticationType && _smsLogin == null && _smsPassword == null;
             }
         }
@@ -45,6 +46,7 @@ namespace ECommunication.PortalZP
         {
             _specSettings.Clear();
             _suppressCngProviderWarning = Defaults.DefaultSuppressCngProviderWarning;
+            _mailboxRequestTimeout = Defaults.DefaultMailboxRequestTimeout;
             _authenticationType = Defaults.DefaultAuthenticationType;
             _smsLogin = null;
             _smsPassword = null;
@@ -82,6 +84,15 @@ namespace ECommunication.PortalZP
         {
             get { return _suppressCngProviderWarning; }
             set { _suppressCngProviderWarning = value; }
+        }
+
+        /// <summary>
+        /// Timeout pozadavku na schranky PortalZP v sekundach.
+        /// </summary>
+        public int MailboxRequestTimeout
+        {
+            get { return _mailboxRequestTimeout; }
+            set { _mailboxRequestTimeout = value; }
         }
 
         public PortalZPAuthenticationType AuthenticationType
@@ -211,6 +222,9 @@ namespace ECommunication.PortalZP
             string v = reader.GetAttribute("SuppressCngProviderWarning");
             if (!string.IsNullOrWhiteSpace(v))
                 _suppressCngProviderWarning = XmlConvert.ToBoolean(v.Trim());
+            v = reader.GetAttribute("MailboxRequestTimeout");
+            if (!string.IsNullOrWhiteSpace(v))
+                _mailboxRequestTimeout = XmlConvert.ToInt32(v.Trim());
             v = reader.GetAttribute("AuthenticationType");
             if (!string.IsNullOrWhiteSpace(v))
                 _authenticationType = (PortalZPAuthenticationType)Enum.Parse(typeof(PortalZPAuthenticationType), v.Trim(), true);
@@ -248,6 +262,8 @@ namespace ECommunication.PortalZP
 
             if (_suppressCngProviderWarning != Defaults.DefaultSuppressCngProviderWarning)
                 writer.WriteAttributeString("SuppressCngProviderWarning", XmlConvert.ToString(_suppressCngProviderWarning));
+            if (_mailboxRequestTimeout != Defaults.DefaultMailboxRequestTimeout)
+                writer.WriteAttributeString("MailboxRequestTimeout", XmlConvert.ToString(_mailboxRequestTimeout));
             if (_authenticationType != Defaults.DefaultAuthenticationType)
                 writer.WriteAttributeString("AuthenticationType", _authenticationType.ToString());
             if (_smsLogin != null)

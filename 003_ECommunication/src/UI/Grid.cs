@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 using System.Data;
 using System.Windows.Forms;
 using VALVIVEX.Tools.UI.Common;
-using GS = ECommunication.GridSupport;
+using GS = XmlProps;
 
 namespace ECommunication.UI
 {

@@ -55,6 +55,9 @@ namespace ECommunication.UI
         [DllImport("user32.dll")]
         public static extern int ReleaseDC(HandleRef hWnd, IntPtr hDC);
 
+        [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+        public static extern IntPtr SendMessage(HandleRef hWnd, uint msg, uint wParam, string lParam);
+
         [DllImport("user32.dll", SetLastError = true)]
         public static extern bool TrackMouseEvent(ref TRACKMOUSEEVENT lpEventTrack);
 

@@ -20,6 +20,12 @@ namespace XmlProps
             return false;
         }
 
+        /// <summary>
+        /// DPI, pri kterem byly sirky sloupcu ulozeny (Grid.ApplyColumnInfo podle nej sirky prepocita).
+        /// </summary>
+        [XmlIgnore]
+        public System.Drawing.SizeF? DPI { get; set; }
+
     }
 
     [Serializable()]

@@ -1,7 +1,5 @@
 using VALVIVEX.Tools.UI.Common;
-using VALVIVEX.Tools.UI.Settings;
 using ECommunication.BookOfSubmissions;
-using ECommunication.Diagnostics;
 using ECommunication.Mailboxes;
 using ECommunication.Properties;
 using ECommunication.UI.BatchExport;
