@@ -61,8 +61,20 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("ARG_TARGET_INVOCATION_EXCEPTION", resourceCulture); }
         }
 
+        internal static string ATTACHMENTS {
+            get { return ResourceManager.GetString("ATTACHMENTS", resourceCulture); }
+        }
+
         internal static string ATTACHMENT_0_EXPORTING {
             get { return ResourceManager.GetString("ATTACHMENT_0_EXPORTING", resourceCulture); }
+        }
+
+        internal static string ATTACHMENT_0_IS_EMPTY {
+            get { return ResourceManager.GetString("ATTACHMENT_0_IS_EMPTY", resourceCulture); }
+        }
+
+        internal static string ATTACHMENT_ALREADY_SENT {
+            get { return ResourceManager.GetString("ATTACHMENT_ALREADY_SENT", resourceCulture); }
         }
 
         internal static string BANK_CODE_CONTRACTUAL_0 {
@@ -109,12 +121,32 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("CERTIFICATE_IS_QUALIFIED", resourceCulture); }
         }
 
+        internal static string CERTIFICATE_NOT_FOUND {
+            get { return ResourceManager.GetString("CERTIFICATE_NOT_FOUND", resourceCulture); }
+        }
+
         internal static string CERTIFICATE_WILL_EXPIRE_SOON {
             get { return ResourceManager.GetString("CERTIFICATE_WILL_EXPIRE_SOON", resourceCulture); }
         }
 
         internal static string CERTIFICATE_WILL_EXPIRE_SOON_DATE_0 {
             get { return ResourceManager.GetString("CERTIFICATE_WILL_EXPIRE_SOON_DATE_0", resourceCulture); }
+        }
+
+        internal static string CHAR_O {
+            get { return ResourceManager.GetString("CHAR_O", resourceCulture); }
+        }
+
+        internal static string CHAR_P {
+            get { return ResourceManager.GetString("CHAR_P", resourceCulture); }
+        }
+
+        internal static string CHAR_Y {
+            get { return ResourceManager.GetString("CHAR_Y", resourceCulture); }
+        }
+
+        internal static string CHAR_Z {
+            get { return ResourceManager.GetString("CHAR_Z", resourceCulture); }
         }
 
         internal static string CITY_CONTRACTUAL_0 {
@@ -127,6 +159,22 @@ namespace ECommunication.Properties {
 
         internal static string COMMUNICATING_WITH_SERVER {
             get { return ResourceManager.GetString("COMMUNICATING_WITH_SERVER", resourceCulture); }
+        }
+
+        internal static string DATA_BEING_SIGNED_ {
+            get { return ResourceManager.GetString("DATA_BEING_SIGNED_", resourceCulture); }
+        }
+
+        internal static string DATA_TO_SEND {
+            get { return ResourceManager.GetString("DATA_TO_SEND", resourceCulture); }
+        }
+
+        internal static string DATA_TO_SIGN {
+            get { return ResourceManager.GetString("DATA_TO_SIGN", resourceCulture); }
+        }
+
+        internal static string DAVKA {
+            get { return ResourceManager.GetString("DAVKA", resourceCulture); }
         }
 
         internal static string DISKETTE_EXCEPTION {
@@ -209,6 +257,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("Davka99Description", resourceCulture); }
         }
 
+        internal static string ELECTRONIC_INVOICE {
+            get { return ResourceManager.GetString("ELECTRONIC_INVOICE", resourceCulture); }
+        }
+
         internal static string EMAIL_CONTRACTUAL_0 {
             get { return ResourceManager.GetString("EMAIL_CONTRACTUAL_0", resourceCulture); }
         }
@@ -263,6 +315,10 @@ namespace ECommunication.Properties {
 
         internal static string FILE_0_ALREADY_EXISTS {
             get { return ResourceManager.GetString("FILE_0_ALREADY_EXISTS", resourceCulture); }
+        }
+
+        internal static string FILE_OPENING_FAILED_NO_PROGRAM_ASSOCIATED_WITH_EXTENSION_0 {
+            get { return ResourceManager.GetString("FILE_OPENING_FAILED_NO_PROGRAM_ASSOCIATED_WITH_EXTENSION_0", resourceCulture); }
         }
 
         internal static string FILTER_CONDITION_INVALID_YEAR {
@@ -361,6 +417,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("INVOICE_TOTAL_SUM_CANNOT_BE_NEGATIVE", resourceCulture); }
         }
 
+        internal static string ISSUER_CN_ {
+            get { return ResourceManager.GetString("ISSUER_CN_", resourceCulture); }
+        }
+
         internal static string IT_IS_NOT_POSSIBLE_RESOLVE_THIS_CONFLICTS {
             get { return ResourceManager.GetString("IT_IS_NOT_POSSIBLE_RESOLVE_THIS_CONFLICTS", resourceCulture); }
         }
@@ -373,12 +433,20 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("ITEM_ERROR_MESSAGE", resourceCulture); }
         }
 
+        internal static string IT_IS_NOT_POSSIBLE_VIEW_CERTIFICATE_INFO {
+            get { return ResourceManager.GetString("IT_IS_NOT_POSSIBLE_VIEW_CERTIFICATE_INFO", resourceCulture); }
+        }
+
         internal static string InvoiceType_HealthCareInvoice {
             get { return ResourceManager.GetString("InvoiceType_HealthCareInvoice", resourceCulture); }
         }
 
         internal static string InvoiceType_None {
             get { return ResourceManager.GetString("InvoiceType_None", resourceCulture); }
+        }
+
+        internal static string KAPITACE {
+            get { return ResourceManager.GetString("KAPITACE", resourceCulture); }
         }
 
         internal static string KDAVKA_EXPORTING_0 {
@@ -415,6 +483,14 @@ namespace ECommunication.Properties {
 
         internal static string MISSING_ELEMENT_IN_RESPONSE_0 {
             get { return ResourceManager.GetString("MISSING_ELEMENT_IN_RESPONSE_0", resourceCulture); }
+        }
+
+        internal static string NOT_AFTER_ {
+            get { return ResourceManager.GetString("NOT_AFTER_", resourceCulture); }
+        }
+
+        internal static string NO_CERTIFICATE_SELECTED {
+            get { return ResourceManager.GetString("NO_CERTIFICATE_SELECTED", resourceCulture); }
         }
 
         internal static string NO_ORG_UNITS_AVAILABLE {
@@ -465,6 +541,14 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("PARSE_ERROR", resourceCulture); }
         }
 
+        internal static string PORTALZP_PROCLAMATION {
+            get { return ResourceManager.GetString("PORTALZP_PROCLAMATION", resourceCulture); }
+        }
+
+        internal static string PROCLAMATION_ {
+            get { return ResourceManager.GetString("PROCLAMATION_", resourceCulture); }
+        }
+
         internal static string PRODUCT_NAME_FOR_AMICUS {
             get { return ResourceManager.GetString("PRODUCT_NAME_FOR_AMICUS", resourceCulture); }
         }
@@ -489,12 +573,28 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("PRUVODKA_EXPORTING_0", resourceCulture); }
         }
 
+        internal static string PURPOSE_ {
+            get { return ResourceManager.GetString("PURPOSE_", resourceCulture); }
+        }
+
+        internal static string PURPOSE_ORL {
+            get { return ResourceManager.GetString("PURPOSE_ORL", resourceCulture); }
+        }
+
+        internal static string PURPOSE_VYU {
+            get { return ResourceManager.GetString("PURPOSE_VYU", resourceCulture); }
+        }
+
         internal static string QUALIFIED_CERTIFICATE_PURPOSE_INFO {
             get { return ResourceManager.GetString("QUALIFIED_CERTIFICATE_PURPOSE_INFO", resourceCulture); }
         }
 
         internal static string QUESTION {
             get { return ResourceManager.GetString("QUESTION", resourceCulture); }
+        }
+
+        internal static string RAW_DATA_TO_SEND_ {
+            get { return ResourceManager.GetString("RAW_DATA_TO_SEND_", resourceCulture); }
         }
 
         internal static string RECORD_DELETED_BY_AIS {
@@ -519,6 +619,10 @@ namespace ECommunication.Properties {
 
         internal static string SAVED_TO_DISK_STATE_INFO {
             get { return ResourceManager.GetString("SAVED_TO_DISK_STATE_INFO", resourceCulture); }
+        }
+
+        internal static string SERIAL_NUMBER_ {
+            get { return ResourceManager.GetString("SERIAL_NUMBER_", resourceCulture); }
         }
 
         internal static string SERVER_REFUSED_SUBMISSION_0 {
@@ -943,6 +1047,34 @@ namespace ECommunication.Properties {
 
         internal static string _0_ {
             get { return ResourceManager.GetString("_0_", resourceCulture); }
+        }
+
+        internal static Bitmap cert_remove {
+            get { return GetBitmap("cert_remove"); }
+        }
+
+        internal static Bitmap cert_info {
+            get { return GetBitmap("cert_info"); }
+        }
+
+        internal static Bitmap cert_select {
+            get { return GetBitmap("cert_select"); }
+        }
+
+        internal static Bitmap InfoIcon {
+            get { return GetBitmap("InfoIcon"); }
+        }
+
+        internal static Bitmap Warning16x16 {
+            get { return GetBitmap("Warning16x16"); }
+        }
+
+        internal static Bitmap Info16x16 {
+            get { return GetBitmap("Info16x16"); }
+        }
+
+        internal static Bitmap Error16x16 {
+            get { return GetBitmap("Error16x16"); }
         }
 
         internal static Bitmap HeaderColor {

@@ -16,5 +16,7 @@ namespace valvivex.lib.Certificates
 		DateTime NotAfter { get; }
 
 		string Thumbprint { get; }
+
+		string FriendlyName { get; }
 	}
 }

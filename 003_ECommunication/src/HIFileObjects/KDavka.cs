@@ -102,6 +102,21 @@ namespace ECommunication.HIFileObjects
             return HIItem.GetInteger(dRecords[0]["DDPP"].Value);
         }
 
+        /// <summary>
+        /// Kod pojistovny z prvniho dokladu, ktery ho uvadi; null, kdyz zadny.
+        /// </summary>
+        public string GetFirstHeltInsuranceCode()
+        {
+            foreach (Davka davka in Rows)
+                foreach (Doklad doklad in davka.Rows)
+                {
+                    string code = doklad.GetHeltInsuranceCode();
+                    if (!string.IsNullOrWhiteSpace(code))
+                        return code.Trim();
+                }
+            return null;
+        }
+
         public override string ToString()
         {
             string result = string.Empty;

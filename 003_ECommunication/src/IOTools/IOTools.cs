@@ -53,6 +53,16 @@ namespace ECommunication.IOTools
             return files.ToArray();
         }
 
+        /// <summary>
+        /// Zapise obsah do noveho docasneho souboru s danou priponou (vcetne tecky); vraci jeho cestu.
+        /// </summary>
+        public static string WriteContentToTmpFile(byte[] content, string extension)
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension);
+            WriteFile(content, path, FileMode.CreateNew);
+            return path;
+        }
+
         public static void WriteFile(byte[] content, string path, FileMode fileMode)
         {
             using (var fs = new FileStream(path, fileMode, FileAccess.Write, FileShare.None))

@@ -28,6 +28,7 @@ namespace ECommunication.PortalZP
 			_encoding = Encoding.GetEncoding(codePage);
 			_komunikace.Data.Typ = TypDat.POZADAVEK;
 			_komunikace.Data.Ucel = purpose;
+			_komunikace.Data.Prihlaseni.Content = ECommunication.Properties.Resources.PORTALZP_PROCLAMATION;
 			SendKDavka = true;
 			SendFDavka = true;
 			if (string.IsNullOrEmpty(uniqueId))
@@ -59,6 +60,22 @@ namespace ECommunication.PortalZP
 		public PortalZpRequestPurpose Purpose
 		{
 			get { return _komunikace.Data.Ucel; }
+		}
+
+		/// <summary>
+		/// Popis ucelu pro uzivatele; bez textu kod ucelu.
+		/// </summary>
+		public string PurposeDescription
+		{
+			get { return ECommunication.Properties.Resources.ResourceManager.GetString("PURPOSE_" + Purpose) ?? Purpose.ToString(); }
+		}
+
+		/// <summary>
+		/// Prohlaseni odesilatele, ktere se podepisuje s daty (text prvku Prihlaseni).
+		/// </summary>
+		public string Proclamation
+		{
+			get { return _komunikace.Data.Prihlaseni.Content; }
 		}
 
 		public string UniqueId

@@ -8,14 +8,10 @@ using System.Security.Permissions;
 using System.Windows.Forms;
 using VALVIVEX.Tools.Certificates;
 using VALVIVEX.Tools.Exceptions;
-using VALVIVEX.Tools.Extensions;
 using VALVIVEX.Tools.Helpers;
-using VALVIVEX.Tools.LogFile.Listener;
 using VALVIVEX.Tools.UI.Common;
-using VALVIVEX.Tools.Logging;
 using ECommunication.IOTools;
 using ECommunication.Properties;
-using ECommunication.Server;
 using ECommunication.UI;
 using ECommunication.BookOfSubmissions;
 
@@ -36,17 +32,17 @@ namespace ECommunication.UI
         #endregion
 
         #region Attachments
-        private BookOfSubmissions.IBookOfSubmissionAttachments _attachments;
+        private ECommunication.BookOfSubmissions.IBookOfSubmissionAttachments _attachments;
 
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public BookOfSubmissions.IBookOfSubmissionAttachments Attachments
+        public ECommunication.BookOfSubmissions.IBookOfSubmissionAttachments Attachments
         {
             // Creates an empty list on first read, so this getter never returns null.
             get
             {
                 if (_attachments == null)
-                    _attachments = new BookOfSubmissions.BookOfSubmissionAttachments();
+                    _attachments = new ECommunication.BookOfSubmissions.BookOfSubmissionAttachments();
                 return _attachments;
             }
             // Every assignment rebuilds all rows. Assigning null leaves the getter to supply an

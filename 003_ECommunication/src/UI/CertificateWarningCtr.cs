@@ -6,10 +6,8 @@ using System.Windows.Forms;
 using VALVIVEX.Tools.Certificates;
 using ECommunication.Properties;
 using VALVIVEX.Tools.Exceptions;
-using VALVIVEX.Tools.Extensions;
 using VALVIVEX.Tools.Helpers;
 using VALVIVEX.Tools.UI.Common;
-using VALVIVEX.Tools.Logging;
 
 namespace ECommunication.UI
 {

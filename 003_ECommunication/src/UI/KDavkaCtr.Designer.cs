@@ -29,7 +29,7 @@ namespace ECommunication.UI
         private void InitializeComponent()
         {
             this.labCaption = new System.Windows.Forms.Label();
-            this.gb = new VALVIVEX.Tools.UI.Controls.RoundCornerPanel();
+            this.gb = new RoundCornerPanel();
             this.tlp1 = new System.Windows.Forms.TableLayoutPanel();
             this.labTyp = new System.Windows.Forms.Label();
             this.labPopis = new System.Windows.Forms.Label();
@@ -182,7 +182,7 @@ namespace ECommunication.UI
         #endregion
 
         private System.Windows.Forms.Label labCaption;
-        private VALVIVEX.Tools.UI.Controls.RoundCornerPanel gb;
+        private RoundCornerPanel gb;
         private System.Windows.Forms.TableLayoutPanel tlp1;
         private System.Windows.Forms.Label labTyp;
         private System.Windows.Forms.Label labPopis;

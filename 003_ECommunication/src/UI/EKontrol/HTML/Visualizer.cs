@@ -947,7 +947,7 @@ namespace ECommunication.UI.EKontrol.HTML
         // format "{0:d}" and a plain <% X %> builds "{0}". A null value formats as an empty
         // string. Every value is HTML-encoded, so markup in resource texts or portal data shows as
         // text.
-        string valueStr = HttpUtility.HtmlEncode(string.Format("{0" + m.Result("${format}") + "}", valueObj));
+        string valueStr = System.Web.HttpUtility.HtmlEncode(string.Format("{0" + m.Result("${format}") + "}", valueObj));
 
         return valueStr;
       });
