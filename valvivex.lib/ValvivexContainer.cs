@@ -13,10 +13,16 @@ namespace valvivex.lib
         /// </summary>
         public T Resolve<T>()
         {
-            Type type = AppDomain.CurrentDomain.GetAssemblies()
-                .Where(a => !a.IsDynamic)
-                .SelectMany(a => { try { return a.GetExportedTypes(); } catch { return Type.EmptyTypes; } })
-                .FirstOrDefault(t => typeof(T).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null);
+            Type type = FindImplementation<T>();
+            if (type == null)
+            {
+                // sestavy vedle programu, ktere jeste nikdo nenacetl
+                foreach (string file in System.IO.Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
+                {
+                    try { System.Reflection.Assembly.LoadFrom(file); } catch { }
+                }
+                type = FindImplementation<T>();
+            }
 
             if (type == null)
             {
@@ -24,6 +30,14 @@ namespace valvivex.lib
             }
 
             return (T)Activator.CreateInstance(type);
+        }
+
+        private static Type FindImplementation<T>()
+        {
+            return AppDomain.CurrentDomain.GetAssemblies()
+                .Where(a => !a.IsDynamic)
+                .SelectMany(a => { try { return a.GetExportedTypes(); } catch { return Type.EmptyTypes; } })
+                .FirstOrDefault(t => typeof(T).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null);
         }
 
         /// <summary>

@@ -12,9 +12,7 @@ namespace valvivex.tools {
 		private static void DeleteOldLogs(TimeSpan timeToBeDeleted, string logdirectory, string logbasename)
 		{
 		    try {
-                // The directory listing filters on a fixed "cgmserver" substring, not on
-                // logbasename, so only files containing both are ever candidates.
-                var files = System.IO.Directory.GetFiles(logdirectory, string.Format("*{0}*" ,"cgmserver") );
+                var files = System.IO.Directory.GetFiles(logdirectory, string.Format("*{0}*" ,logbasename) );
                 var now = DateTime.Now;
                 foreach(var path in files)
                 {
