@@ -225,6 +225,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("ERROR_PARSING_SERVER_RESPONSE_0", resourceCulture); }
         }
 
+        internal static string EXCEPTION_PARSING_PAYLOAD_0 {
+            get { return ResourceManager.GetString("EXCEPTION_PARSING_PAYLOAD_0", resourceCulture); }
+        }
+
         internal static string EXPORT_BATCH_EXCEPTION {
             get { return ResourceManager.GetString("EXPORT_BATCH_EXCEPTION", resourceCulture); }
         }
@@ -383,6 +387,10 @@ namespace ECommunication.Properties {
 
         internal static string KDAVKA_EXPORTING_0 {
             get { return ResourceManager.GetString("KDAVKA_EXPORTING_0", resourceCulture); }
+        }
+
+        internal static string KDAVKA_HAS_ALREADY_BEEN_SENT {
+            get { return ResourceManager.GetString("KDAVKA_HAS_ALREADY_BEEN_SENT", resourceCulture); }
         }
 
         internal static string KDAVKA_MUST_START_WITH_D {
@@ -571,6 +579,10 @@ namespace ECommunication.Properties {
 
         internal static string SUBMISSION_CREATED {
             get { return ResourceManager.GetString("SUBMISSION_CREATED", resourceCulture); }
+        }
+
+        internal static string SUBMISSION_DOES_NOT_CONTAIN_KDAVKA_OR_FDAVKA {
+            get { return ResourceManager.GetString("SUBMISSION_DOES_NOT_CONTAIN_KDAVKA_OR_FDAVKA", resourceCulture); }
         }
 
         internal static string SUBMISSION_REFUSED_WITH_ERROR_0 {

@@ -46,7 +46,7 @@ namespace VALVIVEX.Tools.Helpers
 		/// <summary>
 		/// Zpravy vyjimky a jejich vnitrnich vyjimek, kazda na svem radku.
 		/// </summary>
-		public static string FormatExceptionMessage(Exception exception)
+		public static string FormatExceptionMessage(this Exception exception)
 		{
 			var sb = new StringBuilder();
 			for (Exception e = exception; e != null; e = e.InnerException)

@@ -8,7 +8,6 @@ using ECommunication.VZP;
 using static VALVIVEX.Tools.HttpUtility;
 using ECommunication.Properties;
 using VALVIVEX.Tools.Certificates;
-using ECommunication.ApplicationServices;
 using VALVIVEX.Tools.UI.Common;
 
 namespace ECommunication.UI.VZP

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using ECommunication.ApplicationServices;
 using ECommunication.Mailboxes;
 using ECommunication.UI.VZP.AlternativePortal;
 using ECommunication.VZP;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using VALVIVEX.Tools.UI.Common;
-using ECommunication.Common;
 using ECommunication.UI.Html;
 
 namespace ECommunication.UI.VZP

@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using VALVIVEX.BLServices;
 using VALVIVEX.Tools.UI.Common;
-using ECommunication.Common;
 using ECommunication.UI.BookOfSubmissions;
 using ECommunication.UI.Html;
 using ECommunication.VZP;
-using VALVIVEX.Utils;
 
 namespace ECommunication.UI.VZP
 {

@@ -1,0 +1,14 @@
+namespace ECommunication.VZP.XSD.B2BUpdate2 {
+
+
+    /// <remarks/>
+    [System.SerializableAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.gemsystem.cz/B2BUpdate/2.0")]
+    [System.Xml.Serialization.XmlRootAttribute("nastaveniB2BUctu2Pozadavek", Namespace="http://www.gemsystem.cz/B2BUpdate/2.0", IsNullable=false)]
+    public partial class nastaveniB2BUctu2Pozadavek {
+
+        /// <remarks/>
+        public nastaveniB2BUctu2PozadavekNastavB2BKomunikaci nastavB2BKomunikaci { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace ECommunication.VZP.XSD.B2BUpdateRequest {
+
+
+    /// <remarks/>
+    [System.SerializableAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.gemsystem.cz/B2BUpdate")]
+    public partial class nastaveniB2BUctuPozadavekNastavB2BKomunikaciUvodniKonfigurace {
+
+        /// <remarks/>
+        public nastaveniB2BUctuPozadavekNastavB2BKomunikaciUvodniKonfiguraceProtokol protokol { get; set; }
+    }
+}
