@@ -57,6 +57,11 @@ namespace ECommunication.VZP
 
 		public ICertificateInfo AuthenticationCertificateInfo { get; set; }
 
+		/// <summary>
+		/// Protokol spojeni SSL/TLS s B2B (0 = vychozi systemu).
+		/// </summary>
+		public System.Net.SecurityProtocolType SecurityProtocol { get; set; }
+
 		private Configuration.PortalVzpSpecificDefaults SpecificDefaults
 		{
 			get { return ApplicationSettings.Instance.Defaults.PortalVZP.GetSpecificDefaults(HicCode); }
@@ -152,7 +157,7 @@ namespace ECommunication.VZP
 					&& _alternativePortalResponseSignatureCertificateUrl == null && _userId == null
 					&& !_useMailboxes.HasValue && !_onlyKDAVKASending.HasValue && !_onlyKDAVKASending04.HasValue
 					&& !_b2bMessageDownloadVersion.HasValue && !_b2bSubmissionSendingVersion.HasValue
-					&& _kdavka21ResponseCodePage == 0 && SigningCertificateInfo == null && AuthenticationCertificateInfo == null;
+					&& _kdavka21ResponseCodePage == 0 && SecurityProtocol == 0 && SigningCertificateInfo == null && AuthenticationCertificateInfo == null;
 			}
 		}
 
@@ -202,6 +207,7 @@ namespace ECommunication.VZP
 			_b2bMessageDownloadVersion = ReadInt(reader, "B2BMessageDownloadVersion");
 			_b2bSubmissionSendingVersion = ReadInt(reader, "B2BSubmissionSendingVersion");
 			_kdavka21ResponseCodePage = ReadInt(reader, "KDavka21ResponseCodePage") ?? 0;
+			SecurityProtocol = (System.Net.SecurityProtocolType)(ReadInt(reader, "SecurityProtocol") ?? 0);
 			TrustedHttpsCertificateDigest = null;
 			SigningCertificateInfo = null;
 			AuthenticationCertificateInfo = null;
@@ -257,6 +263,8 @@ namespace ECommunication.VZP
 				writer.WriteAttributeString("B2BSubmissionSendingVersion", XmlConvert.ToString(_b2bSubmissionSendingVersion.Value));
 			if (_kdavka21ResponseCodePage != 0)
 				writer.WriteAttributeString("KDavka21ResponseCodePage", XmlConvert.ToString(_kdavka21ResponseCodePage));
+			if (SecurityProtocol != 0)
+				writer.WriteAttributeString("SecurityProtocol", XmlConvert.ToString((int)SecurityProtocol));
 
 			WriteCertificateInfo(writer, "SigningCertificate", SigningCertificateInfo);
 			WriteCertificateInfo(writer, "AuthenticationCertificate", AuthenticationCertificateInfo);

@@ -1,7 +1,6 @@
 using System;
 using VALVIVEX.Tools.Exceptions;
-using VALVIVEX.Tools.UI.Controls;
-using ECommunication.UI.Wizard;
+using VALVIVEX.Tools.UI.Common;
 
 namespace ECommunication.UI.VZP.Update
 {
@@ -38,17 +37,17 @@ namespace ECommunication.UI.VZP.Update
             this.tpSending = new System.Windows.Forms.TabPage();
             this.wizardSendingControl = new ECommunication.UI.VZP.Update.WizzardSendingControl();
             this.wizardResponseControl = new ECommunication.UI.VZP.Update.WizzardResponseControl();
-            this.tcContent = new VALVIVEX.Tools.UI.Controls.MultiViewTabControl();
+            this.tcContent = new VALVIVEX.Tools.UI.Common.MultiViewTabControl();
             this.tpSigning = new System.Windows.Forms.TabPage();
             this.wizardAuthenticationControl = new ECommunication.UI.VZP.Update.WizzardAuthenticationControl();
             this.tpResponse = new System.Windows.Forms.TabPage();
-            this.pnlStep = new VALVIVEX.Tools.UI.Controls.RoundCornerPanel();
-            this.taskListCtr = new ECommunication.UI.Wizard.TaskListCtr();
+            this.pnlStep = new ECommunication.UI.RoundCornerPanel();
+            this.taskListCtr = new ECommunication.UI.TaskListCtr();
             this.btnSettings = new System.Windows.Forms.Button();
             this.btnInterrupt = new System.Windows.Forms.Button();
             this.lblElSubmission = new System.Windows.Forms.Label();
-            this.pnlMain = new VALVIVEX.Tools.UI.Controls.RoundCornerPanel();
-            this.pnlRight = new VALVIVEX.Tools.UI.Controls.RoundCornerPanel();
+            this.pnlMain = new ECommunication.UI.RoundCornerPanel();
+            this.pnlRight = new ECommunication.UI.RoundCornerPanel();
             this.pnlContainer.SuspendLayout();
             this.tpSending.SuspendLayout();
             this.tcContent.SuspendLayout();

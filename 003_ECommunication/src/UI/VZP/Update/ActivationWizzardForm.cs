@@ -3,7 +3,6 @@ using System.Threading;
 using System.Windows.Forms;
 using VALVIVEX.Tools.Certificates;
 using VALVIVEX.Tools.Exceptions;
-using VALVIVEX.Tools.UI.Controls;
 using ECommunication.VZP;
 using System.ComponentModel;
 using VALVIVEX.Tools.Helpers;
