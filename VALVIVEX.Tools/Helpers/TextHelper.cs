@@ -11,7 +11,7 @@ namespace VALVIVEX.Tools.Helpers
 		/// <summary>
 		/// Kodovani podle BOM nebo XML deklarace (encoding="..."); null, kdyz z obsahu nevyplyva.
 		/// </summary>
-		public static Encoding DetectEncoding(byte[] content)
+		public static Encoding DetectEncoding(this byte[] content)
 		{
 			if (content == null || content.Length < 2)
 				return null;

@@ -70,7 +70,7 @@ namespace StubServer
         }
 
         /// <summary>Null when the body is signed by the certificate of the BinarySecurityToken, else why not.</summary>
-        private static string CheckSignature(XmlDocument doc)
+        internal static string CheckSignature(XmlDocument doc)
         {
             var nsm = new XmlNamespaceManager(doc.NameTable);
             nsm.AddNamespace("soap", SoapNs);

@@ -17,6 +17,11 @@ namespace ECommunication.HIFileObjects
 
         public List<Davka> Rows { get; private set; }
 
+        /// <summary>
+        /// Kod pojistovny, ktere soubor patri (jako u FDavka); veta D ho nenese.
+        /// </summary>
+        public string HealthInsuranceCode { get; set; }
+
         public int ErrorCode { get; private set; }
 
         public int WarningCode { get; private set; }

@@ -77,6 +77,19 @@ namespace ECommunication.IOTools
             WriteFile(owner, operation, encoding.GetBytes(content), path, fileMode);
         }
 
+        /// <summary>
+        /// Chybu vstupu/vystupu prevede na vyjimku s ceskym popisem (chybejici adresar, chyba disku);
+        /// jinou vrati beze zmeny.
+        /// </summary>
+        public static Exception TranslateIOException(IOException ex)
+        {
+            if (ex is DirectoryNotFoundException)
+                return new DirectoryNotFoundUserException(new DirectoryNotFoundUserException().Message + "\r\n" + ex.Message, ex);
+            if (ex is DriveNotFoundException || ex is EndOfStreamException)
+                return new DiskException(new DiskException().Message + "\r\n" + ex.Message, ex);
+            return ex;
+        }
+
         public static void WriteFile(System.Windows.Forms.IWin32Window owner, string operation, byte[] content, string path, FileMode fileMode)
         {
             try

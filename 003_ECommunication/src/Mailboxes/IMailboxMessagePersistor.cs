@@ -17,25 +17,25 @@ namespace ECommunication.Mailboxes
 		/// LoadMessages returns full records with RawBytes, while LoadMessageInfos returns the
 		/// lighter info records.
 		/// </summary>
-		IMailboxMessageRecord[] LoadMessages(IMailboxMessageFilter filter, object dbTransactionContext);
-		IMailboxMessageInfoRecord[] LoadMessageInfos(IMailboxMessageFilter filter, object dbTransactionContext);
-		IMailboxRecord[] LoadMailboxes(IMailboxFilter filter, object dbTransactionContext);
+		IMailboxMessageRecord[] LoadMessages(IMailboxMessageFilter filter, object dbTransactionContext = null);
+		IMailboxMessageInfoRecord[] LoadMessageInfos(IMailboxMessageFilter filter, object dbTransactionContext = null);
+		IMailboxRecord[] LoadMailboxes(IMailboxFilter filter, object dbTransactionContext = null);
 		string[] LoadYears();
 
-		  void SaveMessages(IMailboxMessageRecord[] records, object dbTransactionContext);
-		  void SaveMessageInfos(IMailboxMessageInfoRecord[] records, object dbTransactionContext);
-		  void SaveMailboxes(IMailboxRecord[] records, object dbTransactionContext);
+		  void SaveMessages(IMailboxMessageRecord[] records, object dbTransactionContext = null);
+		  void SaveMessageInfos(IMailboxMessageInfoRecord[] records, object dbTransactionContext = null);
+		  void SaveMailboxes(IMailboxRecord[] records, object dbTransactionContext = null);
 		  IMailboxMessageRecord CreateMailboxMessageRecord();
 		  IMailboxRecord CreateMailboxRecord();
 		  /// <summary>
 		  /// Time of the last message download, used as the starting point for the next download.
 		  /// </summary>
-		  DateTime LoadLastMessageDownloadTime(object dbTransactionContext);
-		  void SaveLastMessagesDownloadTime(DateTime lastMessagesDownloadTime, object dbTransactionContext);
+		  DateTime LoadLastMessageDownloadTime(object dbTransactionContext = null);
+		  void SaveLastMessagesDownloadTime(DateTime lastMessagesDownloadTime, object dbTransactionContext = null);
 		  /// <summary>
 		  /// Removes the stored download time so that the next download starts from scratch.
 		  /// </summary>
-		  void DeleteLastMessagesDownloadTime(object dbTransactionContext);
+		  void DeleteLastMessagesDownloadTime(object dbTransactionContext = null);
 	}
 
     /// <summary>

@@ -308,7 +308,7 @@ namespace ECommunication.UI
             return date.Value.ToString(format);
         }
 
-        public static string FormatDate(DateTime date, string format)
+        public static string FormatDate(DateTime date, string format = null)
         {
             if (date == new DateTime() || date == DateTime.FromOADate(0))
                 return string.Empty;

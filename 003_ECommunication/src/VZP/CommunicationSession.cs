@@ -12,7 +12,17 @@ namespace ECommunication.VZP
 	/// </summary>
 	internal class CommunicationSession
 	{
+		private readonly HttpCertificatePolicy _certificatePolicy = new HttpCertificatePolicy();
+
 		public X509Certificate2 ClientCertificate { get; set; }
+
+		public X509Certificate2 LastServerCertificate { get { return _certificatePolicy.LastServerCertificate; } }
+
+		public string TrustedHttpsCertificateDigest
+		{
+			get { return _certificatePolicy.TrustedCertificateDigest; }
+			set { _certificatePolicy.TrustedCertificateDigest = value; }
+		}
 
 		public int Timeout { get; set; }
 
@@ -32,6 +42,7 @@ namespace ECommunication.VZP
 			request.ContentType = "text/xml; charset=utf-8";
 			request.Headers.Add("SOAPAction", "\"" + message.Action + "\"");
 			request.Timeout = Timeout;
+			request.ServerCertificateValidationCallback = _certificatePolicy.CertificateValidationMethod;
 			if (ClientCertificate != null)
 				request.ClientCertificates.Add(ClientCertificate);
 			using (Stream s = request.GetRequestStream())
@@ -49,6 +60,30 @@ namespace ECommunication.VZP
 				using (response)
 					return ReadAll(response);
 			}
+		}
+
+		/// <summary>
+		/// Posle zpravu s pristupovym certifikatem a vrati odpoved typu T; chyba spojeni je
+		/// UserWebException (s jejim stavem, napr. TrustFailure).
+		/// </summary>
+		public T SendRequestAndGetResponse<T>(SoapOutgoingMessage request, X509Certificate2 clientCertificate, SecurityProtocolType securityProtocol)
+			where T : SoapIncomingMessage, new()
+		{
+			ClientCertificate = clientCertificate;
+			if (securityProtocol != 0)
+				ServicePointManager.SecurityProtocol = securityProtocol;
+			byte[] data;
+			try
+			{
+				data = Send(request);
+			}
+			catch (WebException ex)
+			{
+				throw new VALVIVEX.Tools.Exceptions.UserWebException(ex.Message, ex);
+			}
+			T response = new T();
+			response.Initialize(data);
+			return response;
 		}
 
 		private static byte[] ReadAll(HttpWebResponse response)

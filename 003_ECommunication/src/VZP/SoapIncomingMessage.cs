@@ -12,7 +12,7 @@ namespace ECommunication.VZP
 	/// Prichozi odpoved SOAP B2B sluzby VZP: rozlisi prazdny dokument, stranku HTML, chybu SOAP
 	/// (Fault) a zpravu, jejiz prvni prvek tela deserializuje do T; podpis WS-Security lze overit.
 	/// </summary>
-	internal class SoapIncomingMessage<T> where T : class
+	internal class SoapIncomingMessage<T> : SoapIncomingMessage where T : class
 	{
 		private byte[] _rawData;
 		private XmlDocument _document;
@@ -20,11 +20,6 @@ namespace ECommunication.VZP
 		public SoapIncomingMessage() { }
 
 		public SoapIncomingMessage(byte[] rawData)
-		{
-			InitializeInternal(rawData);
-		}
-
-		public void Initialize(byte[] rawData)
 		{
 			InitializeInternal(rawData);
 		}
@@ -49,7 +44,7 @@ namespace ECommunication.VZP
 				Buffer.BlockCopy(_rawData, 0, buffer, index, _rawData.Length);
 		}
 
-		protected virtual void InitializeInternal(byte[] rawData)
+		protected override void InitializeInternal(byte[] rawData)
 		{
 			_rawData = rawData;
 			_document = null;
@@ -110,12 +105,12 @@ namespace ECommunication.VZP
 			}
 		}
 
-		public virtual bool Success
+		public override bool Success
 		{
 			get { return State == SoapIncomingMessageState.DocumentIsSoapMessage && Result != null; }
 		}
 
-		public virtual string ErrorMessage
+		public override string ErrorMessage
 		{
 			get
 			{

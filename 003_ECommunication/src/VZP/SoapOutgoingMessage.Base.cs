@@ -33,6 +33,17 @@ namespace ECommunication.VZP
 		/// </summary>
 		public X509Certificate2 SigningCertificate { get; set; }
 
+		/// <summary>
+		/// Podepise zpravu certifikatem (podpis vznika pri zapisu obalky); okno je vlastnik pripadneho
+		/// dialogu uloziste klicu.
+		/// </summary>
+		public void CreateSignature(X509Certificate2 certificate, IntPtr parentWindow)
+		{
+			if (certificate == null)
+				throw new ArgumentNullException("certificate");
+			SigningCertificate = certificate;
+		}
+
 		public virtual void WriteToStream(Stream stream) { this.WriteToStream(stream, true); }
 
 		/// <summary>

@@ -55,6 +55,25 @@ namespace VALVIVEX.Tools.UI.Common
 		}
 
 		/// <summary>
+		/// Chybove hlaseni s textem.
+		/// </summary>
+		public static void ShowError(IWin32Window owner, string message)
+		{
+			MessageBox.Show(owner, message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+		}
+
+		/// <summary>
+		/// Chybove hlaseni s tlacitkem Napoveda, ktere otevre tema helpParam napovedy helpLink.
+		/// </summary>
+		public static void ShowError(IWin32Window owner, string message, string helpLink, HelpNavigator helpCommand, string helpParam)
+		{
+			if (string.IsNullOrEmpty(helpLink))
+				ShowError(owner, message);
+			else
+				MessageBox.Show(owner, message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, 0, helpLink, helpCommand, helpParam);
+		}
+
+		/// <summary>
 		/// Tema napovedy formulare, pripojene k adrese napovedy modulu.
 		/// </summary>
 		public string HelpParam { get; set; }

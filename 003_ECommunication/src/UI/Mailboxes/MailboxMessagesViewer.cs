@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using ECommunication.Mailboxes;
+using ECommunication.UI.VZP.Mailboxes;
 using XmlProps;
 
 namespace ECommunication.UI.Mailboxes
@@ -14,6 +15,8 @@ namespace ECommunication.UI.Mailboxes
         private readonly DataGridView grid = new DataGridView();
         private readonly Label lblLastDownload = new Label();
         private readonly Button btnClose = new Button();
+        private readonly Button btnDownloadVzp = new Button { Name = "btnDownloadVzp", Dock = DockStyle.Bottom };
+        private readonly Button btnDetail = new Button { Name = "btnDetail", Dock = DockStyle.Bottom, Text = "Detail zprávy" };
         private IMailboxMessageInfoRecord[] _records = new IMailboxMessageInfoRecord[0];
 
         public event EventHandler CloseButtonClick;
@@ -34,6 +37,12 @@ namespace ECommunication.UI.Mailboxes
             Controls.Add(grid);
             Controls.Add(lblLastDownload);
             Controls.Add(btnClose);
+            btnDownloadVzp.Text = "Stáhnout zprávy z portálu VZP";
+            btnDownloadVzp.Click += btnDownloadVzp_Click;
+            Controls.Add(btnDownloadVzp);
+            btnDetail.Click += (s, e) => ShowCurrentMessageDetail();
+            Controls.Add(btnDetail);
+            grid.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) ShowCurrentMessageDetail(); };
         }
 
         public string InitUniqueID { get; set; }
@@ -60,6 +69,40 @@ namespace ECommunication.UI.Mailboxes
             for (int i = 0; i < _records.Length; i++)
                 if (_records[i].UniqueID == InitUniqueID)
                     grid.CurrentCell = grid.Rows[i].Cells[0];
+        }
+
+        /// <summary>
+        /// Stahne zpravy schranek VZP B2B (pojistovny s vychozim portalem VZP a schrankami) a znovu nacte seznam.
+        /// </summary>
+        private void btnDownloadVzp_Click(object sender, EventArgs e)
+        {
+            IMailboxMessagePersistor persistor = ApplicationSettings.Instance.MailboxMessagePersistor;
+            if (persistor == null || Settings == null)
+                return;
+            foreach (Configuration.PortalVzpSpecificDefaults d in ApplicationSettings.Instance.Defaults.PortalVZP.SpecificSettings)
+            {
+                if (ApplicationSettings.GetDefaultPortalTypeForHic(d.Code) != PortalType.VZP
+                    || !Settings.PortalVzpSettings.GetOrCreateSpecificPortalSettings(d.Code).UseMailboxes)
+                    continue;
+                int downloaded;
+                MailboxDownloaderForm.ShowDialog(FindForm(), Settings.PortalVzpSettings, persistor, d.Code, ApplicationSettings.Instance.UserName, out downloaded);
+            }
+            LoadRecords();
+            RefreshLastMessageDownloadTime();
+        }
+
+        /// <summary>
+        /// Detail vybrane zpravy; zpravy pojistovny s portalem VZP ukaze MailboxMessageVZPDetailFrm.
+        /// </summary>
+        public void ShowCurrentMessageDetail()
+        {
+            IMailboxMessageInfoRecord info = GetCurrentRecord();
+            IMailboxMessagePersistor persistor = ApplicationSettings.Instance.MailboxMessagePersistor;
+            if (info == null || persistor == null)
+                return;
+            IMailboxMessageRecord[] records = persistor.LoadMessages(new MailboxMessageFilterObj { UniqueID = info.UniqueID, IncludeDeleted = true });
+            if (records.Length == 1 && ApplicationSettings.GetDefaultPortalTypeForHic(records[0].HICCode) == PortalType.VZP)
+                MailboxMessageVZPDetailFrm.ShowDialog(FindForm(), records[0], Settings);
         }
 
         public void RefreshLastMessageDownloadTime()

@@ -8,13 +8,13 @@ using System.Text;
 using System.Threading;
 using VALVIVEX.Tools.Exceptions;
 using VALVIVEX.Tools.UI.Common;
+using Arkus.Collections;
 using ECommunication.Helpers;
 using ECommunication.Mailboxes;
 using ECommunication.VZP.B2BWSS2.Soap;
 using ECommunication.VZP.B2BWSS2.XSD;
 using ECommunication.VZP.Soap;
 using ECommunication.VZP.XSD.b2bwssadapter;
-using ECommunication.VZP.XSD.RPO;
 
 namespace ECommunication.VZP.Mailboxes
 {

@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using ECommunication.VZP.Mailboxes;
+using VALVIVEX.Tools.UI.Common;
 
 namespace ECommunication.UI.VZP.Mailboxes
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Net;
 using System.Windows.Forms;
-using VALVIVEX.Tools.Configure;
 using VALVIVEX.Tools.Exceptions;
 using VALVIVEX.Tools.UI.Common;
 using ECommunication.Mailboxes;

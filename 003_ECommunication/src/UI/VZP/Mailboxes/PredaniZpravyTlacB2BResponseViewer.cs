@@ -1,6 +1,5 @@
 using ECommunication.VZP;
 using ECommunication.VZP.XSD.PredaniZpravyTlacB2B;
-using ECommunicationServer.Common;
 using VALVIVEX.Tools.Helpers;
 using VALVIVEX.Tools.UI.Common;
 using System;

@@ -4,12 +4,11 @@ using System.Text;
 using System.Security.Cryptography.X509Certificates;
 using System.Net;
 using VALVIVEX.Tools.Exceptions;
-using VALVIVEX.Tools.Types;
 using ECommunication.Mailboxes;
-using ECommunication.VZP.CommonServices;
 using Soap = ECommunication.VZP.B2BWSS2.Soap;
 using XSD = ECommunication.VZP.B2BWSS2.XSD;
 using System.Diagnostics;
+using Arkus.Collections;
 using ECommunication.Helpers;
 using VALVIVEX.Tools.UI.Common;
 using VALVIVEX.Tools.Helpers;
@@ -288,7 +287,7 @@ namespace ECommunication.VZP.B2BWSS2.Mailboxes
         /// Turns a UserException into the out parameter and returns null, so callers must check
         /// userError before touching the response. Other exception types still propagate.
         /// </summary>
-        private T SendRequestAndGetResponseChecked<T>(Soap.SoapOutgoingMessage request, out UserException userError) where T : Soap.SoapIncomingMessage, new()
+        private T SendRequestAndGetResponseChecked<T>(VZP.SoapOutgoingMessage request, out UserException userError) where T : VZP.SoapIncomingMessage, new()
         {
             userError = null;
             try
@@ -302,7 +301,7 @@ namespace ECommunication.VZP.B2BWSS2.Mailboxes
             return null;
         }
 
-        private T SendRequestAndGetResponse<T>(Soap.SoapOutgoingMessage request) where T : Soap.SoapIncomingMessage, new()
+        private T SendRequestAndGetResponse<T>(VZP.SoapOutgoingMessage request) where T : VZP.SoapIncomingMessage, new()
         {
             try
             {
@@ -315,7 +314,7 @@ namespace ECommunication.VZP.B2BWSS2.Mailboxes
                 // failure on that retry is not caught here.
                 if (uex.Status == WebExceptionStatus.TrustFailure)
                 {
-                    VZP.Mailboxes.HttpsCertificateTrustFailureEventArgs args = new VZP.Mailboxes.HttpsCertificateTrustFailureEventArgs(uex,this._session.LastServerCertificate,request.Url);
+                    HttpsCertificateTrustFailureEventArgs args = new HttpsCertificateTrustFailureEventArgs(uex,this._session.LastServerCertificate,request.Url);
                     OnHttpsCertificateTrustFailure(args);
                     if (args.IgnoreError)
                     {
@@ -339,7 +338,7 @@ namespace ECommunication.VZP.B2BWSS2.Mailboxes
         /// through one Process call at a time. Any other request type is rejected with
         /// ArgumentException.
         /// </summary>
-        private T SendRequestAndGetResponseCore<T>(Soap.SoapOutgoingMessage request) where T : Soap.SoapIncomingMessage, new()
+        private T SendRequestAndGetResponseCore<T>(VZP.SoapOutgoingMessage request) where T : VZP.SoapIncomingMessage, new()
         {
             if (request == null)
                 throw new ArgumentNullException("request");
@@ -460,7 +459,7 @@ namespace ECommunication.VZP.B2BWSS2.Mailboxes
                 if (specific != null)
                 {
                     if(!String.IsNullOrEmpty(specific.korelaceZpravy))
-                        message.SubmissionID = VZP.CommonServices.PortalVZPRequestCreator.UnDecorateMessageId(specific.korelaceZpravy);
+                        message.SubmissionID = VZP.PortalVZPRequestCreator.UnDecorateMessageId(specific.korelaceZpravy);
                     message.HasAttachments = specific.dokument != null;
                 }
             }
@@ -470,7 +469,7 @@ namespace ECommunication.VZP.B2BWSS2.Mailboxes
                 if (specific != null)
                 {
                     if(!String.IsNullOrEmpty(specific.korelaceZpravy))
-                        message.SubmissionID = VZP.CommonServices.PortalVZPRequestCreator.UnDecorateMessageId(specific.korelaceZpravy);
+                        message.SubmissionID = VZP.PortalVZPRequestCreator.UnDecorateMessageId(specific.korelaceZpravy);
                     message.HasAttachments = specific.dokument != null;
                 }
             }
@@ -480,7 +479,7 @@ namespace ECommunication.VZP.B2BWSS2.Mailboxes
                 if (specific != null)
                 {
                     if(!String.IsNullOrEmpty(specific.korelaceZpravy))
-                        message.SubmissionID = VZP.CommonServices.PortalVZPRequestCreator.UnDecorateMessageId(specific.korelaceZpravy);
+                        message.SubmissionID = VZP.PortalVZPRequestCreator.UnDecorateMessageId(specific.korelaceZpravy);
                     message.HasAttachments = specific.dokument != null;
                 }
             }
@@ -506,7 +505,7 @@ namespace ECommunication.VZP.B2BWSS2.Mailboxes
                 if (specific != null)
                 {
                     if(!String.IsNullOrEmpty(specific.korelaceZpravy))
-                        message.SubmissionID = VZP.CommonServices.PortalVZPRequestCreator.UnDecorateMessageId(specific.korelaceZpravy);
+                        message.SubmissionID = VZP.PortalVZPRequestCreator.UnDecorateMessageId(specific.korelaceZpravy);
 
                     message.HasAttachments = specific.zpracovaniSouboru != null 
                         && specific.zpracovaniSouboru.datovyObsahOdpoved != null;
@@ -518,7 +517,7 @@ namespace ECommunication.VZP.B2BWSS2.Mailboxes
                 if (specific != null)
                 {
                     if (!String.IsNullOrEmpty(specific.korelaceZpravy))
-                        message.SubmissionID = VZP.CommonServices.PortalVZPRequestCreator.UnDecorateMessageId(specific.korelaceZpravy);
+                        message.SubmissionID = VZP.PortalVZPRequestCreator.UnDecorateMessageId(specific.korelaceZpravy);
                     message.HasAttachments = specific.zpracovaniSouboru != null;
                 }
             }

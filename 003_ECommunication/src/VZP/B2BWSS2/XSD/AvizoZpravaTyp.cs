@@ -11,6 +11,9 @@ namespace ECommunication.VZP.B2BWSS2.XSD {
         public string idPozadavku { get; set; }
         
         /// <remarks/>
+        public string idOdpovedi { get; set; }
+        
+        /// <remarks/>
         public StavVyrizeniPozadavkuTyp stavVyrizeniZpravy { get; set; }
     }
 }

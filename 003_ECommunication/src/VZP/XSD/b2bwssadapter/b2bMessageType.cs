@@ -25,7 +25,7 @@ namespace ECommunication.VZP.XSD.b2bwssadapter
         public string messageId { get; set; }
 
         /// <remarks/>
-        public System.DateTime created { get; set; }
+        public System.DateTime? created { get; set; }
 
         /// <remarks/>
         [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")]

@@ -1,0 +1,17 @@
+namespace ECommunication.VZP.B2BWSS2.XSD {
+    
+    
+    /// <remarks/>
+    [System.SerializableAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.gem.com/b2b/wss/2")]
+    [System.Xml.Serialization.XmlRootAttribute("prijemZpravOdpoved", Namespace="http://www.gem.com/b2b/wss/2", IsNullable=false)]
+    public partial class PrijemZpravOdpovedTyp {
+        
+        /// <remarks/>
+        public StavVyrizeniPozadavkuTyp stavVyrizeniPozadavku { get; set; }
+
+        /// <remarks/>
+        public SeznamZpravTyp seznamZprav { get; set; }
+    }
+}
