@@ -53,6 +53,11 @@ namespace valvivex.eneschopenka
                 {
                     case "valvivex.eneschopenka.epnstarter":
                         obj = new EpnStarter();
+                        // Kniha dostane InitializeDoc modulu (databáze epn.pg, server) jako emessage.sms.starter níže.
+                        if (this.initializeDoc != null)
+                        {
+                            ((EpnStarter)obj).Initialize(this.initializeDoc);
+                        }
                         break;
                     case "ecommunication.comstarter":
                         obj = createTypeFromAssembly("ECommunicationSQLitePersistor, PublicKeyToken=78e00a37dbb6a03f", "ECommunication.ComStarter", out objAssemblyVersion);

@@ -3,7 +3,7 @@
 // plus values in the same order.
 namespace MSQL
 {
-	public interface ISqlClient
+	public interface ISqlClient : ISqlContract
 	{
 		/// <summary>Opens database <paramref name="dbName"/> on <paramref name="server"/>.</summary>
 		void Attach(string dbName, string server);

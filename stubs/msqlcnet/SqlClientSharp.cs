@@ -96,7 +96,8 @@ namespace MSQL
 		static SqliteCommand Command(SqliteConnection connection, string sql, string[] names, object[] values)
 		{
 			SqliteCommand cmd = new SqliteCommand(sql, connection);
-			for (int i = 0; i < names.Length; i++) cmd.Parameters.AddWithValue(names[i], values[i] ?? DBNull.Value);
+			// A parameter name may carry the service's type ("@pid:Guid"); SQLite binds by the name alone.
+			for (int i = 0; i < names.Length; i++) cmd.Parameters.AddWithValue(names[i].Split(':')[0], values[i] ?? DBNull.Value);
 			return cmd;
 		}
 

@@ -9,7 +9,7 @@ namespace ECommunication.UI
     /// Modal notice with an icon, a message label and one OK button. The text can be copied to the
     /// clipboard from the label's context menu or with Ctrl+C or Ctrl+Insert.
     /// </summary>
-    internal class InformationMessageBox : Form
+    public class InformationMessageBox : Form
     {
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.Panel pnlContent;

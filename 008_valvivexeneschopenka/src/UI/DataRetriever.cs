@@ -5,7 +5,7 @@ using valvivex.eneschopenka.Persistor;
 using System.ComponentModel;
 using System.Text;
 using valvivex.eneschopenka.Tools;
-using valvivex.eneschopenka.Tools.Collections;
+using valvivex.eNeschopenka.UI.Components;
 
 namespace valvivex.eneschopenka.UI
 {

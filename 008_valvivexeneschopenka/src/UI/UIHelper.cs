@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.Reflection;
 using valvivex.eneschopenka.Tools.UI.Common;
+using VALVIVEX.Tools.UI.Common;
 using System.Drawing;
 using valvivex.eneschopenka.Properties;
 using System.Drawing.Imaging;

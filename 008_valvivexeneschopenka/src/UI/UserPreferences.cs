@@ -4,8 +4,9 @@ using System.Drawing;
 using System.IO;
 using System.IO.IsolatedStorage;
 using System.Windows.Forms;
-using valvivex.eneschopenka.Tools.Helpers;
+using VALVIVEX.Tools.Helpers;
 using valvivex.eneschopenka.Tools.UI.Common;
+using VALVIVEX.Tools.UI.Common;
 
 namespace valvivex.eneschopenka.UI
 {

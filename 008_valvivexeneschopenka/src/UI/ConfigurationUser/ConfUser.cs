@@ -4,7 +4,8 @@ using System.Windows.Forms;
 using System.Xml;
 using valvivex.eneschopenka.Persistor;
 using valvivex.eneschopenka.Properties;
-using valvivex.eneschopenka.Tools.Certifikaty;
+using VALVIVEX.Tools.Certificates;
+using valvivex.lib.Certificates;
 
 namespace valvivex.eneschopenka.UI.ConfigurationUser
 {

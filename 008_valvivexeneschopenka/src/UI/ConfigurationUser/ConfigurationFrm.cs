@@ -3,7 +3,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using valvivex.eneschopenka.Persistor;
 using valvivex.eneschopenka.Properties;
-using valvivex.eneschopenka.Tools.Certifikaty;
+using VALVIVEX.Tools.Certificates;
+using valvivex.lib.Certificates;
 using valvivex.eneschopenka.Tools.UI;
 using valvivex.eneschopenka.Tools.UI.Common;
 

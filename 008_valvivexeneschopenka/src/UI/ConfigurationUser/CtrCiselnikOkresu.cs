@@ -2,12 +2,11 @@ using System;
 using System.Windows.Forms;
 
 using System.Xml;
-using valvivex.eneschopenka.Tools.Collections;
-using valvivex.eneschopenka.Tools.Helpers;
+using valvivex.eNeschopenka.UI.Components;
+using VALVIVEX.Tools.Helpers;
+using VALVIVEX.Tools.XML;
 using valvivex.eneschopenka.Tools.UI.Common;
-using valvivex.eneschopenka.Tools.Xml;
 using valvivex.eneschopenka.UI.GridSupport;
-using valvivex.eneschopenka.UI.SessionData;
 
 namespace valvivex.eneschopenka.UI.ConfigurationUser
 {

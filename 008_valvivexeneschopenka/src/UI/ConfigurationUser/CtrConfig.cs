@@ -2,9 +2,12 @@ using System;
 using System.Windows.Forms;
 using System.Text;
 using System.Text.RegularExpressions;
-using valvivex.eneschopenka.Tools.Certifikaty;
-using valvivex.eneschopenka.UI.InformationmessageBox;
+using VALVIVEX.Tools.Certificates;
+using valvivex.lib.Certificates;
 using valvivex.eneschopenka.Persistor;
+
+using valvivex.eneschopenka.UI.InformationmessageBox;
+using InformationMessageBox = ECommunication.UI.InformationMessageBox;
 
 namespace valvivex.eneschopenka.UI.ConfigurationUser
 {
@@ -121,7 +124,7 @@ namespace valvivex.eneschopenka.UI.ConfigurationUser
             }
             else
             {
-                CertificateHelper certHelper = new CertificateHelper();
+                CertificateTools certHelper = new CertificateTools();
                 CertificateCollection certCol = certHelper.LoadCertificatesFromPersonalStore();
                 TraceHelper.WriteLine(this, "", "doplnPopisCertifikat", "LoadCertificatesFromPersonalStore");
 
@@ -353,7 +356,7 @@ namespace valvivex.eneschopenka.UI.ConfigurationUser
             TraceHelper.WriteLine(this, "+", "btnVyberCertifikat_Click");
 
             valvivex.eneschopenka.Tools.UI.Certifikaty.CertificateHelper certUIHelper = new valvivex.eneschopenka.Tools.UI.Certifikaty.CertificateHelper();
-            CertificateHelper certHelper = new CertificateHelper();
+            CertificateTools certHelper = new CertificateTools();
             CertificateInfo certInfo = null;
             // The current choice is passed in so the picker can preselect it. An empty
             // CertificateInfo means nothing is preselected.

@@ -1,6 +1,6 @@
 namespace valvivex.eneschopenka.UI.Fronta
 {
-    using valvivex.eneschopenka.Tools.Collections;
+    using valvivex.eNeschopenka.UI.Components;
 
     /// <summary>
     /// Grid record collection for the sick-leave list; ordering comes from the SortedCollection

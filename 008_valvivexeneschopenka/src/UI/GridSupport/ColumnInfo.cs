@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using valvivex.eneschopenka.Tools.Collections;
+using valvivex.eNeschopenka.UI.Components;
 using System.Xml.Serialization;
 
 namespace valvivex.eneschopenka.UI.GridSupport

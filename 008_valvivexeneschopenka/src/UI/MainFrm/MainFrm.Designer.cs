@@ -4,9 +4,7 @@ using System.Windows.Forms;
 using valvivex.eneschopenka.Tools.UI.Common;
 
 
-using valvivex.eneschopenka.Persistor.DataModel;
 using valvivex.eneschopenka.Persistor;
-using valvivex.eneschopenka.UI.Common;
 using valvivex.eneschopenka.UI.Sklad;
 using valvivex.eneschopenka.UI.Fronta;
 using valvivex.eneschopenka.UI.GridSupport;

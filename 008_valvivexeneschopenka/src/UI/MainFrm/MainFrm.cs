@@ -3,7 +3,6 @@ using System;
 using System.Windows.Forms;
 using System.ComponentModel;
 using valvivex.eneschopenka.Persistor;
-using valvivex.eneschopenka.Persistor.DataModel;
 using valvivex.eneschopenka.Tools.UI.Common;
 using valvivex.eneschopenka.UI.Sklad;
 using valvivex.eneschopenka.UI.Fronta;

@@ -1,7 +1,7 @@
 using valvivex.eneschopenka.Persistor;
-using valvivex.eneschopenka.Tools.Helpers;
+using VALVIVEX.Tools.Helpers;
+using VALVIVEX.Tools.XML;
 using valvivex.eneschopenka.Tools.UI.Common;
-using valvivex.eneschopenka.Tools.Xml;
 using valvivex.eneschopenka.UI.ConfigurationUser;
 using valvivex.eneschopenka.UI.GridSupport;
 using System;

@@ -28,14 +28,14 @@ namespace valvivex.eneschopenka.UI.Sklad {
 				// Anything but a checked paper button reads as Elektronicka, including when
 				// neither button is checked.
 				FiltrTypCislaPN typ = FiltrTypCislaPN.Elektronicka;
-				if (rdbPapirova.Checked) typ = FiltrTypCislaPN.Papir;
+				if (rdbPapirova.Checked) typ = FiltrTypCislaPN.Vystavujicipracovnika;
 				return typ;
 			}
 
 			set {
 				// Enabled is set here too because CheckedChanged does not fire if the button is
 				// already checked.
-				if (value == FiltrTypCislaPN.Papir) {
+				if (value == FiltrTypCislaPN.Vystavujicipracovnika) {
 					rdbPapirova.Checked = true;
 					txtCisloPNcpn.Enabled = true;
 					txtCisloPNepn1.Enabled = false;

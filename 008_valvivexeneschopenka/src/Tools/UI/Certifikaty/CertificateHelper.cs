@@ -13,9 +13,9 @@ namespace valvivex.eneschopenka.Tools.UI.Certifikaty
 	{
 		#region ICertificateHelper Members
 
-		valvivex.eneschopenka.Tools.Certifikaty.Certificate ICertificateHelper.SelectCertificate(
-			valvivex.eneschopenka.Tools.Certifikaty.CertificateCollection certificateCollection,
-			valvivex.eneschopenka.Tools.Certifikaty.ICertificateInfo preferredCertificate,
+		VALVIVEX.Tools.Certificates.Certificate ICertificateHelper.SelectCertificate(
+			VALVIVEX.Tools.Certificates.CertificateCollection certificateCollection,
+			valvivex.lib.Certificates.ICertificateInfo preferredCertificate,
 			Int32 dlgOwnerHandle)
 		{
 			// This explicit interface entry point takes the owner handle as an Int32; 0 maps to no
@@ -27,11 +27,11 @@ namespace valvivex.eneschopenka.Tools.UI.Certifikaty
 		/// Displays a dialog where a user may select a certificate from a given certificate collection.
 		/// </summary>
 		/// <param name="certificateCollection">
-		/// The <see cref="valvivex.eneschopenka.Tools.Certifikaty.CertificateCollection">CertificateCollection</see>
+		/// The <see cref="VALVIVEX.Tools.Certificates.CertificateCollection">CertificateCollection</see>
 		/// containing certificates to be selected from.
 		/// </param>
 		/// <param name="preferredCertificate">
-		/// The <see cref="valvivex.eneschopenka.Tools.Certifikaty.ICertificateInfo">ICertificateInfo</see>
+		/// The <see cref="valvivex.lib.Certificates.ICertificateInfo">ICertificateInfo</see>
 		/// containing certificate data which will be preselected. If a certificate with
 		/// specified thumbprint is not present in specified certificate collection, the first
 		/// certificate in the collection will be preselected. If no preferred certificate is
@@ -50,9 +50,9 @@ namespace valvivex.eneschopenka.Tools.UI.Certifikaty
 		/// <exception cref="ArgumentNullException">
 		/// Thrown when <paramref name="certificateCollection"/> is <b>null</b>.
 		/// </exception>
-		public valvivex.eneschopenka.Tools.Certifikaty.Certificate SelectCertificate(
-			valvivex.eneschopenka.Tools.Certifikaty.CertificateCollection certificateCollection,
-			valvivex.eneschopenka.Tools.Certifikaty.ICertificateInfo preferredCertificate,
+		public VALVIVEX.Tools.Certificates.Certificate SelectCertificate(
+			VALVIVEX.Tools.Certificates.CertificateCollection certificateCollection,
+			valvivex.lib.Certificates.ICertificateInfo preferredCertificate,
 			string caption,
 			IntPtr dlgOwnerHandle)
 		{
@@ -77,7 +77,7 @@ namespace valvivex.eneschopenka.Tools.UI.Certifikaty
 			using (SelectCertificateFrm frm = new SelectCertificateFrm(caption))
 			{
 				frm.Certificates = certificateCollection;
-				valvivex.eneschopenka.Tools.Certifikaty.CertificateHelper helper = new valvivex.eneschopenka.Tools.Certifikaty.CertificateHelper();
+				VALVIVEX.Tools.Certificates.CertificateTools helper = new VALVIVEX.Tools.Certificates.CertificateTools();
 				// The preselection is looked up through FindCertificateInPersonalStore, not
 				// within certificateCollection, so the preferred certificate is resolved against
 				// the personal store whichever collection is shown.
@@ -95,7 +95,7 @@ namespace valvivex.eneschopenka.Tools.UI.Certifikaty
 		/// personal certificate store.
 		/// </summary>
 		/// <param name="preferredCertificate">
-		/// The <see cref="valvivex.eneschopenka.Tools.Certifikaty.ICertificateInfo">ICertificateInfo</see>
+		/// The <see cref="valvivex.lib.Certificates.ICertificateInfo">ICertificateInfo</see>
 		/// containing certificate data which will be preselected.
 		/// </param>
 		/// <param name="caption">
@@ -108,23 +108,23 @@ namespace valvivex.eneschopenka.Tools.UI.Certifikaty
 		/// A <see cref="Certificate">Certificate</see> selected by user
 		/// or <b>null</b> (VB <b>Nothing</b>) if the user canceled the dialog.
 		/// </returns>
-		public valvivex.eneschopenka.Tools.Certifikaty.Certificate SelectCertificateFromPersonalStore(
-			valvivex.eneschopenka.Tools.Certifikaty.ICertificateInfo preferredCertificate,
+		public VALVIVEX.Tools.Certificates.Certificate SelectCertificateFromPersonalStore(
+			valvivex.lib.Certificates.ICertificateInfo preferredCertificate,
 			string caption,
 			IntPtr dlgOwnerHandle)
 		{
-			valvivex.eneschopenka.Tools.Certifikaty.CertificateHelper helper =
-				new valvivex.eneschopenka.Tools.Certifikaty.CertificateHelper();
+			VALVIVEX.Tools.Certificates.CertificateTools helper =
+				new VALVIVEX.Tools.Certificates.CertificateTools();
 			// The personal store is loaded on every call, and a fresh helper is created for it.
-			valvivex.eneschopenka.Tools.Certifikaty.CertificateCollection certCol = helper.LoadCertificatesFromPersonalStore();
+			VALVIVEX.Tools.Certificates.CertificateCollection certCol = helper.LoadCertificatesFromPersonalStore();
 			return this.SelectCertificate(certCol,
 				preferredCertificate,
 				caption,
 				dlgOwnerHandle);
 		}
 
-		valvivex.eneschopenka.Tools.Certifikaty.Certificate ICertificateHelper.SelectCertificateFromPersonalStore(
-			valvivex.eneschopenka.Tools.Certifikaty.ICertificateInfo preferredCertificate,
+		VALVIVEX.Tools.Certificates.Certificate ICertificateHelper.SelectCertificateFromPersonalStore(
+			valvivex.lib.Certificates.ICertificateInfo preferredCertificate,
 			string caption,
 			Int32 dlgOwnerHandle)
 		{

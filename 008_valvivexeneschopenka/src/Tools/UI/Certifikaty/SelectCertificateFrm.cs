@@ -4,7 +4,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
-using valvivex.eneschopenka.Tools.Certifikaty;
+using VALVIVEX.Tools.Certificates;
+using valvivex.lib.Certificates;
 using valvivex.eneschopenka.Tools.UI.Common;
 using valvivex.eneschopenka.UI;
 
@@ -18,7 +19,7 @@ namespace valvivex.eneschopenka.Tools.UI.Certifikaty
 		private Certificate _selectedCertificate;
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.Panel panel1;
-		private valvivex.eneschopenka.Tools.Certifikaty.CertificateCollection certificateCollection;
+		private VALVIVEX.Tools.Certificates.CertificateCollection certificateCollection;
 		private System.Windows.Forms.CheckBox chbShowExpiredCerts;
 		private System.Windows.Forms.DataGridView dataGridView;
 		private System.Windows.Forms.Button btnView;
@@ -257,7 +258,7 @@ namespace valvivex.eneschopenka.Tools.UI.Certifikaty
 				new System.Windows.Forms.DataGridViewCellStyle();
 			System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 =
 				new System.Windows.Forms.DataGridViewCellStyle();
-			this.certificateCollection = new Tools.Certifikaty.CertificateCollection();
+			this.certificateCollection = new CertificateCollection();
 			this.panel1 = new System.Windows.Forms.Panel();
 			this.btnCancel = new System.Windows.Forms.Button();
 			this.btnOK = new System.Windows.Forms.Button();
