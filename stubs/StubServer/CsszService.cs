@@ -136,7 +136,7 @@ namespace StubServer
         }
 
         /// <summary>9 digits, or 10 digits divisible by 11 (the slash is ignored).</summary>
-        private static bool PlatneRc(string rc)
+        internal static bool PlatneRc(string rc)
         {
             rc = rc.Replace("/", "");
             if (!rc.All(char.IsDigit) || (rc.Length != 9 && rc.Length != 10)) return false;
