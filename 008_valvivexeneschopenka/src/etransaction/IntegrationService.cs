@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Reactive.Linq;
 using valvivex.eneschopenka.etransaction.Builder;
 using valvivex.eneschopenka.etransaction.Wrapper;
 using valvivex.etransaction.Tools;

@@ -76,7 +76,7 @@ namespace valvivex.eneschopenka.etransaction.gui
         /// </summary>
         public string AssignButtonCaption
         {
-            get { return SelectedWorkplace != null && SelectedWorkplace.Usage == WorkplaceUsageType.Used ? "Převzít vybrané pracoviště" : "Přiřadit vybrané pracoviště"; }
+            get { return SelectedWorkplace != null && SelectedWorkplace.Usage == WorkplaceItemWrapper.UsageType.Used ? "Převzít vybrané pracoviště" : "Přiřadit vybrané pracoviště"; }
         }
 
         public ObservableCollection<WorkplaceItemWrapper> AvailableWorkplaces
@@ -142,7 +142,7 @@ namespace valvivex.eneschopenka.etransaction.gui
             var result = MessageBoxResult.Yes;
             // Taking over a used workplace asks first and defaults to No, because it removes that
             // workplace's existing link. A free workplace is assigned without asking.
-            if (SelectedWorkplace.Usage == WorkplaceUsageType.Used)
+            if (SelectedWorkplace.Usage == WorkplaceItemWrapper.UsageType.Used)
             {
                 result = System.Windows.MessageBox.Show(string.Format("Toto vybrané pracoviště {0} je již přiřazeno k jinému pracovišti Vašeho programu uvedeném v závorce výše u toho pracoviště. Opravdu chcete navázat výše zvolené pracoviště systému {0} na aktuální pracoviště programu, na kterém jste právě přihlášeni? Odebere se tím původní vazba pracovišť.", SystemName), "Dotaz při integraci s externím systémem.", MessageBoxButton.YesNo, MessageBoxImage.Question, System.Windows.MessageBoxResult.No);
             }

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using valvivex.lib;
 using valvivex.eneschopenka.UI;
-using valvivex.tools.ui;
 
 namespace valvivex.eneschopenka.etransaction.gui
 {

@@ -16,7 +16,6 @@ using valvivex.eneschopenka.etransaction.Wrapper;
 using valvivex.etransaction.Integration;
 using valvivex.etransaction.Tools;
 using valvivex.lib;
-using valvivex.tools.ui;
 using Newtonsoft.Json.Linq;
 
 namespace valvivex.eneschopenka.etransaction.gui

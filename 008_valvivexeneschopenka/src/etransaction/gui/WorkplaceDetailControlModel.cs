@@ -1,5 +1,4 @@
 using valvivex.eneschopenka.etransaction.Wrapper;
-using valvivex.eneschopenka.transaction.gui;
 using valvivex.eneschopenka.UI;
 using valvivex.etransaction.Integration;
 using valvivex.etransaction.Tools;

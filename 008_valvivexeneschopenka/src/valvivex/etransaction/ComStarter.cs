@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Reactive.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
@@ -27,7 +28,7 @@ namespace valvivex.etransaction
 	[ComVisible(true)]
 	[Guid("dbaf9780-1e9d-4079-b080-a53f68f607cd")]
 	[ClassInterface(ClassInterfaceType.None)] // nutná konfigurace, aby bylo možné exponovat jen interface methody
-	public class ComStarter : ITokenClient
+	public class ComStarter : ITokenClient, IComStarter
 	{
 		/// <summary>
 		/// SAP id účtu, předává se do jádra modulu
@@ -80,7 +81,7 @@ namespace valvivex.etransaction
 			{
 				// No CheckResult here, unlike DeleteErecept or DetailCase; the wrap is converted
 				// as returned.
-				var wrap = this.integrationService.AssignPatient(hwnd: hwnd, integracion: integracion, prac: prac, zam: zam, pac: pac, patientId: patientId);
+				var wrap = this.integrationService.AssignPatient(hwnd: hwnd, integracion: integracion, prac: prac, zam: zam, pac: pac, id: patientId);
 				json = Helper.JsonToMsxml(wrap.ToString(), "AssignPatient", output).ToString();
 			}
 			catch (Exception ex)
@@ -520,7 +521,7 @@ namespace valvivex.etransaction
 				{
 					jObject = JObject.Parse(json);
 				}
-				var wrap = this.integrationService.GetDoctor(hwnd: hwnd, integracion: integracion, prac: prac, zam: zam, request: jObject);
+				var wrap = this.integrationService.GetDoctor(hwnd: hwnd, integracion: integracion, prac: prac, zam: zam, userJson: jObject);
 				xml = Helper.JsonToMsxml(wrap.ToString(), "getdoctor", output).ToString();
 			}
 			catch (Exception ex)
@@ -556,7 +557,7 @@ namespace valvivex.etransaction
 				// COM caller's thread; the call must be made from a thread that runs a dispatcher
 				// loop, otherwise nothing is delivered.
 				retval = new ComObservableStringWrap(
-					this.integrationService.GetDoctorAsync(hwnd: hwnd, integracion: integracion, prac: prac, zam: zam, request: jObject)
+					this.integrationService.GetDoctorAsync(hwnd: hwnd, integracion: integracion, prac: prac, zam: zam, userJson: jObject)
 						.ObserveOn(Dispatcher.CurrentDispatcher),
 					"GetDoctorObserver");
 			}
@@ -592,7 +593,7 @@ namespace valvivex.etransaction
 				{
 					jObject = JObject.Parse(json);
 				}
-				var wrap = this.integrationService.GetPatient(hwnd: hwnd, integracion: integracion, prac: prac, zam: zam, pac: pac, request: jObject);
+				var wrap = this.integrationService.GetPatient(hwnd: hwnd, integracion: integracion, prac: prac, zam: zam, pac: pac, patientJson: jObject);
 				xml = Helper.JsonToMsxml(wrap.ToString(), "getpatient", output).ToString();
 			}
 			catch (Exception ex)
@@ -626,7 +627,7 @@ namespace valvivex.etransaction
 					jObject = JObject.Parse(json);
 				}
 				retval = new ComObservableStringWrap(
-					this.integrationService.GetPatientAsync(hwnd: hwnd, integracion: integracion, prac: prac, zam: zam, pac: pac, request: jObject)
+					this.integrationService.GetPatientAsync(hwnd: hwnd, integracion: integracion, prac: prac, zam: zam, pac: pac, patientJson: jObject)
 						.ObserveOn(Dispatcher.CurrentDispatcher),
 					"GetPatientObserver");
 			}
@@ -1198,7 +1199,7 @@ namespace valvivex.etransaction
 				// The file name is sent in lower case; the path is dropped.
 				var filename = Path.GetFileName(uploadFilePath).ToLowerInvariant();
 				var base64binary = Convert.ToBase64String(bytes);
-				var wrap = this.integrationService.UploadFile(hwnd: hwnd, integracion: integracion, prac: prac, zam: zam, pac: pac, filename : filename, base64binary: base64binary);
+				var wrap = this.integrationService.UploadFile(hwnd: hwnd, integracion: integracion, prac: prac, zam: zam, pac: pac, fileName : filename, uploadFileContent: base64binary);
 				wrap.CheckResult(hwnd);
 				json = Helper.JsonToMsxml(wrap.ToString(), "UploadFile", output).ToString();
 			}

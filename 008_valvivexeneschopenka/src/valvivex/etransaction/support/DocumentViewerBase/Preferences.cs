@@ -137,6 +137,15 @@ namespace valvivex.etransaction.support.DocumentViewerBase
             SaveData();
         }
 
+        public void DeleteAll()
+        {
+            lock (_lockObj)
+            {
+                _dt.Clear();
+            }
+            SaveData();
+        }
+
         private static string EscapeFilterValue(string value)
         {
             // Doubling single quotes keeps a key such as "O'Neil" from breaking the filter

@@ -1,0 +1,11 @@
+using valvivex.etransaction.Integration;
+
+namespace valvivex.eneschopenka.etransaction.gui
+{
+    public partial class AssignWorkspaceNeededControlModel
+    {
+        public interface AssignWorkspaceNeededControlModelParent : IIntegrationSystemAware
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using valvivex.etransaction.Integration;
+
+namespace valvivex.eneschopenka.etransaction.gui
+{
+    public partial class UserInvitationDetailControlModel
+    {
+        public interface IUserInvitationDetailModelParent : IIntegrationSystemAware
+        {
+        }
+    }
+}
