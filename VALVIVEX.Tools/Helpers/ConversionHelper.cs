@@ -35,11 +35,17 @@ namespace VALVIVEX.Tools.Helpers
 			return value.ToString();
 		}
 
+		public static string ToString(SortOrder value)
+		{
+			return value.ToString();
+		}
+
 		public static string ToString(bool value)
 		{
 			return value.ToString(CultureInfo.InvariantCulture);
 		}
 
+		/// <summary>"x;y;sirka;vyska"; null pro jiny text.</summary>
 		public static Rectangle? ToRectangle(string text)
 		{
 			string[] p = string.IsNullOrEmpty(text) ? new string[0] : text.Split(';');
@@ -52,6 +58,7 @@ namespace VALVIVEX.Tools.Helpers
 			return null;
 		}
 
+		/// <summary>"sirka;vyska"; null pro jiny text.</summary>
 		public static SizeF? ToSizeF(string text)
 		{
 			string[] p = string.IsNullOrEmpty(text) ? new string[0] : text.Split(';');
@@ -67,6 +74,13 @@ namespace VALVIVEX.Tools.Helpers
 		{
 			FormWindowState value;
 			return Enum.TryParse(text, out value) ? value : (FormWindowState?)null;
+		}
+
+		/// <summary>Ulozene poradi razeni; None pro prazdny nebo neznamy text.</summary>
+		public static SortOrder ToSortOrder(string text)
+		{
+			SortOrder value;
+			return Enum.TryParse(text, out value) ? value : SortOrder.None;
 		}
 
 		public static bool? ToBoolean(string text)
