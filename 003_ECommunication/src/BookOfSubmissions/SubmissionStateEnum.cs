@@ -22,6 +22,7 @@ namespace ECommunication.BookOfSubmissions
         SendingFailed,
         SavedToDisk,
         PartiallySentOK,
-        ManuallyMarkedAsSent
+        ManuallyMarkedAsSent,
+        NotCreated
     }
 }

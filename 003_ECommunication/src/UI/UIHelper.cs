@@ -308,7 +308,7 @@ namespace ECommunication.UI
             return date.Value.ToString(format);
         }
 
-        public static string FormatDate(DateTime date, string format)
+        public static string FormatDate(DateTime date, string format = null)
         {
             if (date == new DateTime() || date == DateTime.FromOADate(0))
                 return string.Empty;
@@ -320,7 +320,7 @@ namespace ECommunication.UI
             return date.ToString();
         }
 
-        public static string FormatSum(decimal sum, string format)
+        public static string FormatSum(decimal sum, string format = null)
         {
             // Negative sums are shown as an empty cell.
             if (sum < 0)

@@ -5,7 +5,6 @@ using System.Text;
 using System.Windows.Forms;
 
 using VALVIVEX.Tools;
-using VALVIVEX.Tools.UI.Controls;
 using VALVIVEX.Tools.Exceptions;
 using VALVIVEX.Tools.UI.Common;
 using VALVIVEX.Tools.UI;

@@ -55,7 +55,7 @@ namespace ECommunication.UI.BookOfSubmissions
                 throw new ArgumentNullException("response");
             }
 
-            if (portalType == PortalType.ZP)
+            if (portalType == PortalType.PortalZP)
             {
                 PortalZpResponse portalZpResponse = new PortalZpResponse(response, null);
                 this.AppendToHtmlBody(portalZpResponse.HtmlText);
@@ -210,6 +210,16 @@ namespace ECommunication.UI.BookOfSubmissions
             htmlBody = string.Format(HTML_ENVELOPE, htmlBody);
 
             return htmlBody;
+        }
+
+        /// <summary>
+        /// HTML jedne odpovedi serveru (ResponseViewerFrm), v obalce jako GetHtmlForPrint.
+        /// </summary>
+        internal static string GetHtml(PortalType portalType, byte[] response)
+        {
+            ServerResponsePrintHelper serverResponsePrintHelper = new ServerResponsePrintHelper();
+            serverResponsePrintHelper.AddResponse(portalType, response);
+            return string.Format(HTML_ENVELOPE, serverResponsePrintHelper._htmlStringBuilder.ToString());
         }
 
         private static PortalType? GetPortalType(string hicCode)
