@@ -66,5 +66,77 @@ namespace ECommunication.Properties {
         internal static string PrintPvzp {
             get { return ResourceManager.GetString("PrintPvzp", resourceCulture); }
         }
+
+        internal static System.Drawing.Bitmap Refresh {
+            get { return GetBitmap("Refresh"); }
+        }
+
+        internal static System.Drawing.Bitmap FilterReset {
+            get { return GetBitmap("FilterReset"); }
+        }
+
+        internal static System.Drawing.Bitmap FilterSave {
+            get { return GetBitmap("FilterSave"); }
+        }
+
+        internal static string ALL_SUBMISSION_TYPE_FILTER {
+            get { return ResourceManager.GetString("ALL_SUBMISSION_TYPE_FILTER", resourceCulture); }
+        }
+
+        internal static string ALL_YEARS_FILTER {
+            get { return ResourceManager.GetString("ALL_YEARS_FILTER", resourceCulture); }
+        }
+
+        internal static string ALL_HCP_CODES_FILTER {
+            get { return ResourceManager.GetString("ALL_HCP_CODES_FILTER", resourceCulture); }
+        }
+
+        internal static string ALL_HIC_CODES_FILTER {
+            get { return ResourceManager.GetString("ALL_HIC_CODES_FILTER", resourceCulture); }
+        }
+
+        internal static string ALL_HCP_PEOPLE_FILTER {
+            get { return ResourceManager.GetString("ALL_HCP_PEOPLE_FILTER", resourceCulture); }
+        }
+
+        internal static string CANCEL_BY_USER_STATE_INFO {
+            get { return ResourceManager.GetString("CANCEL_BY_USER_STATE_INFO", resourceCulture); }
+        }
+
+        internal static string DELETED_STATE_INFO {
+            get { return ResourceManager.GetString("DELETED_STATE_INFO", resourceCulture); }
+        }
+
+        internal static string SERVER_RETURNED_ERROR_STATE_INFO {
+            get { return ResourceManager.GetString("SERVER_RETURNED_ERROR_STATE_INFO", resourceCulture); }
+        }
+
+        internal static string READY_TO_SEND_STATE_INFO {
+            get { return ResourceManager.GetString("READY_TO_SEND_STATE_INFO", resourceCulture); }
+        }
+
+        internal static string SENDING_FAILED_STATE_INFO {
+            get { return ResourceManager.GetString("SENDING_FAILED_STATE_INFO", resourceCulture); }
+        }
+
+        internal static string SENT_OK_STATE_INFO {
+            get { return ResourceManager.GetString("SENT_OK_STATE_INFO", resourceCulture); }
+        }
+
+        internal static string PARTIALLY_SENT_OK_INFO {
+            get { return ResourceManager.GetString("PARTIALLY_SENT_OK_INFO", resourceCulture); }
+        }
+
+        internal static string MANUALLY_MARKED_AS_SEND_INFO {
+            get { return ResourceManager.GetString("MANUALLY_MARKED_AS_SEND_INFO", resourceCulture); }
+        }
+
+        internal static string INIT_RECORD_NO_FOUND {
+            get { return ResourceManager.GetString("INIT_RECORD_NO_FOUND", resourceCulture); }
+        }
+
+        internal static string NO_PERMISSION_TO_VIEW_INIT_RECORD {
+            get { return ResourceManager.GetString("NO_PERMISSION_TO_VIEW_INIT_RECORD", resourceCulture); }
+        }
     }
 }

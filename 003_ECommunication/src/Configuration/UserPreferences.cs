@@ -87,6 +87,12 @@ namespace ECommunication.Configuration
                 new XDocument(root).Save(stream);
         }
 
+        internal void DeleteKey(string key)
+        {
+            lock (_lock)
+                _data.Remove(key);
+        }
+
         public void DeleteAll()
         {
             lock (_lock)

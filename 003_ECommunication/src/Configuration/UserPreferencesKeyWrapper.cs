@@ -64,6 +64,27 @@ namespace ECommunication.Configuration
             return GetValue<FormWindowState>(name);
         }
 
+        public bool? GetBooleanValue(string name)
+        {
+            return GetValue<bool>(name);
+        }
+
+        public T? GetEnumValue<T>(string name) where T : struct
+        {
+            return GetValue<T>(name);
+        }
+
+        /// <summary>
+        /// Odstrani vsechny hodnoty tohoto klice (ulozi se az pri Save).
+        /// </summary>
+        public void DeleteAll()
+        {
+            UserPreferences preferences = _persistor as UserPreferences;
+            if (preferences == null)
+                throw new NotSupportedException();
+            preferences.DeleteKey(_key);
+        }
+
         public void Save()
         {
             _persistor.Save();

@@ -1,6 +1,5 @@
 using VALVIVEX.Tools.UI.Common;
 using ECommunication.BookOfSubmissions;
-using ECommunication.Enumerations;
 
 namespace ECommunication.UI.BookOfSubmissions
 {

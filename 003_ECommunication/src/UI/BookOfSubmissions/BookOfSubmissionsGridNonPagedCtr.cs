@@ -3,9 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using VALVIVEX.Tools;
-using VALVIVEX.Tools.Interop.Wellknown;
 using ECommunication.BookOfSubmissions;
-using ECommunication.GridSupport;
 
 namespace ECommunication.UI.BookOfSubmissions
 {
