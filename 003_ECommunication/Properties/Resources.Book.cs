@@ -138,5 +138,25 @@ namespace ECommunication.Properties {
         internal static string NO_PERMISSION_TO_VIEW_INIT_RECORD {
             get { return ResourceManager.GetString("NO_PERMISSION_TO_VIEW_INIT_RECORD", resourceCulture); }
         }
+
+        internal static string CERTIFICATE_SIGN_IS_EXPIRED {
+            get { return ResourceManager.GetString("CERTIFICATE_SIGN_IS_EXPIRED", resourceCulture); }
+        }
+
+        internal static string CERTIFICATE_SIGN_WILL_EXPIRE_SOON {
+            get { return ResourceManager.GetString("CERTIFICATE_SIGN_WILL_EXPIRE_SOON", resourceCulture); }
+        }
+
+        internal static string CERTIFICATE_AUTH_IS_EXPIRED {
+            get { return ResourceManager.GetString("CERTIFICATE_AUTH_IS_EXPIRED", resourceCulture); }
+        }
+
+        internal static string CERTIFICATE_AUTH_WILL_EXPIRE_SOON {
+            get { return ResourceManager.GetString("CERTIFICATE_AUTH_WILL_EXPIRE_SOON", resourceCulture); }
+        }
+
+        internal static string HIC_SETTINGS {
+            get { return ResourceManager.GetString("HIC_SETTINGS", resourceCulture); }
+        }
     }
 }

@@ -21,6 +21,7 @@ namespace ECommunication.PortalZP
         private string _url;
         private string _responseSignatureCertificateUrl;
         private string _trustedHttpsCertificateDigest;
+        private bool? _useMailboxes;
 
         internal PortalZpSpecificSettings()
         {
@@ -63,9 +64,27 @@ namespace ECommunication.PortalZP
             set { _trustedHttpsCertificateDigest = (value != null && (value = value.Trim()) != string.Empty) ? value : null; }
         }
 
+        /// <summary>
+        /// Pouzivat schranky PortalZP; bez nastaveni plati vychozi hodnota pojistovny.
+        /// </summary>
+        public bool UseMailboxes
+        {
+            get { return _useMailboxes ?? DefaultUseMailboxes; }
+            set { _useMailboxes = value == DefaultUseMailboxes ? (bool?)null : value; }
+        }
+
+        private bool DefaultUseMailboxes
+        {
+            get
+            {
+                ECommunication.Configuration.PortalZpSpecificDefaults specificDefaults = ApplicationSettings.Instance.Defaults.PortalZP.GetSpecificDefaults(HicCode);
+                return specificDefaults != null && specificDefaults.UseMailboxes;
+            }
+        }
+
         internal bool IsEmpty
         {
-            get { return _url == null && _responseSignatureCertificateUrl == null && _trustedHttpsCertificateDigest == null && SigningCertificateInfo == null; }
+            get { return _useMailboxes == null && _url == null && _responseSignatureCertificateUrl == null && _trustedHttpsCertificateDigest == null && SigningCertificateInfo == null; }
         }
 
         private static string Differs(string value, string defaultValue)
@@ -99,6 +118,8 @@ namespace ECommunication.PortalZP
             _hicCode = _hicCode.Trim();
             PortalURL = reader.GetAttribute("URL");
             ResponseSignatureCertificateURL = reader.GetAttribute("ResponseSignatureCertificateURL");
+            string useMailboxes = reader.GetAttribute("UseMailboxes");
+            _useMailboxes = string.IsNullOrWhiteSpace(useMailboxes) ? (bool?)null : XmlConvert.ToBoolean(useMailboxes.Trim());
             TrustedHttpsCertificateDigest = null;
             SigningCertificateInfo = null;
 
@@ -135,6 +156,8 @@ namespace ECommunication.PortalZP
                 writer.WriteAttributeString("URL", _url);
             if (_responseSignatureCertificateUrl != null)
                 writer.WriteAttributeString("ResponseSignatureCertificateURL", _responseSignatureCertificateUrl);
+            if (_useMailboxes != null)
+                writer.WriteAttributeString("UseMailboxes", XmlConvert.ToString(_useMailboxes.Value));
             PortalVzpSpecificSettings.WriteCertificateInfo(writer, "SigningCertificate", SigningCertificateInfo);
             if (TrustedHttpsCertificateDigest != null)
             {

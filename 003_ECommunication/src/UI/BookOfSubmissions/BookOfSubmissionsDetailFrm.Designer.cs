@@ -45,7 +45,7 @@ namespace ECommunication.UI.BookOfSubmissions
             this.pnlButtom2 = new System.Windows.Forms.Panel();
             this.labPodrobnyPopis = new System.Windows.Forms.Label();
             this.panel2 = new System.Windows.Forms.Panel();
-            this.certRegistrationRequestCtr1 = new ECommunication.UI.BookOfSubmissions.CertRegistrationRequestCtr();
+            this.certRegistrationRequestCtr1 = new ECommunication.UI.CertRegistrationRequestCtr();
             this.davkaCtr1 = new ECommunication.UI.BookOfSubmissions.DavkaCtr();
             this.pnlContainer.SuspendLayout();
             this.pnlCancelButton.SuspendLayout();

@@ -462,7 +462,7 @@ namespace ECommunication.UI.Settings {
             // 
             this.gbGrid.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(141)))), ((int)(((byte)(197)))), ((int)(((byte)(230)))));
             this.gbGrid.BorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(141)))), ((int)(((byte)(197)))), ((int)(((byte)(230)))));
-            this.gbGrid.BorderRadius = ((uint)(8u));
+            this.gbGrid.BorderRadius = 8;
             this.gbGrid.Controls.Add(this.dataGridView);
             this.gbGrid.Dock = System.Windows.Forms.DockStyle.Fill;
             this.gbGrid.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);

@@ -350,7 +350,7 @@ namespace ECommunication.UI.Settings {
             var obj = hicSettingsCol[row.Index];
             if (obj.PortalType.HasValue) {
                 if (obj.PortalType.Value == PortalType.PortalZP) {
-                    if (PortalSettings.PortalZpSettings.AuthenticationType == ECommunication.PortalZP.PortalZpAuthenticationType.Signed) {
+                    if (PortalSettings.PortalZpSettings.AuthenticationType == ECommunication.PortalZP.PortalZPAuthenticationType.Certificate) {
                         var settings = PortalSettings.PortalZpSettings.SpecificSettings[obj.HicCode];
                         if (settings != null) {
                             var cert = GetCertificate(settings.SigningCertificateInfo);

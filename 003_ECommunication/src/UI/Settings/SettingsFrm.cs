@@ -3,27 +3,34 @@ using System.Windows.Forms;
 namespace ECommunication.UI.Settings
 {
     /// <summary>
-    /// Vsechna nastaveni modulu: spolecna a jednotlivych portalu. Upravuje se kopie; OK ji
-    /// prenese do nastaveni.
+    /// Vsechna nastaveni modulu: spolecna (CommonSettingsViewer) a pojistoven (HicSettingsViewer).
+    /// Upravuje se kopie; OK ji prenese do nastaveni.
     /// </summary>
     internal class SettingsFrm : FormBase
     {
         private readonly TabControl tabControl1 = new TabControl();
         private readonly PortalSettings _copy = new PortalSettings();
+        internal readonly CommonSettingsViewer commonSettingsViewer = new CommonSettingsViewer();
+        internal readonly HicSettingsViewer hicSettingsViewer = new HicSettingsViewer();
         internal readonly Button btnOK = new Button();
         internal readonly Button btnCancel = new Button();
 
-        private SettingsFrm(PortalSettings settings)
+        private SettingsFrm(PortalSettings settings, string initHicCode)
         {
             Text = Properties.Resources.SETTINGS;
-            Size = new System.Drawing.Size(640, 480);
+            Size = new System.Drawing.Size(720, 560);
             _copy.FromXml(settings.ToXml());
             tabControl1.Dock = DockStyle.Fill;
-            AddPage(Properties.Resources.COMMON_SETTINGS, _copy.CommonSettings);
-            AddPage("PortalZP", _copy.PortalZpSettings);
-            AddPage("SOLBEDEX", _copy.PortalSolbedexSettings);
-            AddPage("VZP", _copy.PortalVzpSettings);
-            AddPage("PVZP", _copy.PortalPvzpSettings);
+            commonSettingsViewer.Dock = DockStyle.Fill;
+            commonSettingsViewer.Settings = _copy;
+            hicSettingsViewer.Dock = DockStyle.Fill;
+            hicSettingsViewer.InitHicCode = initHicCode;
+            hicSettingsViewer.PortalSettings = _copy;
+            AddPage(Properties.Resources.COMMON_SETTINGS, commonSettingsViewer);
+            AddPage(Properties.Resources.HIC_SETTINGS, hicSettingsViewer);
+            // S pocatecni pojistovnou se otevre rovnou jeji nastaveni.
+            if (!string.IsNullOrEmpty(initHicCode))
+                tabControl1.SelectedIndex = 1;
             FlowLayoutPanel pnlButtons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
             btnCancel.Text = Properties.Resources.CANCEL;
             btnCancel.DialogResult = DialogResult.Cancel;
@@ -37,16 +44,16 @@ namespace ECommunication.UI.Settings
             CancelButton = btnCancel;
         }
 
-        private void AddPage(string text, object settings)
+        private void AddPage(string text, Control viewer)
         {
             TabPage page = new TabPage(text) { Name = text };
-            page.Controls.Add(new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = settings });
+            page.Controls.Add(viewer);
             tabControl1.TabPages.Add(page);
         }
 
         public static DialogResult ShowDialog(IWin32Window owner, PortalSettings settings, string initHicCode)
         {
-            using (SettingsFrm frm = new SettingsFrm(settings))
+            using (SettingsFrm frm = new SettingsFrm(settings, initHicCode))
             {
                 DialogResult result = frm.ShowDialog(owner);
                 if (result == DialogResult.OK)
