@@ -40,30 +40,30 @@ namespace ECommunication.UI.BookOfSubmissions
 			dataGridView1.AllowUserToDeleteRows = false;
 			dataGridView1.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
 			dataGridView1.Name = "dataGridView1";
-			createdDataGridViewTextBoxColumn = AddColumn("created", "Vytvořeno");
-			sentDateDataGridViewTextBoxColumn = AddColumn("sentDate", "Odesláno");
-			hicCodeDataGridViewTextBoxColumn = AddColumn("hicCode", "ZP");
-			stateDataGridViewTextBoxColumn = AddColumn("state", "Stav");
-			messagesDataGridViewTextBoxColumn = AddColumn("messages", "Zprávy");
-			submissionIDDataGridViewTextBoxColumn = AddColumn("submissionID", "Číslo podání");
-			invoiceNumberDataGridViewTextBoxColumn = AddColumn("invoiceNumber", "Číslo faktury");
-			totalSumDataGridViewTextBoxColumn = AddColumn("totalSum", "Částka");
-			periodFromDataGridViewTextBoxColumn = AddColumn("periodFrom", "Období od");
-			periodToDataGridViewTextBoxColumn = AddColumn("periodTo", "Období do");
-			requestTypeDataGridViewTextBoxColumn = AddColumn("requestType", "Typ podání");
-			hcpCodeDataGridViewTextBoxColumn = AddColumn("hcpCode", "IČZ");
-			hcpPersonNameDataGridViewTextBoxColumn = AddColumn("hcpPersonName", "Autor");
-			userDescriptionDataGridViewTextBoxColumn = AddColumn("userDescription", "Poznámka");
-			attachmentCountGridViewTextBoxColumn = AddColumn("attachmentCount", "Přílohy");
+			createdDataGridViewTextBoxColumn = AddColumn("created", "Created", "Vytvořeno");
+			sentDateDataGridViewTextBoxColumn = AddColumn("sentDate", "SentDate", "Odesláno");
+			hicCodeDataGridViewTextBoxColumn = AddColumn("hicCode", "HICCode", "ZP");
+			stateDataGridViewTextBoxColumn = AddColumn("state", "State", "Stav");
+			messagesDataGridViewTextBoxColumn = AddColumn("messages", "Messages", "Zprávy");
+			submissionIDDataGridViewTextBoxColumn = AddColumn("submissionID", "SubmissionID", "Číslo podání");
+			invoiceNumberDataGridViewTextBoxColumn = AddColumn("invoiceNumber", "InvoiceNumber", "Číslo faktury");
+			totalSumDataGridViewTextBoxColumn = AddColumn("totalSum", "TotalSum", "Částka");
+			periodFromDataGridViewTextBoxColumn = AddColumn("periodFrom", "PeriodFrom", "Období od");
+			periodToDataGridViewTextBoxColumn = AddColumn("periodTo", "PeriodTo", "Období do");
+			requestTypeDataGridViewTextBoxColumn = AddColumn("requestType", "RequestType", "Typ podání");
+			hcpCodeDataGridViewTextBoxColumn = AddColumn("hcpCode", "HCPCode", "IČZ");
+			hcpPersonNameDataGridViewTextBoxColumn = AddColumn("hcpPersonName", "HCPPersonName", "Autor");
+			userDescriptionDataGridViewTextBoxColumn = AddColumn("userDescription", "UserDescription", "Poznámka");
+			attachmentCountGridViewTextBoxColumn = AddColumn("attachmentCount", "AttachmentsCount", "Přílohy");
 			dataGridView1.CellFormatting += dataGridView1_CellFormatting;
 			dataGridView1.Confirmed += (s, e) => OnConfirmed(e);
 			dataGridView1.RowActivated += (s, e) => OnRowActivated(EventArgs.Empty);
 			Controls.Add(dataGridView1);
 		}
 
-		private DataGridViewTextBoxColumn AddColumn(string name, string headerText)
+		private DataGridViewTextBoxColumn AddColumn(string name, string dataPropertyName, string headerText)
 		{
-			DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn { Name = name, HeaderText = headerText };
+			DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn { Name = name, DataPropertyName = dataPropertyName, HeaderText = headerText };
 			dataGridView1.Columns.Add(column);
 			return column;
 		}
@@ -74,6 +74,16 @@ namespace ECommunication.UI.BookOfSubmissions
 		private void dataGridView1_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
 		{
 			object value = e.Value;
+			// Hodnota se cte z vazaneho zaznamu podle DataPropertyName (Mono bere vlastnost podle
+			// poradi sloupce, ne podle jmena).
+			object item = e.RowIndex >= 0 && e.RowIndex < dataGridView1.RowCount ? dataGridView1.Rows[e.RowIndex].DataBoundItem : null;
+			string propertyName = e.ColumnIndex >= 0 ? dataGridView1.Columns[e.ColumnIndex].DataPropertyName : null;
+			if (item != null && !string.IsNullOrEmpty(propertyName))
+			{
+				PropertyDescriptor property = TypeDescriptor.GetProperties(typeof(IBookOfSubmissionsRecordInfo))[propertyName];
+				if (property != null)
+					e.Value = value = property.GetValue(item);
+			}
 			if (value is SubmissionStateEnum)
 				e.Value = LocalizationHelper.FormatSubmissionState((SubmissionStateEnum)value);
 			else if (value is SubmissionTypeEnum)

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Windows.Forms;
 using ECommunication.BookOfSubmissions;
 using XmlProps;
@@ -7,88 +6,92 @@ using XmlProps;
 namespace ECommunication.UI.BookOfSubmissions
 {
     /// <summary>
-    /// Kniha podani: seznam zaznamu z persistoru, dvojklik otevre detail.
+    /// Kniha podani: filtr (BookOfSubmissionsFilterCtr) nad gridem (BookOfSubmissionsGridNonPagedCtr);
+    /// dvojklik, Enter nebo tlacitko Detail otevre detail zaznamu.
     /// </summary>
     internal class BookOfSubmissionsViewer : UserControl
     {
-        private readonly DataGridView grid = new DataGridView();
-        private readonly Button btnRefresh = new Button();
+        internal readonly BookOfSubmissionsFilterCtr filterCtr = new BookOfSubmissionsFilterCtr();
+        internal readonly BookOfSubmissionsGridNonPagedCtr grid = new BookOfSubmissionsGridNonPagedCtr();
+        internal readonly Button btnDetail = new Button();
         private readonly Button btnClose = new Button();
-        private IBookOfSubmissionsRecordInfo[] _records = new IBookOfSubmissionsRecordInfo[0];
 
         public event EventHandler CloseButtonClick;
         public event SubmissionRequestHeaderChangedEventHandler SubmissionRequestHeaderChanged;
 
         public BookOfSubmissionsViewer()
         {
+            filterCtr.Dock = DockStyle.Top;
+            filterCtr.SubmissionTypeEnabled = true;
+            filterCtr.LoadDataClick += (s, e) => RunAction(() => { grid.Filter = filterCtr.BookOfSubmissionsFilter; grid.LoadData(null); });
             grid.Dock = DockStyle.Fill;
-            grid.ReadOnly = true;
-            grid.AllowUserToAddRows = false;
-            grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            grid.AutoGenerateColumns = false;
-            foreach (string name in new[] { "UniqueID", "Created", "HICCode", "HCPCode", "InvoiceNumber", "State", "SubmissionID" })
-                grid.Columns.Add(new DataGridViewTextBoxColumn { Name = name, HeaderText = name, DataPropertyName = name });
-            btnRefresh.Text = Properties.Resources.REFRESH;
-            btnRefresh.Dock = DockStyle.Bottom;
-            btnRefresh.Click += (s, e) => LoadRecords();
+            grid.Confirmed += (s, e) => RunAction(ShowDetail);
+            FlowLayoutPanel pnlButtons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
             btnClose.Text = Properties.Resources.CLOSE;
-            btnClose.Dock = DockStyle.Bottom;
             btnClose.Click += (s, e) => { if (CloseButtonClick != null) CloseButtonClick(this, EventArgs.Empty); };
+            btnDetail.Text = "Detail";
+            btnDetail.Click += (s, e) => RunAction(ShowDetail);
+            pnlButtons.Controls.Add(btnClose);
+            pnlButtons.Controls.Add(btnDetail);
             Controls.Add(grid);
-            Controls.Add(btnRefresh);
-            Controls.Add(btnClose);
+            Controls.Add(filterCtr);
+            Controls.Add(pnlButtons);
         }
 
         public string InitUniqueID { get; set; }
 
         public bool CaptionVisible { get; set; }
 
-        private PortalSettings _settings;
-
-        public PortalSettings Settings
-        {
-            get { return _settings; }
-            set { _settings = value; }
-        }
+        public PortalSettings Settings { get; set; }
 
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            LoadRecords();
+            // Filtr nacita sve polozky az po nacteni (BeginInvoke); data se nactou po nem.
+            if (!UIHelper.IsDesignMode(this))
+                BeginInvoke(new MethodInvoker(() => RunAction(() => { grid.Filter = filterCtr.BookOfSubmissionsFilter; grid.LoadData(InitUniqueID); })));
         }
 
-        private void LoadRecords()
+        private void RunAction(Action action)
         {
-            IBookOfSubmissionsPersistor persistor = ApplicationSettings.Instance.BookOfSubmissionsPersistor;
-            _records = persistor == null ? new IBookOfSubmissionsRecordInfo[0]
-                : persistor.LoadInfoRecords(new BookOfSubmissionsFilter(), null) ?? new IBookOfSubmissionsRecordInfo[0];
-            grid.DataSource = _records.ToList();
-            for (int i = 0; i < _records.Length; i++)
-                if (_records[i].UniqueID == InitUniqueID)
-                    grid.CurrentCell = grid.Rows[i].Cells[0];
+            Cursor.Current = Cursors.WaitCursor;
+            try
+            {
+                action();
+            }
+            catch (Exception ex)
+            {
+                VALVIVEX.Tools.UI.Common.BaseFormTemplate<ECommunicationGuiParams>.ShowError(this, ex);
+            }
+            Cursor.Current = Cursors.Default;
+        }
+
+        /// <summary>
+        /// Detail aktualniho zaznamu (nacteneho z persistoru cely); po zavreni se radek obnovi.
+        /// </summary>
+        private void ShowDetail()
+        {
+            IBookOfSubmissionsRecordInfo info = grid.GetCurrentRecord();
+            if (info == null)
+                return;
+            IBookOfSubmissionsRecord record = ApplicationSettings.Instance.BookOfSubmissionsPersistor.Load(info.UniqueID, null);
+            //DETAIL
+            grid.RefreshRecord(info);
         }
 
         public IBookOfSubmissionsRecordInfo GetCurrentRecord()
         {
-            return grid.CurrentRow == null ? null : _records[grid.CurrentRow.Index];
+            return grid.GetCurrentRecord();
         }
 
         public ColumnInfoCol GetColumnInfo()
         {
-            ColumnInfoCol col = new ColumnInfoCol();
-            foreach (DataGridViewColumn c in grid.Columns)
-                col.Add(new ColumnInfoObj { Name = c.Name, Width = c.Width, Visible = c.Visible, DisplayIndex = c.DisplayIndex });
-            return col;
+            return grid.GetColumnInfo();
         }
 
         public void ApplyColumnInfo(ColumnInfoCol columnInfo)
         {
-            foreach (ColumnInfoObj info in columnInfo)
-                if (grid.Columns.Contains(info.Name))
-                {
-                    grid.Columns[info.Name].Width = info.Width;
-                    grid.Columns[info.Name].Visible = info.Visible;
-                }
+            grid.ApplyColumnInfo(columnInfo);
         }
     }
 }
