@@ -37,5 +37,41 @@ namespace ECommunication.Tests
             Assert.Contains("111", hics);
             Assert.Contains("205", hics);
         }
+
+        [Fact]
+        public void J003_12_ShowBookOfSubmissions_filters_the_grid_and_prints_a_record()
+        {
+            IStarter starter = NewStarter();
+            string current = null;
+            string[] shown = null;
+            Func<Form, bool> refused = form =>
+            {
+                BookOfSubmissionsViewer viewer = Find<BookOfSubmissionsViewer>(form).FirstOrDefault();
+                CheckBox error = Find<CheckBox>(form).FirstOrDefault(c => c.Name == "chbErrorFilter");
+                if (viewer == null || error == null || viewer.GetCurrentRecord() == null)
+                    return false;
+                current = viewer.GetCurrentRecord().UniqueID;
+                form.BeginInvoke((Action)(() => { error.Checked = false; Find<Button>(form).First(b => b.Name == "btLoad").PerformClick(); }));
+                return true;
+            };
+            Func<Form, bool> reloaded = form =>
+            {
+                DataGridView grid = Find<DataGridView>(form).First();
+                shown = grid.Rows.Cast<DataGridViewRow>().Select(r => ((IBookOfSubmissionsRecordInfo)r.DataBoundItem).UniqueID).ToArray();
+                return true;
+            };
+            using (Drive(refused, reloaded, Close("BookOfSubmissionsFrm")))
+                starter.ShowBookOfSubmissions(0, "3");
+            Assert.Equal("3", current);
+            Assert.DoesNotContain("3", shown);
+            Assert.Contains("1", shown);
+
+            IBookOfSubmissionsRecord record = starter.LoadBookOfSubmissionRecord("2149B246-5D60-4B52-9F77-8F5146BA83E6", null);
+            string html = BookOfSubmissionsHelper.GetHtmlForPrint(new[] { record });
+            // header of the record, then its KDAVKA and FDAVKA (with the invoice's request V) as the detail shows them
+            Assert.Contains("<td>779AE0AAI0</td>", html);
+            Assert.Contains("<td>201431</td>", html);
+            Assert.True(html.IndexOf("KDAVKA.111") < html.IndexOf("FDAVKA.111 - "));
+        }
     }
 }
