@@ -158,5 +158,25 @@ namespace ECommunication.Properties {
         internal static string HIC_SETTINGS {
             get { return ResourceManager.GetString("HIC_SETTINGS", resourceCulture); }
         }
+
+        internal static string ALL_MESSAGES {
+            get { return ResourceManager.GetString("ALL_MESSAGES", resourceCulture); }
+        }
+
+        internal static string READ_MESSAGES {
+            get { return ResourceManager.GetString("READ_MESSAGES", resourceCulture); }
+        }
+
+        internal static string UNREAD_MESSAGES {
+            get { return ResourceManager.GetString("UNREAD_MESSAGES", resourceCulture); }
+        }
+
+        internal static string MESSAGES_WITH_ATTACHMENT {
+            get { return ResourceManager.GetString("MESSAGES_WITH_ATTACHMENT", resourceCulture); }
+        }
+
+        internal static string MESSAGES_WITHOUT_ATTACHMENT {
+            get { return ResourceManager.GetString("MESSAGES_WITHOUT_ATTACHMENT", resourceCulture); }
+        }
     }
 }

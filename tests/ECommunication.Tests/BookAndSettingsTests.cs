@@ -9,7 +9,7 @@ using static ECommunication.Tests.StarterTests;
 namespace ECommunication.Tests
 {
     /// <summary>
-    /// J003-12 (book: filter, grid, detail, print) and J003-19 (all settings) through ECommunication.Starter with
+    /// J003-11 (main window's mailbox tab), J003-12 (book: filter, grid, detail, print) and J003-19 (all settings) through ECommunication.Starter with
     /// SamplePersistor; a WinForms timer on the test's thread works the open window.
     /// </summary>
     [Collection("ApplicationSettings")]
@@ -72,6 +72,35 @@ namespace ECommunication.Tests
             Assert.Contains("<td>779AE0AAI0</td>", html);
             Assert.Contains("<td>201431</td>", html);
             Assert.True(html.IndexOf("KDAVKA.111") < html.IndexOf("FDAVKA.111 - "));
+        }
+
+        [Fact]
+        public void J003_11_ShowMainForm_mailbox_tab_filters_the_messages_by_mailbox()
+        {
+            IStarter starter = NewStarter();
+            string[] hics = null;
+            Func<Form, bool> uncheck205 = form =>
+            {
+                TreeView mailboxes = Find<TreeView>(form).FirstOrDefault(t => t.Nodes.ContainsKey("205"));
+                if (mailboxes == null)
+                    return false;
+                form.BeginInvoke((Action)(() =>
+                {
+                    mailboxes.Nodes["205"].Checked = false;
+                    Find<Button>(Find<UI.Mailboxes.MailboxMessagesFilterCtr>(form).First()).First(b => b.Name == "btLoad").PerformClick();
+                }));
+                return true;
+            };
+            Func<Form, bool> reloaded = form =>
+            {
+                DataGridView grid = Find<DataGridView>(form).First(g => g.Parent is UI.Mailboxes.MailboxMessagesViewer);
+                hics = grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[2].FormattedValue)).Distinct().ToArray();
+                return true;
+            };
+            using (Drive(uncheck205, reloaded, Close("MainFrm")))
+                starter.ShowMainForm(0, UI.InitTabEnum.MailboxMessagesTab, "1");
+            Assert.Contains("111", hics);
+            Assert.DoesNotContain("205", hics);
         }
     }
 }

@@ -21,6 +21,19 @@ namespace ECommunication.Mailboxes
         /// <summary>
         /// Filtr zprav jednoho podani.
         /// </summary>
+        /// <summary>
+        /// Hodnoty vyctu musi byt platne (jinak ArgumentException).
+        /// </summary>
+        public void Validate()
+        {
+            if (!Enum.IsDefined(typeof(AttachmentFilteringEnum), Attachments))
+                throw new ArgumentException("Invalid value of Attachments: " + Attachments);
+            if (!Enum.IsDefined(typeof(ReadFilteringEnum), Read))
+                throw new ArgumentException("Invalid value of Read: " + Read);
+            if (!Enum.IsDefined(typeof(NewFilteringEnum), New))
+                throw new ArgumentException("Invalid value of New: " + New);
+        }
+
         public static MailboxMessageFilterObj GetFilterOnSubmissionID(string submissionID)
         {
             return new MailboxMessageFilterObj { SubmissionID = submissionID };

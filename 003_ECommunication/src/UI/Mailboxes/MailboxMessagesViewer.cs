@@ -7,10 +7,12 @@ using XmlProps;
 namespace ECommunication.UI.Mailboxes
 {
     /// <summary>
-    /// Zpravy ze schranek: seznam zprav z persistoru a cas posledniho stazeni.
+    /// Zpravy ze schranek: filtr (MailboxMessagesFilterCtr) vlevo, seznam zprav z persistoru a cas
+    /// posledniho stazeni.
     /// </summary>
     internal class MailboxMessagesViewer : UserControl
     {
+        internal readonly MailboxMessagesFilterCtr filterCtr = new MailboxMessagesFilterCtr();
         private readonly DataGridView grid = new DataGridView();
         private readonly Label lblLastDownload = new Label();
         private readonly Button btnClose = new Button();
@@ -27,11 +29,20 @@ namespace ECommunication.UI.Mailboxes
             grid.AutoGenerateColumns = false;
             foreach (string name in new[] { "UniqueID", "Delivered", "HICCode", "MailboxName", "SubmissionID", "Text" })
                 grid.Columns.Add(new DataGridViewTextBoxColumn { Name = name, HeaderText = name, DataPropertyName = name });
+            // Mono bere hodnotu bunky podle poradi sloupce; cte se proto podle DataPropertyName.
+            grid.CellFormatting += (s, e) =>
+            {
+                if (e.RowIndex >= 0 && e.RowIndex < _records.Length && e.ColumnIndex >= 0)
+                    e.Value = System.ComponentModel.TypeDescriptor.GetProperties(typeof(IMailboxMessageInfoRecord))[grid.Columns[e.ColumnIndex].DataPropertyName].GetValue(_records[e.RowIndex]);
+            };
+            filterCtr.Dock = DockStyle.Left;
+            filterCtr.LoadDataClick += (s, e) => LoadRecords();
             lblLastDownload.Dock = DockStyle.Top;
             btnClose.Text = Properties.Resources.CLOSE;
             btnClose.Dock = DockStyle.Bottom;
             btnClose.Click += (s, e) => { if (CloseButtonClick != null) CloseButtonClick(this, EventArgs.Empty); };
             Controls.Add(grid);
+            Controls.Add(filterCtr);
             Controls.Add(lblLastDownload);
             Controls.Add(btnClose);
         }
@@ -47,15 +58,19 @@ namespace ECommunication.UI.Mailboxes
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            LoadRecords();
-            RefreshLastMessageDownloadTime();
+            // Filtr nacita sve polozky az po nacteni (BeginInvoke); zpravy se nactou po nem.
+            BeginInvoke(new MethodInvoker(() =>
+            {
+                LoadRecords();
+                RefreshLastMessageDownloadTime();
+            }));
         }
 
         private void LoadRecords()
         {
             IMailboxMessagePersistor persistor = ApplicationSettings.Instance.MailboxMessagePersistor;
             _records = persistor == null ? new IMailboxMessageInfoRecord[0]
-                : persistor.LoadMessageInfos(new MailboxMessageFilterObj(), null) ?? new IMailboxMessageInfoRecord[0];
+                : persistor.LoadMessageInfos(filterCtr.MailboxMessageFilter, null) ?? new IMailboxMessageInfoRecord[0];
             grid.DataSource = _records.ToList();
             for (int i = 0; i < _records.Length; i++)
                 if (_records[i].UniqueID == InitUniqueID)
