@@ -1,10 +1,9 @@
-using System.Drawing;
 using System.Resources;
 
 namespace ECommunication.Properties {
 
     /// <summary>
-    /// Texty a obrázky stahování a zobrazení zpráv schránky VZP (texty ve VzpMailboxesResources.resx).
+    /// Texty stahování a zobrazení zpráv schránky VZP (texty ve VzpMailboxesResources.resx).
     /// </summary>
     internal partial class Resources {
 
@@ -249,21 +248,6 @@ namespace ECommunication.Properties {
 
         internal static string INVALID_OR_UNSUPPORTED_RESPONSE_FORMAT_0 {
             get { return VzpMailboxesResourceManager.GetString("INVALID_OR_UNSUPPORTED_RESPONSE_FORMAT_0", resourceCulture); }
-        }
-
-        /// <summary>
-        /// Ikona tlačítka Uložit (disketa 16x16).
-        /// </summary>
-        internal static Bitmap FilterSave {
-            get {
-                Bitmap bmp = new Bitmap(16, 16);
-                using (Graphics g = Graphics.FromImage(bmp)) {
-                    g.FillRectangle(Brushes.SteelBlue, 1, 1, 14, 14);
-                    g.FillRectangle(Brushes.White, 4, 2, 8, 5);
-                    g.FillRectangle(Brushes.LightGray, 4, 10, 8, 5);
-                }
-                return bmp;
-            }
         }
     }
 }

@@ -320,7 +320,7 @@ namespace ECommunication.UI
             return date.ToString();
         }
 
-        public static string FormatSum(decimal sum, string format)
+        public static string FormatSum(decimal sum, string format = null)
         {
             // Negative sums are shown as an empty cell.
             if (sum < 0)
