@@ -77,6 +77,26 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("ATTACHMENT_ALREADY_SENT", resourceCulture); }
         }
 
+        internal static string ATTACHMENT_SENDING_RESULT_0_1 {
+            get { return ResourceManager.GetString("ATTACHMENT_SENDING_RESULT_0_1", resourceCulture); }
+        }
+
+        internal static string B2B_COMMUNICATION_ERROR {
+            get { return ResourceManager.GetString("B2B_COMMUNICATION_ERROR", resourceCulture); }
+        }
+
+        internal static string B2B_RESPONSE_UNKNOWN_ERROR {
+            get { return ResourceManager.GetString("B2B_RESPONSE_UNKNOWN_ERROR", resourceCulture); }
+        }
+
+        internal static string B2B_RESULT_PARSING_ERROR {
+            get { return ResourceManager.GetString("B2B_RESULT_PARSING_ERROR", resourceCulture); }
+        }
+
+        internal static string B2B_SOAP_FAULT {
+            get { return ResourceManager.GetString("B2B_SOAP_FAULT", resourceCulture); }
+        }
+
         internal static string BANK_CODE_CONTRACTUAL_0 {
             get { return ResourceManager.GetString("BANK_CODE_CONTRACTUAL_0", resourceCulture); }
         }
@@ -177,8 +197,16 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("DAVKA", resourceCulture); }
         }
 
+        internal static string DETAIL_ {
+            get { return ResourceManager.GetString("DETAIL_", resourceCulture); }
+        }
+
         internal static string DISKETTE_EXCEPTION {
             get { return ResourceManager.GetString("DISKETTE_EXCEPTION", resourceCulture); }
+        }
+
+        internal static string DOCUMENT_IS_HTML {
+            get { return ResourceManager.GetString("DOCUMENT_IS_HTML", resourceCulture); }
         }
 
         internal static string DUPLICATE_REQUEST_IDENTIFIED {
@@ -281,6 +309,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("EXCEPTION_PARSING_PAYLOAD_0", resourceCulture); }
         }
 
+        internal static string EXCEPTION_PARSING_RESPONSE {
+            get { return ResourceManager.GetString("EXCEPTION_PARSING_RESPONSE", resourceCulture); }
+        }
+
         internal static string EXPORT_BATCH_EXCEPTION {
             get { return ResourceManager.GetString("EXPORT_BATCH_EXCEPTION", resourceCulture); }
         }
@@ -317,6 +349,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("FDAVKA_SENDING_CANCELLED_BY_USER", resourceCulture); }
         }
 
+        internal static string FDAVKA_SENDING_RESULT_0 {
+            get { return ResourceManager.GetString("FDAVKA_SENDING_RESULT_0", resourceCulture); }
+        }
+
         internal static string FILE_0_ALREADY_EXISTS {
             get { return ResourceManager.GetString("FILE_0_ALREADY_EXISTS", resourceCulture); }
         }
@@ -331,6 +367,14 @@ namespace ECommunication.Properties {
 
         internal static string FOR_INVOICE_TYPE_0_IS_FIELD_1_REQUIRED {
             get { return ResourceManager.GetString("FOR_INVOICE_TYPE_0_IS_FIELD_1_REQUIRED", resourceCulture); }
+        }
+
+        internal static string FOR_MORE_INFO_CONTACT_HIC {
+            get { return ResourceManager.GetString("FOR_MORE_INFO_CONTACT_HIC", resourceCulture); }
+        }
+
+        internal static string FOR_MORE_INFO_CONTACT_HIC_OR_AIS {
+            get { return ResourceManager.GetString("FOR_MORE_INFO_CONTACT_HIC_OR_AIS", resourceCulture); }
         }
 
         internal static string FOR_SUBMISSION_TYPE_0_IS_FIELD_1_REQUIRED {
@@ -405,12 +449,20 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("INFORMATION", resourceCulture); }
         }
 
+        internal static string INFORMATION_ {
+            get { return ResourceManager.GetString("INFORMATION_", resourceCulture); }
+        }
+
         internal static string INVALID_FOLDER_NAME_EXCEPTION {
             get { return ResourceManager.GetString("INVALID_FOLDER_NAME_EXCEPTION", resourceCulture); }
         }
 
         internal static string INVALID_RECORD_TYPE_SEQUENCE_MESSAGE {
             get { return ResourceManager.GetString("INVALID_RECORD_TYPE_SEQUENCE_MESSAGE", resourceCulture); }
+        }
+
+        internal static string INVALID_SYSTEM_TIME_CHECK_IT {
+            get { return ResourceManager.GetString("INVALID_SYSTEM_TIME_CHECK_IT", resourceCulture); }
         }
 
         internal static string INVALID_UNC_PATH {
@@ -477,6 +529,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("KDAVKA_SENDING_CANCELLED_BY_USER", resourceCulture); }
         }
 
+        internal static string KDAVKA_SENDING_RESULT_0 {
+            get { return ResourceManager.GetString("KDAVKA_SENDING_RESULT_0", resourceCulture); }
+        }
+
         internal static string KDAVKA_TYPE_0_NOT_SUPPORTED {
             get { return ResourceManager.GetString("KDAVKA_TYPE_0_NOT_SUPPORTED", resourceCulture); }
         }
@@ -485,12 +541,24 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("LOCALIZED_AND_RAW_PROP_NAME", resourceCulture); }
         }
 
+        internal static string MESSAGE_ID_ {
+            get { return ResourceManager.GetString("MESSAGE_ID_", resourceCulture); }
+        }
+
         internal static string MESSAGE_IS_INTENDED_FOR_ANOTHER_ENVIRONMENT {
             get { return ResourceManager.GetString("MESSAGE_IS_INTENDED_FOR_ANOTHER_ENVIRONMENT", resourceCulture); }
         }
 
+        internal static string MESSAGE_TEXT_ {
+            get { return ResourceManager.GetString("MESSAGE_TEXT_", resourceCulture); }
+        }
+
         internal static string MISSING_ELEMENT_IN_RESPONSE_0 {
             get { return ResourceManager.GetString("MISSING_ELEMENT_IN_RESPONSE_0", resourceCulture); }
+        }
+
+        internal static string MISSING_PORTAL_URL_FOR_HIC_0 {
+            get { return ResourceManager.GetString("MISSING_PORTAL_URL_FOR_HIC_0", resourceCulture); }
         }
 
         internal static string NOT_AFTER_ {
@@ -617,12 +685,20 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("RESPONSE_IS_NOT_SIGNED", resourceCulture); }
         }
 
+        internal static string RESPONSE_NOT_SIGNED {
+            get { return ResourceManager.GetString("RESPONSE_NOT_SIGNED", resourceCulture); }
+        }
+
         internal static string RESPONSE_PARSING_ERROR_0 {
             get { return ResourceManager.GetString("RESPONSE_PARSING_ERROR_0", resourceCulture); }
         }
 
         internal static string RESPONSE_SIGNATURE_IS_INVALID {
             get { return ResourceManager.GetString("RESPONSE_SIGNATURE_IS_INVALID", resourceCulture); }
+        }
+
+        internal static string RESPONSE_SIGNATURE_IS_VALID {
+            get { return ResourceManager.GetString("RESPONSE_SIGNATURE_IS_VALID", resourceCulture); }
         }
 
         internal static string SAVED_TO_DISK_STATE_INFO {
@@ -655,6 +731,10 @@ namespace ECommunication.Properties {
 
         internal static string SET_ITEM_BY_TOO_LONG_VALUE {
             get { return ResourceManager.GetString("SET_ITEM_BY_TOO_LONG_VALUE", resourceCulture); }
+        }
+
+        internal static string SIGNATURE_ERROR {
+            get { return ResourceManager.GetString("SIGNATURE_ERROR", resourceCulture); }
         }
 
         internal static string SOAP_FAULT_0_1 {
@@ -791,6 +871,10 @@ namespace ECommunication.Properties {
 
         internal static string VALUE_IS_NOT_ALLOWED_FOR_THIS_ITEM {
             get { return ResourceManager.GetString("VALUE_IS_NOT_ALLOWED_FOR_THIS_ITEM", resourceCulture); }
+        }
+
+        internal static string VZPResponseReport {
+            get { return ResourceManager.GetString("VZPResponseReport", resourceCulture); }
         }
 
         internal static string WARNING {

@@ -4,7 +4,9 @@
 // with a SOAP fault (HTTP 500, wsse:FailedCheck). Otherwise each request's obsahZpravy (an XML payload with
 // idZpravy, e.g. prevzetiSouboruDavekZdravPeceB2BPozadavek) is read; the answer odeslaniZpravOdpoved gives for
 // each request the id "B2B-<idZpravy>-<n>" and state 2 (accepted, processed later), or M2 (-2, data error)
-// when a payload is no XML or has no idZpravy. Other paths give an HTML page, as the portal's front does.
+// when a payload is no XML or has no idZpravy, M4 (-4, duplicate) for an idZpravy received before. A
+// nastaveniB2BUctu(2) request (typZpravy) is checked instead for the switch to SOAP and the certificate change
+// (uid, new certificates). Other paths give an HTML page, as the portal's front does.
 using System;
 using System.Linq;
 using System.Net;
@@ -24,6 +26,7 @@ namespace StubServer
         private const string WsuNs = "http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-utility-1.0.xsd";
         private static readonly XNamespace Wss2 = "http://www.gem.com/b2b/wss/2";
         private static int received;
+        private static readonly System.Collections.Generic.HashSet<string> Received = new System.Collections.Generic.HashSet<string>();
 
         public string Prefix { get { return "/vzpb2b/"; } }
 
@@ -47,26 +50,61 @@ namespace StubServer
             XElement request = XDocument.Parse(doc.OuterXml).Descendants(Wss2 + "odeslaniZpravPozadavek").Single();
             var answer = new XElement(Wss2 + "odeslaniZpravOdpoved", new XElement(Wss2 + "typZpravy", (string)request.Element(Wss2 + "typZpravy")));
             string state = "2";
+            string typZpravy = (string)request.Element(Wss2 + "typZpravy");
             foreach (XElement p in request.Elements(Wss2 + "pozadavek"))
             {
                 string id = null;
                 try
                 {
                     XElement payload = XDocument.Parse(Encoding.UTF8.GetString(Convert.FromBase64String((string)p.Element(Wss2 + "obsahZpravy"))).TrimStart('\uFEFF')).Root;
-                    id = payload.Descendants().Where(e => e.Name.LocalName == "idZpravy").Select(e => e.Value).FirstOrDefault();
+                    if (typZpravy != null && typZpravy.StartsWith("nastaveniB2BUctu"))
+                        id = AccountSettingsId(typZpravy, payload);
+                    else
+                        id = payload.Descendants().Where(e => e.Name.LocalName == "idZpravy").Select(e => e.Value).FirstOrDefault();
                 }
                 catch (XmlException) { }
+                catch (FormatException) { }
+                catch (System.Security.Cryptography.CryptographicException) { }
                 if (string.IsNullOrEmpty(id))
                 {
                     state = "-2";
                     continue;
                 }
+                lock (Received)
+                    if (!Received.Add(typZpravy + "/" + id))
+                    {
+                        state = "-4";
+                        continue;
+                    }
                 answer.Add(new XElement(Wss2 + "pozadavek", new XAttribute("poradiPozadavku", (string)p.Attribute("poradiPozadavku")),
                     new XElement(Wss2 + "idPozadavku", "B2B-" + id + "-" + Interlocked.Increment(ref received))));
             }
             answer.Add(new XElement(Wss2 + "stavVyrizeniPozadavku", state));
             Program.Reply(context, 200, "text/xml; charset=utf-8",
                 new XElement(XName.Get("Envelope", SoapNs), new XAttribute(XNamespace.Xmlns + "soap", SoapNs), new XElement(XName.Get("Body", SoapNs), answer)).ToString());
+        }
+
+        /// <summary>
+        /// nastaveniB2BUctu(2): the account switched to SOAP (uvodniKonfigurace/protokol SOAP) and, with
+        /// aktualizujB2BCertifikat/zmenaLDAP, the uid and the new certificates (DER); the id names the request.
+        /// Null when the payload is not such a request (data error).
+        /// </summary>
+        private static string AccountSettingsId(string typZpravy, XElement payload)
+        {
+            if (payload.Name.LocalName != typZpravy + "Pozadavek")
+                return null;
+            XElement setting = payload.Elements().FirstOrDefault(e => e.Name.LocalName == "nastavB2BKomunikaci");
+            XElement protocol = setting == null ? null : setting.Descendants().FirstOrDefault(e => e.Name.LocalName == "protokol");
+            if (protocol == null || protocol.Value != "SOAP")
+                return null;
+            XElement change = setting.Descendants().FirstOrDefault(e => e.Name.LocalName == "zmenaLDAP");
+            if (change == null)
+                return "B2B-" + typZpravy + "-SOAP-" + Interlocked.Increment(ref received);
+            string uid = change.Elements().Where(e => e.Name.LocalName == "uid").Select(e => e.Value).FirstOrDefault();
+            var certificates = change.Elements().Where(e => e.Name.LocalName.StartsWith("novy")).Select(e => new X509Certificate2(Convert.FromBase64String(e.Value))).ToList();
+            if (string.IsNullOrEmpty(uid) || certificates.Count == 0)
+                return null;
+            return "B2B-" + typZpravy + "-" + uid + "-" + string.Join("-", certificates.Select(c => c.SerialNumber)) + "-" + Interlocked.Increment(ref received);
         }
 
         /// <summary>Null when the body is signed by the certificate of the BinarySecurityToken, else why not.</summary>

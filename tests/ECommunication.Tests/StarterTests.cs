@@ -274,6 +274,63 @@ namespace ECommunication.Tests
             }
         }
 
+        private static string VzpSettings(int port, string hic, params System.Security.Cryptography.X509Certificates.X509Certificate2[] signAuth)
+        {
+            return "<Settings><PortalVZP><Portal Code=\"" + hic + "\" URL=\"http://127.0.0.1:" + port + "/vzpb2b/\" B2BSubmissionSendingVersion=\"2\" B2BMessageDownloadVersion=\"1\" UserId=\"lekar1\">"
+                + "<SigningCertificate Issuer=\"" + signAuth[0].Issuer + "\" SerialNumber=\"" + signAuth[0].SerialNumber + "\" />"
+                + "<AuthenticationCertificate Issuer=\"" + signAuth[1].Issuer + "\" SerialNumber=\"" + signAuth[1].SerialNumber + "\" /></Portal></PortalVZP></Settings>";
+        }
+
+        /// <summary>
+        /// J003-07 through the crossroads' "Odeslat" and the VZP B2B wizard against StubServer's VzpB2bService: KDAVKA
+        /// and FDAVKA go as two WS-Security signed odeslaniZprav; the book record takes the state and the message id of
+        /// the stand-in's answer. The same submission id sent again is the portal's duplicate refusal (M4,
+        /// ServerReturnedError); a wrong address gives the portal's HTML page instead of SOAP.
+        /// </summary>
+        [Fact]
+        public void J003_07_SendSubmission_to_VZP_B2B_becomes_a_record_with_the_message_id()
+        {
+            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            var signer = TestCertificate.CreateInStore("J003-07 podpis " + Guid.NewGuid());
+            var auth = TestCertificate.CreateInStore("J003-07 pristup " + Guid.NewGuid());
+            using (System.Net.HttpListener server = StubServer.Program.Start(port))
+            {
+                IStarter starter = NewStarter();
+                var settings = ComClassTests.Create<IPortalSettings>("ECommunication.PortalSettings");
+                settings.FromXml(VzpSettings(port, "111", signer, auth));
+                starter.Settings = settings;
+                string id = "J7" + DateTime.Now.ToString("HHmmssfff");
+                ISubmissionRequest request = Request(starter);
+                request.SubmissionID = id;
+                using (Drive(Press("Odeslat"), Press("Podepsat a odeslat >"), Press("Dokončit")))
+                {
+                    IBookOfSubmissionsRecord record = starter.SendSubmission(PortalType.VZP, request, null, 0);
+                    Assert.Equal(SubmissionStateEnum.SentOK, record.State);
+                    Assert.StartsWith("B2B-K" + id + "-", record.SubmissionID);
+                }
+
+                request = Request(starter);
+                request.SubmissionID = id;
+                using (Drive(Press("Odeslat"), Press("Podepsat a odeslat >"), Press("Dokončit")))
+                {
+                    IBookOfSubmissionsRecord record = starter.SendSubmission(PortalType.VZP, request, null, 0);
+                    Assert.Equal(SubmissionStateEnum.ServerReturnedError, record.State);
+                    Assert.Contains("-4", new ECommunication.VZP.PortalVZPResponse(record.ServerResponse).ErrorText);
+                }
+
+                settings.FromXml(VzpSettings(port, "111", signer, auth).Replace("/vzpb2b/\"", "/vzpb2b/portal-\""));
+                using (Drive(Press("Odeslat"), Press("Podepsat a odeslat >"), Press("Dokončit")))
+                {
+                    IBookOfSubmissionsRecord record = starter.SendSubmission(PortalType.VZP, Request(starter), null, 0);
+                    Assert.Equal(SubmissionStateEnum.ServerReturnedError, record.State);
+                    Assert.Equal("DocumentIsHtml", new ECommunication.VZP.PortalVZPResponse(record.ServerResponse).ErrorCode);
+                }
+            }
+        }
+
         private static Func<Form, bool> TypePassword(string password)
         {
             return form =>

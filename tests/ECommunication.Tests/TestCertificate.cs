@@ -27,5 +27,23 @@ namespace ECommunication.Tests
                 return new X509Certificate2(p12.GetBytes(), "test", X509KeyStorageFlags.Exportable);
             }
         }
+
+        /// <summary>A certificate with its key imported into Mono's CurrentUser My store (where the pickers find it).</summary>
+        internal static X509Certificate2 CreateInStore(string cn)
+        {
+            var rsa = new RSACryptoServiceProvider(2048);
+            {
+                var builder = new Mono.Security.X509.X509CertificateBuilder(3);
+                builder.SerialNumber = Guid.NewGuid().ToByteArray();
+                builder.IssuerName = builder.SubjectName = "CN=" + cn;
+                builder.NotBefore = DateTime.UtcNow.AddDays(-1);
+                builder.NotAfter = DateTime.UtcNow.AddDays(30);
+                builder.SubjectPublicKey = rsa;
+                builder.Hash = "SHA256";
+                var cert = new Mono.Security.X509.X509Certificate(builder.Sign(rsa)) { RSA = rsa };
+                Mono.Security.X509.X509StoreManager.CurrentUser.Personal.Import(cert);
+                return new X509Certificate2(cert.RawData);
+            }
+        }
     }
 }

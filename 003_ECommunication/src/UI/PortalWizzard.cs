@@ -39,6 +39,8 @@ namespace ECommunication.UI
 
         public DialogResult ShowConfiguration(string hicCode, IntPtr dlgOwnerHandle)
         {
+            if (ApplicationSettings.GetDefaultPortalTypeForHic(hicCode) == PortalType.VZP)
+                return new VZP.PortalVzpWizzard() { Settings = Settings.PortalVzpSettings }.ModifySettings(hicCode, dlgOwnerHandle);
             UIHelper.ApplyVisualSettings();
             return Starter.ShowZPConfiguration(Settings, hicCode, UIHelper.WindowFromHandle(dlgOwnerHandle));
         }
@@ -79,6 +81,13 @@ namespace ECommunication.UI
                         frm.ShowDialog(UIHelper.WindowFromHandle(dlgOwnerHandle));
                         return frm.Response;
                     }
+                case PortalType.VZP:
+                    VZP.PortalVzpWizzard vzpWizzard = new VZP.PortalVzpWizzard(request.HicCode);
+                    vzpWizzard.Settings = Settings.PortalVzpSettings;
+                    vzpWizzard.Request = request;
+                    vzpWizzard.Persistor = ApplicationSettings.Instance.MailboxMessagePersistor;
+                    vzpWizzard.UserCreator = ApplicationSettings.Instance.UserName;
+                    return vzpWizzard.Run(dlgOwnerHandle);
                 default:
                     throw new UserException(string.Format(Resources.E_SENDING_BATCHES_TO_HIC_0_IS_NOT_SUPPORTED_YET, request.HicCode));
             }

@@ -25,6 +25,9 @@ namespace ECommunication.VZP
 		}
 
 		public string Action { get; private set; }
+
+		public bool IsSigned { get { return SigningCertificate != null; } }
+
 		public string Url { get; set; }
 		protected object ParameterObjectInternal { get; set; }
 

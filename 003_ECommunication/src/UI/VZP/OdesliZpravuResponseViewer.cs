@@ -351,7 +351,7 @@ namespace ECommunication.UI.VZP
             // 
             // imageList
             // 
-            this.imageList.ImageStream = ((ImageListStreamer)(resources.GetObject("imageList.ImageStream")));
+            this.imageList.Images.AddRange(new Image[] { Resources.SendOKIcon.ToBitmap(), Resources.Error16x16, Resources.Warning16x16 });
             this.imageList.TransparentColor = Color.Transparent;
             this.imageList.Images.SetKeyName(0, "Success");
             this.imageList.Images.SetKeyName(1, "Error");

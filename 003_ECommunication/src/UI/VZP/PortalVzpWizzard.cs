@@ -181,8 +181,8 @@ namespace ECommunication.UI.VZP
             {
                 throw new InvalidOperationException("No request specified");
             }
-            valvivex.lib.UIHelper.ApplyVisualSettings();
-            IWin32Window dlgOwnerWnd = valvivex.lib.UIHelper.WindowFromHandle(dlgOwnerHandle);
+            UIHelper.ApplyVisualSettings();
+            IWin32Window dlgOwnerWnd = UIHelper.WindowFromHandle(dlgOwnerHandle);
             var spSettings = Settings.GetOrCreateSpecificPortalSettings(HealthInsuranceCompanyCode);
             bool useAlternativePortal = spSettings.UseAlternativePortal;
             // With Kdavka21SendingAlwaisByB2B set, a Kdavka whose third and fourth characters are
@@ -231,8 +231,8 @@ namespace ECommunication.UI.VZP
         {
             if (hicCode == null || (hicCode = hicCode.Trim()) == string.Empty)
                 throw new ArgumentNullException("hicCode");
-            valvivex.lib.UIHelper.ApplyVisualSettings();
-            IWin32Window dlgOwnerWnd = valvivex.lib.UIHelper.WindowFromHandle(dlgOwnerHandle);
+            UIHelper.ApplyVisualSettings();
+            IWin32Window dlgOwnerWnd = UIHelper.WindowFromHandle(dlgOwnerHandle);
             var spSettings = Settings.GetOrCreateSpecificPortalSettings(hicCode);
             // The old B2B flag is set when either the download version or the sending version
             // equals 1.

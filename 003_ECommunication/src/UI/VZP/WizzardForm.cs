@@ -77,6 +77,10 @@ namespace ECommunication.UI.VZP
 			wizardRequestViewControl.SecurityProtocol = spSettings.SecurityProtocol;
 			wizardRequestViewControl.SigningCertificate = spSettings.SigningCertificateInfo;
 			wizardRequestViewControl.AuthenticationCertificate = spSettings.AuthenticationCertificateInfo;
+			// posila se, co podani ma a co jeste nebylo odeslano; FDAVKA ne, kdyz se pojistovne posila jen KDAVKA
+			PortalVZPRequest request = wizardRequestViewControl.Request;
+			wizardRequestViewControl.SendKDavkaChecked = !string.IsNullOrEmpty(request.KDavkaContent) && !request.KDavkaHasAlreadyBeenSent;
+			wizardRequestViewControl.SendFDavkaChecked = request.FDavka != null && !spSettings.OnlyKDAVKASending;
 			tcContent.SelectedTab = tpRequestView;
 		}
 

@@ -237,7 +237,9 @@ namespace ECommunication.UI.VZP
     {
       // The browser control is a tiny hidden host used only to render the HTML summary for
       // printing.
-      var html = ServerResponsePrintHelper.CreateVzpServerResponsHtmlText(this.Response);
+      var html = string.Format(Properties.Resources.VZPResponseReport,
+        this.Response.KDavkaHasAnyRespons() ? responseViewerKDavka.GetHTMLBody() : string.Empty,
+        this.Response.FDavkaHasAnyRespons() ? responseViewerFDavka.GetHTMLBody() : string.Empty);
       this.webBrowserCtrl.DocumentText = html;
       this.webBrowserCtrl.PrintWithPreviewUI();
     }
