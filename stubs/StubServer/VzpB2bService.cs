@@ -71,7 +71,7 @@ namespace StubServer
                     continue;
                 }
                 lock (Received)
-                    if (!Received.Add(typZpravy + "/" + id))
+                    if (!typZpravy.StartsWith("nastaveniB2BUctu") && !Received.Add(typZpravy + "/" + id))
                     {
                         state = "-4";
                         continue;
@@ -86,7 +86,8 @@ namespace StubServer
 
         /// <summary>
         /// nastaveniB2BUctu(2): the account switched to SOAP (uvodniKonfigurace/protokol SOAP) and, with
-        /// aktualizujB2BCertifikat/zmenaLDAP, the uid and the new certificates (DER); the id names the request.
+        /// aktualizujB2BCertifikat/zmenaLDAP, the uid and the new certificates (DER); the id names the request
+        /// (a setting may be asked for again: no duplicate check).
         /// Null when the payload is not such a request (data error).
         /// </summary>
         private static string AccountSettingsId(string typZpravy, XElement payload)
@@ -99,12 +100,12 @@ namespace StubServer
                 return null;
             XElement change = setting.Descendants().FirstOrDefault(e => e.Name.LocalName == "zmenaLDAP");
             if (change == null)
-                return "B2B-" + typZpravy + "-SOAP-" + Interlocked.Increment(ref received);
+                return typZpravy + "-SOAP";
             string uid = change.Elements().Where(e => e.Name.LocalName == "uid").Select(e => e.Value).FirstOrDefault();
             var certificates = change.Elements().Where(e => e.Name.LocalName.StartsWith("novy")).Select(e => new X509Certificate2(Convert.FromBase64String(e.Value))).ToList();
             if (string.IsNullOrEmpty(uid) || certificates.Count == 0)
                 return null;
-            return "B2B-" + typZpravy + "-" + uid + "-" + string.Join("-", certificates.Select(c => c.SerialNumber)) + "-" + Interlocked.Increment(ref received);
+            return typZpravy + "-" + uid + "-" + string.Join("-", certificates.Select(c => c.SerialNumber));
         }
 
         /// <summary>Null when the body is signed by the certificate of the BinarySecurityToken, else why not.</summary>

@@ -331,6 +331,42 @@ namespace ECommunication.Tests
             }
         }
 
+        /// <summary>
+        /// J003-18 (VZP) and J003-20: ShowConfiguration opens VZP's ConfigurationFrm through PortalWizzard; its
+        /// "Aktivace protokolu SOAP" runs ActivationWizzardForm, which sends the signed nastaveniB2BUctu2 (switch to
+        /// SOAP) to the stand-in and shows the request id it answered; OK keeps the insurer's B2B settings.
+        /// </summary>
+        [Fact]
+        public void J003_18_20_VZP_ConfigurationFrm_activates_SOAP_on_the_B2B_account()
+        {
+            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            var signer = TestCertificate.CreateInStore("J003-20 podpis " + Guid.NewGuid());
+            var auth = TestCertificate.CreateInStore("J003-20 pristup " + Guid.NewGuid());
+            using (System.Net.HttpListener server = StubServer.Program.Start(port))
+            {
+                IStarter starter = NewStarter();
+                var settings = ComClassTests.Create<IPortalSettings>("ECommunication.PortalSettings");
+                settings.FromXml(VzpSettings(port, "111", signer, auth));
+                starter.Settings = settings;
+                string answer = null;
+                Func<Form, bool> readId = form =>
+                {
+                    TextBox box = Find<TextBox>(form).FirstOrDefault(t => t.Visible && t.Text.StartsWith("B2B-nastaveniB2BUctu2-SOAP-"));
+                    if (box == null)
+                        return false;
+                    answer = box.Text;
+                    return true;
+                };
+                using (Drive(Press("Aktivace protokolu SOAP..."), Press("Podepsat a odeslat >"), readId, Press("Dokončit"), Press("OK")))
+                    Assert.Equal(DialogResult.OK, starter.ShowConfiguration(PortalType.VZP, "111", 0));
+                Assert.NotNull(answer);
+                Assert.Contains("/vzpb2b/", settings.ToXml());
+            }
+        }
+
         private static Func<Form, bool> TypePassword(string password)
         {
             return form =>
