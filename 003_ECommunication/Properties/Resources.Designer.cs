@@ -81,6 +81,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("ATTACHMENT_SENDING_RESULT_0_1", resourceCulture); }
         }
 
+        internal static string AT_LEAST_ONE_NEW_CERT_REQUIRED {
+            get { return ResourceManager.GetString("AT_LEAST_ONE_NEW_CERT_REQUIRED", resourceCulture); }
+        }
+
         internal static string B2B_COMMUNICATION_ERROR {
             get { return ResourceManager.GetString("B2B_COMMUNICATION_ERROR", resourceCulture); }
         }
@@ -541,6 +545,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("LOCALIZED_AND_RAW_PROP_NAME", resourceCulture); }
         }
 
+        internal static string MESSAGES_WERE_DOWNLOADED_0 {
+            get { return ResourceManager.GetString("MESSAGES_WERE_DOWNLOADED_0", resourceCulture); }
+        }
+
         internal static string MESSAGE_ID_ {
             get { return ResourceManager.GetString("MESSAGE_ID_", resourceCulture); }
         }
@@ -559,6 +567,14 @@ namespace ECommunication.Properties {
 
         internal static string MISSING_PORTAL_URL_FOR_HIC_0 {
             get { return ResourceManager.GetString("MISSING_PORTAL_URL_FOR_HIC_0", resourceCulture); }
+        }
+
+        internal static string NEW_AUTH_CERTIFICATE_IS_EXPIRED_ERROR {
+            get { return ResourceManager.GetString("NEW_AUTH_CERTIFICATE_IS_EXPIRED_ERROR", resourceCulture); }
+        }
+
+        internal static string NEW_SIGNING_CERTIFICATE_IS_EXPIRED_ERROR {
+            get { return ResourceManager.GetString("NEW_SIGNING_CERTIFICATE_IS_EXPIRED_ERROR", resourceCulture); }
         }
 
         internal static string NOT_AFTER_ {
@@ -599,6 +615,18 @@ namespace ECommunication.Properties {
 
         internal static string NO_FILES_HAVE_BEEN_EXPORTED {
             get { return ResourceManager.GetString("NO_FILES_HAVE_BEEN_EXPORTED", resourceCulture); }
+        }
+
+        internal static string ORG_SIGNING_CERTIFICATE_IS_EXPIRED_ERROR {
+            get { return ResourceManager.GetString("ORG_SIGNING_CERTIFICATE_IS_EXPIRED_ERROR", resourceCulture); }
+        }
+
+        internal static string ORG_SIGNING_CERTIFICATE_IS_REQUIRED {
+            get { return ResourceManager.GetString("ORG_SIGNING_CERTIFICATE_IS_REQUIRED", resourceCulture); }
+        }
+
+        internal static string ORG_SIGNING_CERTIFICATE_WITH_VALID_PRIVATE_KEY_IS_REQUIRED {
+            get { return ResourceManager.GetString("ORG_SIGNING_CERTIFICATE_WITH_VALID_PRIVATE_KEY_IS_REQUIRED", resourceCulture); }
         }
 
         internal static string ORG_UNITS_WITH_SIMILAR_HCP_ORG_NUM_FOUND {
@@ -705,6 +733,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("SAVED_TO_DISK_STATE_INFO", resourceCulture); }
         }
 
+        internal static string SENDING_FAILED {
+            get { return ResourceManager.GetString("SENDING_FAILED", resourceCulture); }
+        }
+
         internal static string SERIAL_NUMBER_ {
             get { return ResourceManager.GetString("SERIAL_NUMBER_", resourceCulture); }
         }
@@ -723,6 +755,10 @@ namespace ECommunication.Properties {
 
         internal static string SERVICE_RECEIVED_REQUEST_THAT_WILL_BE_PROCESSED_LATER {
             get { return ResourceManager.GetString("SERVICE_RECEIVED_REQUEST_THAT_WILL_BE_PROCESSED_LATER", resourceCulture); }
+        }
+
+        internal static string SETT_NOT_AVAIL_IN_WIZARD_STEP {
+            get { return ResourceManager.GetString("SETT_NOT_AVAIL_IN_WIZARD_STEP", resourceCulture); }
         }
 
         internal static string SET_ITEM_BY_NULL_EXCEPTION_0 {

@@ -367,6 +367,63 @@ namespace ECommunication.Tests
             }
         }
 
+        /// <summary>
+        /// J003-21 from VZP ConfigurationFrm: CertUpdateWizzardForm downloads the mailbox first (stand-in), then the
+        /// new signing and access certificates (another subject: DifferentSubjectsWarningFrm asks) go in the
+        /// nastaveniB2BUctu2 signed by the original certificate; the stand-in's answer becomes a book record
+        /// (B2BCertificateRegistration) and, on OK, the insurer's settings take the new certificates.
+        /// </summary>
+        [Fact]
+        public void J003_21_VZP_ConfigurationFrm_registers_new_B2B_certificates()
+        {
+            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            var signer = TestCertificate.CreateInStore("J003-21 podpis " + Guid.NewGuid());
+            var auth = TestCertificate.CreateInStore("J003-21 pristup " + Guid.NewGuid());
+            var newSigner = TestCertificate.CreateInStore("J003-21 novy podpis " + Guid.NewGuid());
+            var newAuth = TestCertificate.CreateInStore("J003-21 novy pristup " + Guid.NewGuid());
+            using (System.Net.HttpListener server = StubServer.Program.Start(port))
+            {
+                IStarter starter = NewStarter();
+                string person = "J003-21 " + Guid.NewGuid();
+                starter.ApplicationSettings.UserName = person;
+                starter.ApplicationSettings.UserHcpCode = "12345678";
+                var settings = ComClassTests.Create<IPortalSettings>("ECommunication.PortalSettings");
+                settings.FromXml(VzpSettings(port, "111", signer, auth).Replace("B2BMessageDownloadVersion=\"1\"", "B2BMessageDownloadVersion=\"2\""));
+                starter.Settings = settings;
+                string answer = null;
+                Func<Form, bool> newCertificates = form =>
+                {
+                    var view = Find<UI.VZP.Update.CertUpdateWizzardRequestViewCtr>(form).FirstOrDefault(c => c.Visible);
+                    if (view == null)
+                        return false;
+                    form.BeginInvoke((Action)(() =>
+                    {
+                        view.NewSigningCertificate = new VALVIVEX.Tools.Certificates.CertificateInfo(newSigner.Issuer, newSigner.SerialNumber);
+                        view.NewAuthenticationCertificate = new VALVIVEX.Tools.Certificates.CertificateInfo(newAuth.Issuer, newAuth.SerialNumber);
+                    }));
+                    return true;
+                };
+                Func<Form, bool> readId = form =>
+                {
+                    TextBox box = Find<TextBox>(form).FirstOrDefault(t => t.Visible && t.Text.StartsWith("B2B-nastaveniB2BUctu2-lekar1-"));
+                    if (box == null)
+                        return false;
+                    answer = box.Text;
+                    return true;
+                };
+                using (Drive(Press("Registrace nových certifikátů..."), Press("Stáhnout"), Press("Dokončit"), newCertificates,
+                    Press("Podepsat a odeslat >"), Press("Ano"), readId, Press("Dokončit"), Press("OK")))
+                    Assert.Equal(DialogResult.OK, starter.ShowConfiguration(PortalType.VZP, "111", 0));
+                Assert.Contains(newAuth.SerialNumber, answer);
+                Assert.Contains(newSigner.SerialNumber, answer);
+                Assert.Contains(person, ApplicationSettings.Instance.BookOfSubmissionsPersistor.LoadHCPPeople());
+                Assert.Contains("SerialNumber=\"" + newSigner.SerialNumber + "\"", settings.ToXml());
+            }
+        }
+
         private static Func<Form, bool> TypePassword(string password)
         {
             return form =>

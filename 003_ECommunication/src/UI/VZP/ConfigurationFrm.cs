@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
+using valvivex.lib.Certificates;
 using ECommunication.UI.VZP.Update;
 using ECommunication.VZP;
 
@@ -8,13 +9,14 @@ namespace ECommunication.UI.VZP
 {
 	/// <summary>
 	/// Nastaveni B2B VZP jedne pojistovny (adresa, verze sluzeb, certifikaty, UID); odtud se spousti
-	/// aktivace protokolu SOAP na uctu B2B. Upravuje se kopie
+	/// aktivace protokolu SOAP na uctu B2B a registrace novych certifikatu. Upravuje se kopie
 	/// nastaveni, ktera se do nastaveni zapise jen pri OK.
 	/// </summary>
 	internal class ConfigurationFrm : FormBase
 	{
 		private readonly PropertyGrid portalGrid = new PropertyGrid { Dock = DockStyle.Fill };
 		private readonly Button btnActivation = new Button { Text = "Aktivace protokolu SOAP...", AutoSize = true };
+		private readonly Button btnCertUpdate = new Button { Text = "Registrace nových certifikátů...", AutoSize = true };
 		private readonly Button btnOK = new Button { Text = Properties.Resources.OK, DialogResult = DialogResult.OK };
 		private readonly Button btnCancel = new Button { Text = Properties.Resources.CANCEL, DialogResult = DialogResult.Cancel };
 		private PortalVzpSettings _settings;
@@ -24,6 +26,7 @@ namespace ECommunication.UI.VZP
 			Size = new System.Drawing.Size(560, 460);
 			FlowLayoutPanel pnlWizzards = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true };
 			pnlWizzards.Controls.Add(btnActivation);
+			pnlWizzards.Controls.Add(btnCertUpdate);
 			FlowLayoutPanel pnlButtons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
 			pnlButtons.Controls.Add(btnCancel);
 			pnlButtons.Controls.Add(btnOK);
@@ -33,6 +36,7 @@ namespace ECommunication.UI.VZP
 			AcceptButton = btnOK;
 			CancelButton = btnCancel;
 			btnActivation.Click += btnActivation_Click;
+			btnCertUpdate.Click += btnCertUpdate_Click;
 		}
 
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -49,6 +53,32 @@ namespace ECommunication.UI.VZP
 			try
 			{
 				ActivationWizzardForm.RunWizzard(HicCode, _settings, this);
+				portalGrid.Refresh();
+			}
+			catch (Exception ex)
+			{
+				ShowError(ex);
+			}
+		}
+
+		private void btnCertUpdate_Click(object sender, EventArgs e)
+		{
+			try
+			{
+				ICertificateInfo newAuthCertificate, newSignCertificate;
+				bool differentSubjectOrIssuer;
+				IPortalVzpSubmissionSoapResponse response = CertUpdateWizzardForm.RunWizard(this, _settings, HicCode,
+					ApplicationSettings.Instance.Persistor, ApplicationSettings.Instance.UserHcpCode, ApplicationSettings.Instance.UserName,
+					ApplicationSettings.Instance.UserName, out newAuthCertificate, out newSignCertificate, out differentSubjectOrIssuer);
+				// prijate nove certifikaty se dale pouzivaji pro odesilani
+				if (response != null && response.Success)
+				{
+					PortalVzpSpecificSettings spSettings = _settings.GetOrCreateSpecificPortalSettings(HicCode);
+					if (newAuthCertificate != null)
+						spSettings.AuthenticationCertificateInfo = newAuthCertificate;
+					if (newSignCertificate != null)
+						spSettings.SigningCertificateInfo = newSignCertificate;
+				}
 				portalGrid.Refresh();
 			}
 			catch (Exception ex)
