@@ -33,7 +33,7 @@ CREATE TABLE neschopenky (
     odeslani datetime,
     pollkdy datetime,
     pollinterval int,
-    chybycssz text
+    chybycssz text DEFAULT '<Root />'
 );
 CREATE UNIQUE INDEX cislovanipn ON neschopenky (vystavilicpe, vystavilporcislo1, vystavilporcislo2, vystavilporcislo3);
 

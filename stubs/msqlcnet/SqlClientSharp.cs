@@ -96,9 +96,23 @@ namespace MSQL
 		static SqliteCommand Command(SqliteConnection connection, string sql, string[] names, object[] values)
 		{
 			SqliteCommand cmd = new SqliteCommand(sql, connection);
-			// A parameter name may carry the service's type ("@pid:Guid"); SQLite binds by the name alone.
-			for (int i = 0; i < names.Length; i++) cmd.Parameters.AddWithValue(names[i].Split(':')[0], values[i] ?? DBNull.Value);
+			// A parameter name may carry the service's type ("@pid:Guid", "@od:datetime"); SQLite binds by the name alone,
+			// the value converted to that type.
+			for (int i = 0; i < names.Length; i++) cmd.Parameters.AddWithValue(names[i].Split(':')[0], Typed(names[i], values[i]) ?? DBNull.Value);
 			return cmd;
+		}
+
+		static object Typed(string name, object value)
+		{
+			int colon = name.IndexOf(':');
+			if (colon < 0 || value == null) return value;
+			switch (name.Substring(colon + 1).ToLowerInvariant())
+			{
+				case "datetime": return value is DateTime ? value : DateTime.Parse(value.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+				case "int32": return Convert.ToInt32(value, System.Globalization.CultureInfo.InvariantCulture);
+				case "guid": return value is Guid ? value : Guid.Parse(value.ToString());
+				default: return value;
+			}
 		}
 
 		public bool Get(string dbName, string table, string[] colNames, ref object[] values)

@@ -33,6 +33,7 @@ namespace valvivex.etransaction.Tests
 
         public void Dispose()
         {
+            Application.Idle -= pending;
             Environment.SetEnvironmentVariable("MSQL.Folder", null);
             try { Directory.Delete(folder, true); } catch (IOException) { }
         }
@@ -76,19 +77,96 @@ namespace valvivex.etransaction.Tests
         private static Button Button(Control form, string text) => Find<Button>(form, b => b.Text == text);
 
         /// <summary>Runs act on the first window that opens (the book's main window), then closes it.</summary>
-        private static void OnWindow(Action<Form> act)
+        private void OnWindow(Action<Form> act) => OnWindows(form => { act(form); form.Close(); });
+
+        /// <summary>Works the windows that open one after another (a dialog opened from a window is the next one).</summary>
+        private static EventHandler pending;
+
+        private void OnWindows(params Action<Form>[] acts)
         {
+            int next = 0;
+            var seen = new System.Collections.Generic.HashSet<Form>();
             EventHandler idle = null;
-            idle = (s, e) =>
+            pending = idle = (s, e) =>
             {
                 Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
-                if (form == null)
+                if (form == null || seen.Contains(form) || next >= acts.Length)
                     return;
-                Application.Idle -= idle;
-                try { act(form); } catch (Exception ex) { Console.WriteLine("WINDOWERR " + ex); }
-                form.Close();
+                seen.Add(form);
+                Action<Form> act = acts[next++];
+                if (next == acts.Length)
+                    Application.Idle -= idle;
+                Application.DoEvents();   // the window's Shown, where it loads its data
+                try { act(form); } catch (Exception ex) { Console.WriteLine("WINDOWERR " + ex); form.Close(); }
             };
             Application.Idle += idle;
+        }
+
+        [Fact]
+        public void J008_22_ConfiguresBranchServerAndCertificatePerIcpe()
+        {
+            MX.X509Certificate made = DoctorCertificate("MUDr. Konfigurace Test");
+            try
+            {
+                var cert = new X509Certificate2(made.RawData);
+                string vybrano = null, upozorneni = null;
+                OnWindows(
+                    config =>
+                    {
+                        Find<MaskedTextBox>(config, t => t.Name == "txtPobockaCsszKod").Text = "220";
+                        Find<TextBox>(config, t => t.Name == "txtMail").Text = "lekar@example.cz";
+                        Find<RadioButton>(config, r => r.Name == "rdbServerIdOstry2").Checked = true;
+                        Find<Button>(config, b => b.Name == "btnVyberCertifikat").PerformClick();
+                        vybrano = Find<TextBox>(config, t => t.Name == "txtCertifikat").Text;
+                        Find<Button>(config, b => b.Name == "btnOK").PerformClick();
+                    },
+                    select =>
+                    {
+                        DataGridView grid = Find<DataGridView>(select);
+                        grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells[0].FormattedValue.ToString().Contains("Konfigurace")).Cells[0];
+                        Button(select, "&OK").PerformClick();
+                    },
+                    info => { upozorneni = info.Text; info.Close(); });
+                Assert.True((bool)Call("ShowConfiguration", 0, Icpe, UserId));
+                Assert.Contains("MUDr. Konfigurace Test", vybrano);
+                Assert.Equal("Certifikát pro podání na ČSSZ", upozorneni);
+
+                object[,] icpe = Query("select pobockacssz, noticemail, serverid from icpe where icpe = " + Icpe);
+                Assert.Equal(new object[] { "220", "lekar@example.cz", 1L }, new[] { icpe[0, 0], icpe[0, 1], Convert.ToInt64(icpe[0, 2]) });
+                object[,] certifikat = Query("select issuer, serialnumber from certifikaty where userid = " + UserId);
+                Assert.Equal(new object[] { cert.Issuer, cert.SerialNumber }, new[] { certifikat[0, 0], certifikat[0, 1] });
+            }
+            finally
+            {
+                MX.X509StoreManager.CurrentUser.Personal.Remove(made);
+            }
+        }
+
+        [Fact]
+        public void J008_20_BrowsesTheStoreWithHistoryAndDetail()
+        {
+            string id = ((string)Call("PrevezmiPn", Doc(Pn("8001011238")), Doc())).Split('|')[0];
+            Call("PrevezmiPn", Doc(Pn("8001011238")), Doc());   // stays in the queue
+            // the first one as sent and accepted: it leaves the queue for the store
+            Set("neschopenky", new[] { "id", "aktivni", "stavcssz", "prijeticssz" }, new object[] { Guid.Parse(id), 1, 4, 1 });
+
+            int fronta = -1, sklad = -1, prubeh = -1;
+            string detail = null;
+            OnWindows(
+                main =>
+                {
+                    sklad = Find<DataGridView>(main, g => g.Visible).RowCount;
+                    Button(main, "Prů&běh").PerformClick();
+                    Button(main, "D&etail").PerformClick();
+                    Button(main, "&Fronta").PerformClick();
+                    fronta = Find<DataGridView>(main, g => g.Visible).RowCount;
+                    main.Close();
+                },
+                history => { prubeh = Find<DataGridView>(history).RowCount; history.Close(); },
+                form => { detail = Find<TextBox>(form, t => t.Name == "txtHistorie").Text; form.Close(); });
+            Call("ShowMainForm", 0, Icpe, UserId, "MUDr. Jan Novák", 42, false);
+            Assert.Equal(new[] { 1, 1, 1 }, new[] { sklad, fronta, prubeh });
+            Assert.Contains("Vznik", detail);
         }
 
         [Fact]
@@ -112,14 +190,14 @@ namespace valvivex.etransaction.Tests
         }
 
         /// <summary>A doctor's signing certificate with its key in Mono's personal store (as certmgr -importKey does).</summary>
-        private static MX.X509Certificate DoctorCertificate()
+        private static MX.X509Certificate DoctorCertificate(string cn = "MUDr. Jan Novák")
         {
             var rsa = new RSACryptoServiceProvider(2048);
             var builder = new MX.X509CertificateBuilder(3)
             {
                 SerialNumber = Guid.NewGuid().ToByteArray(),
-                IssuerName = "CN=MUDr. Jan Novák",
-                SubjectName = "CN=MUDr. Jan Novák",
+                IssuerName = "CN=" + cn,
+                SubjectName = "CN=" + cn,
                 NotBefore = DateTime.UtcNow.AddDays(-1),
                 NotAfter = DateTime.UtcNow.AddYears(1),
                 SubjectPublicKey = rsa,
@@ -157,8 +235,8 @@ namespace valvivex.etransaction.Tests
 
                 // both sent, protocols fetched and deleted at the gateway; accepted (1) and rejected (2) with its reason
                 object[,] rows = Query("select pacientrc, stavcssz, prijeticssz, aktivni, chybycssz from neschopenky order by pacientrc");
-                Assert.Equal(new object[] { "8001011238", 4L, 1L, 2L }, new[] { rows[0, 0], Convert.ToInt64(rows[0, 1]), Convert.ToInt64(rows[0, 2]), Convert.ToInt64(rows[0, 3]) });
-                Assert.Equal(new object[] { "8001011239", 4L, 2L, 2L }, new[] { rows[1, 0], Convert.ToInt64(rows[1, 1]), Convert.ToInt64(rows[1, 2]), Convert.ToInt64(rows[1, 3]) });
+                Assert.Equal(new object[] { "8001011238", 4L, 1L, 1L }, new[] { rows[0, 0], Convert.ToInt64(rows[0, 1]), Convert.ToInt64(rows[0, 2]), Convert.ToInt64(rows[0, 3]) });
+                Assert.Equal(new object[] { "8001011239", 4L, 2L, 1L }, new[] { rows[1, 0], Convert.ToInt64(rows[1, 1]), Convert.ToInt64(rows[1, 2]), Convert.ToInt64(rows[1, 3]) });
                 Assert.Contains("Rodné číslo pojištěnce 8001011239 není platné.", (string)rows[1, 4]);
             }
             finally

@@ -1387,7 +1387,7 @@ namespace valvivex.eneschopenka.UI
                 }
                 // The stored number parts are joined again as part1*10000 + part2. The number
                 // shown is 0 when there is no issuer ICPE, which is a CPN-only record.
-                this.vystavilPorCisloDb = cisloVystavilPorCislo1 * 10000 + cisloVystavilPorCislo2;
+                this.vystavilPorCisloDb = (long)cisloVystavilPorCislo1 * 10000 + cisloVystavilPorCislo2;
                 if (vystavilIcpe == 0)
                 {
                     this.vystavilPorCislo = 0;

@@ -18,15 +18,15 @@ namespace valvivex.eneschopenka.Persistor
         Delete
     }
 
-    /// <summary>Platnost záznamu (sloupec neschopenky.aktivni).</summary>
+    /// <summary>Platnost záznamu (sloupec neschopenky.aktivni): 0 ve frontě; 2 a 3 smazané (filtr skladu je vynechá).</summary>
     internal enum DataTableNeschopenkyAktivni
     {
-        Aktivni,
-        Platny,
-        Dokonceno,
-        Oznaceno_k_vymazu,
-        VymazalUser,
-        VymazalModul
+        Aktivni = 0,
+        Dokonceno = 1,
+        VymazalModul = 2,
+        VymazalUser = 3,
+        Platny = 4,
+        Oznaceno_k_vymazu = 5
     }
 
     /// <summary>Odpověď ČSSZ (sloupec neschopenky.prijeticssz).</summary>

@@ -69,7 +69,7 @@ namespace valvivex.eneschopenka.UI.NeschopenkaDetail
                 return;
             }
             lblHlavicka.Text = string.Format("{0}, {1}\r\nČíslo: {2}   Díl: {3}\r\nStav: {4} / {5}",
-                n.PacientPrijmeniJmeno, n.PacientRC, n.GridCisloPn, n.Typ, n.StavCssz, n.PrijetiCssz);
+                n.PacientPrijmeniJmeno, n.PacientRC, NeschopenkaGridRecord.FormatCisloPn(n.VystavilIcpe, n.VystavilPorCislo, n.VystavilCpn), n.Typ, n.StavCssz, n.PrijetiCssz);
 
             StringBuilder historie = new StringBuilder();
             foreach (ZaznamHistorieNeschopenky z in Neschopenka.GetHistorie(EpnSqlClient, n.Id))
