@@ -174,6 +174,8 @@ namespace valvivex.etransaction.Tests
         {
             Assert.Equal("error", module.GetCommands("medevio", "P1", "Z1", "", new DOMDocument60Class()));
             module.IntegraceInit("medevio");
+            // a second init keeps the running server (it asked for the same port)
+            Assert.Equal("", module.IntegraceInit("medevio"));
             string seen = null;
             using (((IObservable<string>)module.GetCommandObs()).Subscribe(id => seen = id))
             using (var client = new WebClient())

@@ -845,10 +845,8 @@ namespace valvivex.etransaction
 			// the command methods returning "error".
 			string xml = "";
 			string medeviolocalserver = System.Configuration.ConfigurationManager.AppSettings["medeviolocalserver"];
-			// && binds tighter than ||, so this reads (no server yet && setting present && setting
-			// is not "1") || integration is "medevio". For "medevio" a new server is created even
-			// if one already exists, and the old one is replaced without Dispose.
-			if (medevioHttpServer == null && !string.IsNullOrEmpty(medeviolocalserver) && !"1".Equals(medeviolocalserver) || "medevio".Equals(integrationSystem, StringComparison.OrdinalIgnoreCase))
+			// Only when no server runs yet: for a setting present and not "1", or for "medevio".
+			if (medevioHttpServer == null && (!string.IsNullOrEmpty(medeviolocalserver) && !"1".Equals(medeviolocalserver) || "medevio".Equals(integrationSystem, StringComparison.OrdinalIgnoreCase)))
 			{
 				// The server shares this instance's core and cached service, so commands it relays
 				// see the same login, prac and cache.
