@@ -1,0 +1,106 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using ECommunication.BookOfSubmissions;
+using ECommunication.UI.BookOfSubmissions;
+using Xunit;
+using static ECommunication.Tests.StarterTests;
+
+namespace ECommunication.Tests
+{
+    /// <summary>
+    /// J003-11 (main window's mailbox tab), J003-12 (book: filter, grid, detail, print) and J003-19 (all settings) through ECommunication.Starter with
+    /// SamplePersistor; a WinForms timer on the test's thread works the open window.
+    /// </summary>
+    [Collection("ApplicationSettings")]
+    public class BookAndSettingsTests
+    {
+        [Fact]
+        public void J003_19_ShowAllConfiguration_edits_the_common_settings_and_lists_the_insurers()
+        {
+            IStarter starter = NewStarter();
+            starter.Settings = ComClassTests.Create<IPortalSettings>("ECommunication.PortalSettings");
+            string[] hics = null;
+            Func<Form, bool> edit = form =>
+            {
+                CheckBox markAsRead = Find<CheckBox>(form).FirstOrDefault(c => c.Name == "chbMarkViewedItemAsRead");
+                DataGridView insurers = Find<DataGridView>(form).FirstOrDefault(g => g.RowCount > 0);
+                if (markAsRead == null || insurers == null)
+                    return false;
+                hics = insurers.Rows.Cast<DataGridViewRow>().Select(r => ((UI.Settings.HicSettingsObj)r.DataBoundItem).HicCode).ToArray();
+                form.BeginInvoke((Action)(() => markAsRead.Checked = true));
+                return true;
+            };
+            using (Drive(edit, Press("OK")))
+                Assert.Equal(DialogResult.OK, starter.ShowAllConfiguration(0, "111"));
+            Assert.True(starter.Settings.CommonSettings.MailboxMessageSettings.MarkViewedItemAsRead);
+            Assert.Contains("111", hics);
+            Assert.Contains("205", hics);
+        }
+
+        [Fact]
+        public void J003_12_ShowBookOfSubmissions_filters_the_grid_and_prints_a_record()
+        {
+            IStarter starter = NewStarter();
+            string current = null;
+            string[] shown = null;
+            Func<Form, bool> refused = form =>
+            {
+                BookOfSubmissionsViewer viewer = Find<BookOfSubmissionsViewer>(form).FirstOrDefault();
+                CheckBox error = Find<CheckBox>(form).FirstOrDefault(c => c.Name == "chbErrorFilter");
+                if (viewer == null || error == null || viewer.GetCurrentRecord() == null)
+                    return false;
+                current = viewer.GetCurrentRecord().UniqueID;
+                form.BeginInvoke((Action)(() => { error.Checked = false; Find<Button>(form).First(b => b.Name == "btLoad").PerformClick(); }));
+                return true;
+            };
+            Func<Form, bool> reloaded = form =>
+            {
+                DataGridView grid = Find<DataGridView>(form).First();
+                shown = grid.Rows.Cast<DataGridViewRow>().Select(r => ((IBookOfSubmissionsRecordInfo)r.DataBoundItem).UniqueID).ToArray();
+                return true;
+            };
+            using (Drive(refused, reloaded, Close("BookOfSubmissionsFrm")))
+                starter.ShowBookOfSubmissions(0, "3");
+            Assert.Equal("3", current);
+            Assert.DoesNotContain("3", shown);
+            Assert.Contains("1", shown);
+
+            IBookOfSubmissionsRecord record = starter.LoadBookOfSubmissionRecord("2149B246-5D60-4B52-9F77-8F5146BA83E6", null);
+            string html = BookOfSubmissionsHelper.GetHtmlForPrint(new[] { record });
+            // header of the record, then its KDAVKA and FDAVKA (with the invoice's request V) as the detail shows them
+            Assert.Contains("<td>779AE0AAI0</td>", html);
+            Assert.Contains("<td>201431</td>", html);
+            Assert.True(html.IndexOf("KDAVKA.111") < html.IndexOf("FDAVKA.111 - "));
+        }
+
+        [Fact]
+        public void J003_11_ShowMainForm_mailbox_tab_filters_the_messages_by_mailbox()
+        {
+            IStarter starter = NewStarter();
+            string[] hics = null;
+            Func<Form, bool> uncheck205 = form =>
+            {
+                TreeView mailboxes = Find<TreeView>(form).FirstOrDefault(t => t.Nodes.ContainsKey("205"));
+                if (mailboxes == null)
+                    return false;
+                form.BeginInvoke((Action)(() =>
+                {
+                    mailboxes.Nodes["205"].Checked = false;
+                    Find<Button>(Find<UI.Mailboxes.MailboxMessagesFilterCtr>(form).First()).First(b => b.Name == "btLoad").PerformClick();
+                }));
+                return true;
+            };
+            Func<Form, bool> reloaded = form =>
+            {
+                DataGridView grid = Find<DataGridView>(form).First(g => g.Parent is UI.Mailboxes.MailboxMessagesViewer);
+                hics = grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[2].FormattedValue)).Distinct().ToArray();
+                return true;
+            };
+            using (Drive(uncheck205, reloaded, Close("MainFrm")))
+                starter.ShowMainForm(0, UI.InitTabEnum.MailboxMessagesTab, "1");
+            Assert.Contains("111", hics);
+            Assert.DoesNotContain("205", hics);
+        }
+    }
+}
