@@ -189,6 +189,39 @@ namespace valvivex.etransaction.Tests
             Assert.Equal(2L, Convert.ToInt64(Query("select count(*) from historie where popis = 'Vznik'")[0, 0]));
         }
 
+        [Fact]
+        public void J008_21_ChecksFollowTheFormType()
+        {
+            // a second part needs the end of the inability and the decision date, a first part does not
+            string dil2 = Pn("8001011238").Replace("HPNDil1", "HPNDil2")
+                .Replace("<ZaslaniLekarId>", "<CisloHPN><ECN><ICPE>" + Icpe + "</ICPE><PoradoveCislo>2405020001</PoradoveCislo></ECN></CisloHPN><ZaslaniLekarId>");
+            DOMDocument60Class result = Doc();
+            Assert.True((int)Call("ValidujPn", Doc(dil2), result) > 0);
+            Assert.Contains("NeschopnostPraceKonecDatum", result.xml);
+            Assert.Contains("RozhodnutiDatum", result.xml);
+            result = Doc();
+            Call("ValidujPn", Doc(Pn("8001011238")), result);
+            Assert.DoesNotContain("RozhodnutiDatum", result.xml);
+
+            // a report of changes (HOL) must carry one
+            result = Doc();
+            Call("ValidujPn", Doc(dil2.Replace("HPNDil2", "HPNHOL").Replace("<FormularOprava>false</FormularOprava>", "")), result);
+            Assert.Contains("Pro HOL není vyplněna žádná změna.", result.xml);
+        }
+
+        [Fact]
+        public void J008_23_WithoutACertificateNothingIsSent()
+        {
+            Set("icpe", new[] { "icpe", "pobockacssz", "noticemail", "serverid", "cislovatpnod", "texttiskdil2b" }, new object[] { Icpe, "220", "", 2, 0, "" });
+            Call("PrevezmiPn", Doc(Pn("8001011238")), Doc());
+            string stav = null;
+            OnWindow(form => { Button(form, "Odeslat").PerformClick(); stav = Find<Label>(form, l => l.Name == "lblStav").Text; });
+            Call("ShowMainForm", 0, Icpe, UserId, "MUDr. Jan Novák", 0, true);
+            Assert.Equal("V konfiguraci není vybrán certifikát s privátním klíčem pro podpis neschopenek.", stav);
+            Assert.Equal(0L, Convert.ToInt64(Query("select stavcssz from neschopenky")[0, 0]));
+        }
+
+
         /// <summary>A doctor's signing certificate with its key in Mono's personal store (as certmgr -importKey does).</summary>
         private static MX.X509Certificate DoctorCertificate(string cn = "MUDr. Jan Novák")
         {
