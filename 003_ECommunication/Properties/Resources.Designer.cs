@@ -93,6 +93,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("BATCH_NUMBER_VALUE_IS_ZERO_ERROR_MESSAGE", resourceCulture); }
         }
 
+        internal static string BUTTON_OK {
+            get { return ResourceManager.GetString("BUTTON_OK", resourceCulture); }
+        }
+
         internal static string CANCELLED_ON_USER_REQUEST {
             get { return ResourceManager.GetString("CANCELLED_ON_USER_REQUEST", resourceCulture); }
         }
@@ -113,6 +117,14 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("CERTIFICATE_IS_EXPIRED", resourceCulture); }
         }
 
+        internal static string CERTIFICATE_IS_EXPIRED_ERROR {
+            get { return ResourceManager.GetString("CERTIFICATE_IS_EXPIRED_ERROR", resourceCulture); }
+        }
+
+        internal static string CERTIFICATE_IS_EXPIRED_WARNING {
+            get { return ResourceManager.GetString("CERTIFICATE_IS_EXPIRED_WARNING", resourceCulture); }
+        }
+
         internal static string CERTIFICATE_IS_FOR_TEST_PURPOSES_ONLY {
             get { return ResourceManager.GetString("CERTIFICATE_IS_FOR_TEST_PURPOSES_ONLY", resourceCulture); }
         }
@@ -131,6 +143,10 @@ namespace ECommunication.Properties {
 
         internal static string CERTIFICATE_WILL_EXPIRE_SOON_DATE_0 {
             get { return ResourceManager.GetString("CERTIFICATE_WILL_EXPIRE_SOON_DATE_0", resourceCulture); }
+        }
+
+        internal static string CERTIFICATE_WILL_EXPIRE_SOON_WARNING {
+            get { return ResourceManager.GetString("CERTIFICATE_WILL_EXPIRE_SOON_WARNING", resourceCulture); }
         }
 
         internal static string CHAR_O {
@@ -157,8 +173,24 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("CITY_ON_INVOICE_0", resourceCulture); }
         }
 
+        internal static string CLICK_TO_REQUEST_NEW_SMS_CODE {
+            get { return ResourceManager.GetString("CLICK_TO_REQUEST_NEW_SMS_CODE", resourceCulture); }
+        }
+
+        internal static string CNG_OS_WARNING {
+            get { return ResourceManager.GetString("CNG_OS_WARNING", resourceCulture); }
+        }
+
+        internal static string CNG_PROVIDER_WARNING {
+            get { return ResourceManager.GetString("CNG_PROVIDER_WARNING", resourceCulture); }
+        }
+
         internal static string COMMUNICATING_WITH_SERVER {
             get { return ResourceManager.GetString("COMMUNICATING_WITH_SERVER", resourceCulture); }
+        }
+
+        internal static string CONTINUE_QUESTION {
+            get { return ResourceManager.GetString("CONTINUE_QUESTION", resourceCulture); }
         }
 
         internal static string DATA_BEING_SIGNED_ {
@@ -179,6 +211,10 @@ namespace ECommunication.Properties {
 
         internal static string DISKETTE_EXCEPTION {
             get { return ResourceManager.GetString("DISKETTE_EXCEPTION", resourceCulture); }
+        }
+
+        internal static string DO_NOT_SHOW_AGAIN {
+            get { return ResourceManager.GetString("DO_NOT_SHOW_AGAIN", resourceCulture); }
         }
 
         internal static string DUPLICATE_REQUEST_IDENTIFIED {
@@ -449,6 +485,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("KAPITACE", resourceCulture); }
         }
 
+        internal static string KDAVKA_EU_WARNING_0 {
+            get { return ResourceManager.GetString("KDAVKA_EU_WARNING_0", resourceCulture); }
+        }
+
         internal static string KDAVKA_EXPORTING_0 {
             get { return ResourceManager.GetString("KDAVKA_EXPORTING_0", resourceCulture); }
         }
@@ -473,8 +513,20 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("KDAVKA_TYPE_0_NOT_SUPPORTED", resourceCulture); }
         }
 
+        internal static string LAST_SMS_CODE_IS_STILL_VALID {
+            get { return ResourceManager.GetString("LAST_SMS_CODE_IS_STILL_VALID", resourceCulture); }
+        }
+
         internal static string LOCALIZED_AND_RAW_PROP_NAME {
             get { return ResourceManager.GetString("LOCALIZED_AND_RAW_PROP_NAME", resourceCulture); }
+        }
+
+        internal static string LOGIN_AND_PWD_REQUIRED_CHECK_SETTINGS {
+            get { return ResourceManager.GetString("LOGIN_AND_PWD_REQUIRED_CHECK_SETTINGS", resourceCulture); }
+        }
+
+        internal static string LOGIN_REQUIRED_CHECK_SETTINGS {
+            get { return ResourceManager.GetString("LOGIN_REQUIRED_CHECK_SETTINGS", resourceCulture); }
         }
 
         internal static string MESSAGE_IS_INTENDED_FOR_ANOTHER_ENVIRONMENT {
@@ -527,6 +579,14 @@ namespace ECommunication.Properties {
 
         internal static string ORG_UNITS_WITH_SIMILAR_HCP_ORG_NUM_FOUND {
             get { return ResourceManager.GetString("ORG_UNITS_WITH_SIMILAR_HCP_ORG_NUM_FOUND", resourceCulture); }
+        }
+
+        internal static string OTHER_HICS_EXIST_WITH_EQUAL_CERT_COUNT_0 {
+            get { return ResourceManager.GetString("OTHER_HICS_EXIST_WITH_EQUAL_CERT_COUNT_0", resourceCulture); }
+        }
+
+        internal static string OTHER_HICS_EXIST_WITH_NO_CERT_COUNT_0 {
+            get { return ResourceManager.GetString("OTHER_HICS_EXIST_WITH_NO_CERT_COUNT_0", resourceCulture); }
         }
 
         internal static string OVERVRITE_FILES_QUESTION {
@@ -633,6 +693,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("SERVER_RETURNED_EMPTY_RESPONSE", resourceCulture); }
         }
 
+        internal static string SERVER_RETURNED_ERROR {
+            get { return ResourceManager.GetString("SERVER_RETURNED_ERROR", resourceCulture); }
+        }
+
         internal static string SERVER_RETURNED_HTML_PAGE {
             get { return ResourceManager.GetString("SERVER_RETURNED_HTML_PAGE", resourceCulture); }
         }
@@ -647,6 +711,10 @@ namespace ECommunication.Properties {
 
         internal static string SET_ITEM_BY_TOO_LONG_VALUE {
             get { return ResourceManager.GetString("SET_ITEM_BY_TOO_LONG_VALUE", resourceCulture); }
+        }
+
+        internal static string SMS_CODE_WAS_SENT_TO_YOUR_MOBILE {
+            get { return ResourceManager.GetString("SMS_CODE_WAS_SENT_TO_YOUR_MOBILE", resourceCulture); }
         }
 
         internal static string SOAP_FAULT_0_1 {
@@ -675,6 +743,10 @@ namespace ECommunication.Properties {
 
         internal static string SUBMISSION_CREATED {
             get { return ResourceManager.GetString("SUBMISSION_CREATED", resourceCulture); }
+        }
+
+        internal static string SUBMISSION_DOES_NOT_CONTAIN_KDAVKA_OR_FDAVKA {
+            get { return ResourceManager.GetString("SUBMISSION_DOES_NOT_CONTAIN_KDAVKA_OR_FDAVKA", resourceCulture); }
         }
 
         internal static string SUBMISSION_REFUSED_WITH_ERROR_0 {
@@ -781,8 +853,16 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("VALUE_IS_NOT_ALLOWED_FOR_THIS_ITEM", resourceCulture); }
         }
 
+        internal static string WANT_REPLACE_CERT_FOR_ALL_THESE_HICS_QUESTION {
+            get { return ResourceManager.GetString("WANT_REPLACE_CERT_FOR_ALL_THESE_HICS_QUESTION", resourceCulture); }
+        }
+
         internal static string WARNING {
             get { return ResourceManager.GetString("WARNING", resourceCulture); }
+        }
+
+        internal static string YOU_MUST_PROVIDE_SMS_CODE {
+            get { return ResourceManager.GetString("YOU_MUST_PROVIDE_SMS_CODE", resourceCulture); }
         }
 
         internal static string ZIP_CODE_CONTRACTUAL_0 {
@@ -915,10 +995,6 @@ namespace ECommunication.Properties {
 
         internal static string NO {
             get { return ResourceManager.GetString("NO", resourceCulture); }
-        }
-
-        internal static string OK {
-            get { return ResourceManager.GetString("OK", resourceCulture); }
         }
 
         internal static string ORG_NUM_0 {
@@ -1075,6 +1151,14 @@ namespace ECommunication.Properties {
 
         internal static Bitmap Error16x16 {
             get { return GetBitmap("Error16x16"); }
+        }
+
+        internal static Bitmap CircleArrows {
+            get { return GetBitmap("CircleArrows"); }
+        }
+
+        internal static Bitmap OK {
+            get { return GetBitmap("OK"); }
         }
 
         internal static Bitmap HeaderColor {

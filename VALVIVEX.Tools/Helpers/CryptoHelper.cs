@@ -11,6 +11,14 @@ namespace VALVIVEX.Tools.Helpers
 	public static class CryptoHelper
 	{
 		/// <summary>
+		/// Umi system hash SHA-256 (podpis SHA-2)?
+		/// </summary>
+		public static bool CurrentOsSupportsSha2()
+		{
+			return CryptoConfig.CreateFromName("SHA256") != null;
+		}
+
+		/// <summary>
 		/// Podpis z textu Base64 (mezery a konce radku se preskoci).
 		/// </summary>
 		public static byte[] DecodeSignature(string signature)

@@ -30,21 +30,23 @@ namespace ECommunication.Tests
         /// <summary>The signer's certificate with its key, made now and taken from Mono's CurrentUser My store.</summary>
         private static X509Certificate2 Signer()
         {
+            // Mono cannot load back from its store a key whose D, DP, DQ or InverseQ is short: such keys are drawn again
             var key = new RSACryptoServiceProvider(2048);
+            for (RSAParameters p = key.ExportParameters(true); p.D.Length < p.Modulus.Length || p.DP.Length < p.Modulus.Length / 2
+                || p.DQ.Length < p.Modulus.Length / 2 || p.InverseQ.Length < p.Modulus.Length / 2; p = key.ExportParameters(true))
+                key = new RSACryptoServiceProvider(2048);
             var builder = new Mono.Security.X509.X509CertificateBuilder(3)
             {
                 SerialNumber = Guid.NewGuid().ToByteArray(), IssuerName = "CN=MUDr. Test", SubjectName = "CN=MUDr. Test",
                 NotBefore = DateTime.UtcNow.AddDays(-1), NotAfter = DateTime.UtcNow.AddDays(1), SubjectPublicKey = key, Hash = "SHA256",
             };
-            var pkcs12 = new Mono.Security.X509.PKCS12 { Password = "test" };
-            pkcs12.AddCertificate(new Mono.Security.X509.X509Certificate(builder.Sign(key)));
-            pkcs12.AddPkcs8ShroudedKeyBag(key);
-            var made = new X509Certificate2(pkcs12.GetBytes(), "test", X509KeyStorageFlags.PersistKeySet);
+            // Mono.Security's store keeps the key beside the certificate (X509Store.Add drops it under Mono)
+            var made = new Mono.Security.X509.X509Certificate(builder.Sign(key)) { RSA = key };
+            Mono.Security.X509.X509StoreManager.CurrentUser.Personal.Import(made);
             using (var store = new X509Store(StoreName.My, StoreLocation.CurrentUser))
             {
-                store.Open(OpenFlags.ReadWrite);
-                store.Add(made);
-                return store.Certificates.Find(X509FindType.FindByThumbprint, made.Thumbprint, false)[0];
+                store.Open(OpenFlags.ReadOnly);
+                return store.Certificates.Find(X509FindType.FindByThumbprint, new X509Certificate2(made.RawData).Thumbprint, false)[0];
             }
         }
 
@@ -104,6 +106,40 @@ namespace ECommunication.Tests
                 Assert.False(response.Success);
                 Assert.Equal("2", response.ErrorCode);
                 Assert.Throws<CryptographicException>(() => response.VerifySignature(Signer(), true));
+            }
+        }
+
+        /// <summary>
+        /// J003-05 from Starter.SendSubmission: crossroads' "Odeslat", the PortalZP wizard signs with the
+        /// settings' certificate and sends; the book record takes the stand-in's id and its signed answer.
+        /// </summary>
+        [Fact]
+        public void J003_05_SendSubmission_through_the_PortalZP_wizard_records_the_portals_answer()
+        {
+            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            string portal = "http://127.0.0.1:" + port + "/portalzp/";
+            using (StubServer.Program.Start(port))
+            {
+                X509Certificate2 signer = Signer();
+                IStarter starter = StarterTests.NewStarter();
+                var settings = ComClassTests.Create<IPortalSettings>("ECommunication.PortalSettings");
+                settings.FromXml("<Settings><PortalZP><Portal Code=\"205\" URL=\"" + portal + "205/\" ResponseSignatureCertificateURL=\"" + portal
+                    + "portal_sign.pem\"><SigningCertificate Issuer=\"" + signer.Issuer + "\" SerialNumber=\"" + signer.SerialNumber + "\" /></Portal></PortalZP></Settings>");
+                starter.Settings = settings;
+                ISubmissionRequest request = StarterTests.Request(starter);
+                request.HicCode = "205";
+                using (StarterTests.Drive(StarterTests.Press("Odeslat"), StarterTests.Press("Podepsat a odeslat >"), StarterTests.Press("Dokončit")))
+                {
+                    ECommunication.BookOfSubmissions.IBookOfSubmissionsRecord record = starter.SendSubmission(PortalType.PortalZP, request, null, 0);
+                    Assert.Equal(ECommunication.BookOfSubmissions.SubmissionStateEnum.SentOK, record.State);
+                    Assert.StartsWith("PZP-205-", record.SubmissionID);
+                    string answer = System.Text.Encoding.GetEncoding(28592).GetString(record.ServerResponse);
+                    Assert.Contains("Soubor KDAVKA.205", answer);
+                    Assert.Contains("Soubor FDAVKA.205", answer);
+                }
             }
         }
     }

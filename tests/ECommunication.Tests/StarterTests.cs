@@ -17,7 +17,7 @@ namespace ECommunication.Tests
     [Collection("ApplicationSettings")]
     public class StarterTests
     {
-        private static IStarter NewStarter()
+        internal static IStarter NewStarter()
         {
             IStarter starter = ComClassTests.Create<IStarter>("ECommunication.Starter");
             starter.ApplicationSettings.CreatePersistorByName("ECommunication.SamplePersistor, ECommunication", null);
@@ -27,7 +27,7 @@ namespace ECommunication.Tests
         /// <summary>
         /// Runs the steps one after another on the form in front: a step returns true when done.
         /// </summary>
-        private static Timer Drive(params Func<Form, bool>[] steps)
+        internal static Timer Drive(params Func<Form, bool>[] steps)
         {
             var queue = new Queue<Func<Form, bool>>(steps);
             var timer = new Timer { Interval = 150 };
@@ -45,7 +45,7 @@ namespace ECommunication.Tests
             return timer;
         }
 
-        private static Func<Form, bool> Press(string buttonText)
+        internal static Func<Form, bool> Press(string buttonText)
         {
             return form =>
             {
@@ -69,7 +69,7 @@ namespace ECommunication.Tests
             };
         }
 
-        private static IEnumerable<T> Find<T>(Control control) where T : Control
+        internal static IEnumerable<T> Find<T>(Control control) where T : Control
         {
             foreach (Control child in control.Controls)
             {
@@ -87,7 +87,7 @@ namespace ECommunication.Tests
                 return r.ReadToEnd();
         }
 
-        private static ISubmissionRequest Request(IStarter starter)
+        internal static ISubmissionRequest Request(IStarter starter)
         {
             ISubmissionRequest r = starter.CreateEmptySubmissionRequest();
             r.SubmissionType = SubmissionTypeEnum.HealthCareBilling;

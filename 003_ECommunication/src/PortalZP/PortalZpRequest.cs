@@ -38,7 +38,7 @@ namespace ECommunication.PortalZP
 		}
 
 		/// <summary>
-		/// Pozadavek na odeslani davek podani: FDAVKA a KDAVKA jako textove soubory (KDAVKA v kodove strance 852).
+		/// Pozadavek na odeslani davek podani: FDAVKA jako text (rozebrana FDAVKA), KDAVKA v kodove strance 852 v Base64.
 		/// </summary>
 		public static PortalZpRequest FromSubmissionRequest(SubmissionRequest subReq)
 		{
@@ -47,7 +47,13 @@ namespace ECommunication.PortalZP
 			PortalZpRequestPurpose purpose = subReq.SubmissionType == SubmissionTypeEnum.RegistrationCards ? PortalZpRequestPurpose.ORL : PortalZpRequestPurpose.VYU;
 			PortalZpRequest request = new PortalZpRequest(purpose, subReq.HicCode, subReq.HicName);
 			if (!string.IsNullOrEmpty(subReq.FDavkaContent))
-				request.Attachments.Add(new SimpleFile("FDAVKA." + subReq.HicCode, request._encoding.GetBytes(subReq.FDavkaContent), FileType.FDAVKA), FileFormat.TEXT);
+			{
+				ECommunication.HIFileObjects.FDavka fDavka = new ECommunication.HIFileObjects.FDavka();
+				fDavka.HealthInsuranceCode = subReq.HicCode;
+				fDavka.FullFileName = "FDAVKA." + subReq.HicCode;
+				fDavka.Parse(subReq.FDavkaContent);
+				request.Attachments.Add(fDavka, FileFormat.TEXT);
+			}
 			if (!string.IsNullOrEmpty(subReq.Kdavka))
 				request.Attachments.Add(new SimpleFile("KDAVKA." + subReq.HicCode, Encoding.GetEncoding(852).GetBytes(subReq.Kdavka), FileType.KDAVKA), FileFormat.BASE64);
 			return request;
@@ -100,6 +106,19 @@ namespace ECommunication.PortalZP
 		public bool ContainsFDavka()
 		{
 			return Contains(FileType.FDAVKA);
+		}
+
+		/// <summary>
+		/// Obsahuje KDAVKA davku pojistencu EU (druh pojistneho vztahu DDPP 2)?
+		/// </summary>
+		public bool GetKDavkaEuExists()
+		{
+			foreach (RequestAttachment attachment in _attachments)
+				if (attachment.FileSource.Type == FileType.KDAVKA && attachment.FileSource.Content != null)
+					foreach (ECommunication.HIFileObjects.HIRecord d in ECommunication.HIFileObjects.KDavka.ParseDRowOnly(Encoding.GetEncoding(852).GetString(attachment.FileSource.Content)))
+						if (d["DDPP"].Value.Trim() == "2")
+							return true;
+			return false;
 		}
 
 		private bool Contains(FileType type)

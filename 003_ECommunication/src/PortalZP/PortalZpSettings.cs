@@ -103,6 +103,22 @@ namespace ECommunication.PortalZP
             set { _smsPassword = string.IsNullOrEmpty(value) ? null : value; }
         }
 
+        /// <summary>
+        /// Prihlaseni k zadosti o SMS kod: heslo z Alcatrazu, neni-li ulozeno v nastaveni.
+        /// </summary>
+        public void GetCredentials(out string login, out string password)
+        {
+            login = SmsAuthenticationLogin;
+            password = _smsPassword;
+            IAlcatrazService alcatrazService = ApplicationSettings.Instance.AlcatrazService;
+            if (password == null && alcatrazService != null)
+            {
+                ISimpleCredential credential = alcatrazService.LoadCredential(SmsAlcatrazTarget);
+                if (credential != null)
+                    password = credential.Password;
+            }
+        }
+
         public SmsAuthenticationTicketCollection SmsAuthenticationTickets
         {
             get { return _tickets; }

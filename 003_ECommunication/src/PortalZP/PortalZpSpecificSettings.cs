@@ -45,6 +45,18 @@ namespace ECommunication.PortalZP
 
         public ICertificateInfo SigningCertificateInfo { get; set; }
 
+        /// <summary>
+        /// Varovat pred odeslanim davky pojistencu EU (vychozi hodnota pojistovny).
+        /// </summary>
+        public bool KDavkaEUWarning
+        {
+            get
+            {
+                ECommunication.Configuration.PortalZpSpecificDefaults specificDefaults = ApplicationSettings.Instance.Defaults.PortalZP.GetSpecificDefaults(HicCode);
+                return specificDefaults != null && specificDefaults.KDavkaEUWarning;
+            }
+        }
+
         public string PortalURL
         {
             get { return _url ?? Defaults.GetDefaultUrl(HicCode); }

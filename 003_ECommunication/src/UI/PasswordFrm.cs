@@ -13,7 +13,7 @@ namespace ECommunication.UI
         {
             Text = Properties.Resources.PASSWORD;
             Size = new System.Drawing.Size(320, 130);
-            Button btnOK = new Button { Text = Properties.Resources.OK, DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+            Button btnOK = new Button { Text = Properties.Resources.BUTTON_OK, DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
             Button btnCancel = new Button { Text = Properties.Resources.CANCEL, DialogResult = DialogResult.Cancel, Dock = DockStyle.Bottom };
             Controls.Add(txtPassword);
             Controls.Add(btnOK);

@@ -63,6 +63,18 @@ namespace ECommunication.UI
                         frm.ShowDialog(UIHelper.WindowFromHandle(dlgOwnerHandle));
                         return frm.Response;
                     }
+                case PortalType.PortalZP:
+                    using (PortalZP.WizzardForm frm = new PortalZP.WizzardForm())
+                    {
+                        frm.Settings = Settings.PortalZpSettings;
+                        frm.HealthInsuranceCompanyCode = request.HicCode;
+                        frm.HealthInsuranceCompanyName = request.HicName;
+                        frm.HealthCareProviderCode = request.HcpCode;
+                        frm.User = ApplicationSettings.Instance.UserName;
+                        frm.Request = ECommunication.PortalZP.PortalZpRequest.FromSubmissionRequest(request);
+                        frm.ShowDialog(UIHelper.WindowFromHandle(dlgOwnerHandle));
+                        return frm.Response;
+                    }
                 case PortalType.SOLBEDEX:
                     ECommunication.SOLBEDEX.PortalSolbedexRequest solbedexRequest = new ECommunication.SOLBEDEX.PortalSolbedexRequest();
                     solbedexRequest.FillFromSubmissionRequest(request);

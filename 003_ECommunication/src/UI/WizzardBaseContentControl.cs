@@ -14,6 +14,13 @@ namespace ECommunication.UI
 		public event EventHandler Interrupt;
 		public event EventHandler Settings;
 
+		/// <summary>
+		/// Stranka se prave zobrazila.
+		/// </summary>
+		public virtual void Activate()
+		{
+		}
+
 		protected virtual void OnNext(EventArgs e)
 		{
 			if (Next != null)

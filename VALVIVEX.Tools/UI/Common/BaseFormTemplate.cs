@@ -34,6 +34,14 @@ namespace VALVIVEX.Tools.UI.Common
 		}
 
 		/// <summary>
+		/// Text chyby ukazany nad oknem vlastnika.
+		/// </summary>
+		public static void ShowError(IWin32Window owner, string message)
+		{
+			MessageBox.Show(owner, message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+		}
+
+		/// <summary>
 		/// Uzivatelska chyba (UserException) se ukaze jako upozorneni s jejim textem; ostatni
 		/// predava resolveru kritickych chyb, a neni-li, ukaze se jako chyba s texty vnitrnich vyjimek.
 		/// </summary>

@@ -21,7 +21,7 @@ namespace ECommunication.UI.BatchExport
             Text = Properties.Resources.BATCH_EXPORT;
             Size = new System.Drawing.Size(520, 300);
             settingsCtr.Dock = DockStyle.Fill;
-            btnOK.Text = Properties.Resources.OK;
+            btnOK.Text = Properties.Resources.BUTTON_OK;
             btnOK.DialogResult = DialogResult.OK;
             btnOK.Dock = DockStyle.Bottom;
             btnCancel.Text = Properties.Resources.CANCEL;

@@ -3,7 +3,6 @@ using ECommunication.PortalZP;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using valvivex.lib.UI;
 using ECommunication.Properties;
 
 namespace ECommunication.UI.PortalZP

@@ -13,7 +13,7 @@ namespace ECommunication.UI.PortalZP {
 		private void InitializeComponent() {
             this.tpSending = new System.Windows.Forms.TabPage();
             this.wizardSendingControl = new ECommunication.UI.PortalZP.WizzardSendingControl();
-            this.tcContent = new ECommunication.UI.MultiViewTabControl();
+            this.tcContent = new VALVIVEX.Tools.UI.Common.MultiViewTabControl();
             this.tpSmsAuthentication = new System.Windows.Forms.TabPage();
             this.wizardSmsAuthenticationControl = new ECommunication.UI.PortalZP.WizzardSmsAuthenticationControl();
             this.tpSigning = new System.Windows.Forms.TabPage();
@@ -163,7 +163,7 @@ namespace ECommunication.UI.PortalZP {
 		#endregion
 		
 		private System.ComponentModel.IContainer components;
-		private MultiViewTabControl tcContent;
+		private VALVIVEX.Tools.UI.Common.MultiViewTabControl tcContent;
 		private System.Windows.Forms.TabPage tpSmsAuthentication;
 		private System.Windows.Forms.TabPage tpSigning;
 		private System.Windows.Forms.TabPage tpSending;

@@ -27,7 +27,7 @@ namespace ECommunication.UI.Settings
             FlowLayoutPanel pnlButtons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
             btnCancel.Text = Properties.Resources.CANCEL;
             btnCancel.DialogResult = DialogResult.Cancel;
-            btnOK.Text = Properties.Resources.OK;
+            btnOK.Text = Properties.Resources.BUTTON_OK;
             btnOK.DialogResult = DialogResult.OK;
             pnlButtons.Controls.Add(btnCancel);
             pnlButtons.Controls.Add(btnOK);

@@ -84,6 +84,29 @@ namespace ECommunication.UI.PortalZP
             }
         }
 
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public string User { get; set; }
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public string HealthCareProviderCode { get; set; }
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public string HealthInsuranceCompanyCode { get; set; }
+
+        /// <summary>
+        /// Nazev pojistovny v udajich o prijemci.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public string HealthInsuranceCompanyName
+        {
+            get { return lblOrganization.Text; }
+            set { lblOrganization.Text = value ?? string.Empty; }
+        }
+
         public bool IsAsyncProcessing
         {
             get
