@@ -58,7 +58,7 @@ namespace ECommunication.Tests
             };
         }
 
-        private static Func<Form, bool> Close(string formTypeName)
+        internal static Func<Form, bool> Close(string formTypeName)
         {
             return form =>
             {
