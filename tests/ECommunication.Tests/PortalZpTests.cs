@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using ECommunication.PortalZP;
@@ -140,6 +141,33 @@ namespace ECommunication.Tests
                     Assert.Contains("Soubor KDAVKA.205", answer);
                     Assert.Contains("Soubor FDAVKA.205", answer);
                 }
+
+                // SMS login: "Pošli SMS kód" makes the stand-in print the code (the phone); the code typed goes with the submission
+                ECommunication.PortalZP.SmsAuthenticationTicketPersistor.DeleteAllTickets();
+                settings.FromXml("<Settings><PortalZP AuthenticationType=\"SMS\" SmsAuthenticationLogin=\"lekar1\" SmsAuthenticationPassword=\"heslo\"><Portal Code=\"205\" URL=\""
+                    + portal + "205/\" ResponseSignatureCertificateURL=\"" + portal + "portal_sign.pem\" /></PortalZP></Settings>");
+                var phone = new StringWriter();
+                TextWriter stdout = Console.Out;
+                Console.SetOut(TextWriter.Synchronized(phone));
+                Func<System.Windows.Forms.Form, bool> typeCode = form =>
+                {
+                    string[] words = phone.ToString().Trim().Split(' ');
+                    var box = StarterTests.Find<System.Windows.Forms.TextBox>(form).FirstOrDefault(t => t.Visible && !t.ReadOnly);
+                    if (words.Length < 5 || box == null)
+                        return false;
+                    form.BeginInvoke((Action)(() => box.Text = words[4]));
+                    return true;
+                };
+                try
+                {
+                    using (StarterTests.Drive(StarterTests.Press("Odeslat"), StarterTests.Press("Pošli SMS kód"), typeCode, StarterTests.Press("Odeslat"), StarterTests.Press("Dokončit")))
+                    {
+                        ECommunication.BookOfSubmissions.IBookOfSubmissionsRecord record = starter.SendSubmission(PortalType.PortalZP, request, null, 0);
+                        Assert.Equal(ECommunication.BookOfSubmissions.SubmissionStateEnum.SentOK, record.State);
+                        Assert.StartsWith("PZP-205-", record.SubmissionID);
+                    }
+                }
+                finally { Console.SetOut(stdout); }
             }
         }
     }
