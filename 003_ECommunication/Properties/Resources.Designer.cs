@@ -113,6 +113,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("BATCH_NUMBER_VALUE_IS_ZERO_ERROR_MESSAGE", resourceCulture); }
         }
 
+        internal static string BUTTON_OK {
+            get { return ResourceManager.GetString("BUTTON_OK", resourceCulture); }
+        }
+
         internal static string CANCELLED_ON_USER_REQUEST {
             get { return ResourceManager.GetString("CANCELLED_ON_USER_REQUEST", resourceCulture); }
         }
@@ -133,6 +137,14 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("CERTIFICATE_IS_EXPIRED", resourceCulture); }
         }
 
+        internal static string CERTIFICATE_IS_EXPIRED_ERROR {
+            get { return ResourceManager.GetString("CERTIFICATE_IS_EXPIRED_ERROR", resourceCulture); }
+        }
+
+        internal static string CERTIFICATE_IS_EXPIRED_WARNING {
+            get { return ResourceManager.GetString("CERTIFICATE_IS_EXPIRED_WARNING", resourceCulture); }
+        }
+
         internal static string CERTIFICATE_IS_FOR_TEST_PURPOSES_ONLY {
             get { return ResourceManager.GetString("CERTIFICATE_IS_FOR_TEST_PURPOSES_ONLY", resourceCulture); }
         }
@@ -151,6 +163,10 @@ namespace ECommunication.Properties {
 
         internal static string CERTIFICATE_WILL_EXPIRE_SOON_DATE_0 {
             get { return ResourceManager.GetString("CERTIFICATE_WILL_EXPIRE_SOON_DATE_0", resourceCulture); }
+        }
+
+        internal static string CERTIFICATE_WILL_EXPIRE_SOON_WARNING {
+            get { return ResourceManager.GetString("CERTIFICATE_WILL_EXPIRE_SOON_WARNING", resourceCulture); }
         }
 
         internal static string CHAR_O {
@@ -177,8 +193,24 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("CITY_ON_INVOICE_0", resourceCulture); }
         }
 
+        internal static string CLICK_TO_REQUEST_NEW_SMS_CODE {
+            get { return ResourceManager.GetString("CLICK_TO_REQUEST_NEW_SMS_CODE", resourceCulture); }
+        }
+
+        internal static string CNG_OS_WARNING {
+            get { return ResourceManager.GetString("CNG_OS_WARNING", resourceCulture); }
+        }
+
+        internal static string CNG_PROVIDER_WARNING {
+            get { return ResourceManager.GetString("CNG_PROVIDER_WARNING", resourceCulture); }
+        }
+
         internal static string COMMUNICATING_WITH_SERVER {
             get { return ResourceManager.GetString("COMMUNICATING_WITH_SERVER", resourceCulture); }
+        }
+
+        internal static string CONTINUE_QUESTION {
+            get { return ResourceManager.GetString("CONTINUE_QUESTION", resourceCulture); }
         }
 
         internal static string DATA_BEING_SIGNED_ {
@@ -207,6 +239,10 @@ namespace ECommunication.Properties {
 
         internal static string DOCUMENT_IS_HTML {
             get { return ResourceManager.GetString("DOCUMENT_IS_HTML", resourceCulture); }
+        }
+
+        internal static string DO_NOT_SHOW_AGAIN {
+            get { return ResourceManager.GetString("DO_NOT_SHOW_AGAIN", resourceCulture); }
         }
 
         internal static string DUPLICATE_REQUEST_IDENTIFIED {
@@ -505,6 +541,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("KAPITACE", resourceCulture); }
         }
 
+        internal static string KDAVKA_EU_WARNING_0 {
+            get { return ResourceManager.GetString("KDAVKA_EU_WARNING_0", resourceCulture); }
+        }
+
         internal static string KDAVKA_EXPORTING_0 {
             get { return ResourceManager.GetString("KDAVKA_EXPORTING_0", resourceCulture); }
         }
@@ -537,12 +577,24 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("KDAVKA_TYPE_0_NOT_SUPPORTED", resourceCulture); }
         }
 
+        internal static string LAST_SMS_CODE_IS_STILL_VALID {
+            get { return ResourceManager.GetString("LAST_SMS_CODE_IS_STILL_VALID", resourceCulture); }
+        }
+
         internal static string LOCALIZED_AND_RAW_PROP_NAME {
             get { return ResourceManager.GetString("LOCALIZED_AND_RAW_PROP_NAME", resourceCulture); }
         }
 
         internal static string MESSAGE_ID_ {
             get { return ResourceManager.GetString("MESSAGE_ID_", resourceCulture); }
+        }
+
+        internal static string LOGIN_AND_PWD_REQUIRED_CHECK_SETTINGS {
+            get { return ResourceManager.GetString("LOGIN_AND_PWD_REQUIRED_CHECK_SETTINGS", resourceCulture); }
+        }
+
+        internal static string LOGIN_REQUIRED_CHECK_SETTINGS {
+            get { return ResourceManager.GetString("LOGIN_REQUIRED_CHECK_SETTINGS", resourceCulture); }
         }
 
         internal static string MESSAGE_IS_INTENDED_FOR_ANOTHER_ENVIRONMENT {
@@ -603,6 +655,14 @@ namespace ECommunication.Properties {
 
         internal static string ORG_UNITS_WITH_SIMILAR_HCP_ORG_NUM_FOUND {
             get { return ResourceManager.GetString("ORG_UNITS_WITH_SIMILAR_HCP_ORG_NUM_FOUND", resourceCulture); }
+        }
+
+        internal static string OTHER_HICS_EXIST_WITH_EQUAL_CERT_COUNT_0 {
+            get { return ResourceManager.GetString("OTHER_HICS_EXIST_WITH_EQUAL_CERT_COUNT_0", resourceCulture); }
+        }
+
+        internal static string OTHER_HICS_EXIST_WITH_NO_CERT_COUNT_0 {
+            get { return ResourceManager.GetString("OTHER_HICS_EXIST_WITH_NO_CERT_COUNT_0", resourceCulture); }
         }
 
         internal static string OVERVRITE_FILES_QUESTION {
@@ -717,6 +777,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("SERVER_RETURNED_EMPTY_RESPONSE", resourceCulture); }
         }
 
+        internal static string SERVER_RETURNED_ERROR {
+            get { return ResourceManager.GetString("SERVER_RETURNED_ERROR", resourceCulture); }
+        }
+
         internal static string SERVER_RETURNED_HTML_PAGE {
             get { return ResourceManager.GetString("SERVER_RETURNED_HTML_PAGE", resourceCulture); }
         }
@@ -735,6 +799,10 @@ namespace ECommunication.Properties {
 
         internal static string SIGNATURE_ERROR {
             get { return ResourceManager.GetString("SIGNATURE_ERROR", resourceCulture); }
+        }
+
+        internal static string SMS_CODE_WAS_SENT_TO_YOUR_MOBILE {
+            get { return ResourceManager.GetString("SMS_CODE_WAS_SENT_TO_YOUR_MOBILE", resourceCulture); }
         }
 
         internal static string SOAP_FAULT_0_1 {
@@ -877,8 +945,16 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("VZPResponseReport", resourceCulture); }
         }
 
+        internal static string WANT_REPLACE_CERT_FOR_ALL_THESE_HICS_QUESTION {
+            get { return ResourceManager.GetString("WANT_REPLACE_CERT_FOR_ALL_THESE_HICS_QUESTION", resourceCulture); }
+        }
+
         internal static string WARNING {
             get { return ResourceManager.GetString("WARNING", resourceCulture); }
+        }
+
+        internal static string YOU_MUST_PROVIDE_SMS_CODE {
+            get { return ResourceManager.GetString("YOU_MUST_PROVIDE_SMS_CODE", resourceCulture); }
         }
 
         internal static string ZIP_CODE_CONTRACTUAL_0 {
@@ -1011,10 +1087,6 @@ namespace ECommunication.Properties {
 
         internal static string NO {
             get { return ResourceManager.GetString("NO", resourceCulture); }
-        }
-
-        internal static string OK {
-            get { return ResourceManager.GetString("OK", resourceCulture); }
         }
 
         internal static string ORG_NUM_0 {
@@ -1171,6 +1243,14 @@ namespace ECommunication.Properties {
 
         internal static Bitmap Error16x16 {
             get { return GetBitmap("Error16x16"); }
+        }
+
+        internal static Bitmap CircleArrows {
+            get { return GetBitmap("CircleArrows"); }
+        }
+
+        internal static Bitmap OK {
+            get { return GetBitmap("OK"); }
         }
 
         internal static Bitmap HeaderColor {

@@ -42,9 +42,6 @@ namespace ECommunication.Properties {
             get { return VzpMailboxesResourceManager.GetString("BINARY_DATA_", resourceCulture); }
         }
 
-        internal static string CERTIFICATE_IS_EXPIRED_ERROR {
-            get { return VzpMailboxesResourceManager.GetString("CERTIFICATE_IS_EXPIRED_ERROR", resourceCulture); }
-        }
 
         internal static string COLUMNS {
             get { return VzpMailboxesResourceManager.GetString("COLUMNS", resourceCulture); }

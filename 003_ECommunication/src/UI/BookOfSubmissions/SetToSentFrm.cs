@@ -27,7 +27,7 @@ namespace ECommunication.UI.BookOfSubmissions
             tlp.Controls.Add(txtRequestId2);
             FlowLayoutPanel pnlButtons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
             btnCancel.Text = Properties.Resources.CANCEL;
-            btnOK.Text = Properties.Resources.OK;
+            btnOK.Text = Properties.Resources.BUTTON_OK;
             pnlButtons.Controls.Add(btnCancel);
             pnlButtons.Controls.Add(btnOK);
             Controls.Add(tlp);
