@@ -31,8 +31,17 @@ namespace ECommunication.Tests
                 form.BeginInvoke((Action)(() => markAsRead.Checked = true));
                 return true;
             };
-            using (Drive(edit, Press("OK")))
+            string detailOf = null;
+            Func<Form, bool> insurerDetail = form =>
+            {
+                if (form.GetType().Name == "SettingsFrm")
+                    return false;
+                detailOf = form.GetType().Name;
+                return Press("Storno")(form);
+            };
+            using (Drive(edit, Press("Detail nastavení..."), insurerDetail, Press("OK")))
                 Assert.Equal(DialogResult.OK, starter.ShowAllConfiguration(0, "111"));
+            Assert.Equal("ZPConfigurationForPortalVZPFrm", detailOf);
             Assert.True(starter.Settings.CommonSettings.MailboxMessageSettings.MarkViewedItemAsRead);
             Assert.Contains("111", hics);
             Assert.Contains("205", hics);
