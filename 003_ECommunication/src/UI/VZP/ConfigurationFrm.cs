@@ -15,7 +15,8 @@ namespace ECommunication.UI.VZP
 	{
 		private readonly PropertyGrid portalGrid = new PropertyGrid { Dock = DockStyle.Fill };
 		private readonly Button btnActivation = new Button { Text = "Aktivace protokolu SOAP...", AutoSize = true };
-		private readonly Button btnOK = new Button { Text = Properties.Resources.OK, DialogResult = DialogResult.OK };
+		private readonly Button btnCertUpdate = new Button { Text = "Registrace nových certifikátů...", AutoSize = true };
+		private readonly Button btnOK = new Button { Text = Properties.Resources.BUTTON_OK, DialogResult = DialogResult.OK };
 		private readonly Button btnCancel = new Button { Text = Properties.Resources.CANCEL, DialogResult = DialogResult.Cancel };
 		private PortalVzpSettings _settings;
 
