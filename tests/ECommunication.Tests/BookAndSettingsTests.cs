@@ -111,5 +111,39 @@ namespace ECommunication.Tests
             Assert.Contains("111", hics);
             Assert.DoesNotContain("205", hics);
         }
+
+        /// <summary>
+        /// The insurers' list marks a VZP insurer whose signing certificate has expired and whose authentication
+        /// certificate ends within the warning days (30 in Defaults.xml): both texts, as an error (not a warning).
+        /// </summary>
+        [Fact]
+        public void J003_19_insurers_list_marks_expired_and_expiring_certificates()
+        {
+            var expired = TestCertificate.Create("VZP podpis", DateTime.Now.AddDays(-60), DateTime.Now.AddDays(-1));
+            var expiring = TestCertificate.Create("VZP autentizace", DateTime.Now.AddDays(-1), DateTime.Now.AddDays(10));
+            var store = new System.Security.Cryptography.X509Certificates.X509Store(System.Security.Cryptography.X509Certificates.StoreName.My, System.Security.Cryptography.X509Certificates.StoreLocation.CurrentUser);
+            store.Open(System.Security.Cryptography.X509Certificates.OpenFlags.ReadWrite);
+            store.Add(expired);
+            store.Add(expiring);
+            store.Close();
+            IStarter starter = NewStarter();
+            starter.Settings = ComClassTests.Create<IPortalSettings>("ECommunication.PortalSettings");
+            starter.Settings.FromXml(string.Format("<Settings><PortalVZP><Portal Code=\"111\"><SigningCertificate Issuer=\"{0}\" SerialNumber=\"{1}\" />"
+                + "<AuthenticationCertificate Issuer=\"{2}\" SerialNumber=\"{3}\" /></Portal></PortalVZP></Settings>",
+                expired.Issuer, expired.SerialNumber, expiring.Issuer, expiring.SerialNumber));
+            string error = null;
+            Func<Form, bool> read = form =>
+            {
+                DataGridViewRow row = Find<DataGridView>(form).SelectMany(g => g.Rows.Cast<DataGridViewRow>())
+                    .FirstOrDefault(r => r.DataBoundItem is UI.Settings.HicSettingsObj && ((UI.Settings.HicSettingsObj)r.DataBoundItem).HicCode == "111");
+                if (row == null)
+                    return false;
+                error = row.ErrorText;
+                return true;
+            };
+            using (Drive(read, Press("Storno")))
+                starter.ShowAllConfiguration(0, "111");
+            Assert.Equal("Platnost podpisového certifikátu skončila.\r\nPlatnost autentizačního certifikátu brzy skončí.", error);
+        }
     }
 }
