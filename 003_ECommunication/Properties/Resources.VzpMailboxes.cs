@@ -42,7 +42,6 @@ namespace ECommunication.Properties {
             get { return VzpMailboxesResourceManager.GetString("BINARY_DATA_", resourceCulture); }
         }
 
-
         internal static string COLUMNS {
             get { return VzpMailboxesResourceManager.GetString("COLUMNS", resourceCulture); }
         }
