@@ -87,7 +87,7 @@ namespace ECommunication.Tests
                 return r.ReadToEnd();
         }
 
-        private static ISubmissionRequest Request(IStarter starter)
+        internal static ISubmissionRequest Request(IStarter starter)
         {
             ISubmissionRequest r = starter.CreateEmptySubmissionRequest();
             r.SubmissionType = SubmissionTypeEnum.HealthCareBilling;

@@ -22,7 +22,7 @@ namespace ECommunication.UI.GridSupport
 			FlowLayoutPanel pnlButtons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
 			btnCancel.Text = Properties.Resources.CANCEL;
 			btnCancel.DialogResult = DialogResult.Cancel;
-			btnOK.Text = Properties.Resources.OK;
+			btnOK.Text = Properties.Resources.BUTTON_OK;
 			btnOK.DialogResult = DialogResult.OK;
 			btnOK.Click += (s, e) =>
 			{
