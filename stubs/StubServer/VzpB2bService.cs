@@ -6,7 +6,7 @@
 // each request the id "B2B-<idZpravy>-<n>" and state 2 (accepted, processed later), or M2 (-2, data error)
 // when a payload is no XML or has no idZpravy, M4 (-4, duplicate) for an idZpravy received before. A
 // nastaveniB2BUctu(2) request (typZpravy) is checked instead for the switch to SOAP and the certificate change
-// (uid, new certificates). Other paths give an HTML page, as the portal's front does.
+// (uid, new certificates). Answers are signed (WS-Security, a certificate made at start). Other paths give an HTML page, as the portal's front does.
 using System;
 using System.Linq;
 using System.Net;
@@ -80,8 +80,32 @@ namespace StubServer
                     new XElement(Wss2 + "idPozadavku", "B2B-" + id + "-" + Interlocked.Increment(ref received))));
             }
             answer.Add(new XElement(Wss2 + "stavVyrizeniPozadavku", state));
-            Program.Reply(context, 200, "text/xml; charset=utf-8",
-                new XElement(XName.Get("Envelope", SoapNs), new XAttribute(XNamespace.Xmlns + "soap", SoapNs), new XElement(XName.Get("Body", SoapNs), answer)).ToString());
+            Program.Reply(context, 200, "text/xml; charset=utf-8", Signed(answer));
+        }
+
+        private static readonly Lazy<X509Certificate2> signing = new Lazy<X509Certificate2>(() =>
+        {
+            var key = new System.Security.Cryptography.RSACryptoServiceProvider(2048);
+            byte[] cer = HttpsPort.Issue("CN=VZP B2B stand-in signature", key, false, 1);
+            return new X509Certificate2(HttpsPort.Pkcs12(cer, key, "stand-in"), "stand-in");
+        });
+
+        /// <summary>The answer in an envelope whose body the portal signs (WS-Security, its certificate in the token).</summary>
+        private static string Signed(XElement answer)
+        {
+            var doc = new XmlDocument { PreserveWhitespace = true };
+            doc.LoadXml("<soap:Envelope xmlns:soap=\"" + SoapNs + "\" xmlns:wsu=\"" + WsuNs + "\"><soap:Header><wsse:Security xmlns:wsse=\"" + WsseNs
+                + "\"><wsse:BinarySecurityToken wsu:Id=\"X509Token\">" + Convert.ToBase64String(signing.Value.RawData)
+                + "</wsse:BinarySecurityToken></wsse:Security></soap:Header><soap:Body wsu:Id=\"Body\">" + answer + "</soap:Body></soap:Envelope>");
+            var signed = new WsuSignedXml(doc) { SigningKey = signing.Value.GetRSAPrivateKey() };
+            signed.SignedInfo.CanonicalizationMethod = SignedXml.XmlDsigExcC14NTransformUrl;
+            signed.SignedInfo.SignatureMethod = SignedXml.XmlDsigRSASHA256Url;
+            var reference = new Reference("#Body") { DigestMethod = SignedXml.XmlDsigSHA256Url };
+            reference.AddTransform(new XmlDsigExcC14NTransform());
+            signed.AddReference(reference);
+            signed.ComputeSignature();
+            doc.GetElementsByTagName("Security", WsseNs)[0].AppendChild(doc.ImportNode(signed.GetXml(), true));
+            return doc.OuterXml;
         }
 
         /// <summary>

@@ -284,7 +284,7 @@ namespace ECommunication.Tests
         /// <summary>
         /// J003-07 through the crossroads' "Odeslat" and the VZP B2B wizard against StubServer's VzpB2bService: KDAVKA
         /// and FDAVKA go as two WS-Security signed odeslaniZprav; the book record takes the state and the message id of
-        /// the stand-in's answer. The same submission id sent again is the portal's duplicate refusal (M4,
+        /// the stand-in's answer, whose signature verifies (and fails for a changed answer). The same submission id sent again is the portal's duplicate refusal (M4,
         /// ServerReturnedError); a wrong address gives the portal's HTML page instead of SOAP.
         /// </summary>
         [Fact]
@@ -310,6 +310,17 @@ namespace ECommunication.Tests
                     IBookOfSubmissionsRecord record = starter.SendSubmission(PortalType.VZP, request, null, 0);
                     Assert.Equal(SubmissionStateEnum.SentOK, record.State);
                     Assert.StartsWith("B2B-K" + id + "-", record.SubmissionID);
+
+                    // the portal's signed answer kept in the record verifies; the same answer with another id does not
+                    var answer = new ECommunication.VZP.PortalVZPResponse(record.ServerResponse).GetKDavkaSendingResponse();
+                    string error;
+                    Assert.True(answer.VerifySignature(true, out error), error);
+                    byte[] raw = new byte[answer.RawDataLength];
+                    answer.CopyRawDataToBuffer(raw, 0);
+                    var changed = new ECommunication.VZP.B2BWSS2.Soap.odeslaniZpravSoapResponse(System.Text.Encoding.UTF8.GetBytes(
+                        System.Text.Encoding.UTF8.GetString(raw).Replace(record.SubmissionID, record.SubmissionID + "0")));
+                    Assert.True(changed.Success);
+                    Assert.False(changed.VerifySignature(true, out error));
                 }
 
                 request = Request(starter);

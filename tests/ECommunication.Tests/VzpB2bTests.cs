@@ -7,9 +7,11 @@ using Xunit;
 namespace ECommunication.Tests
 {
     /// <summary>
-    /// J003-07 below the VZP wizard (not in the build yet): the B2B v2 sending (odeslaniZprav) as the
-    /// wizard's sending step does it, WS-Security signed, against the VzpB2bService stand-in.
+    /// J003-07 below the VZP wizard: the B2B v2 sending (odeslaniZprav) as the
+    /// wizard's sending step does it, WS-Security signed, against the VzpB2bService stand-in (one at a time with the
+    /// mailbox tests: the stand-in's message ids are counted across servers).
     /// </summary>
+    [Collection("ApplicationSettings")]
     public class VzpB2bTests
     {
         private static readonly Assembly Ecom = typeof(ECommunication.Starter).Assembly;
