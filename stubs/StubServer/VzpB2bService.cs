@@ -85,7 +85,15 @@ namespace StubServer
 
         private static readonly Lazy<X509Certificate2> signing = new Lazy<X509Certificate2>(() =>
         {
-            var key = new System.Security.Cryptography.RSACryptoServiceProvider(2048);
+            // a key with a short private part does not come back whole from Mono's PKCS#12 import: draw another
+            System.Security.Cryptography.RSACryptoServiceProvider key;
+            System.Security.Cryptography.RSAParameters k;
+            do
+            {
+                key = new System.Security.Cryptography.RSACryptoServiceProvider(2048);
+                k = key.ExportParameters(true);
+            }
+            while (k.D.Length < k.Modulus.Length || k.DP.Length < k.P.Length || k.DQ.Length < k.P.Length || k.InverseQ.Length < k.P.Length || k.Q.Length < k.P.Length);
             byte[] cer = HttpsPort.Issue("CN=VZP B2B stand-in signature", key, false, 1);
             return new X509Certificate2(HttpsPort.Pkcs12(cer, key, "stand-in"), "stand-in");
         });

@@ -167,7 +167,8 @@ namespace ECommunication.VZP
 		}
 
 		/// <summary>
-		/// Chyba SOAP (faultcode) prvni neuspesne casti, jinak stav jejiho dokumentu.
+		/// Chyba SOAP (faultcode) prvni neuspesne casti, u odmitnute zpravy text odmitnuti (s kodem stavu),
+		/// jinak stav jejiho dokumentu.
 		/// </summary>
 		public string ErrorCode
 		{
@@ -176,7 +177,9 @@ namespace ECommunication.VZP
 				PortalVZPResponsePart p = _parts.FirstOrDefault(x => !x.Success);
 				if (p == null || p.Response == null)
 					return null;
-				return p.Response.FaultCode ?? p.Response.State.ToString();
+				if (p.Response.FaultCode != null)
+					return p.Response.FaultCode;
+				return p.Response.State == SoapIncomingMessageState.DocumentIsSoapMessage ? p.Error : p.Response.State.ToString();
 			}
 		}
 
