@@ -117,7 +117,7 @@ namespace StubServer
         /// <summary>Self-signed RSA certificate with its private key, made in memory (Mono has no CertificateRequest).</summary>
         private static X509Certificate2 MakeCertificate()
         {
-            var rsa = new RSACryptoServiceProvider(2048);
+            var rsa = StandInKey.New();
             var builder = new Mono.Security.X509.X509CertificateBuilder(3);
             builder.SerialNumber = Guid.NewGuid().ToByteArray();
             builder.IssuerName = builder.SubjectName = "CN=servercore Auth stand-in";

@@ -20,7 +20,7 @@ namespace StubServer
 
         public static readonly RSA CaKey = File.Exists(Path.Combine(dir, "ca.pvk"))
             ? Mono.Security.Authenticode.PrivateKey.CreateFromFile(Path.Combine(dir, "ca.pvk")).RSA
-            : new RSACryptoServiceProvider(2048);
+            : StandInKey.New();
 
         public static readonly byte[] CaCertificate = File.Exists(Path.Combine(dir, "ca.cer"))
             ? File.ReadAllBytes(Path.Combine(dir, "ca.cer"))
@@ -29,7 +29,7 @@ namespace StubServer
         /// <summary>Makes the port's certificate, trusts the CA and serves https://localhost:port/.</summary>
         public static HttpListener Start(int port)
         {
-            var key = new RSACryptoServiceProvider(2048);
+            var key = StandInKey.New();
             Directory.CreateDirectory(dir);
             if (!File.Exists(Path.Combine(dir, "ca.cer")))
             {

@@ -72,7 +72,7 @@ namespace StubServer
                 {
                     if (!lzePrevydat) { Chyba(context, 400, "Certifikát platí do " + stav.PlatnostDo.ToString("d.M.yyyy") + ", zatím jej nelze převydat."); return; }
                     string heslo = (string)JObject.Parse(body)["heslo"];
-                    var key = new RSACryptoServiceProvider(2048);
+                    var key = StandInKey.New();
                     byte[] der = HttpsPort.Issue("CN=SUKL SSL " + parts[0], key, false, 1);
                     var novy = new X509Certificate2(der);
                     stav.Vydane[novy.Thumbprint] = Tuple.Create(HttpsPort.Pkcs12(der, key, heslo), novy.NotAfter);

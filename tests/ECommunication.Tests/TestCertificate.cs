@@ -9,7 +9,7 @@ namespace ECommunication.Tests
     {
         internal static X509Certificate2 Create(string cn, DateTime notBefore, DateTime notAfter, bool withPrivateKey = false)
         {
-            using (var rsa = new RSACryptoServiceProvider(2048))
+            using (var rsa = StubServer.StandInKey.New())
             {
                 var builder = new Mono.Security.X509.X509CertificateBuilder(3);
                 builder.SerialNumber = Guid.NewGuid().ToByteArray();
@@ -31,7 +31,7 @@ namespace ECommunication.Tests
         /// <summary>A certificate with its key imported into Mono's CurrentUser My store (where the pickers find it).</summary>
         internal static X509Certificate2 CreateInStore(string cn)
         {
-            var rsa = new RSACryptoServiceProvider(2048);
+            var rsa = StubServer.StandInKey.New();
             {
                 var builder = new Mono.Security.X509.X509CertificateBuilder(3);
                 builder.SerialNumber = Guid.NewGuid().ToByteArray();

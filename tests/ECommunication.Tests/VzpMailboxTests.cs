@@ -84,7 +84,7 @@ namespace ECommunication.Tests
         /// </summary>
         private static X509Certificate2 StoreCertificate(string cn)
         {
-            var rsa = new RSACryptoServiceProvider(2048);
+            var rsa = StubServer.StandInKey.New();
             var builder = new Mono.Security.X509.X509CertificateBuilder(3)
             {
                 SerialNumber = Guid.NewGuid().ToByteArray(), IssuerName = "CN=" + cn, SubjectName = "CN=" + cn,

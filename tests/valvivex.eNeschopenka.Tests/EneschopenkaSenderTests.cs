@@ -31,7 +31,7 @@ namespace valvivex.eNeschopenka.Tests
                 using (var store = new X509Store(name, StoreLocation.CurrentUser))
                     store.Open(OpenFlags.ReadWrite);
 
-            var rsa = new RSACryptoServiceProvider(2048);
+            var rsa = StubServer.StandInKey.New();
             var builder = new Mono.Security.X509.X509CertificateBuilder(3)
             {
                 SerialNumber = Guid.NewGuid().ToByteArray(),

@@ -36,7 +36,7 @@ namespace valvivex.eRecept.Tests
 
         private static MX.X509Certificate Make(string cn)
         {
-            var rsa = new RSACryptoServiceProvider(2048);
+            var rsa = StubServer.StandInKey.New();
             var builder = new MX.X509CertificateBuilder(3)
             {
                 SerialNumber = Guid.NewGuid().ToByteArray(),

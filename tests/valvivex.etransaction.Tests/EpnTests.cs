@@ -225,7 +225,7 @@ namespace valvivex.etransaction.Tests
         /// <summary>A doctor's signing certificate with its key in Mono's personal store (as certmgr -importKey does).</summary>
         private static MX.X509Certificate DoctorCertificate(string cn = "MUDr. Jan Novák")
         {
-            var rsa = new RSACryptoServiceProvider(2048);
+            var rsa = StubServer.StandInKey.New();
             var builder = new MX.X509CertificateBuilder(3)
             {
                 SerialNumber = Guid.NewGuid().ToByteArray(),
