@@ -77,6 +77,14 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("ATTACHMENT_ALREADY_SENT", resourceCulture); }
         }
 
+        internal static string AT_LEAST_ONE_CERTIFICATE_IS_EXPIRED_WARNING {
+            get { return ResourceManager.GetString("AT_LEAST_ONE_CERTIFICATE_IS_EXPIRED_WARNING", resourceCulture); }
+        }
+
+        internal static string AT_LEAST_ONE_CERTIFICATE_WILL_EXPIRE_SOON_WARNING {
+            get { return ResourceManager.GetString("AT_LEAST_ONE_CERTIFICATE_WILL_EXPIRE_SOON_WARNING", resourceCulture); }
+        }
+
         internal static string BANK_CODE_CONTRACTUAL_0 {
             get { return ResourceManager.GetString("BANK_CODE_CONTRACTUAL_0", resourceCulture); }
         }
@@ -173,6 +181,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("CITY_ON_INVOICE_0", resourceCulture); }
         }
 
+        internal static string CLICK_CANCEL_TO_RETURN_AND_FIX_ERROR {
+            get { return ResourceManager.GetString("CLICK_CANCEL_TO_RETURN_AND_FIX_ERROR", resourceCulture); }
+        }
+
         internal static string CLICK_TO_REQUEST_NEW_SMS_CODE {
             get { return ResourceManager.GetString("CLICK_TO_REQUEST_NEW_SMS_CODE", resourceCulture); }
         }
@@ -185,12 +197,36 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("CNG_PROVIDER_WARNING", resourceCulture); }
         }
 
+        internal static string COMMUNICATING_WITH_PORTAL_0_ {
+            get { return ResourceManager.GetString("COMMUNICATING_WITH_PORTAL_0_", resourceCulture); }
+        }
+
         internal static string COMMUNICATING_WITH_SERVER {
             get { return ResourceManager.GetString("COMMUNICATING_WITH_SERVER", resourceCulture); }
         }
 
+        internal static string COMMUNICATION_FINISHED {
+            get { return ResourceManager.GetString("COMMUNICATION_FINISHED", resourceCulture); }
+        }
+
+        internal static string COMMUNICATION_FINISHED_SUCCESSFULY {
+            get { return ResourceManager.GetString("COMMUNICATION_FINISHED_SUCCESSFULY", resourceCulture); }
+        }
+
+        internal static string COMMUNICATION_FINISHED_WITH_ERRORS {
+            get { return ResourceManager.GetString("COMMUNICATION_FINISHED_WITH_ERRORS", resourceCulture); }
+        }
+
         internal static string CONTINUE_QUESTION {
             get { return ResourceManager.GetString("CONTINUE_QUESTION", resourceCulture); }
+        }
+
+        internal static string CRITICAL_ERROR_DURING_TASK_EXECUTE_DESCRIPTION {
+            get { return ResourceManager.GetString("CRITICAL_ERROR_DURING_TASK_EXECUTE_DESCRIPTION", resourceCulture); }
+        }
+
+        internal static string CRITICAL_ERROR_DURING_TASK_EXECUTE_TIP {
+            get { return ResourceManager.GetString("CRITICAL_ERROR_DURING_TASK_EXECUTE_TIP", resourceCulture); }
         }
 
         internal static string DATA_BEING_SIGNED_ {
@@ -429,6 +465,30 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("HIC_CODE_ON_INVOICE_0", resourceCulture); }
         }
 
+        internal static string HIC_REQUESTS_0_HAVE_EXPIRED_CERTIFICATES {
+            get { return ResourceManager.GetString("HIC_REQUESTS_0_HAVE_EXPIRED_CERTIFICATES", resourceCulture); }
+        }
+
+        internal static string HIC_REQUESTS_0_HAVE_NO_CERTIFICATES_SELECTED {
+            get { return ResourceManager.GetString("HIC_REQUESTS_0_HAVE_NO_CERTIFICATES_SELECTED", resourceCulture); }
+        }
+
+        internal static string HIC_REQUESTS_WILL_BE_REMOVED_FROM_LIST {
+            get { return ResourceManager.GetString("HIC_REQUESTS_WILL_BE_REMOVED_FROM_LIST", resourceCulture); }
+        }
+
+        internal static string HIC_REQUEST_HAS_EXPIRED_CERTIFICATE {
+            get { return ResourceManager.GetString("HIC_REQUEST_HAS_EXPIRED_CERTIFICATE", resourceCulture); }
+        }
+
+        internal static string HIC_REQUEST_HAS_NO_CERTIFICATE_SELECTED {
+            get { return ResourceManager.GetString("HIC_REQUEST_HAS_NO_CERTIFICATE_SELECTED", resourceCulture); }
+        }
+
+        internal static string HIC_REQUEST_WILL_BE_REMOVED_FROM_LIST {
+            get { return ResourceManager.GetString("HIC_REQUEST_WILL_BE_REMOVED_FROM_LIST", resourceCulture); }
+        }
+
         internal static string IF_YOU_CONTINUE_INVOICE_WILL_BE_ADJUSTED {
             get { return ResourceManager.GetString("IF_YOU_CONTINUE_INVOICE_WILL_BE_ADJUSTED", resourceCulture); }
         }
@@ -537,6 +597,26 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("LOGIN_REQUIRED_CHECK_SETTINGS", resourceCulture); }
         }
 
+        internal static string MAILBOX_ACTION_DELETE_MESSAGES {
+            get { return ResourceManager.GetString("MAILBOX_ACTION_DELETE_MESSAGES", resourceCulture); }
+        }
+
+        internal static string MAILBOX_ACTION_DOWNLOAD_HEADERS {
+            get { return ResourceManager.GetString("MAILBOX_ACTION_DOWNLOAD_HEADERS", resourceCulture); }
+        }
+
+        internal static string MAILBOX_ACTION_DOWNLOAD_MAILBOX_LIST {
+            get { return ResourceManager.GetString("MAILBOX_ACTION_DOWNLOAD_MAILBOX_LIST", resourceCulture); }
+        }
+
+        internal static string MAILBOX_ACTION_DOWNLOAD_MESSAGES {
+            get { return ResourceManager.GetString("MAILBOX_ACTION_DOWNLOAD_MESSAGES", resourceCulture); }
+        }
+
+        internal static string MAILBOX_ACTION_MARK_AS_READ {
+            get { return ResourceManager.GetString("MAILBOX_ACTION_MARK_AS_READ", resourceCulture); }
+        }
+
         internal static string MESSAGE_IS_INTENDED_FOR_ANOTHER_ENVIRONMENT {
             get { return ResourceManager.GetString("MESSAGE_IS_INTENDED_FOR_ANOTHER_ENVIRONMENT", resourceCulture); }
         }
@@ -585,6 +665,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("NO_FILES_HAVE_BEEN_EXPORTED", resourceCulture); }
         }
 
+        internal static string NO_TASKS_IN_THE_LIST {
+            get { return ResourceManager.GetString("NO_TASKS_IN_THE_LIST", resourceCulture); }
+        }
+
         internal static string ORG_UNITS_WITH_SIMILAR_HCP_ORG_NUM_FOUND {
             get { return ResourceManager.GetString("ORG_UNITS_WITH_SIMILAR_HCP_ORG_NUM_FOUND", resourceCulture); }
         }
@@ -611,6 +695,10 @@ namespace ECommunication.Properties {
 
         internal static string PORTALZP_PROCLAMATION {
             get { return ResourceManager.GetString("PORTALZP_PROCLAMATION", resourceCulture); }
+        }
+
+        internal static string PORTAL_RETURNED_ERROR_CODE_0_ {
+            get { return ResourceManager.GetString("PORTAL_RETURNED_ERROR_CODE_0_", resourceCulture); }
         }
 
         internal static string PROCLAMATION_ {
@@ -663,6 +751,10 @@ namespace ECommunication.Properties {
 
         internal static string RAW_DATA_TO_SEND_ {
             get { return ResourceManager.GetString("RAW_DATA_TO_SEND_", resourceCulture); }
+        }
+
+        internal static string REALLY_WANT_TO_CONTINUE_QUESTION {
+            get { return ResourceManager.GetString("REALLY_WANT_TO_CONTINUE_QUESTION", resourceCulture); }
         }
 
         internal static string RECORD_DELETED_BY_AIS {
@@ -863,6 +955,10 @@ namespace ECommunication.Properties {
 
         internal static string WANT_REPLACE_CERT_FOR_ALL_THESE_HICS_QUESTION {
             get { return ResourceManager.GetString("WANT_REPLACE_CERT_FOR_ALL_THESE_HICS_QUESTION", resourceCulture); }
+        }
+
+        internal static string WANT_TO_SEND_EXCEPTION_QUESTION {
+            get { return ResourceManager.GetString("WANT_TO_SEND_EXCEPTION_QUESTION", resourceCulture); }
         }
 
         internal static string WARNING {

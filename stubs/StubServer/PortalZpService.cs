@@ -6,6 +6,10 @@
 // The answer is <Komunikace><Data Typ="ODPOVED" PZP_IdPodani=".." PZP_Chyba="0"> with a protocol file that
 // lists the files received, signed (detached CMS) by the portal's certificate, which is made at start and
 // served as /portalzp/portal_sign.pem. A bad signature or SMS code is answered with PZP_Chyba 1 or 2.
+// Mailboxes (Ucel="SCHRANKA"): each submission accepted puts a message with its protocol into the insurer's mailbox
+// "PODANI" (message numbers from 1001); the request's files SCHRANKY.XML (mailbox list), ZPRAVY.XML (<zpravy schranka_id pouze_nove>: headers),
+// ZPRAVA.XML (<zprava id>: the message with its attachment), PRECTENO.XML and SMAZAT.XML (<zprava id>: marked read,
+// deleted) are answered in the same order, each file Base64 XML.
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
@@ -31,6 +35,16 @@ namespace StubServer
         private static readonly ConcurrentDictionary<string, string> smsCodes = new ConcurrentDictionary<string, string>();
         private static readonly Random random = new Random();
         private static int received;
+        private static int messageNumber = 1000;
+        private static readonly ConcurrentDictionary<string, ConcurrentDictionary<int, Message>> mailboxes = new ConcurrentDictionary<string, ConcurrentDictionary<int, Message>>();
+
+        private class Message
+        {
+            public int Id, Submission;
+            public DateTime Date;
+            public bool IsNew = true;
+            public string Text, Protocol;
+        }
 
         public string Prefix { get { return "/portalzp/"; } }
 
@@ -90,7 +104,13 @@ namespace StubServer
                 Answer(context, ucel, null, "2", "Podání není podepsáno ani ověřeno SMS kódem.");
                 return;
             }
-            string id = string.Format("PZP-{0}-{1:yyyyMMdd}-{2:D4}", hic, DateTime.Now, Interlocked.Increment(ref received));
+            if (ucel == "SCHRANKA")
+            {
+                Answer(context, ucel, null, "0", null, data.Elements("Soubor").Select(soubor => MailboxAnswer(hic, soubor)).ToArray());
+                return;
+            }
+            int number = Interlocked.Increment(ref received);
+            string id = string.Format("PZP-{0}-{1:yyyyMMdd}-{2:D4}", hic, DateTime.Now, number);
             var protocol = new StringBuilder();
             protocol.AppendFormat("Protokol o přijetí podání {0} (pojišťovna {1}, účel {2}, jedinečné id {3})\n", id, hic, ucel,
                 (string)data.Element("Prihlaseni")?.Attribute("UnikatniInfo"));
@@ -100,7 +120,55 @@ namespace StubServer
                 int length = format == "TEXT" ? encoding.GetByteCount(soubor.Value) : Convert.FromBase64String(soubor.Value).Length;
                 protocol.AppendFormat("Soubor {0}: {1} bajtů, přijat\n", (string)soubor.Attribute("Jmeno"), length);
             }
+            var box = mailboxes.GetOrAdd(hic, h => new ConcurrentDictionary<int, Message>());
+            int messageId = Interlocked.Increment(ref messageNumber);
+            box[messageId] = new Message { Id = messageId, Submission = number, Date = DateTime.Now, Text = "Protokol o přijetí podání " + id, Protocol = protocol.ToString() };
             Answer(context, ucel, id, "0", protocol.ToString());
+        }
+
+        /// <summary>The answer file to one mailbox request file of the insurer.</summary>
+        private static XElement MailboxAnswer(string hic, XElement soubor)
+        {
+            string name = (string)soubor.Attribute("Jmeno");
+            string xml = (string)soubor.Attribute("Format") == "TEXT" ? soubor.Value : Encoding.GetEncoding(28592).GetString(Convert.FromBase64String(soubor.Value));
+            XElement request = XElement.Parse(xml.Substring(xml.IndexOf('<', xml.StartsWith("<?") ? xml.IndexOf("?>") : 0)));
+            var box = mailboxes.GetOrAdd(hic, h => new ConcurrentDictionary<int, Message>());
+            XElement answer;
+            Message message;
+            switch (name)
+            {
+                case "SCHRANKY.XML":
+                    answer = new XElement("schranky", new XElement("schranka", new XAttribute("id", "PODANI"), new XAttribute("nazev", "Podání"),
+                        new XAttribute("popis", "Protokoly o přijetí podání"), new XAttribute("celkem", box.Count), new XAttribute("nove", box.Values.Count(m => m.IsNew))));
+                    break;
+                case "ZPRAVY.XML":
+                    bool newOnly = (string)request.Attribute("pouze_nove") == "ANO";
+                    string mailboxId = (string)request.Attribute("schranka_id");
+                    answer = new XElement("zpravy", new XAttribute("schranka_id", mailboxId), new XAttribute("pouze_nove", newOnly ? "ANO" : "NE"),
+                        box.Values.Where(m => mailboxId == "PODANI" && (m.IsNew || !newOnly)).OrderBy(m => m.Id).Select(m => new XElement("zprava", new XAttribute("id", m.Id),
+                            new XAttribute("datum", m.Date.ToString("dd.MM.yyyy")), new XAttribute("nova", m.IsNew ? "ANO" : "NE"), new XElement("priloha", new XAttribute("jmeno", "PROTOKOL.TXT")))));
+                    break;
+                case "ZPRAVA.XML":
+                    if (!box.TryGetValue((int)request.Attribute("id"), out message))
+                        throw new ArgumentException("Zpráva " + (string)request.Attribute("id") + " ve schránce není.");
+                    answer = new XElement("zprava", new XAttribute("id", message.Id), new XAttribute("datum", message.Date.ToString("dd.MM.yyyy")),
+                        new XAttribute("nova", message.IsNew ? "ANO" : "NE"), new XAttribute("popis", message.Text), new XAttribute("podani_id", message.Submission),
+                        new XElement("priloha", new XAttribute("jmeno", "PROTOKOL.TXT"), new XAttribute("typ", "BASE64"), Convert.ToBase64String(Encoding.GetEncoding(28592).GetBytes(message.Protocol))));
+                    break;
+                case "PRECTENO.XML":
+                    if (box.TryGetValue((int)request.Attribute("id"), out message))
+                        message.IsNew = false;
+                    answer = new XElement("zprava", new XAttribute("id", (int)request.Attribute("id")), new XAttribute("nova", "NE"));
+                    break;
+                case "SMAZAT.XML":
+                    box.TryRemove((int)request.Attribute("id"), out message);
+                    answer = new XElement("zprava", new XAttribute("id", (int)request.Attribute("id")));
+                    break;
+                default:
+                    throw new ArgumentException("Neznámý požadavek na schránky " + name);
+            }
+            return new XElement("Soubor", new XAttribute("Jmeno", name), new XAttribute("Format", "BASE64"),
+                Convert.ToBase64String(Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?>" + answer.ToString(SaveOptions.DisableFormatting))));
         }
 
         /// <summary>The login attribute: Base64 of its ISO-8859-2 bytes.</summary>
@@ -109,14 +177,14 @@ namespace StubServer
             return Encoding.GetEncoding(28592).GetString(Convert.FromBase64String((string)sms.Attribute("login") ?? ""));
         }
 
-        /// <summary>The answer envelope; its Data element is signed as it is written (UTF-8).</summary>
-        private static void Answer(HttpListenerContext context, string ucel, string id, string error, string protocol)
+        /// <summary>The answer envelope (the protocol file, or the files given); its Data element is signed as it is written (UTF-8).</summary>
+        private static void Answer(HttpListenerContext context, string ucel, string id, string error, string protocol, XElement[] files = null)
         {
             var data = new XElement("Data", new XAttribute("Typ", "ODPOVED"), new XAttribute("Ucel", ucel ?? ""));
             if (id != null)
                 data.Add(new XAttribute("PZP_IdPodani", id));
             data.Add(new XAttribute("PZP_Chyba", error),
-                new XElement("Soubor", new XAttribute("Jmeno", "PROTOKOL.TXT"), new XAttribute("Format", "TEXT"), protocol));
+                files ?? new[] { new XElement("Soubor", new XAttribute("Jmeno", "PROTOKOL.TXT"), new XAttribute("Format", "TEXT"), protocol) });
             string dataXml = data.ToString(SaveOptions.DisableFormatting);
             var cms = new SignedCms(new ContentInfo(Encoding.UTF8.GetBytes(dataXml)), true);
             cms.ComputeSignature(new CmsSigner(signing.Value) { IncludeOption = X509IncludeOption.EndCertOnly }, true);

@@ -170,5 +170,44 @@ namespace ECommunication.Tests
                 finally { Console.SetOut(stdout); }
             }
         }
+
+        /// <summary>
+        /// J003-15 from the mailbox tab (Starter.ShowMailboxMessages): "Stáhnout zprávy z portálů ZP" runs
+        /// MailboxCommunicatorWizzard; the first round learns the insurer's mailbox, the second its message
+        /// (the protocol of a submission the stand-in accepted), which is saved to the persistor.
+        /// The certificate is the settings' for 205; the other PortalZP insurers, without one, are left out.
+        /// </summary>
+        [Fact]
+        public void J003_15_PortalZP_mailbox_messages_are_downloaded_and_saved()
+        {
+            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            string portal = "http://127.0.0.1:" + port + "/portalzp/";
+            using (StubServer.Program.Start(port))
+            {
+                X509Certificate2 signer = Signer();
+                PortalZpRequest request = PortalZpRequest.FromSubmissionRequest(Submission());
+                DigestAlgorithm digest = DigestAlgorithm.SHA256;
+                request.Sign(signer, ref digest, true, IntPtr.Zero);
+                string submissionId = new CommunicationSession().SendRequestAndGetResponse(portal + "205/", request).SubmissionId;
+
+                IStarter starter = StarterTests.NewStarter();
+                var settings = ComClassTests.Create<IPortalSettings>("ECommunication.PortalSettings");
+                settings.FromXml("<Settings><PortalZP><Portal Code=\"205\" URL=\"" + portal + "205/\" ResponseSignatureCertificateURL=\"" + portal
+                    + "portal_sign.pem\"><SigningCertificate Issuer=\"" + signer.Issuer + "\" SerialNumber=\"" + signer.SerialNumber + "\" /></Portal></PortalZP></Settings>");
+                starter.Settings = settings;
+                // the other PortalZP insurers have no certificate: their requests are left out ("OK")
+                using (StarterTests.Drive(StarterTests.Press("Stáhnout zprávy z portálů ZP"), StarterTests.Press("Odeslat"), StarterTests.Press("OK"),
+                    StarterTests.Press("Stáhnout zprávy z portálů ZP"), StarterTests.Press("Odeslat"), StarterTests.Press("OK"), StarterTests.Close("MainFrm")))
+                    starter.ShowMailboxMessages(0, null);
+
+                var filter = new ECommunication.Mailboxes.MailboxMessageFilterObj { MailboxFilters = new ECommunication.Mailboxes.IMailboxFilter[] { new ECommunication.Mailboxes.MailboxFilterObj { HICCode = "205" } } };
+                ECommunication.Mailboxes.IMailboxMessageRecord message = ApplicationSettings.Instance.MailboxMessagePersistor.LoadMessages(filter, null)
+                    .Single(m => m.Text == "Protokol o přijetí podání " + submissionId);
+                Assert.Equal("PODANI", message.MailboxID);
+            }
+        }
     }
 }

@@ -5,6 +5,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using VALVIVEX.Tools.Helpers;
 using ECommunication.PortalZP.XML;
+using ECommunication.PortalZP.Mailboxes.XML;
 
 namespace ECommunication.PortalZP
 {
@@ -219,6 +220,88 @@ namespace ECommunication.PortalZP
 				return ms.ToArray();
 			}
 		}
+
+		#region Schranky
+
+		// Pozadavky na schranky jsou soubory pozadavku SCHRANKA; druh pozadavku urcuje jmeno souboru
+		// (odpoved portalu ma soubor se stejnym poradim).
+		private const string MAILBOX_LIST_FILE = "SCHRANKY.XML";
+		private const string MESSAGE_LIST_FILE = "ZPRAVY.XML";
+		private const string MESSAGE_DOWNLOAD_FILE = "ZPRAVA.XML";
+		private const string MESSAGE_MARK_AS_READ_FILE = "PRECTENO.XML";
+		private const string MESSAGE_DELETE_FILE = "SMAZAT.XML";
+
+		/// <summary>
+		/// Druh pozadavku na schranky v souboru s danym poradim.
+		/// </summary>
+		public MailboxRequestAttachmentTypeEnum GetMailboxRequestAttachmentType(int attachmentIndex)
+		{
+			switch (_attachments[attachmentIndex].FileName)
+			{
+				case MAILBOX_LIST_FILE: return MailboxRequestAttachmentTypeEnum.MailboxListRequest;
+				case MESSAGE_LIST_FILE: return MailboxRequestAttachmentTypeEnum.MessageListRequest;
+				case MESSAGE_DOWNLOAD_FILE: return MailboxRequestAttachmentTypeEnum.MessageDownloadRequest;
+				case MESSAGE_MARK_AS_READ_FILE: return MailboxRequestAttachmentTypeEnum.MessageMarkAsReadRequest;
+				case MESSAGE_DELETE_FILE: return MailboxRequestAttachmentTypeEnum.MessageDeleteRequest;
+				default: return MailboxRequestAttachmentTypeEnum.None;
+			}
+		}
+
+		/// <summary>
+		/// Vsechny druhy pozadavku na schranky v tomto pozadavku.
+		/// </summary>
+		public MailboxRequestAttachmentTypeEnum MailboxRequestAttachmentTypes
+		{
+			get
+			{
+				MailboxRequestAttachmentTypeEnum types = MailboxRequestAttachmentTypeEnum.None;
+				for (int i = 0; i < _attachments.Count; i++)
+					types |= GetMailboxRequestAttachmentType(i);
+				return types;
+			}
+		}
+
+		private int AddMailboxAttachment(string fileName, string xml)
+		{
+			RemoveSignature();
+			_attachments.Add(new SimpleFile(fileName, _encoding.GetBytes(xml), FileType.CUSTOM), FileFormat.BASE64);
+			return _attachments.Count - 1;
+		}
+
+		private static string ToXml<T>(T value) where T : class
+		{
+			return new XmlPersistor<T>(value).ToXml();
+		}
+
+		public void AddMailboxListRequestAttachment()
+		{
+			AddMailboxAttachment(MAILBOX_LIST_FILE, "<schranky />");
+		}
+
+		public void AddMessageListRequestAttachment(string mailboxId, bool newOnly)
+		{
+			AddMailboxAttachment(MESSAGE_LIST_FILE, ToXml(new XmlReqMessageHeaders(mailboxId, newOnly)));
+		}
+
+		/// <summary>
+		/// Vraci poradi souboru pozadavku (odpoved ma zpravu na stejnem miste).
+		/// </summary>
+		public int AddMessageDownloadRequestAttachment(int messageId)
+		{
+			return AddMailboxAttachment(MESSAGE_DOWNLOAD_FILE, ToXml(new XmlReqMessage(messageId)));
+		}
+
+		public void AddMessageMarkAsReadRequestAttachment(int messageId)
+		{
+			AddMailboxAttachment(MESSAGE_MARK_AS_READ_FILE, ToXml(new XmlReqMessage(messageId)));
+		}
+
+		public void AddMessageDeleteRequestAttachment(int messageId)
+		{
+			AddMailboxAttachment(MESSAGE_DELETE_FILE, ToXml(new XmlReqMessage(messageId)));
+		}
+
+		#endregion
 
 		public Encoding Encoding
 		{

@@ -92,6 +92,37 @@ namespace ECommunication.PortalZP
 			return string.Format("<html><body>{0}</body></html>", plainText);
 		}
 
+		/// <summary>
+		/// Soubory odpovedi v poradi, v jakem je portal poslal.
+		/// </summary>
+		public System.Collections.Generic.List<ResponseAttachment> Attachments
+		{
+			get
+			{
+				var attachments = new System.Collections.Generic.List<ResponseAttachment>();
+				if (_komunikace != null)
+					foreach (Soubor soubor in _komunikace.Data.Soubory)
+						attachments.Add(new ResponseAttachment(soubor, _encoding));
+				return attachments;
+			}
+		}
+
+		/// <summary>
+		/// Seznam schranek v souboru odpovedi s danym poradim.
+		/// </summary>
+		public ECommunication.PortalZP.Mailboxes.XML.XmlRespMailboxes GetMailboxListResponseAttachment(int attachmentIndex)
+		{
+			return ECommunication.PortalZP.Mailboxes.XML.XmlRespMailboxes.Create(Attachments[attachmentIndex].GetContent());
+		}
+
+		/// <summary>
+		/// Hlavicky zprav schranky v souboru odpovedi s danym poradim.
+		/// </summary>
+		public ECommunication.PortalZP.Mailboxes.XML.XmlRespMessageHeaders GetMessageListResponseAttachment(int attachmentIndex)
+		{
+			return ECommunication.PortalZP.Mailboxes.XML.XmlRespMessageHeaders.Create(Attachments[attachmentIndex].GetContent());
+		}
+
 		public bool Success
 		{ get { return (_komunikace != null) && (string.IsNullOrEmpty(_komunikace.Data.PZP_Chyba) || _komunikace.Data.PZP_Chyba.Trim() == "0"); } }
 

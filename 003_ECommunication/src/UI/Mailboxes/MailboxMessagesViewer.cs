@@ -18,10 +18,14 @@ namespace ECommunication.UI.Mailboxes
         private readonly Button btnClose = new Button();
         private IMailboxMessageInfoRecord[] _records = new IMailboxMessageInfoRecord[0];
 
+        private readonly Button btnDownloadZp = new Button { Name = "btnDownloadZp", Dock = DockStyle.Bottom, Text = "Stáhnout zprávy z portálů ZP" };
+
         public event EventHandler CloseButtonClick;
 
         public MailboxMessagesViewer()
         {
+            btnDownloadZp.Click += btnDownloadZp_Click;
+            Controls.Add(btnDownloadZp);
             grid.Dock = DockStyle.Fill;
             grid.ReadOnly = true;
             grid.AllowUserToAddRows = false;
@@ -87,6 +91,24 @@ namespace ECommunication.UI.Mailboxes
         public IMailboxMessageInfoRecord GetCurrentRecord()
         {
             return grid.CurrentRow == null ? null : _records[grid.CurrentRow.Index];
+        }
+
+        /// <summary>
+        /// Stahne zpravy schranek PortalZP (pojistovny s adresou portalu a schrankami) a znovu nacte seznam.
+        /// </summary>
+        private void btnDownloadZp_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                var wizzard = new ECommunication.UI.PortalZP.Mailboxes.MailboxCommunicatorWizzard { Settings = Settings == null ? new ECommunication.PortalZP.PortalZpSettings() : Settings.PortalZpSettings };
+                wizzard.DownloadMessages(FindForm(), false);
+            }
+            catch (Exception ex)
+            {
+                VALVIVEX.Tools.UI.Common.BaseFormTemplate<ECommunicationGuiParams>.ShowError(this, ex);
+            }
+            LoadRecords();
+            RefreshLastMessageDownloadTime();
         }
 
         public ColumnInfoCol GetColumnInfo()

@@ -8,7 +8,7 @@ namespace ECommunication.UI.PortalZP.Mailboxes
         {
             this.lblHeader = new System.Windows.Forms.Label();
             this.lblActions = new System.Windows.Forms.Label();
-            this.pnlContent = new ECommunication.UI.PortalZP.Mailboxes.RoundCornerPanel();
+            this.pnlContent = new ECommunication.UI.RoundCornerPanel();
             this.tabControl = new System.Windows.Forms.TabControl();
             this.tpTasks = new System.Windows.Forms.TabPage();
             this.dataGridViewTasks = new System.Windows.Forms.DataGridView();
@@ -25,12 +25,12 @@ namespace ECommunication.UI.PortalZP.Mailboxes
             this.colErrorHicCode = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.colErrorString = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.errorMailboxTaskCollection = new ECommunication.UI.PortalZP.Mailboxes.MailboxTaskCollection();
-            this.pnlWarning = new ECommunication.UI.PortalZP.Mailboxes.Warnings();
-            this.pnlHeader = new ECommunication.UI.PortalZP.Mailboxes.RoundCornerPanel();
+            this.pnlWarning = new ECommunication.UI.Warnings();
+            this.pnlHeader = new ECommunication.UI.RoundCornerPanel();
             this.progressBar = new System.Windows.Forms.ProgressBar();
             this.lblActionDescription = new System.Windows.Forms.Label();
             this.lblTaskDescription = new System.Windows.Forms.Label();
-            this.backgroundSender = new ECommunication.UI.PortalZP.Mailboxes.BackgroundSender();
+            this.backgroundSender = new ECommunication.UI.PortalZP.BackgroundSender();
             this.pnlContent.SuspendLayout();
             this.tabControl.SuspendLayout();
             this.tpTasks.SuspendLayout();
@@ -315,7 +315,7 @@ namespace ECommunication.UI.PortalZP.Mailboxes
             // backgroundSender
             // 
             this.backgroundSender.ProgressMessage += new VALVIVEX.Tools.UI.Common.ProgressMessageEventHandler(this.BackgroundSender_ProgressMessage);
-            this.backgroundSender.HttpsCertificateTrustFailure += new ECommunication.UI.PortalZP.Mailboxes.HttpsCertificateTrustFailureEventHandler(this.BackgroundSender_HttpsCertificateTrustFailure);
+            this.backgroundSender.HttpsCertificateTrustFailure += new ECommunication.HttpsCertificateTrustFailureEventHandler(this.BackgroundSender_HttpsCertificateTrustFailure);
             this.backgroundSender.IsAsyncProcessingChanged += new System.EventHandler(this.BackgroundSender_IsAsyncProcessingChanged);
             this.backgroundSender.Finished += new System.EventHandler(this.BackgroundSender_Finished);
             // 

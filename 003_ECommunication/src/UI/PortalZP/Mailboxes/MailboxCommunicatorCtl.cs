@@ -552,10 +552,11 @@ namespace ECommunication.UI.PortalZP.Mailboxes
 
         private DialogResult ShowCngProviderWarningMessageBox(out bool checkBoxChecked)
         {
+            checkBoxChecked = false;
             return SuppressibleMessageBox.ShowModal(this,
                 Resources.CNG_PROVIDER_WARNING + "\r\n\r\n" + Resources.CONTINUE_QUESTION,
                 Resources.WARNING, null, SuppressibleMessageBoxButtons.YesNo, SuppressibleMessageBoxIcon.Warning,
-                SuppressibleMessageBoxDefaultButton.Button1, HelpParams.CNG_PROVIDER_WARNING, out checkBoxChecked);
+                SuppressibleMessageBoxDefaultButton.Button1, HelpParams.CNG_PROVIDER_WARNING, ref checkBoxChecked);
         }
 
         private void SignTask(MailboxTask task, ref DigestAlgorithm digestAlgorithm)

@@ -10,17 +10,10 @@ namespace ECommunication.UI.PortalZP.Mailboxes
 	
 	
 	using VALVIVEX.Tools;
-	using VALVIVEX.Tools.Tasks;
 	using VALVIVEX.Tools.UI;
     using VALVIVEX.Tools.Certificates;
 	
-	using ValvivexLib;
-	using ValvivexLib.CommunicationParamsControl;
-    using ValvivexLib.ValvivexModuleDataGrid;
 	
-	using Properties = ECommunication.Properties.Settings;
-	using V = VALVIVEX.Tools.V;
-	using T = VALVIVEX.Tools.T;
 
 	using ECommunication.PortalZP;
 	using ECommunication.Mailboxes;
@@ -69,7 +62,8 @@ namespace ECommunication.UI.PortalZP.Mailboxes
             List<IMailboxRecord> knownMailboxes = new List<IMailboxRecord>();
             foreach (string hic in HICs)
             {
-                var mailboxes = persistor.LoadMailboxes(new MailboxFilterObj() { HICCode = hic }, null);
+                // a mailbox learnt from the portal has no messages yet and must be asked too
+                var mailboxes = persistor.LoadMailboxes(new MailboxFilterObj() { HICCode = hic, IncludeEmptyMailboxes = true }, null);
                 knownMailboxes.AddRange(mailboxes);
             }
 
@@ -335,7 +329,7 @@ namespace ECommunication.UI.PortalZP.Mailboxes
                 List<IMailboxRecord> oldMailboxRecords = new List<IMailboxRecord>();
                 foreach (string hic in hics)
                 {
-                    var mailboxRecords = persistor.LoadMailboxes(new MailboxFilterObj() { HICCode = hic }, null);
+                    var mailboxRecords = persistor.LoadMailboxes(new MailboxFilterObj() { HICCode = hic, IncludeEmptyMailboxes = true }, null);
                     oldMailboxRecords.AddRange(mailboxRecords);
                 }
 

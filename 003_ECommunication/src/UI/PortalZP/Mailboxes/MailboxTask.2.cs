@@ -1,3 +1,4 @@
+using System.Linq;
 using VALVIVEX.Tools;
 using VALVIVEX.Tools.Helpers;
 using ECommunication.Mailboxes;
@@ -527,7 +528,7 @@ namespace ECommunication.UI.PortalZP.Mailboxes
 				// still works.
 				if (GetMailboxRequestAttachmentType(attachmentIndex) != MailboxRequestAttachmentTypeEnum.MailboxListRequest)
 					continue;
-				XmlRespMailboxList returnedMailboxList = PortalResponse.GetMailboxListResponseAttachment(attachmentIndex);
+				XmlRespMailboxes returnedMailboxList = PortalResponse.GetMailboxListResponseAttachment(attachmentIndex);
 				foreach (XmlRespMailbox returnedMailbox in returnedMailboxList.Items)
 				{
 					portalMailboxes.Add(new PortalMailbox(HicCode, returnedMailbox));

@@ -1,7 +1,4 @@
 using VALVIVEX.Tools;
-using ECommunication.Contacts;
-using ECommunication.Contacts.PZPBusClient;
-using ECommunication.DataExchange;
 using ECommunication.Mailboxes;
 using ECommunication.PortalZP;
 using ECommunication.PortalZP.Mailboxes;
