@@ -85,6 +85,26 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("AT_LEAST_ONE_CERTIFICATE_WILL_EXPIRE_SOON_WARNING", resourceCulture); }
         }
 
+        internal static string ATTACHMENT_SENDING_RESULT_0_1 {
+            get { return ResourceManager.GetString("ATTACHMENT_SENDING_RESULT_0_1", resourceCulture); }
+        }
+
+        internal static string B2B_COMMUNICATION_ERROR {
+            get { return ResourceManager.GetString("B2B_COMMUNICATION_ERROR", resourceCulture); }
+        }
+
+        internal static string B2B_RESPONSE_UNKNOWN_ERROR {
+            get { return ResourceManager.GetString("B2B_RESPONSE_UNKNOWN_ERROR", resourceCulture); }
+        }
+
+        internal static string B2B_RESULT_PARSING_ERROR {
+            get { return ResourceManager.GetString("B2B_RESULT_PARSING_ERROR", resourceCulture); }
+        }
+
+        internal static string B2B_SOAP_FAULT {
+            get { return ResourceManager.GetString("B2B_SOAP_FAULT", resourceCulture); }
+        }
+
         internal static string BANK_CODE_CONTRACTUAL_0 {
             get { return ResourceManager.GetString("BANK_CODE_CONTRACTUAL_0", resourceCulture); }
         }
@@ -221,14 +241,6 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("CONTINUE_QUESTION", resourceCulture); }
         }
 
-        internal static string CRITICAL_ERROR_DURING_TASK_EXECUTE_DESCRIPTION {
-            get { return ResourceManager.GetString("CRITICAL_ERROR_DURING_TASK_EXECUTE_DESCRIPTION", resourceCulture); }
-        }
-
-        internal static string CRITICAL_ERROR_DURING_TASK_EXECUTE_TIP {
-            get { return ResourceManager.GetString("CRITICAL_ERROR_DURING_TASK_EXECUTE_TIP", resourceCulture); }
-        }
-
         internal static string DATA_BEING_SIGNED_ {
             get { return ResourceManager.GetString("DATA_BEING_SIGNED_", resourceCulture); }
         }
@@ -245,8 +257,16 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("DAVKA", resourceCulture); }
         }
 
+        internal static string DETAIL_ {
+            get { return ResourceManager.GetString("DETAIL_", resourceCulture); }
+        }
+
         internal static string DISKETTE_EXCEPTION {
             get { return ResourceManager.GetString("DISKETTE_EXCEPTION", resourceCulture); }
+        }
+
+        internal static string DOCUMENT_IS_HTML {
+            get { return ResourceManager.GetString("DOCUMENT_IS_HTML", resourceCulture); }
         }
 
         internal static string DO_NOT_SHOW_AGAIN {
@@ -353,6 +373,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("EXCEPTION_PARSING_PAYLOAD_0", resourceCulture); }
         }
 
+        internal static string EXCEPTION_PARSING_RESPONSE {
+            get { return ResourceManager.GetString("EXCEPTION_PARSING_RESPONSE", resourceCulture); }
+        }
+
         internal static string EXPORT_BATCH_EXCEPTION {
             get { return ResourceManager.GetString("EXPORT_BATCH_EXCEPTION", resourceCulture); }
         }
@@ -389,6 +413,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("FDAVKA_SENDING_CANCELLED_BY_USER", resourceCulture); }
         }
 
+        internal static string FDAVKA_SENDING_RESULT_0 {
+            get { return ResourceManager.GetString("FDAVKA_SENDING_RESULT_0", resourceCulture); }
+        }
+
         internal static string FILE_0_ALREADY_EXISTS {
             get { return ResourceManager.GetString("FILE_0_ALREADY_EXISTS", resourceCulture); }
         }
@@ -403,6 +431,14 @@ namespace ECommunication.Properties {
 
         internal static string FOR_INVOICE_TYPE_0_IS_FIELD_1_REQUIRED {
             get { return ResourceManager.GetString("FOR_INVOICE_TYPE_0_IS_FIELD_1_REQUIRED", resourceCulture); }
+        }
+
+        internal static string FOR_MORE_INFO_CONTACT_HIC {
+            get { return ResourceManager.GetString("FOR_MORE_INFO_CONTACT_HIC", resourceCulture); }
+        }
+
+        internal static string FOR_MORE_INFO_CONTACT_HIC_OR_AIS {
+            get { return ResourceManager.GetString("FOR_MORE_INFO_CONTACT_HIC_OR_AIS", resourceCulture); }
         }
 
         internal static string FOR_SUBMISSION_TYPE_0_IS_FIELD_1_REQUIRED {
@@ -501,12 +537,20 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("INFORMATION", resourceCulture); }
         }
 
+        internal static string INFORMATION_ {
+            get { return ResourceManager.GetString("INFORMATION_", resourceCulture); }
+        }
+
         internal static string INVALID_FOLDER_NAME_EXCEPTION {
             get { return ResourceManager.GetString("INVALID_FOLDER_NAME_EXCEPTION", resourceCulture); }
         }
 
         internal static string INVALID_RECORD_TYPE_SEQUENCE_MESSAGE {
             get { return ResourceManager.GetString("INVALID_RECORD_TYPE_SEQUENCE_MESSAGE", resourceCulture); }
+        }
+
+        internal static string INVALID_SYSTEM_TIME_CHECK_IT {
+            get { return ResourceManager.GetString("INVALID_SYSTEM_TIME_CHECK_IT", resourceCulture); }
         }
 
         internal static string INVALID_UNC_PATH {
@@ -577,6 +621,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("KDAVKA_SENDING_CANCELLED_BY_USER", resourceCulture); }
         }
 
+        internal static string KDAVKA_SENDING_RESULT_0 {
+            get { return ResourceManager.GetString("KDAVKA_SENDING_RESULT_0", resourceCulture); }
+        }
+
         internal static string KDAVKA_TYPE_0_NOT_SUPPORTED {
             get { return ResourceManager.GetString("KDAVKA_TYPE_0_NOT_SUPPORTED", resourceCulture); }
         }
@@ -587,6 +635,10 @@ namespace ECommunication.Properties {
 
         internal static string LOCALIZED_AND_RAW_PROP_NAME {
             get { return ResourceManager.GetString("LOCALIZED_AND_RAW_PROP_NAME", resourceCulture); }
+        }
+
+        internal static string MESSAGE_ID_ {
+            get { return ResourceManager.GetString("MESSAGE_ID_", resourceCulture); }
         }
 
         internal static string LOGIN_AND_PWD_REQUIRED_CHECK_SETTINGS {
@@ -621,8 +673,16 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("MESSAGE_IS_INTENDED_FOR_ANOTHER_ENVIRONMENT", resourceCulture); }
         }
 
+        internal static string MESSAGE_TEXT_ {
+            get { return ResourceManager.GetString("MESSAGE_TEXT_", resourceCulture); }
+        }
+
         internal static string MISSING_ELEMENT_IN_RESPONSE_0 {
             get { return ResourceManager.GetString("MISSING_ELEMENT_IN_RESPONSE_0", resourceCulture); }
+        }
+
+        internal static string MISSING_PORTAL_URL_FOR_HIC_0 {
+            get { return ResourceManager.GetString("MISSING_PORTAL_URL_FOR_HIC_0", resourceCulture); }
         }
 
         internal static string NOT_AFTER_ {
@@ -769,12 +829,20 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("RESPONSE_IS_NOT_SIGNED", resourceCulture); }
         }
 
+        internal static string RESPONSE_NOT_SIGNED {
+            get { return ResourceManager.GetString("RESPONSE_NOT_SIGNED", resourceCulture); }
+        }
+
         internal static string RESPONSE_PARSING_ERROR_0 {
             get { return ResourceManager.GetString("RESPONSE_PARSING_ERROR_0", resourceCulture); }
         }
 
         internal static string RESPONSE_SIGNATURE_IS_INVALID {
             get { return ResourceManager.GetString("RESPONSE_SIGNATURE_IS_INVALID", resourceCulture); }
+        }
+
+        internal static string RESPONSE_SIGNATURE_IS_VALID {
+            get { return ResourceManager.GetString("RESPONSE_SIGNATURE_IS_VALID", resourceCulture); }
         }
 
         internal static string SAVED_TO_DISK_STATE_INFO {
@@ -811,6 +879,10 @@ namespace ECommunication.Properties {
 
         internal static string SET_ITEM_BY_TOO_LONG_VALUE {
             get { return ResourceManager.GetString("SET_ITEM_BY_TOO_LONG_VALUE", resourceCulture); }
+        }
+
+        internal static string SIGNATURE_ERROR {
+            get { return ResourceManager.GetString("SIGNATURE_ERROR", resourceCulture); }
         }
 
         internal static string SMS_CODE_WAS_SENT_TO_YOUR_MOBILE {
@@ -953,12 +1025,12 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("VALUE_IS_NOT_ALLOWED_FOR_THIS_ITEM", resourceCulture); }
         }
 
-        internal static string WANT_REPLACE_CERT_FOR_ALL_THESE_HICS_QUESTION {
-            get { return ResourceManager.GetString("WANT_REPLACE_CERT_FOR_ALL_THESE_HICS_QUESTION", resourceCulture); }
+        internal static string VZPResponseReport {
+            get { return ResourceManager.GetString("VZPResponseReport", resourceCulture); }
         }
 
-        internal static string WANT_TO_SEND_EXCEPTION_QUESTION {
-            get { return ResourceManager.GetString("WANT_TO_SEND_EXCEPTION_QUESTION", resourceCulture); }
+        internal static string WANT_REPLACE_CERT_FOR_ALL_THESE_HICS_QUESTION {
+            get { return ResourceManager.GetString("WANT_REPLACE_CERT_FOR_ALL_THESE_HICS_QUESTION", resourceCulture); }
         }
 
         internal static string WARNING {

@@ -25,6 +25,9 @@ namespace ECommunication.VZP
 		}
 
 		public string Action { get; private set; }
+
+		public bool IsSigned { get { return SigningCertificate != null; } }
+
 		public string Url { get; set; }
 		protected object ParameterObjectInternal { get; set; }
 
@@ -32,6 +35,17 @@ namespace ECommunication.VZP
 		/// Certifikat s privatnim klicem, kterym se podepisuje telo zpravy; null = bez podpisu.
 		/// </summary>
 		public X509Certificate2 SigningCertificate { get; set; }
+
+		/// <summary>
+		/// Podepise zpravu certifikatem (podpis vznika pri zapisu obalky); okno je vlastnik pripadneho
+		/// dialogu uloziste klicu.
+		/// </summary>
+		public void CreateSignature(X509Certificate2 certificate, IntPtr parentWindow)
+		{
+			if (certificate == null)
+				throw new ArgumentNullException("certificate");
+			SigningCertificate = certificate;
+		}
 
 		public virtual void WriteToStream(Stream stream) { this.WriteToStream(stream, true); }
 
