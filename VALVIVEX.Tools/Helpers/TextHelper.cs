@@ -44,6 +44,19 @@ namespace VALVIVEX.Tools.Helpers
 		}
 
 		/// <summary>
+		/// Druh obsahu textu podle jeho zacatku: "text/html", "text/xml" nebo "text/plain"; null pro prazdny text.
+		/// </summary>
+		public static string DetectContentType(string text)
+		{
+			if (string.IsNullOrEmpty(text))
+				return null;
+			string head = text.TrimStart();
+			if (head.StartsWith("<html", StringComparison.OrdinalIgnoreCase) || head.StartsWith("<!DOCTYPE html", StringComparison.OrdinalIgnoreCase))
+				return "text/html";
+			return head.StartsWith("<") ? "text/xml" : "text/plain";
+		}
+
+		/// <summary>
 		/// Zpravy vyjimky a jejich vnitrnich vyjimek, kazda na svem radku.
 		/// </summary>
 		public static string FormatExceptionMessage(this Exception exception)

@@ -29,7 +29,7 @@ namespace ECommunication.Tests
         }
 
         /// <summary>The signer's certificate with its key, made now and taken from Mono's CurrentUser My store.</summary>
-        private static X509Certificate2 Signer()
+        internal static X509Certificate2 Signer()
         {
             // Mono cannot load back from its store a key whose D, DP, DQ or InverseQ is short: such keys are drawn again
             var key = new RSACryptoServiceProvider(2048);

@@ -32,6 +32,14 @@ namespace ECommunication.PortalZP
 
 		public PortalZpResponse SendRequestAndGetResponse(string url, PortalZpRequest request)
 		{
+			return new PortalZpResponse(SendRequest(url, request), request.Encoding);
+		}
+
+		/// <summary>
+		/// Posle obalku pozadavku a vrati odpoved portalu tak, jak prisla.
+		/// </summary>
+		protected byte[] SendRequest(string url, PortalZpRequest request)
+		{
 			if (string.IsNullOrEmpty(url))
 				throw new ArgumentNullException("url");
 			if (request == null)
@@ -47,7 +55,7 @@ namespace ECommunication.PortalZP
 					s.Write(content, 0, content.Length);
 				if (ProgressMessage != null)
 					ProgressMessage(this, new VALVIVEX.Tools.UI.Common.ProgressMessageEventArgs(Properties.Resources.COMMUNICATING_WITH_SERVER, 50));
-				return new PortalZpResponse(Read(webRequest), request.Encoding);
+				return Read(webRequest);
 			}
 			catch (WebException ex)
 			{

@@ -1,3 +1,5 @@
+using VALVIVEX.Tools.UI.Common;
+
 namespace ECommunication.UI.VZP.AlternativePortal
   {
   partial class AltWizzardControl

@@ -1,6 +1,7 @@
 namespace ECommunication.UI.VZP.AlternativePortal
 {
     using ECommunication.VZP.AlternativePortal;
+    using ECommunication.PortalZP;
     using System;
     using System.ComponentModel;
     using System.Windows.Forms;
