@@ -81,6 +81,14 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("ATTACHMENT_ALREADY_SENT", resourceCulture); }
         }
 
+        internal static string AT_LEAST_ONE_CERTIFICATE_IS_EXPIRED_WARNING {
+            get { return ResourceManager.GetString("AT_LEAST_ONE_CERTIFICATE_IS_EXPIRED_WARNING", resourceCulture); }
+        }
+
+        internal static string AT_LEAST_ONE_CERTIFICATE_WILL_EXPIRE_SOON_WARNING {
+            get { return ResourceManager.GetString("AT_LEAST_ONE_CERTIFICATE_WILL_EXPIRE_SOON_WARNING", resourceCulture); }
+        }
+
         internal static string ATTACHMENT_SENDING_RESULT_0_1 {
             get { return ResourceManager.GetString("ATTACHMENT_SENDING_RESULT_0_1", resourceCulture); }
         }
@@ -197,6 +205,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("CITY_ON_INVOICE_0", resourceCulture); }
         }
 
+        internal static string CLICK_CANCEL_TO_RETURN_AND_FIX_ERROR {
+            get { return ResourceManager.GetString("CLICK_CANCEL_TO_RETURN_AND_FIX_ERROR", resourceCulture); }
+        }
+
         internal static string CLICK_TO_REQUEST_NEW_SMS_CODE {
             get { return ResourceManager.GetString("CLICK_TO_REQUEST_NEW_SMS_CODE", resourceCulture); }
         }
@@ -209,8 +221,24 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("CNG_PROVIDER_WARNING", resourceCulture); }
         }
 
+        internal static string COMMUNICATING_WITH_PORTAL_0_ {
+            get { return ResourceManager.GetString("COMMUNICATING_WITH_PORTAL_0_", resourceCulture); }
+        }
+
         internal static string COMMUNICATING_WITH_SERVER {
             get { return ResourceManager.GetString("COMMUNICATING_WITH_SERVER", resourceCulture); }
+        }
+
+        internal static string COMMUNICATION_FINISHED {
+            get { return ResourceManager.GetString("COMMUNICATION_FINISHED", resourceCulture); }
+        }
+
+        internal static string COMMUNICATION_FINISHED_SUCCESSFULY {
+            get { return ResourceManager.GetString("COMMUNICATION_FINISHED_SUCCESSFULY", resourceCulture); }
+        }
+
+        internal static string COMMUNICATION_FINISHED_WITH_ERRORS {
+            get { return ResourceManager.GetString("COMMUNICATION_FINISHED_WITH_ERRORS", resourceCulture); }
         }
 
         internal static string CONTINUE_QUESTION {
@@ -477,6 +505,30 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("HIC_CODE_ON_INVOICE_0", resourceCulture); }
         }
 
+        internal static string HIC_REQUESTS_0_HAVE_EXPIRED_CERTIFICATES {
+            get { return ResourceManager.GetString("HIC_REQUESTS_0_HAVE_EXPIRED_CERTIFICATES", resourceCulture); }
+        }
+
+        internal static string HIC_REQUESTS_0_HAVE_NO_CERTIFICATES_SELECTED {
+            get { return ResourceManager.GetString("HIC_REQUESTS_0_HAVE_NO_CERTIFICATES_SELECTED", resourceCulture); }
+        }
+
+        internal static string HIC_REQUESTS_WILL_BE_REMOVED_FROM_LIST {
+            get { return ResourceManager.GetString("HIC_REQUESTS_WILL_BE_REMOVED_FROM_LIST", resourceCulture); }
+        }
+
+        internal static string HIC_REQUEST_HAS_EXPIRED_CERTIFICATE {
+            get { return ResourceManager.GetString("HIC_REQUEST_HAS_EXPIRED_CERTIFICATE", resourceCulture); }
+        }
+
+        internal static string HIC_REQUEST_HAS_NO_CERTIFICATE_SELECTED {
+            get { return ResourceManager.GetString("HIC_REQUEST_HAS_NO_CERTIFICATE_SELECTED", resourceCulture); }
+        }
+
+        internal static string HIC_REQUEST_WILL_BE_REMOVED_FROM_LIST {
+            get { return ResourceManager.GetString("HIC_REQUEST_WILL_BE_REMOVED_FROM_LIST", resourceCulture); }
+        }
+
         internal static string IF_YOU_CONTINUE_INVOICE_WILL_BE_ADJUSTED {
             get { return ResourceManager.GetString("IF_YOU_CONTINUE_INVOICE_WILL_BE_ADJUSTED", resourceCulture); }
         }
@@ -601,6 +653,26 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("LOGIN_REQUIRED_CHECK_SETTINGS", resourceCulture); }
         }
 
+        internal static string MAILBOX_ACTION_DELETE_MESSAGES {
+            get { return ResourceManager.GetString("MAILBOX_ACTION_DELETE_MESSAGES", resourceCulture); }
+        }
+
+        internal static string MAILBOX_ACTION_DOWNLOAD_HEADERS {
+            get { return ResourceManager.GetString("MAILBOX_ACTION_DOWNLOAD_HEADERS", resourceCulture); }
+        }
+
+        internal static string MAILBOX_ACTION_DOWNLOAD_MAILBOX_LIST {
+            get { return ResourceManager.GetString("MAILBOX_ACTION_DOWNLOAD_MAILBOX_LIST", resourceCulture); }
+        }
+
+        internal static string MAILBOX_ACTION_DOWNLOAD_MESSAGES {
+            get { return ResourceManager.GetString("MAILBOX_ACTION_DOWNLOAD_MESSAGES", resourceCulture); }
+        }
+
+        internal static string MAILBOX_ACTION_MARK_AS_READ {
+            get { return ResourceManager.GetString("MAILBOX_ACTION_MARK_AS_READ", resourceCulture); }
+        }
+
         internal static string MESSAGE_IS_INTENDED_FOR_ANOTHER_ENVIRONMENT {
             get { return ResourceManager.GetString("MESSAGE_IS_INTENDED_FOR_ANOTHER_ENVIRONMENT", resourceCulture); }
         }
@@ -657,6 +729,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("NO_FILES_HAVE_BEEN_EXPORTED", resourceCulture); }
         }
 
+        internal static string NO_TASKS_IN_THE_LIST {
+            get { return ResourceManager.GetString("NO_TASKS_IN_THE_LIST", resourceCulture); }
+        }
+
         internal static string ORG_UNITS_WITH_SIMILAR_HCP_ORG_NUM_FOUND {
             get { return ResourceManager.GetString("ORG_UNITS_WITH_SIMILAR_HCP_ORG_NUM_FOUND", resourceCulture); }
         }
@@ -683,6 +759,10 @@ namespace ECommunication.Properties {
 
         internal static string PORTALZP_PROCLAMATION {
             get { return ResourceManager.GetString("PORTALZP_PROCLAMATION", resourceCulture); }
+        }
+
+        internal static string PORTAL_RETURNED_ERROR_CODE_0_ {
+            get { return ResourceManager.GetString("PORTAL_RETURNED_ERROR_CODE_0_", resourceCulture); }
         }
 
         internal static string PROCLAMATION_ {
@@ -735,6 +815,10 @@ namespace ECommunication.Properties {
 
         internal static string RAW_DATA_TO_SEND_ {
             get { return ResourceManager.GetString("RAW_DATA_TO_SEND_", resourceCulture); }
+        }
+
+        internal static string REALLY_WANT_TO_CONTINUE_QUESTION {
+            get { return ResourceManager.GetString("REALLY_WANT_TO_CONTINUE_QUESTION", resourceCulture); }
         }
 
         internal static string RECORD_DELETED_BY_AIS {
