@@ -22,7 +22,7 @@ namespace StubServer
     {
         private static readonly Lazy<X509Certificate2> signing = new Lazy<X509Certificate2>(() =>
         {
-            var key = new RSACryptoServiceProvider(2048);
+            var key = StandInKey.New();
             byte[] cer = HttpsPort.Issue("CN=VZP alternative portal stand-in signature", key, false, 1);
             return new X509Certificate2(HttpsPort.Pkcs12(cer, key, "stand-in"), "stand-in");
         });

@@ -42,6 +42,8 @@ namespace ECommunication.Tests
                     string answer = System.Text.Encoding.UTF8.GetString(record.ServerResponse);
                     Assert.Contains("Soubor KDAVKA.111", answer);
                     Assert.Contains("Podpis odpovědi je platný", label);
+                    // the book's answer view reads it as the alternative portal's answer (not a B2B SOAP message)
+                    Assert.Contains("Soubor KDAVKA.111", ECommunication.UI.BookOfSubmissions.ServerResponsePrintHelper.GetHtml(PortalType.VZP, record.ServerResponse));
                 }
             }
         }

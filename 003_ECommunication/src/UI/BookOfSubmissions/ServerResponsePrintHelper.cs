@@ -9,6 +9,7 @@ namespace ECommunication.UI.BookOfSubmissions
     using ECommunication.SOLBEDEX;
     using ECommunication.PVZP;
     using ECommunication.UI.VZP;
+    using AlternativePortal = ECommunication.VZP.AlternativePortal;
     using VALVIVEX.Tools;
     using System.IO;
     using System.Text.RegularExpressions;
