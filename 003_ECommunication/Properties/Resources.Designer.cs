@@ -57,6 +57,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("ACCOUNT_PREFIX_CONTRACTUAL_0", resourceCulture); }
         }
 
+        internal static string ALTERNATIVE_PORTAL_VZP {
+            get { return ResourceManager.GetString("ALTERNATIVE_PORTAL_VZP", resourceCulture); }
+        }
+
         internal static string ARG_TARGET_INVOCATION_EXCEPTION {
             get { return ResourceManager.GetString("ARG_TARGET_INVOCATION_EXCEPTION", resourceCulture); }
         }
@@ -75,6 +79,14 @@ namespace ECommunication.Properties {
 
         internal static string ATTACHMENT_ALREADY_SENT {
             get { return ResourceManager.GetString("ATTACHMENT_ALREADY_SENT", resourceCulture); }
+        }
+
+        internal static string AT_LEAST_ONE_CERTIFICATE_IS_EXPIRED_WARNING {
+            get { return ResourceManager.GetString("AT_LEAST_ONE_CERTIFICATE_IS_EXPIRED_WARNING", resourceCulture); }
+        }
+
+        internal static string AT_LEAST_ONE_CERTIFICATE_WILL_EXPIRE_SOON_WARNING {
+            get { return ResourceManager.GetString("AT_LEAST_ONE_CERTIFICATE_WILL_EXPIRE_SOON_WARNING", resourceCulture); }
         }
 
         internal static string ATTACHMENT_SENDING_RESULT_0_1 {
@@ -197,6 +209,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("CITY_ON_INVOICE_0", resourceCulture); }
         }
 
+        internal static string CLICK_CANCEL_TO_RETURN_AND_FIX_ERROR {
+            get { return ResourceManager.GetString("CLICK_CANCEL_TO_RETURN_AND_FIX_ERROR", resourceCulture); }
+        }
+
         internal static string CLICK_TO_REQUEST_NEW_SMS_CODE {
             get { return ResourceManager.GetString("CLICK_TO_REQUEST_NEW_SMS_CODE", resourceCulture); }
         }
@@ -209,8 +225,24 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("CNG_PROVIDER_WARNING", resourceCulture); }
         }
 
+        internal static string COMMUNICATING_WITH_PORTAL_0_ {
+            get { return ResourceManager.GetString("COMMUNICATING_WITH_PORTAL_0_", resourceCulture); }
+        }
+
         internal static string COMMUNICATING_WITH_SERVER {
             get { return ResourceManager.GetString("COMMUNICATING_WITH_SERVER", resourceCulture); }
+        }
+
+        internal static string COMMUNICATION_FINISHED {
+            get { return ResourceManager.GetString("COMMUNICATION_FINISHED", resourceCulture); }
+        }
+
+        internal static string COMMUNICATION_FINISHED_SUCCESSFULY {
+            get { return ResourceManager.GetString("COMMUNICATION_FINISHED_SUCCESSFULY", resourceCulture); }
+        }
+
+        internal static string COMMUNICATION_FINISHED_WITH_ERRORS {
+            get { return ResourceManager.GetString("COMMUNICATION_FINISHED_WITH_ERRORS", resourceCulture); }
         }
 
         internal static string CONTINUE_QUESTION {
@@ -477,6 +509,30 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("HIC_CODE_ON_INVOICE_0", resourceCulture); }
         }
 
+        internal static string HIC_REQUESTS_0_HAVE_EXPIRED_CERTIFICATES {
+            get { return ResourceManager.GetString("HIC_REQUESTS_0_HAVE_EXPIRED_CERTIFICATES", resourceCulture); }
+        }
+
+        internal static string HIC_REQUESTS_0_HAVE_NO_CERTIFICATES_SELECTED {
+            get { return ResourceManager.GetString("HIC_REQUESTS_0_HAVE_NO_CERTIFICATES_SELECTED", resourceCulture); }
+        }
+
+        internal static string HIC_REQUESTS_WILL_BE_REMOVED_FROM_LIST {
+            get { return ResourceManager.GetString("HIC_REQUESTS_WILL_BE_REMOVED_FROM_LIST", resourceCulture); }
+        }
+
+        internal static string HIC_REQUEST_HAS_EXPIRED_CERTIFICATE {
+            get { return ResourceManager.GetString("HIC_REQUEST_HAS_EXPIRED_CERTIFICATE", resourceCulture); }
+        }
+
+        internal static string HIC_REQUEST_HAS_NO_CERTIFICATE_SELECTED {
+            get { return ResourceManager.GetString("HIC_REQUEST_HAS_NO_CERTIFICATE_SELECTED", resourceCulture); }
+        }
+
+        internal static string HIC_REQUEST_WILL_BE_REMOVED_FROM_LIST {
+            get { return ResourceManager.GetString("HIC_REQUEST_WILL_BE_REMOVED_FROM_LIST", resourceCulture); }
+        }
+
         internal static string IF_YOU_CONTINUE_INVOICE_WILL_BE_ADJUSTED {
             get { return ResourceManager.GetString("IF_YOU_CONTINUE_INVOICE_WILL_BE_ADJUSTED", resourceCulture); }
         }
@@ -605,6 +661,26 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("LOGIN_REQUIRED_CHECK_SETTINGS", resourceCulture); }
         }
 
+        internal static string MAILBOX_ACTION_DELETE_MESSAGES {
+            get { return ResourceManager.GetString("MAILBOX_ACTION_DELETE_MESSAGES", resourceCulture); }
+        }
+
+        internal static string MAILBOX_ACTION_DOWNLOAD_HEADERS {
+            get { return ResourceManager.GetString("MAILBOX_ACTION_DOWNLOAD_HEADERS", resourceCulture); }
+        }
+
+        internal static string MAILBOX_ACTION_DOWNLOAD_MAILBOX_LIST {
+            get { return ResourceManager.GetString("MAILBOX_ACTION_DOWNLOAD_MAILBOX_LIST", resourceCulture); }
+        }
+
+        internal static string MAILBOX_ACTION_DOWNLOAD_MESSAGES {
+            get { return ResourceManager.GetString("MAILBOX_ACTION_DOWNLOAD_MESSAGES", resourceCulture); }
+        }
+
+        internal static string MAILBOX_ACTION_MARK_AS_READ {
+            get { return ResourceManager.GetString("MAILBOX_ACTION_MARK_AS_READ", resourceCulture); }
+        }
+
         internal static string MESSAGE_IS_INTENDED_FOR_ANOTHER_ENVIRONMENT {
             get { return ResourceManager.GetString("MESSAGE_IS_INTENDED_FOR_ANOTHER_ENVIRONMENT", resourceCulture); }
         }
@@ -669,6 +745,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("NO_FILES_HAVE_BEEN_EXPORTED", resourceCulture); }
         }
 
+        internal static string NO_TASKS_IN_THE_LIST {
+            get { return ResourceManager.GetString("NO_TASKS_IN_THE_LIST", resourceCulture); }
+        }
+
         internal static string ORG_SIGNING_CERTIFICATE_IS_EXPIRED_ERROR {
             get { return ResourceManager.GetString("ORG_SIGNING_CERTIFICATE_IS_EXPIRED_ERROR", resourceCulture); }
         }
@@ -707,6 +787,10 @@ namespace ECommunication.Properties {
 
         internal static string PORTALZP_PROCLAMATION {
             get { return ResourceManager.GetString("PORTALZP_PROCLAMATION", resourceCulture); }
+        }
+
+        internal static string PORTAL_RETURNED_ERROR_CODE_0_ {
+            get { return ResourceManager.GetString("PORTAL_RETURNED_ERROR_CODE_0_", resourceCulture); }
         }
 
         internal static string PROCLAMATION_ {
@@ -759,6 +843,10 @@ namespace ECommunication.Properties {
 
         internal static string RAW_DATA_TO_SEND_ {
             get { return ResourceManager.GetString("RAW_DATA_TO_SEND_", resourceCulture); }
+        }
+
+        internal static string REALLY_WANT_TO_CONTINUE_QUESTION {
+            get { return ResourceManager.GetString("REALLY_WANT_TO_CONTINUE_QUESTION", resourceCulture); }
         }
 
         internal static string RECORD_DELETED_BY_AIS {
@@ -885,6 +973,10 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("SUBMISSION_SENDING_STARTED", resourceCulture); }
         }
 
+        internal static string SUBMISSION_TYPE_0_IS_NOT_SUPPORTED_BY_PORTAL_1 {
+            get { return ResourceManager.GetString("SUBMISSION_TYPE_0_IS_NOT_SUPPORTED_BY_PORTAL_1", resourceCulture); }
+        }
+
         internal static string SUBMISSION_WAS_DELAYED_BY_USER {
             get { return ResourceManager.GetString("SUBMISSION_WAS_DELAYED_BY_USER", resourceCulture); }
         }
@@ -979,6 +1071,10 @@ namespace ECommunication.Properties {
 
         internal static string VZPResponseReport {
             get { return ResourceManager.GetString("VZPResponseReport", resourceCulture); }
+        }
+
+        internal static string VZP_B2B_ONLY_USING {
+            get { return ResourceManager.GetString("VZP_B2B_ONLY_USING", resourceCulture); }
         }
 
         internal static string WANT_REPLACE_CERT_FOR_ALL_THESE_HICS_QUESTION {
