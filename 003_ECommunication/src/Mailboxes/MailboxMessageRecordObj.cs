@@ -35,6 +35,29 @@ namespace ECommunication.Mailboxes
         }
 
         /// <summary>
+        /// Zkopiruje vsechny vlastnosti z jineho zaznamu (napr. nacteneho z persistoru).
+        /// </summary>
+        public void Fill(IMailboxMessageRecord record)
+        {
+            UniqueID = record.UniqueID;
+            Created = record.Created;
+            Creator = record.Creator;
+            MessageID = record.MessageID;
+            MailboxID = record.MailboxID;
+            MailboxName = record.MailboxName;
+            HICCode = record.HICCode;
+            SubmissionID = record.SubmissionID;
+            Delivered = record.Delivered;
+            Text = record.Text;
+            Notice = record.Notice;
+            HasAttachments = record.HasAttachments;
+            IsNew = record.IsNew;
+            IsRead = record.IsRead;
+            IsDeleted = record.IsDeleted;
+            RawBytes = record.RawBytes;
+        }
+
+        /// <summary>
         /// Null filtr vyhovuje vzdy; prazdne polozky filtru se neuplatni. Smazane zpravy jen s IncludeDeleted.
         /// </summary>
         public bool ConditionIsSatisfied(IMailboxMessageFilter filter)

@@ -111,7 +111,7 @@ namespace ECommunication.UI.Mailboxes
         }
 
         /// <summary>
-        /// Detail vybrane zpravy; zpravy pojistovny s portalem VZP ukaze MailboxMessageVZPDetailFrm.
+        /// Detail vybrane zpravy; zpravy pojistovny s portalem VZP ukaze MailboxMessageVZPDetailFrm, s PortalZP MailboxMessageDetailFrm.
         /// </summary>
         public void ShowCurrentMessageDetail()
         {
@@ -120,8 +120,13 @@ namespace ECommunication.UI.Mailboxes
             if (info == null || persistor == null)
                 return;
             IMailboxMessageRecord[] records = persistor.LoadMessages(new MailboxMessageFilterObj { UniqueID = info.UniqueID, IncludeDeleted = true });
-            if (records.Length == 1 && ApplicationSettings.GetDefaultPortalTypeForHic(records[0].HICCode) == PortalType.VZP)
+            if (records.Length != 1)
+                return;
+            PortalType? portalType = ApplicationSettings.GetDefaultPortalTypeForHic(records[0].HICCode);
+            if (portalType == PortalType.VZP)
                 MailboxMessageVZPDetailFrm.ShowDialog(FindForm(), records[0], Settings);
+            else if (portalType == PortalType.PortalZP)
+                ECommunication.UI.PortalZP.Mailboxes.MailboxMessageDetailFrm.ShowDialog(FindForm(), records[0], null, Settings);
         }
 
         public void RefreshLastMessageDownloadTime()

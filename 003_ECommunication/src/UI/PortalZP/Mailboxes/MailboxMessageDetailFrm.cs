@@ -51,7 +51,8 @@ namespace ECommunication.UI.PortalZP.Mailboxes
 					// open 50 pixels right of and below that form's top-left corner. For example,
 					// an owner at (200, 100) places the dialog at (250, 150). Otherwise the
 					// default start position applies.
-					if (parentForm is BookOfSubmissionsDetailFrm)
+					// BookOfSubmissionsDetailFrm zatim mimo build: porovnava se jmeno jeho typu.
+					if (parentForm.GetType().Name == "BookOfSubmissionsDetailFrm")
                     {
 						frm.StartPosition = FormStartPosition.Manual;
 						// checked makes an integer overflow throw OverflowException instead of

@@ -36,13 +36,13 @@ namespace ECommunication.UI.PortalZP.Mailboxes
             this.label6 = new System.Windows.Forms.Label();
             this.pnlDescription = new System.Windows.Forms.Panel();
             this.panel3 = new System.Windows.Forms.Panel();
-            this.rcpDescription = new ECommunication.UI.PortalZP.Mailboxes.RoundCornerPanel();
-            this.txtNote = new ECommunication.UI.PortalZP.Mailboxes.AutoSizeLabel();
+            this.rcpDescription = new ECommunication.UI.RoundCornerPanel();
+            this.txtNote = new ECommunication.UI.AutoSizeLabel();
             this.label21 = new System.Windows.Forms.Label();
             this.pnlMessageText = new System.Windows.Forms.Panel();
             this.panel5 = new System.Windows.Forms.Panel();
-            this.rcpText = new ECommunication.UI.PortalZP.Mailboxes.RoundCornerPanel();
-            this.txtText = new ECommunication.UI.PortalZP.Mailboxes.AutoSizeLabel();
+            this.rcpText = new ECommunication.UI.RoundCornerPanel();
+            this.txtText = new ECommunication.UI.AutoSizeLabel();
             this.label5 = new System.Windows.Forms.Label();
             this.pnlAttachments.SuspendLayout();
             this.panel1.SuspendLayout();
