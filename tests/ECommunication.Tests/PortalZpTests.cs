@@ -207,6 +207,21 @@ namespace ECommunication.Tests
                 ECommunication.Mailboxes.IMailboxMessageRecord message = ApplicationSettings.Instance.MailboxMessagePersistor.LoadMessages(filter, null)
                     .Single(m => m.Text == "Protokol o přijetí podání " + submissionId);
                 Assert.Equal("PODANI", message.MailboxID);
+
+                // the mailbox tab's detail of the downloaded message: MailboxMessageDetailFrm with its text
+                string shown = null;
+                System.Func<System.Windows.Forms.Form, bool> readDetail = form =>
+                {
+                    if (form.GetType().Name != "MailboxMessageDetailFrm")
+                        return false;
+                    shown = string.Join("\n", StarterTests.Find<System.Windows.Forms.Label>(form).Where(l => l.Visible).Select(l => l.Text));
+                    form.BeginInvoke((Action)form.Close);
+                    return true;
+                };
+                using (StarterTests.Drive(StarterTests.Press("Detail zprávy"), readDetail, StarterTests.Close("MainFrm")))
+                    starter.ShowMainForm(0, UI.InitTabEnum.MailboxMessagesTab, message.UniqueID);
+                Assert.Contains("PROTOKOL.TXT", shown);   // the attachment link
+                Assert.Contains("Protokol o přijetí podání " + submissionId, shown);
             }
         }
     }
