@@ -113,6 +113,7 @@ namespace ECommunication.Tests
         /// <summary>
         /// J003-05 from Starter.SendSubmission: crossroads' "Odeslat", the PortalZP wizard signs with the
         /// settings' certificate and sends; the book record takes the stand-in's id and its signed answer.
+        /// "Přerušit" sends nothing; the SMS login sends with the code the stand-in printed.
         /// </summary>
         [Fact]
         public void J003_05_SendSubmission_through_the_PortalZP_wizard_records_the_portals_answer()
@@ -140,6 +141,14 @@ namespace ECommunication.Tests
                     string answer = System.Text.Encoding.GetEncoding(28592).GetString(record.ServerResponse);
                     Assert.Contains("Soubor KDAVKA.205", answer);
                     Assert.Contains("Soubor FDAVKA.205", answer);
+                }
+
+                // interrupted on the signing page: nothing is sent, the record stays ReadyToSend
+                using (StarterTests.Drive(StarterTests.Press("Odeslat"), StarterTests.Press("Přerušit")))
+                {
+                    ECommunication.BookOfSubmissions.IBookOfSubmissionsRecord record = starter.SendSubmission(PortalType.PortalZP, request, null, 0);
+                    Assert.Equal(ECommunication.BookOfSubmissions.SubmissionStateEnum.ReadyToSend, record.State);
+                    Assert.Contains("SendingCancelledByUser", record.Protocol);
                 }
 
                 // SMS login: "Pošli SMS kód" makes the stand-in print the code (the phone); the code typed goes with the submission
