@@ -31,11 +31,7 @@ namespace ECommunication.Tests
         /// <summary>The signer's certificate with its key, made now and taken from Mono's CurrentUser My store.</summary>
         private static X509Certificate2 Signer()
         {
-            // Mono cannot load back from its store a key whose D, DP, DQ or InverseQ is short: such keys are drawn again
-            var key = new RSACryptoServiceProvider(2048);
-            for (RSAParameters p = key.ExportParameters(true); p.D.Length < p.Modulus.Length || p.DP.Length < p.Modulus.Length / 2
-                || p.DQ.Length < p.Modulus.Length / 2 || p.InverseQ.Length < p.Modulus.Length / 2; p = key.ExportParameters(true))
-                key = new RSACryptoServiceProvider(2048);
+            var key = StubServer.StandInKey.New();
             var builder = new Mono.Security.X509.X509CertificateBuilder(3)
             {
                 SerialNumber = Guid.NewGuid().ToByteArray(), IssuerName = "CN=MUDr. Test", SubjectName = "CN=MUDr. Test",
