@@ -32,14 +32,21 @@ namespace ECommunication.PortalZP
 
 		public PortalZpResponse SendRequestAndGetResponse(string url, PortalZpRequest request)
 		{
-			if (string.IsNullOrEmpty(url))
-				throw new ArgumentNullException("url");
 			if (request == null)
 				throw new ArgumentNullException("request");
-			byte[] content = request.GetRawData();
+			return new PortalZpResponse(PostAndRead(url, request.GetRawData(), request.Encoding), request.Encoding);
+		}
+
+		/// <summary>
+		/// Posle obalku (text/xml v danem kodovani) a vrati odpoved serveru.
+		/// </summary>
+		internal byte[] PostAndRead(string url, byte[] content, System.Text.Encoding encoding)
+		{
+			if (string.IsNullOrEmpty(url))
+				throw new ArgumentNullException("url");
 			HttpWebRequest webRequest = CreateRequest(url);
 			webRequest.Method = "POST";
-			webRequest.ContentType = "text/xml; charset=" + request.Encoding.WebName;
+			webRequest.ContentType = "text/xml; charset=" + encoding.WebName;
 			webRequest.ContentLength = content.Length;
 			try
 			{
@@ -47,7 +54,7 @@ namespace ECommunication.PortalZP
 					s.Write(content, 0, content.Length);
 				if (ProgressMessage != null)
 					ProgressMessage(this, new VALVIVEX.Tools.UI.Common.ProgressMessageEventArgs(Properties.Resources.COMMUNICATING_WITH_SERVER, 50));
-				return new PortalZpResponse(Read(webRequest), request.Encoding);
+				return Read(webRequest);
 			}
 			catch (WebException ex)
 			{

@@ -6,6 +6,7 @@ using VALVIVEX.Tools.Helpers;
 using ECommunication.Helpers;
 using ECommunication.HIFileObjects;
 using ECommunication.Properties;
+using ECommunication.PortalZP;
 
 namespace ECommunication.VZP.AlternativePortal
 {
@@ -84,7 +85,7 @@ namespace ECommunication.VZP.AlternativePortal
 		string _plainText;
 		string _htmlText;
 
-		ECommunication.VZP.AlternativePortal.XML.Komunikace _komunikace;
+		ECommunication.PortalZP.XML.Komunikace _komunikace;
 		ResponseAttachmentCollection _attachmentCollection;
 		//=================================================================================================================
 
@@ -183,9 +184,9 @@ namespace ECommunication.VZP.AlternativePortal
 				{
 					// Output is an XML object
 					mem.Position = 0;
-					ECommunication.VZP.AlternativePortal.XML.Komunikace response = new XML.Komunikace();
-					XmlPersistor<ECommunication.VZP.AlternativePortal.XML.Komunikace> persist =
-						new XmlPersistor<ECommunication.VZP.AlternativePortal.XML.Komunikace>(response);
+					ECommunication.PortalZP.XML.Komunikace response = new ECommunication.PortalZP.XML.Komunikace();
+					XmlPersistor<ECommunication.PortalZP.XML.Komunikace> persist =
+						new XmlPersistor<ECommunication.PortalZP.XML.Komunikace>(response);
 
 					try
 					{
@@ -272,6 +273,9 @@ namespace ECommunication.VZP.AlternativePortal
 		public string ErrorCode
 		{ get { return (_komunikace != null) ? _komunikace.Data.PZP_Chyba : null; } }
 
+		public string ErrorText
+		{ get { return Success ? null : PlainText; } }
+
 		public string PlainText
 		{ get { return _plainText ?? string.Empty; } }
 
@@ -296,7 +300,7 @@ namespace ECommunication.VZP.AlternativePortal
 				if (_attachmentCollection == null && _komunikace != null)
 				{
 					AttachmentList atts = new AttachmentList();
-					foreach (ECommunication.VZP.AlternativePortal.XML.Soubor file in _komunikace.Data.Soubory)
+					foreach (ECommunication.PortalZP.XML.Soubor file in _komunikace.Data.Soubory)
 					{
 						atts.Add(new ResponseAttachment(file, this._encoding));
 					}
@@ -415,7 +419,7 @@ namespace ECommunication.VZP.AlternativePortal
 				SaveToStream(stream);
 		}
 
-		public void SaveToComStream(VALVIVEX.Tools.ComTypes.IStream stream)
+		public void SaveToComStream(System.Runtime.InteropServices.ComTypes.IStream stream)
 		{
 			if (stream == null)
 				throw new ArgumentNullException(@"stream");
@@ -447,7 +451,7 @@ namespace ECommunication.VZP.AlternativePortal
 				LoadFromStream(stream);
 		}
 
-		public void LoadFromComStream(VALVIVEX.Tools.ComTypes.IStream stream)
+		public void LoadFromComStream(System.Runtime.InteropServices.ComTypes.IStream stream)
 		{
 			if (stream == null)
 				throw new ArgumentNullException(@"stream");
