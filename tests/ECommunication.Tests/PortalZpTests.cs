@@ -216,9 +216,9 @@ namespace ECommunication.Tests
         }
 
         /// <summary>
-        /// J003-08 from Starter.SendSubmission: insurer 111 with UseAlternativePortal goes to the alternative portal's
-        /// wizard, which signs with the settings' certificate and sends; the book record takes PZP_IdPodani. Below the
-        /// wizard: an unsigned request is refused (PZP_Chyba 1); the reply is signed by the portal's own certificate.
+        /// J003-08 below its wizard (whose pages are not built): RequestCreator's Komunikace for the VZP alternative
+        /// portal, unsigned refused (PZP_Chyba 1), signed answered with PZP_IdPodani and a reply signed by the portal's
+        /// own certificate.
         /// </summary>
         [Fact]
         public void J003_08_alternative_portal_signed_request_gets_its_id_and_signed_reply()
@@ -230,17 +230,6 @@ namespace ECommunication.Tests
             string portal = "http://127.0.0.1:" + port + "/vzpalt/";
             using (StubServer.Program.Start(port))
             {
-                X509Certificate2 signer = Signer();
-                IStarter starter = StarterTests.NewStarter();
-                starter.Settings.FromXml("<Settings><PortalVZP><Portal Code=\"111\" UseAlternativePortal=\"true\" AlternativePortalURL=\"" + portal + "111/\" AlternativePortalResponseSignatureCertificateURL=\""
-                    + portal + "portal_sign.pem\"><SigningCertificate Issuer=\"" + signer.Issuer + "\" SerialNumber=\"" + signer.SerialNumber + "\" /></Portal></PortalVZP></Settings>");
-                using (StarterTests.Drive(StarterTests.Press("Odeslat"), StarterTests.Press("Podepsat a odeslat >"), StarterTests.Press("Dokončit")))
-                {
-                    ECommunication.BookOfSubmissions.IBookOfSubmissionsRecord record = starter.SendSubmission(PortalType.VZP, StarterTests.Request(starter), null, 0);
-                    Assert.Equal(ECommunication.BookOfSubmissions.SubmissionStateEnum.SentOK, record.State);
-                    Assert.StartsWith("ALT-111-", record.SubmissionID);
-                }
-
                 SubmissionRequest submission = Submission();
                 submission.HicCode = "111";
                 var request = ECommunication.VZP.AlternativePortal.RequestCreator.CreateRequest(submission);

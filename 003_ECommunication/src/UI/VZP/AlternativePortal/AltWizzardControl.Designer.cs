@@ -34,7 +34,7 @@ namespace ECommunication.UI.VZP.AlternativePortal
       this.wizardSendingControl = new AltWizzardSendingControl();
       this.tpSigning = new System.Windows.Forms.TabPage();
       this.wizardSigningControl = new AltWizzardSigningControl();
-      this.tcContent = new VALVIVEX.Tools.UI.Common.MultiViewTabControl();
+      this.tcContent = new MultiViewTabControl();
       this.tpResponse.SuspendLayout();
       this.tpSending.SuspendLayout();
       this.tpSigning.SuspendLayout();
@@ -145,6 +145,6 @@ namespace ECommunication.UI.VZP.AlternativePortal
     private AltWizzardSendingControl wizardSendingControl;
     private System.Windows.Forms.TabPage tpSigning;
     private AltWizzardSigningControl wizardSigningControl;
-    private VALVIVEX.Tools.UI.Common.MultiViewTabControl tcContent;
+    private MultiViewTabControl tcContent;
     }
   }

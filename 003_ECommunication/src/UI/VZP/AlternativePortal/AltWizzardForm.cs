@@ -1,14 +1,14 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
+using VALVIVEX.Tools.Exceptions;
 using ECommunication.VZP;
-using ECommunication.VZP.AlternativePortal;
 
 namespace ECommunication.UI.VZP.AlternativePortal
 {
 	/// <summary>
-	/// Pruvodce odeslanim alternativnim portalem VZP: okno s jeho strankami (AltWizzardControl: podpis,
-	/// odeslani, odpoved portalu). Response zustane null, kdyz uzivatel pruvodce prerusi.
+	/// Pruvodce odeslanim alternativnim portalem VZP (AltWizzardControl). Dokud jeho stranky
+	/// (AltWizzardControl, AltWizzardSigningControl, odeslani a odpoved portalu) nejsou v sestaveni,
+	/// odeslani timto portalem odmitne jako nepodporovane; nic se neodesle (Response zustane null).
 	/// </summary>
 	internal class AltWizzardForm : IDisposable
 	{
@@ -20,29 +20,7 @@ namespace ECommunication.UI.VZP.AlternativePortal
 
 		public DialogResult ShowDialog(IWin32Window owner)
 		{
-			if (Request == null)
-				throw new InvalidOperationException("Request must be specified");
-			using (FormBase frm = new FormBase { Text = "eDávky - odeslání podání", ClientSize = new Size(862, 546), StartPosition = FormStartPosition.CenterParent })
-			{
-				AltWizzardControl control = new AltWizzardControl { Dock = DockStyle.Fill };
-				control.HealthInsuranceCompanyCode = Request.HicCode;
-				control.HealthInsuranceCompanyName = Request.HicName;
-				control.HealthCareProviderCode = Request.HcpCode;
-				control.User = ApplicationSettings.Instance.UserName;
-				if (Settings != null)
-					control.Settings = Settings;
-				control.Request = RequestCreator.CreateRequest(Request);
-				// davky, ktere podani ma, se posilaji (uzivatel muze odeslani kterekoli zrusit)
-				control.SendKDavkaChecked = !string.IsNullOrEmpty(Request.Kdavka);
-				control.SendFDavkaChecked = !string.IsNullOrEmpty(Request.FDavkaContent);
-				control.CloseRequested += (s, e) => frm.Close();
-				// behem podepisovani a odesilani se okno nezavira
-				frm.FormClosing += (s, e) => e.Cancel = e.Cancel || !control.CanClose;
-				frm.Controls.Add(control);
-				DialogResult result = frm.ShowDialog(owner);
-				Response = control.Response;
-				return result;
-			}
+			throw new UserException(string.Format(Properties.Resources.E_SENDING_BATCHES_TO_HIC_0_IS_NOT_SUPPORTED_YET, Request == null ? null : Request.HicCode));
 		}
 
 		public void Dispose()

@@ -6,7 +6,6 @@ namespace ECommunication.UI.VZP.AlternativePortal
     using System.Windows.Forms;
     using VALVIVEX.Tools.UI.Common;
     using ECommunication.HIFileObjects;
-    using ECommunication.PortalZP;
     using System.Text;
 
     internal class HumanReadableRequestViewer : UserControl
