@@ -57,10 +57,6 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("ACCOUNT_PREFIX_CONTRACTUAL_0", resourceCulture); }
         }
 
-        internal static string ALTERNATIVE_PORTAL_VZP {
-            get { return ResourceManager.GetString("ALTERNATIVE_PORTAL_VZP", resourceCulture); }
-        }
-
         internal static string ARG_TARGET_INVOCATION_EXCEPTION {
             get { return ResourceManager.GetString("ARG_TARGET_INVOCATION_EXCEPTION", resourceCulture); }
         }
@@ -973,10 +969,6 @@ namespace ECommunication.Properties {
             get { return ResourceManager.GetString("SUBMISSION_SENDING_STARTED", resourceCulture); }
         }
 
-        internal static string SUBMISSION_TYPE_0_IS_NOT_SUPPORTED_BY_PORTAL_1 {
-            get { return ResourceManager.GetString("SUBMISSION_TYPE_0_IS_NOT_SUPPORTED_BY_PORTAL_1", resourceCulture); }
-        }
-
         internal static string SUBMISSION_WAS_DELAYED_BY_USER {
             get { return ResourceManager.GetString("SUBMISSION_WAS_DELAYED_BY_USER", resourceCulture); }
         }
@@ -1071,10 +1063,6 @@ namespace ECommunication.Properties {
 
         internal static string VZPResponseReport {
             get { return ResourceManager.GetString("VZPResponseReport", resourceCulture); }
-        }
-
-        internal static string VZP_B2B_ONLY_USING {
-            get { return ResourceManager.GetString("VZP_B2B_ONLY_USING", resourceCulture); }
         }
 
         internal static string WANT_REPLACE_CERT_FOR_ALL_THESE_HICS_QUESTION {

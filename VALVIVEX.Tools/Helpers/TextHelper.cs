@@ -44,22 +44,6 @@ namespace VALVIVEX.Tools.Helpers
 		}
 
 		/// <summary>
-		/// Druh obsahu textu podle jeho zacatku: "text/html" (HTML stranka), "text/xml" (XML) nebo "text/plain";
-		/// null pro prazdny text.
-		/// </summary>
-		public static string DetectContentType(string text)
-		{
-			if (string.IsNullOrWhiteSpace(text))
-				return null;
-			string start = text.TrimStart();
-			if (start.StartsWith("<html", StringComparison.OrdinalIgnoreCase) || start.StartsWith("<!DOCTYPE html", StringComparison.OrdinalIgnoreCase))
-				return "text/html";
-			if (start.StartsWith("<", StringComparison.Ordinal))
-				return "text/xml";
-			return "text/plain";
-		}
-
-		/// <summary>
 		/// Zpravy vyjimky a jejich vnitrnich vyjimek, kazda na svem radku.
 		/// </summary>
 		public static string FormatExceptionMessage(this Exception exception)

@@ -214,40 +214,5 @@ namespace ECommunication.Tests
                 Assert.Equal("PODANI", message.MailboxID);
             }
         }
-
-        /// <summary>
-        /// J003-08 below its wizard (whose pages are not built): RequestCreator's Komunikace for the VZP alternative
-        /// portal, unsigned refused (PZP_Chyba 1), signed answered with PZP_IdPodani and a reply signed by the portal's
-        /// own certificate.
-        /// </summary>
-        [Fact]
-        public void J003_08_alternative_portal_signed_request_gets_its_id_and_signed_reply()
-        {
-            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            string portal = "http://127.0.0.1:" + port + "/vzpalt/";
-            using (StubServer.Program.Start(port))
-            {
-                SubmissionRequest submission = Submission();
-                submission.HicCode = "111";
-                var request = ECommunication.VZP.AlternativePortal.RequestCreator.CreateRequest(submission);
-                var session = new ECommunication.VZP.AlternativePortal.CommunicationSession();
-                var refused = session.SendRequestAndGetResponse(portal + "111/", request);
-                Assert.False(refused.Success);
-                Assert.Equal("1", refused.ErrorCode);
-                Assert.Null(refused.SubmissionId);
-
-                DigestAlgorithm digest = DigestAlgorithm.SHA256;
-                request.Sign(Signer(), ref digest, true, IntPtr.Zero);
-                var response = session.SendRequestAndGetResponse(portal + "111/", request);
-                Assert.True(response.Success, response.PlainText);
-                Assert.StartsWith("ALT-111-", response.SubmissionId);
-                Assert.Contains("Soubor KDAVKA.111", response.PlainText);
-                response.VerifySignature(new X509Certificate2(session.DownloadFile(portal + "portal_sign.pem")), true);
-                Assert.Throws<CryptographicException>(() => response.VerifySignature(Signer(), true));
-            }
-        }
     }
 }

@@ -32,21 +32,14 @@ namespace ECommunication.PortalZP
 
 		public PortalZpResponse SendRequestAndGetResponse(string url, PortalZpRequest request)
 		{
-			if (request == null)
-				throw new ArgumentNullException("request");
-			return new PortalZpResponse(PostAndRead(url, request.GetRawData(), request.Encoding), request.Encoding);
-		}
-
-		/// <summary>
-		/// Posle obalku (text/xml v danem kodovani) a vrati odpoved serveru.
-		/// </summary>
-		internal byte[] PostAndRead(string url, byte[] content, System.Text.Encoding encoding)
-		{
 			if (string.IsNullOrEmpty(url))
 				throw new ArgumentNullException("url");
+			if (request == null)
+				throw new ArgumentNullException("request");
+			byte[] content = request.GetRawData();
 			HttpWebRequest webRequest = CreateRequest(url);
 			webRequest.Method = "POST";
-			webRequest.ContentType = "text/xml; charset=" + encoding.WebName;
+			webRequest.ContentType = "text/xml; charset=" + request.Encoding.WebName;
 			webRequest.ContentLength = content.Length;
 			try
 			{
@@ -54,7 +47,7 @@ namespace ECommunication.PortalZP
 					s.Write(content, 0, content.Length);
 				if (ProgressMessage != null)
 					ProgressMessage(this, new VALVIVEX.Tools.UI.Common.ProgressMessageEventArgs(Properties.Resources.COMMUNICATING_WITH_SERVER, 50));
-				return Read(webRequest);
+				return new PortalZpResponse(Read(webRequest), request.Encoding);
 			}
 			catch (WebException ex)
 			{

@@ -6,7 +6,6 @@ using VALVIVEX.Tools.Helpers;
 using ECommunication.Helpers;
 using ECommunication.HIFileObjects;
 using ECommunication.Properties;
-using ECommunication.PortalZP;
 
 namespace ECommunication.VZP.AlternativePortal
 {
@@ -85,7 +84,7 @@ namespace ECommunication.VZP.AlternativePortal
 		string _plainText;
 		string _htmlText;
 
-		ECommunication.PortalZP.XML.Komunikace _komunikace;
+		ECommunication.VZP.AlternativePortal.XML.Komunikace _komunikace;
 		ResponseAttachmentCollection _attachmentCollection;
 		//=================================================================================================================
 
@@ -184,9 +183,9 @@ namespace ECommunication.VZP.AlternativePortal
 				{
 					// Output is an XML object
 					mem.Position = 0;
-					ECommunication.PortalZP.XML.Komunikace response = new ECommunication.PortalZP.XML.Komunikace();
-					XmlPersistor<ECommunication.PortalZP.XML.Komunikace> persist =
-						new XmlPersistor<ECommunication.PortalZP.XML.Komunikace>(response);
+					ECommunication.VZP.AlternativePortal.XML.Komunikace response = new XML.Komunikace();
+					XmlPersistor<ECommunication.VZP.AlternativePortal.XML.Komunikace> persist =
+						new XmlPersistor<ECommunication.VZP.AlternativePortal.XML.Komunikace>(response);
 
 					try
 					{
@@ -273,9 +272,6 @@ namespace ECommunication.VZP.AlternativePortal
 		public string ErrorCode
 		{ get { return (_komunikace != null) ? _komunikace.Data.PZP_Chyba : null; } }
 
-		public string ErrorText
-		{ get { return Success ? null : PlainText; } }
-
 		public string PlainText
 		{ get { return _plainText ?? string.Empty; } }
 
@@ -300,7 +296,7 @@ namespace ECommunication.VZP.AlternativePortal
 				if (_attachmentCollection == null && _komunikace != null)
 				{
 					AttachmentList atts = new AttachmentList();
-					foreach (ECommunication.PortalZP.XML.Soubor file in _komunikace.Data.Soubory)
+					foreach (ECommunication.VZP.AlternativePortal.XML.Soubor file in _komunikace.Data.Soubory)
 					{
 						atts.Add(new ResponseAttachment(file, this._encoding));
 					}
@@ -419,7 +415,7 @@ namespace ECommunication.VZP.AlternativePortal
 				SaveToStream(stream);
 		}
 
-		public void SaveToComStream(System.Runtime.InteropServices.ComTypes.IStream stream)
+		public void SaveToComStream(VALVIVEX.Tools.ComTypes.IStream stream)
 		{
 			if (stream == null)
 				throw new ArgumentNullException(@"stream");
@@ -451,7 +447,7 @@ namespace ECommunication.VZP.AlternativePortal
 				LoadFromStream(stream);
 		}
 
-		public void LoadFromComStream(System.Runtime.InteropServices.ComTypes.IStream stream)
+		public void LoadFromComStream(VALVIVEX.Tools.ComTypes.IStream stream)
 		{
 			if (stream == null)
 				throw new ArgumentNullException(@"stream");
