@@ -29,7 +29,7 @@ namespace ECommunication.Tests
         }
 
         /// <summary>The signer's certificate with its key, made now and taken from Mono's CurrentUser My store.</summary>
-        private static X509Certificate2 Signer()
+        internal static X509Certificate2 Signer()
         {
             var key = StubServer.StandInKey.New();
             var builder = new Mono.Security.X509.X509CertificateBuilder(3)
