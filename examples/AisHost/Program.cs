@@ -6,7 +6,8 @@
 //                    [--manifest=aisDb.xml] <module> <method> [arg ...] [+ <method> [arg ...]] [then <method> [arg ...]]
 //   mono AisHost.exe --com=<assembly> <type> <method> [arg ...] ...
 // "+" calls another method of the same object, "then" one of the object the previous call returned;
-// "+ sleep <ms>" waits, as the host does between polls; "+ back" turns again to the first object.
+// "+ sleep <ms>" waits, as the host does between polls; "+ back" turns again to the first object, and an argument "^"
+// then hands it the object it turned away from (a request made and filled with "then", say).
 // Arguments: string as given ("@file" = the file's text); int/bool/IntPtr/... as given; XmlElement/XmlDocument
 // from a file; IStream (an MSXML document, as the host passes it) or Stream from a file, or "-" for an empty
 // one whose content is printed after the call (also for an MSXML document or object parameter); "-" gives
@@ -126,6 +127,9 @@ namespace AisHost
             }
         }
 
+        /// <summary>The object "+ back" turned away from: the argument "^".</summary>
+        private static object held;
+
         private static int Run(object target, List<Call> calls)
         {
             object last = null, first = target;
@@ -134,6 +138,7 @@ namespace AisHost
                 if (call.Method == "back" && call.Args.Length == 0)
                 {
                     // the host keeps the object it created: "+ back" calls it again after a "then"
+                    held = target;
                     target = first;
                     continue;
                 }
@@ -186,7 +191,7 @@ namespace AisHost
                 if (IsOut(parameters[p])) continue;
                 string arg = methodArgs[a++];
                 if (arg == "-" && IsOutputDocument(type)) shown.Add(p);
-                values[p] = ToValue(arg, type);
+                values[p] = arg == "^" && type.IsInstanceOfType(held) ? held : ToValue(arg, type);
             }
 
             try
