@@ -3,6 +3,7 @@
 // writes them where Mono's HttpListener takes a port's certificate (~/.config/.mono/httplistener/<port>.cer
 // and .pvk), and trusts the CA in Mono's CurrentUser root stores (Mono's TLS does not see X509Store(Root).Add).
 // The CA also signs the certificates that the SÚKL certificate API (SuklCertService.cs) issues.
+// Start(port, true) gives the port a self-signed certificate instead, trusted by no store (a trust-failure test).
 using System;
 using System.IO;
 using System.Net;
@@ -27,7 +28,7 @@ namespace StubServer
             : Issue(CaName, CaKey, true, 5);
 
         /// <summary>Makes the port's certificate, trusts the CA and serves https://localhost:port/.</summary>
-        public static HttpListener Start(int port)
+        public static HttpListener Start(int port, bool selfSigned = false)
         {
             var key = StandInKey.New();
             Directory.CreateDirectory(dir);
@@ -36,7 +37,7 @@ namespace StubServer
                 new Mono.Security.Authenticode.PrivateKey { RSA = CaKey }.Save(Path.Combine(dir, "ca.pvk"));
                 File.WriteAllBytes(Path.Combine(dir, "ca.cer"), CaCertificate);
             }
-            File.WriteAllBytes(Path.Combine(dir, port + ".cer"), Issue("CN=localhost", key, false, 1));
+            File.WriteAllBytes(Path.Combine(dir, port + ".cer"), Issue("CN=localhost", key, false, 1, selfSigned ? key : null));
             new Mono.Security.Authenticode.PrivateKey { RSA = key }.Save(Path.Combine(dir, port + ".pvk"));
             var ca = new MX.X509Certificate(CaCertificate);
             MX.X509StoreManager.NewCurrentUser.TrustedRoot.Import(ca);
@@ -44,13 +45,13 @@ namespace StubServer
             return Program.Start(string.Format("https://localhost:{0}/", port));
         }
 
-        /// <summary>A certificate for the key, signed by the CA (DER).</summary>
-        public static byte[] Issue(string subject, RSA key, bool ca, int years)
+        /// <summary>A certificate for the key, signed by the CA or, given a signer, by it under the subject's name (DER).</summary>
+        public static byte[] Issue(string subject, RSA key, bool ca, int years, RSA signer = null)
         {
             var builder = new MX.X509CertificateBuilder(3)
             {
                 SerialNumber = Guid.NewGuid().ToByteArray(),
-                IssuerName = CaName,
+                IssuerName = signer == null ? CaName : subject,
                 SubjectName = subject,
                 NotBefore = DateTime.UtcNow.AddDays(-1),
                 NotAfter = DateTime.UtcNow.AddYears(years),
@@ -59,7 +60,7 @@ namespace StubServer
             };
             if (ca)
                 builder.Extensions.Add(new MX.Extensions.BasicConstraintsExtension { CertificateAuthority = true });
-            return builder.Sign(CaKey);
+            return builder.Sign(signer ?? CaKey);
         }
 
         /// <summary>PKCS#12 of a certificate and its key under the password.</summary>

@@ -177,6 +177,47 @@ namespace ECommunication.Tests
         }
 
         /// <summary>
+        /// Fault: the portal's TLS certificate is trusted by no store (a self-signed stand-in port), so the send
+        /// fails with a trust failure; HttpsCertificateResolverForm asks, "Yes" trusts that certificate's digest,
+        /// the wizard resends and the record takes the portal's answer.
+        /// </summary>
+        [Fact]
+        public void PortalZP_trust_failure_accepted_then_resent()
+        {
+            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            string portal = "https://localhost:" + port + "/portalzp/";
+            using (StubServer.HttpsPort.Start(port, true))
+            {
+                X509Certificate2 signer = Signer();
+                IStarter starter = StarterTests.NewStarter();
+                var settings = ComClassTests.Create<IPortalSettings>("ECommunication.PortalSettings");
+                settings.FromXml("<Settings><PortalZP><Portal Code=\"205\" URL=\"" + portal + "205/\" ResponseSignatureCertificateURL=\"" + portal
+                    + "portal_sign.pem\"><SigningCertificate Issuer=\"" + signer.Issuer + "\" SerialNumber=\"" + signer.SerialNumber + "\" /></Portal></PortalZP></Settings>");
+                starter.Settings = settings;
+                ISubmissionRequest request = StarterTests.Request(starter);
+                request.HicCode = "205";
+                bool asked = false;
+                Func<System.Windows.Forms.Form, bool> accept = form =>
+                {
+                    if (form.Text != "Upozornění" || !StarterTests.Press("Yes")(form))
+                        return false;
+                    asked = true;
+                    return true;
+                };
+                using (StarterTests.Drive(StarterTests.Press("Odeslat"), StarterTests.Press("Podepsat a odeslat >"), accept, StarterTests.Press("Dokončit")))
+                {
+                    ECommunication.BookOfSubmissions.IBookOfSubmissionsRecord record = starter.SendSubmission(PortalType.PortalZP, request, null, 0);
+                    Assert.True(asked);
+                    Assert.Equal(ECommunication.BookOfSubmissions.SubmissionStateEnum.SentOK, record.State);
+                    Assert.StartsWith("PZP-205-", record.SubmissionID);
+                }
+            }
+        }
+
+        /// <summary>
         /// J003-15 from the mailbox tab (Starter.ShowMailboxMessages): "Stáhnout zprávy z portálů ZP" runs
         /// MailboxCommunicatorWizzard; the first round learns the insurer's mailbox, the second its message
         /// (the protocol of a submission the stand-in accepted), which is saved to the persistor.
