@@ -38,7 +38,7 @@ namespace ECommunication.Protocol
 					(SubmissionAction)Enum.Parse(typeof(SubmissionAction), (string)e.Attribute("Action")),
 					(SubmissionStateEnum)Enum.Parse(typeof(SubmissionStateEnum), (string)e.Attribute("State")),
 					(string)e.Attribute("User"),
-					e.Value));
+					(string)e.Attribute("Description")));
 		}
 
 		public string ToXml()
@@ -50,7 +50,7 @@ namespace ECommunication.Protocol
 					new XAttribute("Time", r.Time.ToString("o", CultureInfo.InvariantCulture)),
 					new XAttribute("Action", r.Action),
 					new XAttribute("State", r.State),
-					r.Text ?? string.Empty);
+					new XAttribute("Description", r.Text ?? string.Empty));
 				if (r.User != null)
 					e.Add(new XAttribute("User", r.User));
 				root.Add(e);

@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 using ECommunication.UI.Html;
 
@@ -29,7 +30,14 @@ namespace ECommunication.UI.BookOfSubmissions
         public void SetResponse(PortalType portalType, byte[] response)
         {
             Html = ServerResponsePrintHelper.GetHtml(portalType, response);
-            webBrowserCtrl.DocumentText = Html;
+            try
+            {
+                webBrowserCtrl.DocumentText = Html;
+            }
+            catch (Exception)
+            {
+                // Mono's WebBrowser nacte HTML jen s prohlizecim jadrem; bez nej se okno otevre prazdne
+            }
         }
     }
 }
