@@ -83,6 +83,40 @@ namespace ECommunication.Tests
             Assert.True(html.IndexOf("KDAVKA.111") < html.IndexOf("FDAVKA.111 - "));
         }
 
+        /// <summary>
+        /// J003-12: the book's "Detail" opens BookOfSubmissionsDetailFrm on the current record; "Protokol převzetí" shows the
+        /// portal's answer (here the VZP alternative portal's) through ServerResponsePrintHelper, "Protokol zpracování" the protocol.
+        /// </summary>
+        [Fact]
+        public void J003_12_book_opens_the_records_detail_with_its_answer_and_protocol()
+        {
+            IStarter starter = NewStarter();
+            const string id = "BA988BE3-ED14-4419-B636-8F8034BA4368";
+            ((ECommunication.BookOfSubmissions.Sample.SampleBookOfSubmissionsRecord)starter.LoadBookOfSubmissionRecord(id, null)).ServerResponse = System.Text.Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?><Komunikace>"
+                + "<Data Typ=\"ODPOVED\" Ucel=\"VYU\" PZP_IdPodani=\"23\" PZP_Chyba=\"0\"><Soubor Jmeno=\"PROTOKOL.TXT\" Format=\"TEXT\">Podání 23 přijato</Soubor></Data></Komunikace>");
+            string answer = null, protocol = null;
+            Func<Form, bool> detail = form =>
+            {
+                BookOfSubmissionsViewer viewer = Find<BookOfSubmissionsViewer>(form).FirstOrDefault();
+                return viewer != null && viewer.GetCurrentRecord() != null && viewer.GetCurrentRecord().UniqueID == id && Press("Detail")(form);
+            };
+            Func<Form, bool> read = form =>
+            {
+                if (form is ResponseViewerFrm)
+                    answer = ((ResponseViewerFrm)form).Html;
+                else if (form is ProtocolViewerFrm)
+                    protocol = string.Join("|", ((ProtocolViewerFrm)form).lvRecords.Items.Cast<ListViewItem>().Select(i => i.SubItems[i.SubItems.Count - 1].Text));
+                else
+                    return false;
+                form.BeginInvoke((Action)form.Close);
+                return true;
+            };
+            using (Drive(detail, Press("Protokol převzetí"), read, Press("Protokol zpracování"), read, Press("Konec"), Close("BookOfSubmissionsFrm")))
+                starter.ShowBookOfSubmissions(0, id);
+            Assert.Contains("Podání 23 přijato", System.Net.WebUtility.HtmlDecode(answer));
+            Assert.Contains("Podání bylo vytvořeno", protocol);
+        }
+
         [Fact]
         public void J003_11_ShowMainForm_mailbox_tab_filters_the_messages_by_mailbox()
         {
