@@ -12,7 +12,9 @@ namespace valvivex.tools {
 		private static void DeleteOldLogs(TimeSpan timeToBeDeleted, string logdirectory, string logbasename)
 		{
 		    try {
-                var files = System.IO.Directory.GetFiles(logdirectory, string.Format("*{0}*" ,logbasename) );
+                // The directory listing filters on a fixed "cgmserver" substring, not on
+                // logbasename, so only files containing both are ever candidates.
+                var files = System.IO.Directory.GetFiles(logdirectory, string.Format("*{0}*" ,"cgmserver") );
                 var now = DateTime.Now;
                 foreach(var path in files)
                 {
