@@ -8,10 +8,17 @@ namespace ECommunication.UI.PVZP
     /// <summary>
     /// Posledni stranka pruvodce PVZP: vysledek podani podle odpovedi portalu.
     /// </summary>
-    internal class WizzardResponseControl : WizzardBaseContentControl
+    internal class WizzardResponseControl : WizzardResponseControl<PortalPvzpResponse>
+    {
+    }
+
+    /// <summary>
+    /// Posledni stranka pruvodce (PVZP, SOLBEDEX): vysledek podani podle odpovedi portalu.
+    /// </summary>
+    internal class WizzardResponseControl<T> : WizzardBaseContentControl where T : class, IServerResponse
     {
         private readonly Label lblResponse = new Label { Dock = DockStyle.Fill };
-        private PortalPvzpResponse _response;
+        private T _response;
 
         public WizzardResponseControl()
         {
@@ -21,7 +28,7 @@ namespace ECommunication.UI.PVZP
 
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public PortalPvzpResponse Response
+        public T Response
         {
             get { return _response; }
             set

@@ -1,53 +1,11 @@
-using System;
-using System.ComponentModel;
-using System.Windows.Forms;
 using ECommunication.SOLBEDEX;
-using ECommunication.UI.PVZP;
 
 namespace ECommunication.UI.SOLBEDEX
 {
     /// <summary>
     /// Posledni stranka pruvodce SOLBEDEX: vysledek podani podle odpovedi portalu.
     /// </summary>
-    internal class WizzardResponseControl : WizzardBaseContentControl
+    internal class WizzardResponseControl : ECommunication.UI.PVZP.WizzardResponseControl<PortalSolbedexResponse>
     {
-        private readonly Label lblResponse = new Label { Dock = DockStyle.Fill };
-        private PortalSolbedexResponse _response;
-
-        public WizzardResponseControl()
-        {
-            Controls.Add(lblResponse);
-            Controls.Add(WizzardButtons.Create(WizzardButtons.New("Dokončit", (s, e) => OnNext(EventArgs.Empty))));
-        }
-
-        [Browsable(false)]
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public PortalSolbedexResponse Response
-        {
-            get { return _response; }
-            set
-            {
-                _response = value;
-                lblResponse.Text = value == null ? string.Empty : string.Format(
-                    value.Success ? "Podání bylo přijato, číslo podání {0}.\r\n{2}" : "Portál podání odmítl, kód {1}.\r\n{2}",
-                    value.SubmissionId, value.ErrorCode, value.ErrorText);
-            }
-        }
-
-        [Browsable(false)]
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public string HealthInsuranceCompanyCode { get; set; }
-
-        [Browsable(false)]
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public string HealthInsuranceCompanyName { get; set; }
-
-        [Browsable(false)]
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public string HealthCareProviderCode { get; set; }
-
-        [Browsable(false)]
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public string User { get; set; }
     }
 }

@@ -1,46 +1,9 @@
-using System;
-using System.ComponentModel;
-using System.IO;
-using System.Text;
-using System.Windows.Forms;
-using System.Xml;
-using System.Xml.Serialization;
-
 namespace ECommunication.UI.VZP.Mailboxes
 {
 	/// <summary>
 	/// Zobrazuje odpověď VZP na nastavení účtu B2B verze 2 (nastaveniB2BUctu2): číslo podání, pojišťovnu a obsah odpovědi.
 	/// </summary>
-	internal class NastaveniUctu2ResponseViewer : UserControl
+	internal class NastaveniUctu2ResponseViewer : NastaveniUctuResponseViewer<ECommunication.VZP.XSD.B2BUpdate2.nastaveniB2BUctu2Odpoved>
 	{
-		private readonly Label lblPodani = new Label { Dock = DockStyle.Top, AutoSize = true, Name = "lblPodani" };
-		private readonly TextBox txtOdpoved = new TextBox { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false, Name = "txtOdpoved" };
-
-		public NastaveniUctu2ResponseViewer()
-		{
-			Controls.Add(txtOdpoved);
-			Controls.Add(lblPodani);
-		}
-
-		[Browsable(false)]
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		public PortalSettings Settings { get; set; }
-
-		[Browsable(false)]
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		public ECommunication.VZP.XSD.B2BUpdate2.nastaveniB2BUctu2Odpoved Response { get; private set; }
-
-		public void SetResponse(ECommunication.VZP.XSD.B2BUpdate2.nastaveniB2BUctu2Odpoved response, string submissionID, string hicCode)
-		{
-			Response = response;
-			lblPodani.Text = string.Format("Podání: {0}, pojišťovna: {1}", submissionID, hicCode);
-			txtOdpoved.Text = string.Empty;
-			if (response == null)
-				return;
-			StringBuilder sb = new StringBuilder();
-			using (XmlWriter w = XmlWriter.Create(sb, new XmlWriterSettings { Indent = true, OmitXmlDeclaration = true }))
-				new XmlSerializer(response.GetType()).Serialize(w, response);
-			txtOdpoved.Text = sb.ToString().Replace("\n", Environment.NewLine);
-		}
 	}
 }

@@ -11,7 +11,14 @@ namespace ECommunication.UI.VZP.Mailboxes
 	/// <summary>
 	/// Zobrazuje odpověď VZP na nastavení účtu B2B (nastaveniB2BUctu): číslo podání, pojišťovnu a obsah odpovědi.
 	/// </summary>
-	internal class NastaveniUctuResponseViewer : UserControl
+	internal class NastaveniUctuResponseViewer : NastaveniUctuResponseViewer<ECommunication.VZP.XSD.B2BUpdateResponse.nastaveniB2BUctuOdpoved>
+	{
+	}
+
+	/// <summary>
+	/// Odpověď VZP na nastavení účtu B2B (kterékoli verze): číslo podání, pojišťovna a obsah odpovědi jako XML.
+	/// </summary>
+	internal class NastaveniUctuResponseViewer<T> : UserControl where T : class
 	{
 		private readonly Label lblPodani = new Label { Dock = DockStyle.Top, AutoSize = true, Name = "lblPodani" };
 		private readonly TextBox txtOdpoved = new TextBox { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false, Name = "txtOdpoved" };
@@ -28,9 +35,9 @@ namespace ECommunication.UI.VZP.Mailboxes
 
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		public ECommunication.VZP.XSD.B2BUpdateResponse.nastaveniB2BUctuOdpoved Response { get; private set; }
+		public T Response { get; private set; }
 
-		public void SetResponse(ECommunication.VZP.XSD.B2BUpdateResponse.nastaveniB2BUctuOdpoved response, string submissionID, string hicCode)
+		public void SetResponse(T response, string submissionID, string hicCode)
 		{
 			Response = response;
 			lblPodani.Text = string.Format("Podání: {0}, pojišťovna: {1}", submissionID, hicCode);
