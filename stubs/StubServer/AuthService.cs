@@ -119,7 +119,7 @@ namespace StubServer
         {
             var rsa = StandInKey.New();
             var builder = new Mono.Security.X509.X509CertificateBuilder(3);
-            builder.SerialNumber = Guid.NewGuid().ToByteArray();
+            builder.SerialNumber = StandInKey.Serial();
             builder.IssuerName = builder.SubjectName = "CN=servercore Auth stand-in";
             builder.NotBefore = DateTime.UtcNow.AddDays(-1);
             builder.NotAfter = DateTime.UtcNow.AddYears(1);

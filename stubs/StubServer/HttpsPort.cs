@@ -50,7 +50,7 @@ namespace StubServer
         {
             var builder = new MX.X509CertificateBuilder(3)
             {
-                SerialNumber = Guid.NewGuid().ToByteArray(),
+                SerialNumber = StandInKey.Serial(),
                 IssuerName = signer == null ? CaName : subject,
                 SubjectName = subject,
                 NotBefore = DateTime.UtcNow.AddDays(-1),

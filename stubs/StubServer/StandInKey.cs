@@ -1,3 +1,4 @@
+using System;
 using System.Security.Cryptography;
 
 namespace StubServer
@@ -19,6 +20,17 @@ namespace StubServer
                 if (p.D[0] != 0 && p.DP[0] != 0 && p.DQ[0] != 0 && p.InverseQ[0] != 0)
                     return key;
             }
+        }
+
+        /// <summary>
+        /// A random serial number for a certificate: positive and with no leading zero byte, as DER wants it
+        /// (SignedCms refuses a certificate whose serial starts with a zero byte: "ASN1 corrupted data").
+        /// </summary>
+        public static byte[] Serial()
+        {
+            byte[] serial = Guid.NewGuid().ToByteArray();
+            serial[0] = (byte)((serial[0] & 0x7F) | 0x01);
+            return serial;
         }
     }
 }

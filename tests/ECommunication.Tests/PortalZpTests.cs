@@ -34,7 +34,7 @@ namespace ECommunication.Tests
             var key = StubServer.StandInKey.New();
             var builder = new Mono.Security.X509.X509CertificateBuilder(3)
             {
-                SerialNumber = Guid.NewGuid().ToByteArray(), IssuerName = "CN=MUDr. Test", SubjectName = "CN=MUDr. Test",
+                SerialNumber = StubServer.StandInKey.Serial(), IssuerName = "CN=MUDr. Test", SubjectName = "CN=MUDr. Test",
                 NotBefore = DateTime.UtcNow.AddDays(-1), NotAfter = DateTime.UtcNow.AddDays(1), SubjectPublicKey = key, Hash = "SHA256",
             };
             // Mono.Security's store keeps the key beside the certificate (X509Store.Add drops it under Mono)

@@ -12,7 +12,7 @@ namespace ECommunication.Tests
             using (var rsa = StubServer.StandInKey.New())
             {
                 var builder = new Mono.Security.X509.X509CertificateBuilder(3);
-                builder.SerialNumber = Guid.NewGuid().ToByteArray();
+                builder.SerialNumber = StubServer.StandInKey.Serial();
                 builder.IssuerName = builder.SubjectName = "CN=" + cn;
                 builder.NotBefore = notBefore.ToUniversalTime();
                 builder.NotAfter = notAfter.ToUniversalTime();
@@ -34,7 +34,7 @@ namespace ECommunication.Tests
             var rsa = StubServer.StandInKey.New();
             {
                 var builder = new Mono.Security.X509.X509CertificateBuilder(3);
-                builder.SerialNumber = Guid.NewGuid().ToByteArray();
+                builder.SerialNumber = StubServer.StandInKey.Serial();
                 builder.IssuerName = builder.SubjectName = "CN=" + cn;
                 builder.NotBefore = DateTime.UtcNow.AddDays(-1);
                 builder.NotAfter = DateTime.UtcNow.AddDays(30);

@@ -87,7 +87,7 @@ namespace ECommunication.Tests
             var rsa = StubServer.StandInKey.New();
             var builder = new Mono.Security.X509.X509CertificateBuilder(3)
             {
-                SerialNumber = Guid.NewGuid().ToByteArray(), IssuerName = "CN=" + cn, SubjectName = "CN=" + cn,
+                SerialNumber = StubServer.StandInKey.Serial(), IssuerName = "CN=" + cn, SubjectName = "CN=" + cn,
                 NotBefore = DateTime.UtcNow.AddDays(-1), NotAfter = DateTime.UtcNow.AddDays(1), SubjectPublicKey = rsa, Hash = "SHA256",
             };
             var cert = new Mono.Security.X509.X509Certificate(builder.Sign(rsa)) { RSA = rsa };

@@ -34,7 +34,7 @@ namespace valvivex.eNeschopenka.Tests
             var rsa = StubServer.StandInKey.New();
             var builder = new Mono.Security.X509.X509CertificateBuilder(3)
             {
-                SerialNumber = Guid.NewGuid().ToByteArray(),
+                SerialNumber = StubServer.StandInKey.Serial(),
                 IssuerName = "CN=MUDr. Test Podepisující",
                 SubjectName = "CN=MUDr. Test Podepisující",
                 NotBefore = DateTime.UtcNow.AddDays(-1),

@@ -228,7 +228,7 @@ namespace valvivex.etransaction.Tests
             var rsa = StubServer.StandInKey.New();
             var builder = new MX.X509CertificateBuilder(3)
             {
-                SerialNumber = Guid.NewGuid().ToByteArray(),
+                SerialNumber = StubServer.StandInKey.Serial(),
                 IssuerName = "CN=" + cn,
                 SubjectName = "CN=" + cn,
                 NotBefore = DateTime.UtcNow.AddDays(-1),
