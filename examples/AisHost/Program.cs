@@ -11,8 +11,8 @@
 // Arguments: string as given ("@file" = the file's text); int/bool/IntPtr/... as given; XmlElement/XmlDocument
 // from a file; IStream (an MSXML document, as the host passes it) or Stream from a file, or "-" for an empty
 // one whose content is printed after the call (also for an MSXML document or object parameter); "-" gives
-// null for a delegate, window or other object; out parameters take no argument and are printed after the
-// call, as are ref parameters.
+// null for a delegate, window or other object; "%alcatraz" the host's credential store; out parameters take no
+// argument and are printed after the call, as are ref parameters; a byte array is written to a temporary file.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -88,7 +88,7 @@ namespace AisHost
                 }
                 if (initializer.IsLoginPossible(version))
                     FindOne(starterType, "Login", typeof(string))?.Invoke(starter, new object[] { options["user"] });
-                initializer.InicializeModule(starter, new AlcatrazService(), new TokenService());
+                initializer.InicializeModule(starter, alcatraz, new TokenService());
 
                 return Run(starter, calls);
             }
@@ -127,12 +127,16 @@ namespace AisHost
             }
         }
 
+        /// <summary>The host's credential store: handed to the module, and the argument "%alcatraz" (e.g. set_AlcatrazService %alcatraz).</summary>
+        private static readonly AlcatrazService alcatraz = new AlcatrazService();
+
         /// <summary>The object "+ back" turned away from: the argument "^".</summary>
         private static object held;
 
         private static int Run(object target, List<Call> calls)
         {
             object last = null, first = target;
+            int failed = 0;
             foreach (Call call in calls)
             {
                 if (call.Method == "back" && call.Args.Length == 0)
@@ -151,13 +155,15 @@ namespace AisHost
                 if (call.OnResult) target = last;
                 if (target == null) return Usage(call.Method + ": the previous call returned nothing");
                 int rc = Invoke(target, call.Method, call.Args, out last);
-                if (rc != 0) return rc;
+                if (rc == 2) return rc;
+                // a call that throws gives the host its error and the host goes on (e.g. to GetLastError); the run ends with 1
+                failed |= rc;
                 // the host hands its notification bubbles to an object it gets (e.g. eKontrol's starter)
                 PropertyInfo display = last?.GetType().GetProperty("NotificationDisplay");
                 if (display != null && display.CanWrite && display.PropertyType.IsAssignableFrom(typeof(NotificationDisplay)) && display.GetValue(last) == null)
                     display.SetValue(last, new NotificationDisplay());
             }
-            return 0;
+            return failed;
         }
 
         /// <summary>The object's public methods; for a class with ClassInterfaceType.None those of its interfaces (if any), as COM calls it.</summary>
@@ -222,6 +228,8 @@ namespace AisHost
 
         private static object ToValue(string arg, Type type)
         {
+            if (arg == "%alcatraz" && type.IsInstanceOfType(alcatraz))
+                return alcatraz;
             if (arg == "-" && (type == typeof(object) || type == typeof(IStream) || type.Namespace == "NETMSXML2"))
                 return new DOMDocument60Class();
             if (type == typeof(string) || type == typeof(object))
@@ -294,7 +302,14 @@ namespace AisHost
                 new System.Xml.Serialization.XmlSerializer(value.GetType()).Serialize(text, value);
                 return text.ToString();
             }
-            if (value is Array array && !(value is byte[]))
+            if (value is byte[] bytes)
+            {
+                // the host saves bytes (a PDF, an HTML page) to a file
+                string file = Path.GetTempFileName();
+                File.WriteAllBytes(file, bytes);
+                return string.Format("{0} ({1} bytes)", file, bytes.Length);
+            }
+            if (value is Array array)
                 return string.Join(Environment.NewLine, array.Cast<object>().Select(Show));
             return value == null ? "(null)" : Convert.ToString(value, CultureInfo.InvariantCulture);
         }
@@ -306,7 +321,7 @@ namespace AisHost
             Console.Error.WriteLine("         [--dbid=<guid>] [--user=admin] [--manifest=aisDb.xml] <module> <method> [arg ...] [+ <method> [arg ...]] [then <method> [arg ...]]");
             Console.Error.WriteLine("   or: mono AisHost.exe --com=<assembly> <type> <method> [arg ...] [+ ...] [then ...]");
             Console.Error.WriteLine("  arg: value; @file = file's text for a string; file for XmlElement/XmlDocument/IStream (an MSXML document)/Stream;");
-            Console.Error.WriteLine("       - = empty output stream or MSXML document, printed after; - = null for a delegate, window or other object; 0 = no window handle");
+            Console.Error.WriteLine("       - = empty output stream or MSXML document, printed after; - = null for a delegate, window or other object; 0 = no window handle; %alcatraz = the host's credential store");
             return 2;
         }
     }

@@ -1,7 +1,8 @@
 // Stand-in server for the outside web services that the modules call. It listens on 127.0.0.1 only;
 // each service is one IStubService class in its own file and answers from the request it gets.
-// Start: mono StubServer.exe [port] [https port]   (default 18080 and 18443); it runs until Enter is pressed
-// or stdin closes. The HTTPS port (HttpsPort.cs) serves the same services as https://localhost:<port>/.
+// Start: mono StubServer.exe [port] [https port]   (default 18080 and 18443); it serves until it is ended
+// (Ctrl+C, SIGTERM) and reads no stdin, so it runs in the background of a terminal or a script alike.
+// The HTTPS port (HttpsPort.cs) serves the same services as https://localhost:<port>/.
 using System;
 using System.IO;
 using System.Linq;
@@ -31,9 +32,7 @@ namespace StubServer
             using ((IDisposable)EDavkyService.Start(port))
             {
                 Console.WriteLine("StubServer listening on http://127.0.0.1:{0}/ and https://localhost:{1}/", port, httpsPort);
-                Console.In.ReadLine();
-                https.Stop();
-                listener.Stop();
+                Thread.Sleep(Timeout.Infinite);
             }
             return 0;
         }

@@ -118,8 +118,8 @@ namespace ECommunicationServerService.Tests
 		public void Dispose()
 		{
 			Stop();
-			try { stub.StandardInput.Close(); stub.WaitForExit(5000); } catch (Exception) { }
-			if (!stub.HasExited) stub.Kill();
+			stub.Kill();   // the stand-in serves until it is ended
+			stub.WaitForExit();
 		}
 	}
 

@@ -93,9 +93,8 @@ namespace valvivex.eNeschopenka.Tests
 
         public void Dispose()
         {
-            Server.StandardInput.Close();
-            if (!Server.WaitForExit(5000))
-                Server.Kill();
+            Server.Kill();   // the stand-in serves until it is ended
+            Server.WaitForExit();
         }
     }
 
