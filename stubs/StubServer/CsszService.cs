@@ -2,8 +2,11 @@
 // (server route of 005 valvivex.eNeschopenka, ServerID 3/-3: POST https://ServerName:ServerPort/eneschopenka/Dpn<operation>).
 // The answer is <root>Odpoved with OdpovedHlavicka (PozadavekId of the request, a new OdpovedId, Status OK),
 // AplikacniStatus and OdpovedData, computed from the request: submissions (PripravPodani*) are kept for the run
-// under a decision number (CisloRozhodnuti, the one sent or a new one); the lookups (Vrat*) search them by
-// RodneCislo, CisloRozhodnuti, Icpe or PodaniId; ICPE of an ICO are created, listed and cancelled. Application
+// under a decision number (CisloRozhodnuti, the one sent or a new one) with the time received; the lookups (Vrat*)
+// search them by RodneCislo, CisloRozhodnuti, Icpe, IdPodani and the TypPodani asked. The submission lists of the
+// service IkreDpnVratPodani (VratPodaniPripadu, ...DleRc, ...DleIcpe) answer as IkreDpnVratPodaniOdpoved:
+// CelkovyPocetZaznamu and PodaniDpn (IdPodani, TypPodani RDPN1/HOL/..., StavPodani ZPR: each is processed at
+// once, DatumPrijeti, CisloRozhodnuti); ICPE of an ICO are created, listed and cancelled. Application
 // errors (AplikacniStatus CHYBA): a birth number that is not 9-10 digits or, with 10 digits, not divisible by 11
 // (NEPLATNE_RC); an ICPE that is not 8 digits (NEPLATNE_ICPE); nothing found (NENALEZEN_ZADNY_ZAZNAM).
 using System;
@@ -31,13 +34,15 @@ namespace StubServer
             XElement data = Strip(request.Elements().FirstOrDefault(e => e.Name.LocalName == "PozadavekData")) ?? new XElement("PozadavekData");
             XElement hlavicka = Strip(request.Elements().FirstOrDefault(e => e.Name.LocalName == "PozadavekHlavicka")) ?? new XElement("PozadavekHlavicka");
             string operation = request.Name.LocalName.Substring("Ikre".Length);
+            // the submission lists answer under their service's name
+            string koren = operation.StartsWith("DpnVratPodani", StringComparison.Ordinal) ? "IkreDpnVratPodani" : request.Name.LocalName;
 
             string chyba = null;
             XElement odpovedData;
             lock (gate)
                 odpovedData = Answer(operation, data, hlavicka, ref chyba);
 
-            var odpoved = new XElement(urn + (request.Name.LocalName + "Odpoved"),
+            var odpoved = new XElement(urn + (koren + "Odpoved"),
                 new XElement(urn + "OdpovedHlavicka",
                     new XElement(urn + "OdpovedInfo",
                         new XElement(urn + "PozadavekId", (string)hlavicka.Descendants("PozadavekId").FirstOrDefault()),
@@ -72,8 +77,9 @@ namespace StubServer
                 string cislo = Value(data, "CisloRozhodnuti") ?? string.Format("E{0:D9}", dalsiCislo++);
                 string id = (podani.Count + 1).ToString();
                 podani.Add(new XElement("Podani" + typ, new XAttribute("id", id), new XAttribute("cislo", cislo), new XAttribute("icpe", Value(hlavicka, "KlientId") ?? ""),
+                    new XAttribute("prijato", DateTime.Now.ToString("s")),
                     formular.Elements().Where(e => e.Name.LocalName != "CisloRozhodnuti"), new XElement("CisloRozhodnuti", cislo)));
-                return result.AddAndReturn(new XElement("PodaniId", id), new XElement("CisloRozhodnuti", cislo));
+                return result.AddAndReturn(new XElement("IdPodani", id), new XElement("CisloRozhodnuti", cislo));
             }
             if (operation == "DpnVytvorIcpe" || operation == "DpnVratIcpe" || operation == "DpnZneplatniIcpe")
             {
@@ -95,12 +101,14 @@ namespace StubServer
 
             // the lookups: submissions matching every key given
             string cisloRozhodnuti = Value(data, "CisloRozhodnuti");
-            string podaniId = Value(data, "PodaniId");
+            string idPodani = Value(data, "IdPodani");
+            List<string> typy = data.Elements("TypPodani").Select(e => e.Value.ToUpperInvariant()).ToList();
             List<XElement> nalezene = podani.Where(p =>
                 (rc == null || Value(p, "RodneCislo") == rc)
                 && (cisloRozhodnuti == null || (string)p.Attribute("cislo") == cisloRozhodnuti)
                 && (icpe == null || (string)p.Attribute("icpe") == icpe)
-                && (podaniId == null || (string)p.Attribute("id") == podaniId)).ToList();
+                && (idPodani == null || (string)p.Attribute("id") == idPodani)
+                && (typy.Count == 0 || typy.Contains(Typ(p)))).ToList();
             if (nalezene.Count == 0) { chyba = "NENALEZEN_ZADNY_ZAZNAM"; return null; }
 
             switch (operation)
@@ -126,9 +134,9 @@ namespace StubServer
                 default:
                     // VratPripady*, VratCiziPripad*, VratPripadDleCislaRozhodnuti, VratNeukonceneDpn*, VratPodani*
                     if (operation.Contains("Podani"))
-                        return result.AddAndReturn(nalezene.Select(p => new XElement("Podani",
-                            new XElement("PodaniId", (string)p.Attribute("id")), new XElement("TypPodani", p.Name.LocalName.Substring("Podani".Length)),
-                            new XElement("CisloRozhodnuti", (string)p.Attribute("cislo")))));
+                        return result.AddAndReturn(new XElement("CelkovyPocetZaznamu", nalezene.Count), nalezene.Select(p => new XElement("PodaniDpn",
+                            new XElement("IdPodani", (string)p.Attribute("id")), new XElement("TypPodani", Typ(p)), new XElement("StavPodani", "ZPR"),
+                            new XElement("DatumPrijeti", (string)p.Attribute("prijato")), new XElement("CisloRozhodnuti", (string)p.Attribute("cislo")))));
                     return result.AddAndReturn(nalezene.GroupBy(p => (string)p.Attribute("cislo")).Select(g => new XElement("Pripad",
                         new XElement("CisloRozhodnuti", g.Key), new XElement("Icpe", (string)g.First().Attribute("icpe")),
                         g.First().Descendants().FirstOrDefault(e => e.Name.LocalName == "Pojistenec"))));
@@ -147,6 +155,9 @@ namespace StubServer
             element.Descendants().FirstOrDefault(e => e.Name.LocalName == name && !e.HasElements)?.Value;
 
         private static XElement Bez(XElement p) => new XElement(p.Name, p.Elements());
+
+        /// <summary>The type code of a kept submission (PodaniRdpn1: RDPN1).</summary>
+        private static string Typ(XElement p) => p.Name.LocalName.Substring("Podani".Length).ToUpperInvariant();
 
         private static XElement Strip(XElement element) =>
             element == null ? null : new XElement(element.Name.LocalName, element.Attributes().Where(a => !a.IsNamespaceDeclaration), element.Nodes().Select(n => n is XElement e ? Strip(e) : n));

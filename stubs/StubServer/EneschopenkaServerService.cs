@@ -2,8 +2,10 @@
 // that 005 valvivex.eNeschopenka calls through WsServices: the book of submissions (ZalozProtokol, OdpovedOK,
 // OdpovedFAIL, ZablokujPodani, DejSeznam, DejPodani, PocetNeodeslanych, PocetZablokovanych, PosledniOdeslani),
 // KeepAlive (module version 2) and the BIS notifications (ZalozNotifikaceBIS, UpravNotifikaceBIS,
-// DejNotifikaceBIS). The book is kept in memory for the run. Services named Dpn* are the ČSSZ operations of the
-// server route and go to CsszService. The module speaks plain http to port 8080 and https to any other port.
+// DejNotifikaceBIS; UpravNotifikaceBIS answers {} when done, as the module reads success). The book is kept in
+// memory for the run, each protocol with its history (casovaznacka as day.month.year text, stav, idaisuzivatel).
+// Services named Dpn* are the ČSSZ operations of the server route and go to CsszService. The module speaks plain
+// http to port 8080 and https to any other port.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -92,7 +94,7 @@ namespace StubServer
                         if (request["stav"] != null) n["stav"] = request["stav"];
                         if (request["xml"] != null) n["xml"] = Encoding.UTF8.GetString(Convert.FromBase64String((string)request["xml"]));
                     }
-                    return new JObject { ["zmeneno"] = zmenene.Count };
+                    return zmenene.Count == 0 ? new JObject { ["message"] = "notifikace nenalezena" } : new JObject();
                 case "DejNotifikaceBIS":
                     return new JArray(notifikace.Where(n => Equal(n, request, "notifikaceid") && Equal(n, request, "icpe") && Equal(n, request, "stav")).Select(n => n.DeepClone()));
                 default:
@@ -100,7 +102,8 @@ namespace StubServer
             }
         }
 
-        private static JObject Historie(string stav) => new JObject { ["datum"] = DateTime.Now.ToString("s"), ["stav"] = stav, ["idaisuzivatel"] = 1 };
+        /// <summary>A history item; its time as day.month.year text, which the module parses in Czech.</summary>
+        private static JObject Historie(string stav) => new JObject { ["casovaznacka"] = DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss"), ["stav"] = stav, ["idaisuzivatel"] = 1 };
 
         private static JObject Find(JObject request) => protokoly.FirstOrDefault(p => (int)p["idprotokol"] == (int?)request["idprotokol"]);
 

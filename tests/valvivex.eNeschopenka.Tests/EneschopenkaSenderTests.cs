@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -8,7 +9,10 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Xml;
 using HostServices;
+using NETMSXML2;
+using Newtonsoft.Json.Linq;
 using raldezo;
+using valvivex.eNeschopenka.UI.Forms.GridRecords;
 using Xunit;
 
 namespace valvivex.eNeschopenka.Tests
@@ -273,7 +277,7 @@ namespace valvivex.eNeschopenka.Tests
             var sender = Sender();
             string cislo = Submit(sender, "8001010039");
             Assert.Equal(0, sender.VratPodaniPripaduStr("<PozadavekData><CisloRozhodnuti>" + cislo + "</CisloRozhodnuti></PozadavekData>", User(), out string returnXml));
-            Assert.Equal("Rdpn1", Xml(returnXml).SelectSingleNode("Result/Output/RawData/*/OdpovedData/Podani/TypPodani").InnerText);
+            Assert.Equal("RDPN1", Xml(returnXml).SelectSingleNode("Result/Output/RawData/IkreDpnVratPodaniOdpoved/OdpovedData/PodaniDpn/TypPodani").InnerText);
         }
 
         [Fact]
@@ -281,10 +285,18 @@ namespace valvivex.eNeschopenka.Tests
         {
             var sender = Sender();
             string cislo = Submit(sender, "8001010050");
+            Assert.Equal(0, sender.PripravPodaniHolStr("<PozadavekData><PodaniHol><CisloRozhodnuti>" + cislo + "</CisloRozhodnuti><Pojistenec><RodneCislo>8001010050</RodneCislo>"
+                + "</Pojistenec><PrevzetiDoPece><Datum>2026-12-11</Datum></PrevzetiDoPece></PodaniHol></PozadavekData>", User(), out _));
             Assert.Equal(0, sender.SestavPripadStr(cislo, "12345678", User(), out string returnXml));
             XmlDocument pripad = Xml(returnXml);
             Assert.Equal("PripadPodani", pripad.SelectSingleNode("DetailPripadu/TypDetailu").InnerText);
             Assert.Equal("8001010050", pripad.SelectSingleNode("DetailPripadu/Podani/PodaniRdpn1/Pojistenec/RodneCislo").InnerText);
+
+            // without the case detail: the case's submissions listed, each read by its IdPodani, in the order of their types
+            Assert.Equal(0, sender.SestavPripadStr(cislo, "12345678", User(), out returnXml, false));
+            pripad = Xml(returnXml);
+            Assert.Equal("Podani", pripad.SelectSingleNode("DetailPripadu/TypDetailu").InnerText);
+            Assert.Equal(new[] { "PodaniRdpn1", "PodaniHol" }, pripad.SelectNodes("DetailPripadu/Podani/*").Cast<XmlNode>().Select(n => n.Name));
         }
 
         [Fact]
@@ -308,6 +320,20 @@ namespace valvivex.eNeschopenka.Tests
             string id = Xml(list).SelectSingleNode("Result/Output/RawData/*/OdpovedData/Notifikace/NotifikaceId").InnerText;
             Assert.Equal(0, sender.PotvrdNotifikaceStr("<PozadavekData><RodneCislo>8001010083</RodneCislo><NotifikaceId>" + id + "</NotifikaceId></PozadavekData>", User(), out string confirmed));
             Assert.Equal("1", Xml(confirmed).SelectSingleNode("Result/Output/RawData/*/OdpovedData/PocetPotvrzenych").InnerText);
+
+            // BIS (ServerID -2): a notification the server holds is confirmed there
+            string bisId = Guid.NewGuid().ToString();
+            using (var ws = new WsServices(sender.CsszServerCertPolicy))
+                Assert.True(ws.ZalozNotifikaci(bisId, "12345678", "<Notifikace><NotifikaceId>" + bisId + "</NotifikaceId></Notifikace>"));
+            var tam = new DOMDocument60Class();
+            var user = new DOMDocument60Class();
+            var bisConfirmed = new DOMDocument60Class();
+            tam.loadXML("<PozadavekData><Icpe>12345678</Icpe><NotifikaceId>" + bisId + "</NotifikaceId></PozadavekData>");
+            user.loadXML(User("-2"));
+            Assert.Equal(0, sender.PotvrdNotifikaceXml(tam, user, bisConfirmed));
+            Assert.Equal("OK", Xml(bisConfirmed.xml).SelectSingleNode("Result/CSSZ/Result/Status").InnerText);
+            using (var ws = new WsServices(sender.CsszServerCertPolicy))
+                Assert.Single(ws.DejNotifikace(bisId, "12345678", "A")["notifikace"]);
         }
 
         [Fact]
@@ -339,6 +365,20 @@ namespace valvivex.eNeschopenka.Tests
             sender.StartQueueStr(5, User("-1"));
             Assert.False(Globals.QueueRunning);
             sender.StopQueue();
+        }
+
+        [Fact]
+        public void J005_19_HistoryHasItsDates()
+        {
+            var sender = Sender();
+            using (var server = new WsConnectFaktory())
+            {
+                JObject zalozen = server.callWebServiceValvivexServer("ZalozProtokol", new JObject { ["typpodani"] = "RDPN1" }, sender.CsszServerCertPolicy);
+                JObject podani = server.callWebServiceValvivexServer("DejPodani", new JObject { ["idprotokol"] = zalozen["idprotokol"] }, sender.CsszServerCertPolicy);
+                var zaznam = new HistorieGridRecord(podani["historie"][0]);
+                Assert.Equal(DateTime.Today, DateTime.Parse(zaznam.Datum).Date);
+                Assert.Equal("Odesíláno", zaznam.Stav);
+            }
         }
 
         [Theory]
