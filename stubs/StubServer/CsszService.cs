@@ -2,9 +2,10 @@
 // (server route of 005 valvivex.eNeschopenka, ServerID 3/-3: POST https://ServerName:ServerPort/eneschopenka/Dpn<operation>).
 // The answer is <root>Odpoved with OdpovedHlavicka (PozadavekId of the request, a new OdpovedId, Status OK),
 // AplikacniStatus and OdpovedData, computed from the request: submissions (PripravPodani*) are kept for the run
-// under a decision number (CisloRozhodnuti, the one sent or a new one) with the time received; the lookups (Vrat*)
-// search them by RodneCislo, CisloRozhodnuti, Icpe, IdPodani and the TypPodani asked. The submission lists of the
-// service IkreDpnVratPodani (VratPodaniPripadu, ...DleRc, ...DleIcpe) answer as IkreDpnVratPodaniOdpoved:
+// under a decision number (CisloRozhodnuti, the one sent or a new one) with the time received (to the tick: the
+// module keys a case's submissions by it); the lookups (Vrat*) search them by RodneCislo, CisloRozhodnuti, Icpe,
+// IdPodani and the TypPodani asked. The submission lists of the service IkreDpnVratPodani (VratPodaniPripadu,
+// ...DleRc, ...DleIcpe) answer as IkreDpnVratPodaniOdpoved:
 // CelkovyPocetZaznamu and PodaniDpn (IdPodani, TypPodani RDPN1/HOL/..., StavPodani ZPR: each is processed at
 // once, DatumPrijeti, CisloRozhodnuti); ICPE of an ICO are created, listed and cancelled. Application
 // errors (AplikacniStatus CHYBA): a birth number that is not 9-10 digits or, with 10 digits, not divisible by 11
@@ -77,7 +78,7 @@ namespace StubServer
                 string cislo = Value(data, "CisloRozhodnuti") ?? string.Format("E{0:D9}", dalsiCislo++);
                 string id = (podani.Count + 1).ToString();
                 podani.Add(new XElement("Podani" + typ, new XAttribute("id", id), new XAttribute("cislo", cislo), new XAttribute("icpe", Value(hlavicka, "KlientId") ?? ""),
-                    new XAttribute("prijato", DateTime.Now.ToString("s")),
+                    new XAttribute("prijato", DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss.fffffff")),
                     formular.Elements().Where(e => e.Name.LocalName != "CisloRozhodnuti"), new XElement("CisloRozhodnuti", cislo)));
                 return result.AddAndReturn(new XElement("IdPodani", id), new XElement("CisloRozhodnuti", cislo));
             }
