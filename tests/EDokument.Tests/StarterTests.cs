@@ -147,7 +147,7 @@ namespace EDokument.Tests
         }
 
         [Fact]
-        public void J012_05_SignPDF_StampedFiledAndRegistered()
+        public void J012_05_SignPDF_StampedAndUnstampedFiledAndRegistered()
         {
             using (EDokument.Starter starter = Host.Module())
             {
@@ -169,10 +169,24 @@ namespace EDokument.Tests
                 Assert.Matches("^" + DateTime.Now.ToString("yyyyMMdd") + "_000004711_111________Dvorak_____Petr__LZ_[0-9a-f]{8}\\.pdf$", Path.GetFileName(filed));
                 Assert.True(File.Exists(filed));
 
-                var list = new MemoryStream(Encoding.UTF8.GetBytes("<BookSignedPDF><DataArray><Data><File>" + filed + "</File></Data></DataArray></BookSignedPDF>"));
+                // without a time stamp: filed and in the register as well
+                starter.InputDataXML = Input("bezrazitka", DateTime.Now);
+                var unstamped = new MemoryStream();
+                bool signed = false;
+                boxes = Host.Answer(() => signed = starter.SignPDF(0, 0, unstamped, "", 0));
+                Assert.True(signed, string.Join("\n", boxes));
+                xml.Load(new MemoryStream(unstamped.ToArray()));
+                string filedUnstamped = xml.DocumentElement.GetAttribute("file");
+                Assert.True(File.Exists(filedUnstamped));
+
+                var list = new MemoryStream(Encoding.UTF8.GetBytes("<BookSignedPDF><DataArray><Data><File>" + filed + "</File></Data><Data><File>" + filedUnstamped
+                    + "</File></Data></DataArray></BookSignedPDF>"));
                 var enriched = new MemoryStream();
-                Assert.Equal(1, starter.FillingBookSignedPDF(list, enriched));
-                Assert.Contains("<SubCnSig>MUDr Test Podpis</SubCnSig>", Encoding.UTF8.GetString(enriched.ToArray()));
+                Assert.Equal(2, starter.FillingBookSignedPDF(list, enriched));
+                xml.Load(new MemoryStream(enriched.ToArray()));
+                Assert.Equal(new[] { "MUDr Test Podpis", "MUDr Test Podpis" }, xml.SelectNodes("//Data/SubCnSig").Cast<XmlNode>().Select(n => n.InnerText));
+                Assert.Equal(new[] { "1", "0" }, xml.SelectNodes("//Data/IsTimeStamp").Cast<XmlNode>().Select(n => n.InnerText));
+                Assert.Equal("", xml.SelectSingleNode("//Data[2]/TimeStamp").InnerText);
             }
         }
 

@@ -53,7 +53,7 @@ namespace EDokument.BookSignedPDF
             btnShow.Click += delegate { showSelected(); };
             buttons.Controls.Add(btnClose);
             buttons.Controls.Add(btnShow);
-            this.Controls.Add(grid);
+            this.pnlContainer.Controls.Add(grid);
             this.Controls.Add(buttons);
             this.CancelButton = btnClose;
         }

@@ -47,11 +47,11 @@ namespace EDokument.BookSignedPDFFilling
                 xmlInputData.IdPac, xmlInputData.InsurancePac, xmlInputData.ForeNamePac, xmlInputData.SurNamePac, xmlInputData.DocType,
                 xmlInputData.Create, Path.GetDirectoryName(xmlInputData.Output), Path.GetFileName(xmlInputData.Output),
                 sig.SignDate, sig.Signer.Thumbprint, sig.Signer.GetNameInfo(X509NameType.SimpleName, false), sig.Signer.GetNameInfo(X509NameType.EmailName, false),
-                sig.Signer.NotBefore, sig.Signer.NotAfter, sig.Tsa == null ? 0 : 1, sig.TimeStamp,
-                sig.Tsa == null ? null : sig.Tsa.Thumbprint, sig.Tsa == null ? null : sig.Tsa.GetNameInfo(X509NameType.SimpleName, false),
-                sig.Tsa == null ? null : sig.Tsa.GetNameInfo(X509NameType.EmailName, false),
-                sig.Tsa == null ? (DateTime?)null : sig.Tsa.NotBefore, sig.Tsa == null ? (DateTime?)null : sig.Tsa.NotAfter,
-                sig.Tsa == null ? null : sig.Tsa.GetNameInfo(X509NameType.SimpleName, true) };
+                sig.Signer.NotBefore, sig.Signer.NotAfter, sig.Tsa == null ? 0 : 1, sig.TimeStamp ?? (object)DBNull.Value,
+                sig.Tsa == null ? DBNull.Value : (object)sig.Tsa.Thumbprint, sig.Tsa == null ? DBNull.Value : (object)sig.Tsa.GetNameInfo(X509NameType.SimpleName, false),
+                sig.Tsa == null ? DBNull.Value : (object)sig.Tsa.GetNameInfo(X509NameType.EmailName, false),
+                sig.Tsa == null ? DBNull.Value : (object)sig.Tsa.NotBefore, sig.Tsa == null ? DBNull.Value : (object)sig.Tsa.NotAfter,
+                sig.Tsa == null ? DBNull.Value : (object)sig.Tsa.GetNameInfo(X509NameType.SimpleName, true) };
             string[] columns = names<EDokumentSQL.EnumBookSignedPDF>();
             eDokumentSQL.CheckLengthColumn(EDokumentSQL.EnumTable.booksignedpdf.ToString(), columns, values);
             eDokumentSQL.SetRecord(EDokumentSQL.EnumTable.booksignedpdf.ToString(), columns, values);

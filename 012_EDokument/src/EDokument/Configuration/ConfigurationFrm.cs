@@ -57,7 +57,7 @@ namespace EDokument.Configuration
             buttons.Controls.Add(btnCancel);
             buttons.Controls.Add(btnOK);
 
-            this.Controls.Add(tabControl);
+            this.pnlContainer.Controls.Add(tabControl);
             this.Controls.Add(buttons);
             this.AcceptButton = btnOK;
             this.CancelButton = btnCancel;
