@@ -11,8 +11,8 @@
 // Arguments: string as given ("@file" = the file's text); int/bool/IntPtr/... as given; XmlElement/XmlDocument
 // from a file; IStream (an MSXML document, as the host passes it) or Stream from a file, or "-" for an empty
 // one whose content is printed after the call (also for an MSXML document or object parameter); "-" gives
-// null for a delegate, window or other object; out parameters take no argument and are printed after the
-// call, as are ref parameters.
+// a delegate the host's callback, which prints its calls, and null for a window or other object; out
+// parameters take no argument and are printed after the call, as are ref parameters.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -236,7 +236,9 @@ namespace AisHost
                 return new IntPtr(long.Parse(arg, CultureInfo.InvariantCulture));
             if (typeof(Stream).IsAssignableFrom(type))
                 return arg == "-" ? new MemoryStream() : new MemoryStream(File.ReadAllBytes(arg));
-            if (arg == "-" && (typeof(Delegate).IsAssignableFrom(type) || type.IsInterface || (type.IsClass && type != typeof(string))))
+            if (arg == "-" && typeof(Delegate).IsAssignableFrom(type))
+                return Callback(type);
+            if (arg == "-" && (type.IsInterface || (type.IsClass && type != typeof(string))))
                 return null;
             if (type == typeof(XmlDocument) || type == typeof(XmlElement) || type == typeof(XmlNode))
             {
@@ -253,6 +255,21 @@ namespace AisHost
             type = Nullable.GetUnderlyingType(type) ?? type;
             return type.IsEnum ? Enum.Parse(type, arg, true) : Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
         }
+
+        /// <summary>The host's callback for a delegate parameter (e.g. eKontrol's TaskAsyncCallback): prints its call, returns the default.</summary>
+        private static Delegate Callback(Type type)
+        {
+            MethodInfo invoke = type.GetMethod("Invoke");
+            var ps = invoke.GetParameters().Select(p => System.Linq.Expressions.Expression.Parameter(p.ParameterType, p.Name)).ToArray();
+            var print = System.Linq.Expressions.Expression.Call(typeof(Program).GetMethod(nameof(Called), BindingFlags.NonPublic | BindingFlags.Static),
+                System.Linq.Expressions.Expression.Constant(type.Name), System.Linq.Expressions.Expression.Constant(ps.Select(p => p.Name).ToArray()),
+                System.Linq.Expressions.Expression.NewArrayInit(typeof(object), ps.Select(p => System.Linq.Expressions.Expression.Convert(p, typeof(object)))));
+            return System.Linq.Expressions.Expression.Lambda(type, System.Linq.Expressions.Expression.Block(invoke.ReturnType, print,
+                System.Linq.Expressions.Expression.Default(invoke.ReturnType)), ps).Compile();
+        }
+
+        private static void Called(string name, string[] names, object[] values) =>
+            Console.WriteLine("{0}({1})", name, string.Join(", ", names.Select((n, i) => n + ": " + Show(values[i]))));
 
         private static string Show(object value)
         {
@@ -306,7 +323,7 @@ namespace AisHost
             Console.Error.WriteLine("         [--dbid=<guid>] [--user=admin] [--manifest=aisDb.xml] <module> <method> [arg ...] [+ <method> [arg ...]] [then <method> [arg ...]]");
             Console.Error.WriteLine("   or: mono AisHost.exe --com=<assembly> <type> <method> [arg ...] [+ ...] [then ...]");
             Console.Error.WriteLine("  arg: value; @file = file's text for a string; file for XmlElement/XmlDocument/IStream (an MSXML document)/Stream;");
-            Console.Error.WriteLine("       - = empty output stream or MSXML document, printed after; - = null for a delegate, window or other object; 0 = no window handle");
+            Console.Error.WriteLine("       - = empty output stream or MSXML document, printed after; - = a printing callback for a delegate, null for a window or other object; 0 = no window handle");
             return 2;
         }
     }
