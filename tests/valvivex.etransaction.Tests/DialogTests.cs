@@ -69,7 +69,7 @@ namespace valvivex.etransaction.Tests
         public void J003_31_CacheHistoryShowsTheCachedAnswers()
         {
             EKontrolStarter ekontrol = EKontrol();
-            ekontrol.LocalPersistor = new EKontrolTests.MemoryPersistor();
+            ekontrol.LocalPersistor = new HostServices.EKontrolCache();
             ekontrol.Get_stavPojisteniB2B("8001011238", new DateTime(2024, 5, 1), null);
             ekontrol.Get_InfoRegPojKeKapitaciB2B("8001011238", new DateTime(2024, 5, 1));
 
