@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
 using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
@@ -10,6 +12,7 @@ using ECommunicationServer.Auth;
 using ECommunicationServer.Cache;
 using ECommunicationServer.Configuration;
 using ECommunicationServer.Persistence;
+using ECommunicationServer.Portal.Hosts;
 using ECommunicationServer.Services.InfoRegPojKeKapitaciWebReference;
 using ECommunicationServer.Services.OvereniPoskytnutePeceWebReference;
 using ECommunicationServer.Services.RegistracePojistenceWebReference;
@@ -23,10 +26,12 @@ namespace ECommunicationServer
 	/// <summary>
 	/// Klient služeb B2B eKontroly: pošle dotaz SOAP na adresu služby podle ServerSettings (s certifikátem klienta)
 	/// a odpověď uloží do cache v LocalPersistor, je-li nastaven; platnou odpověď z cache vrací bez volání služby.
+	/// V režimu brány (UseGateway) se ptá serveru 001 (IWcfHost na WcfHost.svc), který se ptá VZP a ukládá do své cache.
 	/// </summary>
 	public class ClientContext
 	{
 		private const string SoapNs = "http://schemas.xmlsoap.org/soap/envelope/";
+		private const string NoGatewayOperation = "The gateway (ECommunicationServerService, WcfHost.svc) offers no operation for {0}.";
 
 		/// <summary>Úložiště cache všech kontextů procesu (klient eKontroly i server 001).</summary>
 		public static IEKontrolPersistor LocalPersistor { get; set; }
@@ -42,20 +47,28 @@ namespace ECommunicationServer
 		public string Employee { get; set; }
 		public string User { get; set; }
 		public string Computer { get; set; }
+		/// <summary>Server VALVIVEX z nastavení modulu: brána, je-li GatewayIsValvivexServer.</summary>
+		public string ValvivexServerName { get; set; }
+		/// <summary>AIS, za který se brána ptá (hlavičky X-VALVIVEX-AISTYPE/AISURL, podle nichž server najde jeho databázi).</summary>
+		public string AisType { get; set; }
+		public string AisUrl { get; set; }
 
 		public stavPojisteniB2BOdpoved Process_stavPojisteniB2B(stavPojisteniB2B request, ServerSettings settings, bool bypassCacheSearch)
 		{
-			return Process<stavPojisteniB2B, stavPojisteniB2BOdpoved>(RecordType.B2BStavPojisteni, "stavPojisteniB2B", request.cisloPojistence, request.kDatu, request, settings, bypassCacheSearch);
+			return Process<stavPojisteniB2B, stavPojisteniB2BOdpoved>(RecordType.B2BStavPojisteni, "stavPojisteniB2B", request.cisloPojistence, request.kDatu, request, settings, bypassCacheSearch,
+				(host, context) => host.Process_stavPojisteniB2B(context, request.cisloPojistence, request.prijmeni, new WcfDate(request.kDatu), settings, bypassCacheSearch).Inner);
 		}
 
 		public stavSmlouvyICPICPPB2BOdpoved Process_stavSmlouvyICPICPPB2B(stavSmlouvyICPICPPB2BZadost request, ServerSettings settings, bool bypassCacheSearch)
 		{
-			return Process<stavSmlouvyICPICPPB2BZadost, stavSmlouvyICPICPPB2BOdpoved>(RecordType.B2BStavSmlouvy, "stavSmlouvyICPICPPB2B", request.ICP_ICPP.ToString(), request.kDatu, request, settings, bypassCacheSearch);
+			return Process<stavSmlouvyICPICPPB2BZadost, stavSmlouvyICPICPPB2BOdpoved>(RecordType.B2BStavSmlouvy, "stavSmlouvyICPICPPB2B", request.ICP_ICPP.ToString(), request.kDatu, request, settings, bypassCacheSearch,
+				(host, context) => host.Process_stavSmlouvyICPICPPB2B(context, request.ICP_ICPP, new WcfDate(request.kDatu), settings, bypassCacheSearch).Inner);
 		}
 
 		public kapitacniRegistraceResponse Process_InfoRegPojKeKapitaciB2B(kapitacniRegistrace request, ServerSettings settings, bool bypassCacheSearch)
 		{
-			return Process<kapitacniRegistrace, kapitacniRegistraceResponse>(RecordType.B2BPojKeKapitaciRegistrace, "infoRegPojKeKapitaciB2B", request.cisloPojistence, request.kDatu, request, settings, bypassCacheSearch);
+			return Process<kapitacniRegistrace, kapitacniRegistraceResponse>(RecordType.B2BPojKeKapitaciRegistrace, "infoRegPojKeKapitaciB2B", request.cisloPojistence, request.kDatu, request, settings, bypassCacheSearch,
+				(host, context) => host.Process_InfoRegPojKeKapitaciB2B(context, request.cisloPojistence, new WcfDate(request.kDatu), settings, bypassCacheSearch).Inner);
 		}
 
 		public registracePojistenceResponse Process_RegistracePojistencePZSB2B(registracePojistenceTyp request, ServerSettings settings, bool bypassCacheSearch)
@@ -112,7 +125,7 @@ namespace ECommunicationServer
 		{
 			if (CommunicationSettings.UseGateway)
 			{
-				throw new NotSupportedException("Gateway communication is provided by the ECommunicationServerService host.");
+				throw new NotSupportedException(String.Format(NoGatewayOperation, "its settings"));
 			}
 			return CommunicationSettings.LocalServerSettings ?? (CommunicationSettings.LocalServerSettings = new ServerSettings());
 		}
@@ -121,7 +134,7 @@ namespace ECommunicationServer
 		{
 			if (CommunicationSettings.UseGateway)
 			{
-				throw new NotSupportedException("Gateway communication is provided by the ECommunicationServerService host.");
+				throw new NotSupportedException(String.Format(NoGatewayOperation, "its settings"));
 			}
 			CommunicationSettings.LocalServerSettings = settings;
 		}
@@ -129,30 +142,51 @@ namespace ECommunicationServer
 		/// <summary>Přímo připojený klient spravuje své nastavení sám.</summary>
 		public bool HasAuthorization(Role role)
 		{
-			return !CommunicationSettings.UseGateway;
+			RefuseOnGateway("its authorization");
+			return true;
 		}
 
 		public bool GetServerUsesTestUrls()
 		{
+			RefuseOnGateway("its test URLs");
 			return UsesTestUrls;
 		}
 
 		public CacheInfoRecord[] LoadCacheHistory(CacheFilter filter)
 		{
+			RefuseOnGateway("its cache");
 			return LocalPersistor == null ? new CacheInfoRecord[0] : LocalPersistor.LoadCacheInfoRecords(filter);
 		}
 
 		public CacheRecord[] LoadCacheRecords(CacheFilter filter)
 		{
+			RefuseOnGateway("its cache");
 			return LocalPersistor == null ? new CacheRecord[0] : LocalPersistor.LoadCacheRecords(filter);
 		}
 
-		private TResp Process<TReq, TResp>(RecordType type, string service, string key, DateTime? datum, TReq request, ServerSettings settings, bool bypassCacheSearch)
+		private void RefuseOnGateway(string what)
+		{
+			if (CommunicationSettings.UseGateway)
+			{
+				throw new NotSupportedException(String.Format(NoGatewayOperation, what));
+			}
+		}
+
+		private TResp Process<TReq, TResp>(RecordType type, string service, string key, DateTime? datum, TReq request, ServerSettings settings, bool bypassCacheSearch,
+			Func<IWcfHost, CallContextWrapper, TResp> gateway = null)
 			where TReq : class where TResp : class, new()
 		{
 			if (request == null)
 			{
 				throw new ArgumentNullException("request");
+			}
+			if (CommunicationSettings.UseGateway)
+			{
+				if (gateway == null)
+				{
+					throw new NotSupportedException(String.Format(NoGatewayOperation, service));
+				}
+				return CallGateway(gateway);
 			}
 			settings = settings ?? LoadServerSettings();
 			IEKontrolPersistor persistor = LocalPersistor;
@@ -177,6 +211,37 @@ namespace ECommunicationServer
 				});
 			}
 			return response;
+		}
+
+		/// <summary>
+		/// Dotaz přes bránu: server 001 na GatewayServer (jméno, nebo celá adresa) nebo na serveru VALVIVEX, port 12399, kde
+		/// WcfHost.svc; AIS v hlavičkách, pracovník, uživatel a počítač v kontextu volání.
+		/// </summary>
+		private TResp CallGateway<TResp>(Func<IWcfHost, CallContextWrapper, TResp> call)
+		{
+			string server = CommunicationSettings.GatewayIsValvivexServer ? ValvivexServerName : CommunicationSettings.GatewayServer;
+			string url = (server != null && server.Contains("://") ? server.TrimEnd('/') : "http://" + server + ":12399") + "/ecommunication/ecommunication-1/WcfHost.svc";
+			Trace.WriteLine(String.Format("ClientContext|gateway|{0}", url));
+			ChannelFactory<IWcfHost> factory = new ChannelFactory<IWcfHost>(new BasicHttpBinding { UseDefaultWebProxy = false, MaxReceivedMessageSize = 1 << 24 }, new EndpointAddress(url));
+			try
+			{
+				IWcfHost host = factory.CreateChannel();
+				using (new OperationContextScope((IContextChannel)host))
+				{
+					HttpRequestMessageProperty http = new HttpRequestMessageProperty();
+					if (!String.IsNullOrEmpty(AisType) && !String.IsNullOrEmpty(AisUrl))
+					{
+						http.Headers["X-VALVIVEX-AISTYPE"] = AisType;
+						http.Headers["X-VALVIVEX-AISURL"] = AisUrl;
+					}
+					OperationContext.Current.OutgoingMessageProperties[HttpRequestMessageProperty.Name] = http;
+					return call(host, new CallContextWrapper { Employee = Employee, User = User, Computer = Computer });
+				}
+			}
+			finally
+			{
+				factory.Abort();
+			}
 		}
 
 		private HttpWebRequest CreateRequest(ServerSettings settings, string url)

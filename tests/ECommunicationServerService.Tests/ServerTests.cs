@@ -113,6 +113,22 @@ namespace ECommunicationServerService.Tests
 		}
 
 		[Fact]
+		public void J003_27_EKontrolThroughTheGateway_AnsweredAndCachedByWcfHost()
+		{
+			// eKontrol's ClientContext in gateway mode (UseGateway): the AIS named by its type and URL (AisSubscribers)
+			var ctx = new ECommunicationServer.ClientContext(new ECommunicationServer.Configuration.ClientCommunicationSettings { UseGateway = true, GatewayServer = "127.0.0.1" })
+				{ AisType = "PCDOKTOR", AisUrl = "cache://127.0.0.1/PCDOKTOR", Employee = "G" + run };
+			var answer = ctx.Process_stavPojisteniB2B(new ECommunicationServer.Services.StavPojisteniWebReference.stavPojisteniB2B { cisloPojistence = "8001011238", kDatu = new DateTime(2024, 6, 2) }, null, false);
+			Assert.Equal("111", answer.stavPojisteni.kodPojistovny);
+			var persistor = new ECommunicationServerNpgsqlPersistor.ECommunicationServerNpgsqlPersistor(new WcfPlusLocalStorageDbidResolver());
+			Thread.SetData(Thread.GetNamedDataSlot("AisDbId"), ServerFixture.Dbid);
+			Assert.Single(persistor.LoadCacheInfoRecords(new ECommunicationServer.Persistence.CacheFilter { Key = "8001011238", Employee = "G" + run }));
+			// no WcfHost operation for this question nor for the gateway's cache
+			Assert.Throws<NotSupportedException>(() => ctx.Process_RegistracePojistencePZSB2B(new ECommunicationServer.Services.RegistracePojistenceWebReference.registracePojistenceTyp(), null, false));
+			Assert.Throws<NotSupportedException>(() => ctx.LoadCacheHistory(new ECommunicationServer.Persistence.CacheFilter()));
+		}
+
+		[Fact]
 		public void J007_02_ServerSettingsXml_InsertedThenUpdated()
 		{
 			Thread.SetData(Thread.GetNamedDataSlot("AisDbId"), ServerFixture.Dbid);

@@ -1,11 +1,12 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
+using System.Diagnostics;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Xml;
+using System.Xml.Serialization;
 using ECommunication.EKontrol;
 using ECommunication.EKontrol.AIS;
 using ECommunication.EKontrol.XML;
@@ -95,8 +96,8 @@ namespace valvivex.etransaction.Tests
             EKontrolStarter ekontrol = EKontrol(false);
             Assert.Equal("lekar1", ekontrol.Employee);
             Assert.False(ekontrol.IsLiteEdition);
-            ekontrol.CreateLocalPersistorByName(typeof(MemoryPersistor).AssemblyQualifiedName, "mem");
-            Assert.IsType<MemoryPersistor>(ClientContext.LocalPersistor);
+            ekontrol.CreateLocalPersistorByName(typeof(HostServices.EKontrolCache).AssemblyQualifiedName, "mem");
+            Assert.IsType<HostServices.EKontrolCache>(ClientContext.LocalPersistor);
             ekontrol.Close();
             Assert.Throws<ArgumentException>(() => ekontrol.Initialize(new ClientSettings(), new InitData { ValvivexServer = new ValvivexServerDescriptor() }));
         }
@@ -144,13 +145,23 @@ namespace valvivex.etransaction.Tests
             Assert.Equal("205", d.AisValue);
             Assert.Equal("111", d.ZpValue);
 
-            // the same asynchronously: the callback names the cookie, PopAsyncResult gives the answer once
-            var done = new ManualResetEventSlim();
-            string cookie = ekontrol.BeginInvoke(op, c => done.Set(), null, null);
-            Assert.True(done.Wait(30000));
-            Assert.True(ekontrol.PopAsyncResult(cookie, out operaceOdpovedType async));
-            Assert.Equal("111", async.prubehpojisteni.ServerResponse.stavPojisteni.kodPojistovny);
-            Assert.Throws<ArgumentException>(() => ekontrol.PopAsyncResult(cookie, out async));
+            // the same asynchronously from the host (AisHost.exe): its callback prints the cookie, PopAsyncResult gives the answer once
+            string dir = Path.Combine(Path.GetTempPath(), "ekontrol-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "cs.xml"), "<ClientSettings><CommunicationSettings><LocalServerSettings><B2BUrl>http://127.0.0.1:" + port + "/B2BProxy/HttpProxy/</B2BUrl></LocalServerSettings></CommunicationSettings></ClientSettings>");
+            File.WriteAllText(Path.Combine(dir, "init.xml"), "<InitData><Employee>lekar1</Employee></InitData>");
+            using (var writer = XmlWriter.Create(Path.Combine(dir, "op.xml")))
+                new XmlSerializer(typeof(operaceType)).Serialize(writer, op);
+            var host = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(Path.GetDirectoryName(typeof(EKontrolTests).Assembly.Location), "..", "..", "AisHost", "debug", "AisHost.exe")
+                + "\" ecommunication CreateObject ecommunication.ekontrol.ekontrolstarter then Initialize cs.xml init.xml + BeginInvoke op.xml - - - + sleep 3000 + PopAsyncResult 1 + PopAsyncResult 1")
+                { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = dir });
+            var error = host.StandardError.ReadToEndAsync();
+            string output = host.StandardOutput.ReadToEnd();
+            host.WaitForExit();
+            Assert.Contains("TaskAsyncCallback(asyncCookie: 1)", output);
+            Assert.Contains("<kodPojistovny>111</kodPojistovny>", output);
+            Assert.Contains("<neshoda hodnota=\"stavPojisteni.kodPojistovny\" aisValue=\"205\" zpValue=\"111\"", output);
+            Assert.Contains("Invalid cookie '1'", error.Result);
         }
 
         [Fact]
@@ -190,8 +201,9 @@ namespace valvivex.etransaction.Tests
             Assert.Equal(0, chyba.stavVyrizeniPozadavku);
             Assert.Null(chyba.stavPojisteni);
 
-            var persistor = new MemoryPersistor();
-            ekontrol.LocalPersistor = persistor;
+            // the host's cache (stubs/HostServices), named as the AIS names its own
+            ekontrol.CreateLocalPersistorByName("HostServices.EKontrolCache, HostServices", "");
+            var persistor = (HostServices.EKontrolCache)ekontrol.LocalPersistor;
             ekontrol.Get_stavPojisteniB2B(Insured, KDatu, null);
             CacheRecord saved = Assert.Single(persistor.Records);
             Assert.Equal(RecordType.B2BStavPojisteni, saved.Type);
@@ -201,22 +213,6 @@ namespace valvivex.etransaction.Tests
             server.Stop();
             Assert.Equal("P", ekontrol.Get_stavPojisteniB2B(Insured, KDatu, null).stavPojisteni.stav);
             Assert.Throws<WebException>(() => ekontrol.Get_stavPojisteniB2B(Insured, KDatu.AddDays(1), null));
-        }
-
-        /// <summary>Cache persistor in memory (test aid), filtering as 007's persistor does.</summary>
-        public class MemoryPersistor : IEKontrolPersistor
-        {
-            public readonly List<CacheRecord> Records = new List<CacheRecord>();
-            public object DatabaseConnectionObject { get; set; }
-            public void Initialize(string connectionString) { }
-
-            public CacheRecord[] LoadCacheRecords(CacheFilter f) => Records.Where(r => (f.Type == null || r.Type == f.Type) && (f.Key == null || r.Key == f.Key)
-                && (f.ValidityDate == null || r.ValidityDate == f.ValidityDate) && (f.MinCreated == null || r.Created >= f.MinCreated)).ToArray();
-
-            public CacheInfoRecord[] LoadCacheInfoRecords(CacheFilter f) => LoadCacheRecords(f);
-            public void SaveCacheRecord(CacheRecord record) { record.UniqueID = Guid.NewGuid().ToString(); Records.Add(record); }
-            public string LoadServerSettingsXml() => null;
-            public void SaveServerSettingsXml(string xml) { }
         }
     }
 }

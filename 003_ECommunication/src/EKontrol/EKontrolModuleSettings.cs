@@ -53,7 +53,8 @@ namespace ECommunication.EKontrol
 
         public ClientContext CreateClientContext(ClientCommunicationSettings communicationSettings)
         {
-            return new ClientContext(communicationSettings) { UsesTestUrls = LocalServerUsesTestUrls, Employee = Employee, User = User };
+            return new ClientContext(communicationSettings) { UsesTestUrls = LocalServerUsesTestUrls, Employee = Employee, User = User,
+                ValvivexServerName = ValvivexServer?.ServerName, AisType = ValvivexServer?.AisType, AisUrl = ValvivexServer?.AisUrl };
         }
 
         /// <summary>Vzhled oken podle nastavení AIS (před otevřením prvního okna).</summary>
