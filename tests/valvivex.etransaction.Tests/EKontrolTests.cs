@@ -152,7 +152,7 @@ namespace valvivex.etransaction.Tests
             File.WriteAllText(Path.Combine(dir, "init.xml"), "<InitData><Employee>lekar1</Employee></InitData>");
             using (var writer = XmlWriter.Create(Path.Combine(dir, "op.xml")))
                 new XmlSerializer(typeof(operaceType)).Serialize(writer, op);
-            var host = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(Path.GetDirectoryName(typeof(EKontrolTests).Assembly.Location), "..", "..", "AisHost", "debug", "AisHost.exe")
+            var host = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(Path.GetDirectoryName(new Uri(typeof(EKontrolTests).Assembly.CodeBase).LocalPath), "..", "..", "AisHost", "debug", "AisHost.exe")
                 + "\" ecommunication CreateObject ecommunication.ekontrol.ekontrolstarter then Initialize cs.xml init.xml + BeginInvoke op.xml - - - + sleep 3000 + PopAsyncResult 1 + PopAsyncResult 1")
                 { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = dir });
             var error = host.StandardError.ReadToEndAsync();
