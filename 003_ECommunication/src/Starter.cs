@@ -418,7 +418,7 @@ namespace ECommunication
                         request.HcpPersonName,
                         request.Kdavka,
                         request.GetFDavkaType() != FDavkaType.Undefined
-                            ? request.CreateFDavkaInternal().ToString()
+                            ? request.CreateFDavkaInternal()?.ToString()
                             : null,
                         ((ISubmissionRequest) request).PeriodFrom,
                         ((ISubmissionRequest) request).PeriodTo,

@@ -167,6 +167,15 @@ namespace ECommunication.Tests
             }
             using (Drive(Press("Storno")))
                 Assert.Null(starter.SendSubmission(PortalType.VZP, Request(starter), null, 0));
+            // a KDAVKA without an invoice (no FDAVKA) is recorded as well
+            ISubmissionRequest kdavkaOnly = Request(starter);
+            kdavkaOnly.SubmissionType = SubmissionTypeEnum.KDavkaFile;
+            using (Drive(Press("Odeslat později")))
+            {
+                IBookOfSubmissionsRecord record = starter.SendSubmission(PortalType.VZP, kdavkaOnly, null, 0);
+                Assert.Equal(SubmissionStateEnum.ReadyToSend, record.State);
+                Assert.Null(record.FDavkaContent);
+            }
         }
 
         [Fact]
