@@ -95,10 +95,10 @@ namespace ECommunication.Tests
             ((ECommunication.BookOfSubmissions.Sample.SampleBookOfSubmissionsRecord)starter.LoadBookOfSubmissionRecord(id, null)).ServerResponse = System.Text.Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?><Komunikace>"
                 + "<Data Typ=\"ODPOVED\" Ucel=\"VYU\" PZP_IdPodani=\"23\" PZP_Chyba=\"0\"><Soubor Jmeno=\"PROTOKOL.TXT\" Format=\"TEXT\">Podání 23 přijato</Soubor></Data></Komunikace>");
             string answer = null, protocol = null;
-            Func<Form, bool> detail = form =>
+            Func<string, Func<Form, bool>> detail = recordId => form =>
             {
                 BookOfSubmissionsViewer viewer = Find<BookOfSubmissionsViewer>(form).FirstOrDefault();
-                return viewer != null && viewer.GetCurrentRecord() != null && viewer.GetCurrentRecord().UniqueID == id && Press("Detail")(form);
+                return viewer != null && viewer.GetCurrentRecord() != null && viewer.GetCurrentRecord().UniqueID == recordId && Press("Detail")(form);
             };
             Func<Form, bool> read = form =>
             {
@@ -111,10 +111,27 @@ namespace ECommunication.Tests
                 form.BeginInvoke((Action)form.Close);
                 return true;
             };
-            using (Drive(detail, Press("Protokol převzetí"), read, Press("Protokol zpracování"), read, Press("Konec"), Close("BookOfSubmissionsFrm")))
+            using (Drive(detail(id), Press("Protokol převzetí"), read, Press("Protokol zpracování"), read, Press("Konec"), Close("BookOfSubmissionsFrm")))
                 starter.ShowBookOfSubmissions(0, id);
             Assert.Contains("Podání 23 přijato", System.Net.WebUtility.HtmlDecode(answer));
             Assert.Contains("Podání bylo vytvořeno", protocol);
+
+            // a record with batches: the detail shows its KDAVKA and FDAVKA
+            const string withBatches = "2149B246-5D60-4B52-9F77-8F5146BA83E6";
+            string kdavka = null;
+            HIFileObjects.FDavka fdavka = null;
+            Func<Form, bool> batches = form =>
+            {
+                if (!(form is BookOfSubmissionsDetailFrm))
+                    return false;
+                kdavka = Find<UI.KDavkaCtr>(form).Single().KDavkaContent;
+                fdavka = Find<UI.FDavkaCtr>(form).Single().FDavka;
+                return Press("Konec")(form);
+            };
+            using (Drive(detail(withBatches), batches, Close("BookOfSubmissionsFrm")))
+                starter.ShowBookOfSubmissions(0, withBatches);
+            Assert.Equal(starter.LoadBookOfSubmissionRecord(withBatches, null).KDavkaContent, kdavka);
+            Assert.NotNull(fdavka);
         }
 
         [Fact]

@@ -32,13 +32,13 @@ namespace ECommunication.UI.BookOfSubmissions
 		public void SetKDavkaAndFDavkaAndAttachments(string kDavkaContent, string kDavkaName, string fDavkaContent, string fDavkaName, decimal? finKapitace, string attachmentSendingSuppressedMessage, IBookOfSubmissionAttachments attachments)
 		{
 			kDavkaCtr.Visible = !string.IsNullOrEmpty(kDavkaContent);
-			if (kDavkaCtr.Visible)
+			if (!string.IsNullOrEmpty(kDavkaContent))
 			{
 				kDavkaCtr.Text = kDavkaName;
 				kDavkaCtr.SetKDavkaContent(kDavkaContent);
 			}
 			fDavkaCtr.Visible = !string.IsNullOrEmpty(fDavkaContent);
-			if (fDavkaCtr.Visible)
+			if (!string.IsNullOrEmpty(fDavkaContent))
 			{
 				FDavka fDavka = new FDavka();
 				fDavka.Parse(fDavkaContent);
@@ -51,7 +51,7 @@ namespace ECommunication.UI.BookOfSubmissions
 				fDavkaCtr.SetFDavka(fDavka);
 			}
 			attachmentsCtr.Visible = attachments != null && attachments.Count > 0;
-			if (attachmentsCtr.Visible)
+			if (attachments != null && attachments.Count > 0)
 				attachmentsCtr.Attachments = attachments;
 			labSuppressedMessage.Text = attachmentSendingSuppressedMessage;
 			labSuppressedMessage.Visible = !string.IsNullOrEmpty(attachmentSendingSuppressedMessage);
@@ -68,13 +68,13 @@ namespace ECommunication.UI.BookOfSubmissions
 		public string GetHtmlBodyForPrint()
 		{
 			StringBuilder sb = new StringBuilder();
-			if (kDavkaCtr.Visible)
+			if (!string.IsNullOrEmpty(kDavkaCtr.KDavkaContent))
 				sb.AppendLine(kDavkaCtr.GetHTMLBody());
-			if (fDavkaCtr.Visible)
+			if (fDavkaCtr.FDavka != null)
 				sb.AppendLine(fDavkaCtr.GetHTMLBody());
-			if (attachmentsCtr.Visible)
+			if (attachmentsCtr.Attachments.Count > 0)
 				sb.AppendLine(attachmentsCtr.GetHTMLBody());
-			if (labSuppressedMessage.Visible)
+			if (!string.IsNullOrEmpty(labSuppressedMessage.Text))
 				sb.AppendLine("<p>" + VALVIVEX.Tools.HttpUtility.HtmlEncode(labSuppressedMessage.Text) + "</p>");
 			return sb.ToString();
 		}
