@@ -62,7 +62,10 @@ namespace ECommunication.UI
             Text = string.Format(Properties.Resources.ZP_CONFIGURATION_CAPTION_0, HicCode);
             portalGrid.SelectedObject = GetPortalSpecificSettings();
             if (portalGrid.SelectedObject == null)
+            {
+                tabControl1.SelectedIndex = 1;
                 tabControl1.TabPages.RemoveAt(0);
+            }
             SpecificSettings specificSettings = CommonSettings.SpecificSettings.Find(HicCode);
             BatchExportSettings specificExportSettings = null;
             if (specificSettings != null && !specificSettings.BatchExportSettings.IsEmpty)
