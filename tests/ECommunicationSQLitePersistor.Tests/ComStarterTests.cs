@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Windows.Forms;
 using System.Xml;
 using ECommunication;
 using ECommunication.BookOfSubmissions;
@@ -162,11 +164,30 @@ namespace ECommunicationSQLitePersistor.Tests
         [Fact]
         public void J010_04_KeepsMailboxesAndMessages()
         {
-            IMailboxMessagePersistor mailboxes = Module(port).ApplicationSettings.Persistor.MailboxMessagePersistor;
+            ComStarter starter = Module(port);
+            IMailboxMessagePersistor mailboxes = starter.ApplicationSettings.Persistor.MailboxMessagePersistor;
             SaveMailbox(mailboxes, "111");
             SaveMailbox(mailboxes, "205");
             SaveMessage(mailboxes, "111", "MSG-1", "S-1");
             Assert.Equal("111", Assert.Single(mailboxes.LoadMailboxes(new MailboxFilterObj { IncludeEmptyMailboxes = false }, null)).HICCode);
+
+            // J003-11 over this store: the mailbox tab with every mailbox ticked lists the message
+            int rows = -1;
+            Func<Control, IEnumerable<Control>> all = null;
+            all = c => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(all(x)));
+            var timer = new Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                Form main = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible);
+                if (main == null || !all(main).OfType<TreeView>().Any(t => t.Nodes.Count > 0))
+                    return;
+                timer.Stop();
+                rows = all(main).OfType<DataGridView>().First(g => g.Parent.GetType().Name == "MailboxMessagesViewer").RowCount;
+                main.Close();
+            };
+            timer.Start();
+            starter.ShowMainForm(IntPtr.Zero, ECommunication.UI.InitTabEnum.MailboxMessagesTab, null);
+            Assert.Equal(1, rows);
 
             IMailboxMessageInfoRecord info = Assert.Single(mailboxes.LoadMessageInfos(new MailboxMessageFilterObj { Read = ReadFilteringEnum.Unread }, null));
             Assert.Equal(new object[] { "MSG-1", "Schránka 111", true }, new object[] { info.MessageID, info.MailboxName, info.IsNew });

@@ -7,7 +7,7 @@ namespace ECommunication.UI.Mailboxes
 {
     /// <summary>
     /// Strom schranek k filtrovani zprav: pojistovna a pod ni jeji schranky, zaskrtnute se zobrazi.
-    /// Jsou-li zaskrtnute vsechny, filtr schranky neomezuje (prazdny seznam).
+    /// Jsou-li zaskrtnute vsechny, filtr schranky neomezuje (null).
     /// </summary>
     internal class MailboxFilterCtr : UserControl
     {
@@ -62,7 +62,7 @@ namespace ECommunication.UI.Mailboxes
                     else
                         all = false;
                 }
-            return all ? new IMailboxFilter[0] : filters.ToArray();
+            return all ? null : filters.ToArray();
         }
 
         public void SetMailboxFilters(IMailboxFilter[] filters)
