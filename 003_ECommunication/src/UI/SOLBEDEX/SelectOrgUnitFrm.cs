@@ -11,7 +11,7 @@ namespace ECommunication.UI.SOLBEDEX
     /// </summary>
     internal class SelectOrgUnitFrm : Form
     {
-        private readonly ListBox lbOrgUnits = new ListBox { Dock = DockStyle.Fill };
+        private readonly ListBox lbOrgUnits = new ListBox { Dock = DockStyle.Fill, FormattingEnabled = true };
 
         public SelectOrgUnitFrm()
         {

@@ -12,7 +12,7 @@ namespace ECommunication.UI.SOLBEDEX
     /// </summary>
     internal class WizzardOrgUnitControl : WizzardBaseContentControl
     {
-        private readonly ListBox lbOrgUnits = new ListBox { Dock = DockStyle.Fill };
+        private readonly ListBox lbOrgUnits = new ListBox { Dock = DockStyle.Fill, FormattingEnabled = true };
 
         public WizzardOrgUnitControl()
         {
