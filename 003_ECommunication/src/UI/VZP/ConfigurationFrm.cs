@@ -15,6 +15,7 @@ namespace ECommunication.UI.VZP
 	internal class ConfigurationFrm : FormBase
 	{
 		private readonly PropertyGrid portalGrid = new PropertyGrid { Dock = DockStyle.Fill };
+		private readonly Label lblCertificates = new Label { Dock = DockStyle.Top, AutoSize = true };
 		private readonly Button btnActivation = new Button { Text = "Aktivace protokolu SOAP...", AutoSize = true };
 		private readonly Button btnCertUpdate = new Button { Text = "Registrace nových certifikátů...", AutoSize = true };
 		private readonly Button btnOK = new Button { Text = Properties.Resources.BUTTON_OK, DialogResult = DialogResult.OK };
@@ -31,6 +32,7 @@ namespace ECommunication.UI.VZP
 			pnlButtons.Controls.Add(btnCancel);
 			pnlButtons.Controls.Add(btnOK);
 			Controls.Add(portalGrid);
+			Controls.Add(lblCertificates);
 			Controls.Add(pnlWizzards);
 			Controls.Add(pnlButtons);
 			AcceptButton = btnOK;
@@ -46,6 +48,23 @@ namespace ECommunication.UI.VZP
 		{
 			Text = string.Format(Properties.Resources.ZP_CONFIGURATION_CAPTION_0, HicCode);
 			portalGrid.SelectedObject = _settings.GetOrCreateSpecificPortalSettings(HicCode);
+			ShowCertificates();
+		}
+
+		/// <summary>
+		/// Certifikaty pojistovny z nastaveni (podpisovy a pristupovy).
+		/// </summary>
+		private void ShowCertificates()
+		{
+			PortalVzpSpecificSettings spSettings = _settings.GetOrCreateSpecificPortalSettings(HicCode);
+			lblCertificates.Text = "Podpisový certifikát: " + CertificateText(spSettings.SigningCertificateInfo)
+				+ "\nPřístupový certifikát: " + CertificateText(spSettings.AuthenticationCertificateInfo);
+		}
+
+		private static string CertificateText(ICertificateInfo info)
+		{
+			return info == null ? Properties.Resources.NO_CERTIFICATE_SELECTED
+				: Properties.Resources.ISSUER_CN_ + ' ' + info.Issuer + ", " + Properties.Resources.SERIAL_NUMBER_ + ' ' + info.SerialNumber;
 		}
 
 		private void btnActivation_Click(object sender, EventArgs e)
@@ -80,6 +99,7 @@ namespace ECommunication.UI.VZP
 						spSettings.SigningCertificateInfo = newSignCertificate;
 				}
 				portalGrid.Refresh();
+				ShowCertificates();
 			}
 			catch (Exception ex)
 			{
