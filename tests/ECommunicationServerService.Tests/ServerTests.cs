@@ -166,8 +166,8 @@ namespace ECommunicationServerService.Tests
 			var edavky = ServerFixture.Channel<IEDavkyService>("/ECommunicationService.svc");
 			var boxFilter = new MailboxFilterDto { MailboxID = "M" + run, HICCode = "111" };
 			Assert.Equal("Schránka", edavky.MailboxesLoadMailboxes(boxFilter).Single().Name);
-			// the message filter takes the mailbox filter with empty mailboxes (else it asks for CountOfMessages, a column of Mailbox only)
-			var filter = new MailboxMessageFilterDto { MailboxFilters = new[] { new MailboxFilterDto { MailboxID = "M" + run, HICCode = "111", IncludeEmptyMailboxes = true } } };
+			// the mailbox filter as 003's mailbox tab makes it (without empty mailboxes: CountOfMessages > 0)
+			var filter = new MailboxMessageFilterDto { MailboxFilters = new[] { boxFilter } };
 			var order = new[] { new ListSortDescriptorDto { PropertyName = "Created", SortDirection = ListSortDirection.Ascending } };
 			var page = edavky.MailboxesLoadInfoRecords(new MnListStatusDto { Filter = filter, Order = order }, new ListSelectorDto { RequestedLength = 2 });
 			Assert.Equal(new[] { "1", "2" }, page.Items.Select(i => i.MessageID));

@@ -52,6 +52,13 @@ namespace Sollaza.EDavkyPersistence.Mailboxes
         public bool HasAttachments { get { return (this["HasAttachments"] is bool) ? (bool)this["HasAttachments"] : false; } set { this["HasAttachments"] = value; } }
 
         /// <summary>
+        /// Count of messages in the mailbox of this message, as MailboxRecordObj computes it; the mailbox filter
+        /// without empty mailboxes asks for it
+        /// </summary>
+        [DbColumn("(SELECT COUNT(*) FROM ecommunication.MailboxMessage WHERE MailboxMessage.GUID_Mailbox = Mailbox.GUID)")]
+        public int CountOfMessages { get; private set; }
+
+        /// <summary>
         /// Health insurance company code of the mailbox to which a message is delivered
         /// </summary>
         [PropertyOrder(070)]
