@@ -3,11 +3,12 @@
 // Format="TEXT|BASE64">..</Soubor>..</Data> and either <Podpis> (Base64 detached CMS signature over the Data
 // element as sent, in the envelope's encoding) or <Sms-request login=".." (Base64) and password: a new SMS code is "sent" by
 // printing it on the console, standing for the phone) or <Sms-auth login=".." smskod=".."> (the code printed for that login).
-// The answer is <Komunikace><Data Typ="ODPOVED" PZP_IdPodani=".." PZP_Chyba="0"> with a protocol file that
-// lists the files received, signed (detached CMS) by the portal's certificate, which is made at start and
-// served as /portalzp/portal_sign.pem. A bad signature or SMS code is answered with PZP_Chyba 1 or 2.
+// The answer is <Komunikace><Data Typ="ODPOVED" PZP_IdPodani=".." PZP_Chyba="0"> (the id a number, as a mailbox
+// message's podani_id gives it) with a protocol file that lists the files received, signed (detached CMS) by the
+// portal's certificate, which is made at start and served as /portalzp/portal_sign.pem. A bad signature or SMS code is answered with PZP_Chyba 1 or 2.
 // Mailboxes (Ucel="SCHRANKA"): each submission accepted puts a message with its protocol into the insurer's mailbox
-// "PODANI" (message numbers from 1001); the request's files SCHRANKY.XML (mailbox list), ZPRAVY.XML (<zpravy schranka_id pouze_nove>: headers),
+// "PODANI" (message numbers from 1001, podani_id its PZP_IdPodani); the request's files SCHRANKY.XML (mailbox list),
+// ZPRAVY.XML (<zpravy schranka_id pouze_nove>: headers),
 // ZPRAVA.XML (<zprava id>: the message with its attachment), PRECTENO.XML and SMAZAT.XML (<zprava id>: marked read,
 // deleted) are answered in the same order, each file Base64 XML.
 using System;
@@ -110,7 +111,7 @@ namespace StubServer
                 return;
             }
             int number = Interlocked.Increment(ref received);
-            string id = string.Format("PZP-{0}-{1:yyyyMMdd}-{2:D4}", hic, DateTime.Now, number);
+            string id = number.ToString();
             var protocol = new StringBuilder();
             protocol.AppendFormat("Protokol o přijetí podání {0} (pojišťovna {1}, účel {2}, jedinečné id {3})\n", id, hic, ucel,
                 (string)data.Element("Prihlaseni")?.Attribute("UnikatniInfo"));

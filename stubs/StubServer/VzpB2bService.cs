@@ -1,12 +1,14 @@
 // Stand-in for the VZP B2B web services (003's VZP.CommunicationSession, B2BWSS2 odeslaniZprav): a SOAP POST to
-// /vzpb2b/WSSOdeslaniZprav whose body is signed by WS-Security (wsse:BinarySecurityToken with the signer's
-// certificate, ds:Signature over the soap:Body referenced by wsu:Id). A missing or broken signature is answered
-// with a SOAP fault (HTTP 500, wsse:FailedCheck). Otherwise each request's obsahZpravy (an XML payload with
+// /vzpb2b/WSSOdeslaniZprav (version 2) or /vzpb2b/WSSOdesliZpravu (version 1: one b2b message, its subject the
+// typZpravy) whose body is signed by WS-Security (wsse:BinarySecurityToken with the signer's certificate,
+// ds:Signature over the soap:Body referenced by wsu:Id). A missing or broken signature is answered with a SOAP
+// fault (HTTP 500, wsse:FailedCheck). Otherwise each request's obsahZpravy (an XML payload with
 // idZpravy, e.g. prevzetiSouboruDavekZdravPeceB2BPozadavek) is read; the answer odeslaniZpravOdpoved gives for
 // each request the id "B2B-<idZpravy>-<n>" and state 2 (accepted, processed later), or M2 (-2, data error)
 // when a payload is no XML or has no idZpravy, M4 (-4, duplicate) for an idZpravy received before. A
 // nastaveniB2BUctu(2) request (typZpravy) is checked instead for the switch to SOAP and the certificate change
-// (uid, new certificates). Answers are signed (WS-Security, a certificate made at start). Other paths give an HTML page, as the portal's front does.
+// (uid, new certificates). Version 1 is answered alike as sendMessageResult (messageId, or refused with the state).
+// Answers are signed (WS-Security, a certificate made at start). Other paths give an HTML page, as the portal's front does.
 using System;
 using System.Linq;
 using System.Net;
@@ -25,6 +27,7 @@ namespace StubServer
         private const string WsseNs = "http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-secext-1.0.xsd";
         private const string WsuNs = "http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-utility-1.0.xsd";
         private static readonly XNamespace Wss2 = "http://www.gem.com/b2b/wss/2";
+        private static readonly XNamespace B2b = "http://www.gem.com/b2b";
         private static int received;
         private static readonly System.Collections.Generic.HashSet<string> Received = new System.Collections.Generic.HashSet<string>();
 
@@ -32,7 +35,7 @@ namespace StubServer
 
         public void Handle(HttpListenerContext context, string path, string body)
         {
-            if (!path.EndsWith("/WSSOdeslaniZprav"))
+            if (!path.EndsWith("/WSSOdeslaniZprav") && !path.EndsWith("/WSSOdesliZpravu"))
             {
                 Program.Reply(context, 200, "text/html", "<html><body><h1>VZP B2B</h1><p>Služba " + path + " neexistuje.</p></body></html>");
                 return;
@@ -47,16 +50,17 @@ namespace StubServer
                     + SecurityElement(failure) + "</faultstring></soap:Fault></soap:Body></soap:Envelope>");
                 return;
             }
-            XElement request = XDocument.Parse(doc.OuterXml).Descendants(Wss2 + "odeslaniZpravPozadavek").Single();
-            var answer = new XElement(Wss2 + "odeslaniZpravOdpoved", new XElement(Wss2 + "typZpravy", (string)request.Element(Wss2 + "typZpravy")));
+            XElement request = XDocument.Parse(doc.OuterXml).Descendants(XName.Get("Body", SoapNs)).Elements().Single();
+            bool v1 = request.Name == B2b + "message";
+            string typZpravy = v1 ? (string)request.Element(B2b + "subject") : (string)request.Element(Wss2 + "typZpravy");
+            var answer = new XElement(Wss2 + "odeslaniZpravOdpoved", new XElement(Wss2 + "typZpravy", typZpravy));
             string state = "2";
-            string typZpravy = (string)request.Element(Wss2 + "typZpravy");
-            foreach (XElement p in request.Elements(Wss2 + "pozadavek"))
+            foreach (XElement p in v1 ? new[] { request } : request.Elements(Wss2 + "pozadavek"))
             {
                 string id = null;
                 try
                 {
-                    XElement payload = XDocument.Parse(Encoding.UTF8.GetString(Convert.FromBase64String((string)p.Element(Wss2 + "obsahZpravy"))).TrimStart('\uFEFF')).Root;
+                    XElement payload = XDocument.Parse(Encoding.UTF8.GetString(Convert.FromBase64String((string)(p.Element(Wss2 + "obsahZpravy") ?? p.Element(B2b + "payload")))).TrimStart('\uFEFF')).Root;
                     if (typZpravy != null && typZpravy.StartsWith("nastaveniB2BUctu"))
                         id = AccountSettingsId(typZpravy, payload);
                     else
@@ -76,10 +80,13 @@ namespace StubServer
                         state = "-4";
                         continue;
                     }
-                answer.Add(new XElement(Wss2 + "pozadavek", new XAttribute("poradiPozadavku", (string)p.Attribute("poradiPozadavku")),
+                answer.Add(new XElement(Wss2 + "pozadavek", new XAttribute("poradiPozadavku", (string)p.Attribute("poradiPozadavku") ?? "1"),
                     new XElement(Wss2 + "idPozadavku", "B2B-" + id + "-" + Interlocked.Increment(ref received))));
             }
             answer.Add(new XElement(Wss2 + "stavVyrizeniPozadavku", state));
+            if (v1)
+                answer = new XElement(B2b + "sendMessageResult", state == "2"
+                    ? new XElement(B2b + "messageId", answer.Descendants(Wss2 + "idPozadavku").First().Value) : new XElement(B2b + "refused", state));
             Program.Reply(context, 200, "text/xml; charset=utf-8", Signed(answer));
         }
 

@@ -73,7 +73,7 @@ namespace ECommunication.Tests
                 Assert.Null(sender.AsyncException);
                 PortalZpResponse response = sender.Response;
                 Assert.True(response.Success, response.PlainText);
-                Assert.StartsWith("PZP-205-", response.SubmissionId);
+                Assert.Matches("^[0-9]+$", response.SubmissionId);
                 Assert.Contains("Soubor KDAVKA.205", response.PlainText);
                 response.VerifySignature(sender.ResponseSignatureCertificate, true);
 
@@ -133,7 +133,7 @@ namespace ECommunication.Tests
                 {
                     ECommunication.BookOfSubmissions.IBookOfSubmissionsRecord record = starter.SendSubmission(PortalType.PortalZP, request, null, 0);
                     Assert.Equal(ECommunication.BookOfSubmissions.SubmissionStateEnum.SentOK, record.State);
-                    Assert.StartsWith("PZP-205-", record.SubmissionID);
+                    Assert.Matches("^[0-9]+$", record.SubmissionID);
                     string answer = System.Text.Encoding.GetEncoding(28592).GetString(record.ServerResponse);
                     Assert.Contains("Soubor KDAVKA.205", answer);
                     Assert.Contains("Soubor FDAVKA.205", answer);
@@ -169,7 +169,7 @@ namespace ECommunication.Tests
                     {
                         ECommunication.BookOfSubmissions.IBookOfSubmissionsRecord record = starter.SendSubmission(PortalType.PortalZP, request, null, 0);
                         Assert.Equal(ECommunication.BookOfSubmissions.SubmissionStateEnum.SentOK, record.State);
-                        Assert.StartsWith("PZP-205-", record.SubmissionID);
+                        Assert.Matches("^[0-9]+$", record.SubmissionID);
                     }
                 }
                 finally { Console.SetOut(stdout); }
@@ -212,7 +212,7 @@ namespace ECommunication.Tests
                     ECommunication.BookOfSubmissions.IBookOfSubmissionsRecord record = starter.SendSubmission(PortalType.PortalZP, request, null, 0);
                     Assert.True(asked);
                     Assert.Equal(ECommunication.BookOfSubmissions.SubmissionStateEnum.SentOK, record.State);
-                    Assert.StartsWith("PZP-205-", record.SubmissionID);
+                    Assert.Matches("^[0-9]+$", record.SubmissionID);
                 }
             }
         }
@@ -253,6 +253,7 @@ namespace ECommunication.Tests
                 ECommunication.Mailboxes.IMailboxMessageRecord message = ApplicationSettings.Instance.MailboxMessagePersistor.LoadMessages(filter, null)
                     .Single(m => m.Text == "Protokol o přijetí podání " + submissionId);
                 Assert.Equal("PODANI", message.MailboxID);
+                Assert.Equal(submissionId, message.SubmissionID);
 
                 // the mailbox tab's detail of the downloaded message: MailboxMessageDetailFrm with its text
                 string shown = null;
