@@ -115,10 +115,11 @@ namespace ECommunicationServerService.Tests
 		[Fact]
 		public void J003_27_EKontrolThroughTheGateway_AnsweredAndCachedByWcfHost()
 		{
-			// eKontrol's ClientContext in gateway mode (UseGateway): the AIS named by its type and URL (AisSubscribers)
+			// eKontrol's ClientContext in gateway mode (UseGateway): the AIS named by its type and URL (AisSubscribers);
+			// a date of this run's own, so that the server's cache does not answer it already
 			var ctx = new ECommunicationServer.ClientContext(new ECommunicationServer.Configuration.ClientCommunicationSettings { UseGateway = true, GatewayServer = "127.0.0.1" })
 				{ AisType = "PCDOKTOR", AisUrl = "cache://127.0.0.1/PCDOKTOR", Employee = "G" + run };
-			var answer = ctx.Process_stavPojisteniB2B(new ECommunicationServer.Services.StavPojisteniWebReference.stavPojisteniB2B { cisloPojistence = "8001011238", kDatu = new DateTime(2024, 6, 2) }, null, false);
+			var answer = ctx.Process_stavPojisteniB2B(new ECommunicationServer.Services.StavPojisteniWebReference.stavPojisteniB2B { cisloPojistence = "8001011238", kDatu = new DateTime(2000, 1, 1).AddDays(Convert.ToInt32(run.Substring(0, 4), 16)) }, null, false);
 			Assert.Equal("111", answer.stavPojisteni.kodPojistovny);
 			var persistor = new ECommunicationServerNpgsqlPersistor.ECommunicationServerNpgsqlPersistor(new WcfPlusLocalStorageDbidResolver());
 			Thread.SetData(Thread.GetNamedDataSlot("AisDbId"), ServerFixture.Dbid);
