@@ -77,7 +77,7 @@ namespace ECommunication.UI
 		public void SetAttachments(string kDavkaContent, FDavka fDavka, IBookOfSubmissionAttachments attachments)
 		{
 			kDavkaCtr.Visible = !string.IsNullOrEmpty(kDavkaContent);
-			if (kDavkaCtr.Visible)
+			if (!string.IsNullOrEmpty(kDavkaContent))
 				kDavkaCtr.SetKDavkaContent(kDavkaContent);
 			fDavkaCtr.Visible = fDavka != null;
 			if (fDavka != null)
