@@ -73,7 +73,7 @@ namespace StubServer
                     }
                     string id;
                     bool linked = links.TryGetValue(prac + "|" + pac, out id);
-                    answer["status"] = linked ? "linked" : "notlinked";
+                    answer["status"] = linked ? "joined" : "notjoined";   // 008 reads "joined" (a linked patient); any other word is not joined
                     answer["cases"] = new JArray(linked && !finishedCases.ContainsKey(CaseId(id))
                         ? new[] { new JObject { ["pac"] = pac, ["prac"] = prac, ["title"] = "Případ " + CaseId(id), ["url"] = baseUrl + "case/" + CaseId(id) } }
                         : new JObject[0]);
@@ -97,7 +97,7 @@ namespace StubServer
                     links[prac + "|" + pac] = patientId;
                     answer["pac"] = pac;
                     answer["patientid"] = patientId;
-                    answer["status"] = "linked";
+                    answer["status"] = "joined";
                     break;
                 case "deleteerecept":
                     string erecept = (string)req["ereceptid"];

@@ -27,8 +27,9 @@ namespace StubServer
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : 18080;
             int httpsPort = args.Length > 1 ? int.Parse(args[1]) : 18443;
-            using (HttpListener listener = Start(port))
-            using (HttpListener https = HttpsPort.Start(httpsPort))
+            // the HTTPS port first: once the plain port answers, both serve (a script waits for that)
+            using (HttpsPort.Start(httpsPort))
+            using (Start(port))
             using ((IDisposable)EDavkyService.Start(port))
             {
                 Console.WriteLine("StubServer listening on http://127.0.0.1:{0}/ and https://localhost:{1}/", port, httpsPort);

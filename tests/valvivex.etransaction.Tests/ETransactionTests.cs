@@ -87,20 +87,20 @@ namespace valvivex.etransaction.Tests
         {
             var output = new DOMDocument60Class();
             module.GetPatient(0, "meddi", "P1", "Z1", "PAC-A", output);
-            Assert.Equal("notlinked", Text(output, "/getpatient/status"));
+            Assert.Equal("notjoined", Text(output, "/getpatient/status"));
             // without the cloud id the stand-in answers 400; its body comes back as the answer
             module.AssignPatient(0, "meddi", "P1", "Z1", "PAC-A", "", output);
             Assert.Equal("true", Text(output, "/AssignPatient/error"));
             module.AssignPatient(0, "meddi", "P1", "Z1", "PAC-A", "CLOUD-A", output);
-            Assert.Equal("linked", Text(output, "/AssignPatient/status"));
+            Assert.Equal("joined", Text(output, "/AssignPatient/status"));
             module.GetPatientMap(0, "meddi", "P1", "Z1", output, "PAC-A|PAC-B");
             Assert.Equal("CLOUD-A", Text(output, "/getpatientmap/pacmap[pac='PAC-A']/patientid"));
             Assert.Null(Text(output, "/getpatientmap/pacmap[pac='PAC-B']"));
             module.GetPatientRmap(0, "meddi", "P1", "Z1", output, "CLOUD-A");
             Assert.Equal("PAC-A", Text(output, "/getpatientrmap/patientidmap/pac"));
-            // asked again after the link: linked, with its case
+            // asked again after the link: joined, with its case
             module.GetPatient(0, "meddi", "P1", "Z1", "PAC-A", output);
-            Assert.Equal("linked", Text(output, "/getpatient/status"));
+            Assert.Equal("joined", Text(output, "/getpatient/status"));
             Assert.Equal("case-CLOUD-A", Text(output, "/getpatient/cases/url").Split('/').Last());
         }
 
