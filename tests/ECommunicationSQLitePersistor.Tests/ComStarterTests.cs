@@ -157,6 +157,24 @@ namespace ECommunicationSQLitePersistor.Tests
             Assert.Equal("S-2", Assert.Single(((IBookOfSubmissionsPersistor3)book).LoadInfoRecords2(Filter(DateTime.Now.Year.ToString(), "205"), null)).SubmissionID);
             Assert.Equal(new[] { "111", "205" }, book.LoadHICCodes());
 
+            // J003-12 over this store: the book window opens on the record given (the grid binds this persistor's records)
+            string current = null;
+            var timer = new Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                Form window = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible);
+                DataGridView grid = window == null ? null : (DataGridView)window.Controls.Find("dataGridView1", true).FirstOrDefault();
+                if (grid == null || grid.RowCount < 2)
+                    return;
+                timer.Stop();
+                current = ((IBookOfSubmissionsRecordInfo)grid.CurrentRow.DataBoundItem).UniqueID;
+                foreach (Form f in Application.OpenForms.Cast<Form>().Reverse().ToArray())
+                    f.Close();
+            };
+            timer.Start();
+            starter.ShowBookOfSubmissions(IntPtr.Zero, r.UniqueID);
+            Assert.Equal(r.UniqueID, current);
+
             starter.SetStateToDeleted(r.UniqueID, null);
             Assert.Equal(SubmissionStateEnum.Deleted, book.Load(r.UniqueID, null).State);
         }
