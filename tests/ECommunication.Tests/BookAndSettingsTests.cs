@@ -90,6 +90,9 @@ namespace ECommunication.Tests
         [Fact]
         public void J003_12_book_opens_the_records_detail_with_its_answer_and_protocol()
         {
+            // a certificate registration: its detail looks the new certificates up in CurrentUser\My, opened OpenExistingOnly
+            using (var store = new System.Security.Cryptography.X509Certificates.X509Store(System.Security.Cryptography.X509Certificates.StoreName.My, System.Security.Cryptography.X509Certificates.StoreLocation.CurrentUser))
+                store.Open(System.Security.Cryptography.X509Certificates.OpenFlags.ReadWrite);
             IStarter starter = NewStarter();
             const string id = "BA988BE3-ED14-4419-B636-8F8034BA4368";
             ((ECommunication.BookOfSubmissions.Sample.SampleBookOfSubmissionsRecord)starter.LoadBookOfSubmissionRecord(id, null)).ServerResponse = System.Text.Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?><Komunikace>"
