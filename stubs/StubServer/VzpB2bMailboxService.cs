@@ -1,5 +1,5 @@
 // Stand-in for the VZP B2B mailbox (003's VZP MessageDownloader v1 and B2BWSS2 MessageDownloader v2): every request
-// that /vzpb2b/WSSOdeslaniZprav accepts (VzpB2bService answers it) queues an answer message of the same type whose
+// that /vzpb2b/WSSOdeslaniZprav or the v1 /vzpb2b/WSSOdesliZpravu accepts (VzpB2bService answers it) queues an answer message of the same type whose
 // payload (<root>Odpoved with korelaceZpravy = the request's idZpravy, stavVyrizeniPozadavku 1) correlates it.
 // v2: WSSAvizo lists the unconfirmed messages, at most AvizoPageSize at a time (zkraceno="true" when more wait),
 // WSSPrijemZprav gives the messages of the ids asked (state 0 for an unknown id), WSSPotvrzeniZprav confirms ids
@@ -47,7 +47,7 @@ namespace StubServer
             if (request == null || !new[] { "WSSAvizo", "WSSPrijemZprav", "WSSPotvrzeniZprav", "WSSZiskejAvizo", "WSSZiskejZpravu", "WSSPotvrzeniPrijetiZpravy" }.Contains(operation))
             {
                 new VzpB2bService().Handle(context, path, body);
-                if (operation == "WSSOdeslaniZprav" && context.Response.StatusCode == 200 && request != null)
+                if ((operation == "WSSOdeslaniZprav" || operation == "WSSOdesliZpravu") && context.Response.StatusCode == 200 && request != null)
                     Enqueue(request);
                 return;
             }
@@ -114,14 +114,15 @@ namespace StubServer
                 new XElement(Wss2 + "stavVyrizeniZpravy", "1"));
         }
 
-        /// <summary>Queues the answer of each request of an accepted odeslaniZprav.</summary>
+        /// <summary>Queues the answer of each request of an accepted odeslaniZprav (v1: of the one b2b message).</summary>
         private void Enqueue(XElement request)
         {
-            string type = (string)request.Element(Wss2 + "typZpravy");
-            foreach (XElement p in request.Elements(Wss2 + "pozadavek"))
+            bool v1 = request.Name == B2b + "message";
+            string type = (string)(v1 ? request.Element(B2b + "subject") : request.Element(Wss2 + "typZpravy"));
+            foreach (XElement p in v1 ? new[] { request } : request.Elements(Wss2 + "pozadavek"))
             {
                 XElement payload;
-                try { payload = XDocument.Parse(Encoding.UTF8.GetString(Convert.FromBase64String((string)p.Element(Wss2 + "obsahZpravy"))).TrimStart('\uFEFF')).Root; }
+                try { payload = XDocument.Parse(Encoding.UTF8.GetString(Convert.FromBase64String((string)(p.Element(Wss2 + "obsahZpravy") ?? p.Element(B2b + "payload")))).TrimStart('\uFEFF')).Root; }
                 catch (XmlException) { continue; }
                 string id = payload.Descendants().Where(e => e.Name.LocalName == "idZpravy").Select(e => e.Value).FirstOrDefault();
                 if (string.IsNullOrEmpty(id))

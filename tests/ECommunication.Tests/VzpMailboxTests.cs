@@ -12,7 +12,7 @@ namespace ECommunication.Tests
 {
     /// <summary>
     /// J003-16 and J003-17 from the main window's mailbox tab (Starter.ShowMainForm) under Xvfb, against
-    /// StubServer's VZP B2B stand-in: its mailbox holds the answers of the batches sent to WSSOdeslaniZprav.
+    /// StubServer's VZP B2B stand-in: its mailbox holds the answers of the batches sent to WSSOdeslaniZprav and WSSOdesliZpravu.
     /// </summary>
     [Collection("ApplicationSettings")]
     public class VzpMailboxTests
@@ -111,13 +111,17 @@ namespace ECommunication.Tests
             return starter;
         }
 
-        /// <summary>A batch sent as the VZP wizard's sending step does (B2B v2 odeslaniZprav, signed).</summary>
-        private static void SendBatch(string url, X509Certificate2 signer, string idZpravy)
+        /// <summary>A batch sent as the VZP wizard's sending step does (B2B v2 odeslaniZprav or v1 odesliZpravu, signed).</summary>
+        private static void SendBatch(string url, X509Certificate2 signer, string idZpravy, int version = 2)
         {
             string payload = "<prevzetiSouboruDavekZdravPeceB2BPozadavek xmlns=\"http://xmlns.gemsystem.cz/PrevzetiSouboruDavekZdravPeceB2B\"><idZpravy>" + idZpravy + "</idZpravy></prevzetiSouboruDavekZdravPeceB2BPozadavek>";
-            var request = new ECommunication.VZP.B2BWSS2.Soap.odeslaniZpravSoapRequest(url + "WSSOdeslaniZprav", "PrevzetiSouboruDavekZPB2B", Encoding.UTF8.GetBytes(payload));
+            ECommunication.VZP.SoapOutgoingMessage request = version == 2
+                ? (ECommunication.VZP.SoapOutgoingMessage)new ECommunication.VZP.B2BWSS2.Soap.odeslaniZpravSoapRequest(url + "WSSOdeslaniZprav", "PrevzetiSouboruDavekZPB2B", Encoding.UTF8.GetBytes(payload))
+                : new ECommunication.VZP.Soap.odesliZpravuSoapRequest(url + "WSSOdesliZpravu", "PrevzetiSouboruDavekZPB2B", "U16", Encoding.UTF8.GetBytes(payload));
             request.SigningCertificate = signer;
-            var response = new ECommunication.VZP.B2BWSS2.Soap.odeslaniZpravSoapResponse(new ECommunication.VZP.CommunicationSession().Send(request));
+            byte[] answer = new ECommunication.VZP.CommunicationSession().Send(request);
+            ECommunication.VZP.IPortalVzpSubmissionSoapResponse response = version == 2
+                ? (ECommunication.VZP.IPortalVzpSubmissionSoapResponse)new ECommunication.VZP.B2BWSS2.Soap.odeslaniZpravSoapResponse(answer) : new ECommunication.VZP.Soap.odesliZpravuSoapResponse(answer);
             Assert.True(response.Success, response.ErrorMessage);
         }
 
@@ -165,8 +169,8 @@ namespace ECommunication.Tests
                 Assert.Equal(new[] { "WSSAvizo", "WSSPrijemZprav 1001 1002 1003", "WSSPotvrzeniZprav 1001 1002 1003", "WSSAvizo", "WSSPrijemZprav 1004", "WSSPotvrzeniZprav 1004" },
                     got.Select(l => System.Text.RegularExpressions.Regex.Replace(l, @"\d+", m => (int.Parse(m.Value) - int.Parse(got[1].Split(' ')[1]) + 1001).ToString())).ToArray());
 
-                // v1: the same mailbox through the signed interface
-                SendBatch(url, cert, "K16B01");
+                // v1: a batch sent by odesliZpravu, downloaded through the signed interface
+                SendBatch(url, cert, "K16B01", 1);
                 starter = NewStarter(port, cert, 1);
                 using (Drive(Press("Stáhnout zprávy z portálu VZP"), Press("Stáhnout"), Press("Dokončit"), Close("MainFrm")))
                     starter.ShowMainForm(0, UI.InitTabEnum.MailboxMessagesTab, null);
