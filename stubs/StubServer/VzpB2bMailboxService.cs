@@ -117,12 +117,11 @@ namespace StubServer
         /// <summary>Queues the answer of each request of an accepted odeslaniZprav (v1: of the one b2b message).</summary>
         private void Enqueue(XElement request)
         {
-            bool v1 = request.Name == B2b + "message";
-            string type = (string)(v1 ? request.Element(B2b + "subject") : request.Element(Wss2 + "typZpravy"));
-            foreach (XElement p in v1 ? new[] { request } : request.Elements(Wss2 + "pozadavek"))
+            string type = VzpB2bService.TypZpravy(request, out var pozadavky);
+            foreach (XElement p in pozadavky)
             {
                 XElement payload;
-                try { payload = XDocument.Parse(Encoding.UTF8.GetString(Convert.FromBase64String((string)(p.Element(Wss2 + "obsahZpravy") ?? p.Element(B2b + "payload")))).TrimStart('\uFEFF')).Root; }
+                try { payload = VzpB2bService.Payload(p); }
                 catch (XmlException) { continue; }
                 string id = payload.Descendants().Where(e => e.Name.LocalName == "idZpravy").Select(e => e.Value).FirstOrDefault();
                 if (string.IsNullOrEmpty(id))

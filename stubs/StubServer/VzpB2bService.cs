@@ -52,15 +52,15 @@ namespace StubServer
             }
             XElement request = XDocument.Parse(doc.OuterXml).Descendants(XName.Get("Body", SoapNs)).Elements().Single();
             bool v1 = request.Name == B2b + "message";
-            string typZpravy = v1 ? (string)request.Element(B2b + "subject") : (string)request.Element(Wss2 + "typZpravy");
+            string typZpravy = TypZpravy(request, out var pozadavky);
             var answer = new XElement(Wss2 + "odeslaniZpravOdpoved", new XElement(Wss2 + "typZpravy", typZpravy));
             string state = "2";
-            foreach (XElement p in v1 ? new[] { request } : request.Elements(Wss2 + "pozadavek"))
+            foreach (XElement p in pozadavky)
             {
                 string id = null;
                 try
                 {
-                    XElement payload = XDocument.Parse(Encoding.UTF8.GetString(Convert.FromBase64String((string)(p.Element(Wss2 + "obsahZpravy") ?? p.Element(B2b + "payload")))).TrimStart('\uFEFF')).Root;
+                    XElement payload = Payload(p);
                     if (typZpravy != null && typZpravy.StartsWith("nastaveniB2BUctu"))
                         id = AccountSettingsId(typZpravy, payload);
                     else
@@ -89,6 +89,18 @@ namespace StubServer
                     ? new XElement(B2b + "messageId", answer.Descendants(Wss2 + "idPozadavku").First().Value) : new XElement(B2b + "refused", state));
             Program.Reply(context, 200, "text/xml; charset=utf-8", Signed(answer));
         }
+
+        /// <summary>The typZpravy and the requests of an odeslaniZpravPozadavek (v2), or of one b2b message (v1: its subject, itself).</summary>
+        internal static string TypZpravy(XElement request, out XElement[] pozadavky)
+        {
+            bool v1 = request.Name == B2b + "message";
+            pozadavky = v1 ? new[] { request } : request.Elements(Wss2 + "pozadavek").ToArray();
+            return v1 ? (string)request.Element(B2b + "subject") : (string)request.Element(Wss2 + "typZpravy");
+        }
+
+        /// <summary>A request's XML payload (v2 obsahZpravy, v1 payload; Base64).</summary>
+        internal static XElement Payload(XElement p) =>
+            XDocument.Parse(Encoding.UTF8.GetString(Convert.FromBase64String((string)(p.Element(Wss2 + "obsahZpravy") ?? p.Element(B2b + "payload")))).TrimStart('\uFEFF')).Root;
 
         private static readonly Lazy<X509Certificate2> signing = new Lazy<X509Certificate2>(() =>
         {
