@@ -31,7 +31,6 @@ namespace ECommunicationServer
 	public class ClientContext
 	{
 		private const string SoapNs = "http://schemas.xmlsoap.org/soap/envelope/";
-		private const string NoGatewayOperation = "The gateway (ECommunicationServerService, WcfHost.svc) offers no operation for {0}.";
 
 		/// <summary>Úložiště cache všech kontextů procesu (klient eKontroly i server 001).</summary>
 		public static IEKontrolPersistor LocalPersistor { get; set; }
@@ -74,14 +73,16 @@ namespace ECommunicationServer
 		public registracePojistenceResponse Process_RegistracePojistencePZSB2B(registracePojistenceTyp request, ServerSettings settings, bool bypassCacheSearch)
 		{
 			string key = request.cisloPojistence + "|" + String.Join(",", (request.seznamOdbornosti ?? new registracePojistenceTypKodOdbornosti[0]).Select(o => o.ToString()));
-			return Process<registracePojistenceTyp, registracePojistenceResponse>(RecordType.B2BRegistracePojistence, "registracePojistencePZSB2B", key, request.kDatu, request, settings, bypassCacheSearch);
+			return Process<registracePojistenceTyp, registracePojistenceResponse>(RecordType.B2BRegistracePojistence, "registracePojistencePZSB2B", key, request.kDatu, request, settings, bypassCacheSearch,
+				(host, context) => host.Process_RegistracePojistencePZSB2B(context, request, settings, bypassCacheSearch));
 		}
 
 		public overeniPoskytnutePeceOdpovedTyp Process_OvereniPoskytnutePeceB2B(overeniPoskytnutePeceTyp request, ServerSettings settings, bool bypassCacheSearch)
 		{
 			// Každé ověření má vlastní idZpravy, z cache se neodpovídá; odpověď se jen uloží.
 			string key = request.teloPozadavku == null ? null : request.teloPozadavku.cisloPojistence;
-			return Process<overeniPoskytnutePeceTyp, overeniPoskytnutePeceOdpovedTyp>(RecordType.B2BOvereniPoskytnutePece, "overeniPoskytnutePeceB2B", key, DateTime.Today, request, settings, true);
+			return Process<overeniPoskytnutePeceTyp, overeniPoskytnutePeceOdpovedTyp>(RecordType.B2BOvereniPoskytnutePece, "overeniPoskytnutePeceB2B", key, DateTime.Today, request, settings, true,
+				(host, context) => host.Process_OvereniPoskytnutePeceB2B(context, request, settings, bypassCacheSearch));
 		}
 
 		/// <summary>Vykoná úlohy postupně; chyba jedné úlohy zůstane v její Error.</summary>
@@ -100,9 +101,14 @@ namespace ECommunicationServer
 			}
 		}
 
-		/// <summary>Ověří spojení se serverem služeb; "Test OK", odpoví-li.</summary>
+		/// <summary>Ověří spojení se serverem služeb (v režimu brány s bránou); "Test OK", odpoví-li.</summary>
 		public string Test()
 		{
+			if (CommunicationSettings.UseGateway)
+			{
+				CallGateway((host, context) => host.Process_GetServerUsesTestUrls(context));
+				return "Test OK";
+			}
 			ServerSettings settings = LoadServerSettings();
 			HttpWebRequest req = CreateRequest(settings, settings.GetServiceUrl("stavPojisteniB2B", UsesTestUrls));
 			req.Method = "GET";
@@ -125,7 +131,7 @@ namespace ECommunicationServer
 		{
 			if (CommunicationSettings.UseGateway)
 			{
-				throw new NotSupportedException(String.Format(NoGatewayOperation, "its settings"));
+				return CallGateway((host, context) => host.Process_LoadServerSettings(context));
 			}
 			return CommunicationSettings.LocalServerSettings ?? (CommunicationSettings.LocalServerSettings = new ServerSettings());
 		}
@@ -134,46 +140,51 @@ namespace ECommunicationServer
 		{
 			if (CommunicationSettings.UseGateway)
 			{
-				throw new NotSupportedException(String.Format(NoGatewayOperation, "its settings"));
+				CallGateway((host, context) => { host.Process_SaveServerSettings(context, settings); return settings; });
+				return;
 			}
 			CommunicationSettings.LocalServerSettings = settings;
 		}
 
-		/// <summary>Přímo připojený klient spravuje své nastavení sám.</summary>
+		/// <summary>Přímo připojený klient spravuje své nastavení sám; v režimu brány odpovídá brána.</summary>
 		public bool HasAuthorization(Role role)
 		{
-			RefuseOnGateway("its authorization");
+			if (CommunicationSettings.UseGateway)
+			{
+				return CallGateway((host, context) => host.Process_HasAuthorization(context, role));
+			}
 			return true;
 		}
 
 		public bool GetServerUsesTestUrls()
 		{
-			RefuseOnGateway("its test URLs");
+			if (CommunicationSettings.UseGateway)
+			{
+				return CallGateway((host, context) => host.Process_GetServerUsesTestUrls(context));
+			}
 			return UsesTestUrls;
 		}
 
 		public CacheInfoRecord[] LoadCacheHistory(CacheFilter filter)
 		{
-			RefuseOnGateway("its cache");
+			if (CommunicationSettings.UseGateway)
+			{
+				return CallGateway((host, context) => host.Process_LoadCacheHistory(context, filter));
+			}
 			return LocalPersistor == null ? new CacheInfoRecord[0] : LocalPersistor.LoadCacheInfoRecords(filter);
 		}
 
 		public CacheRecord[] LoadCacheRecords(CacheFilter filter)
 		{
-			RefuseOnGateway("its cache");
+			if (CommunicationSettings.UseGateway)
+			{
+				return CallGateway((host, context) => host.Process_LoadCacheRecords(context, filter));
+			}
 			return LocalPersistor == null ? new CacheRecord[0] : LocalPersistor.LoadCacheRecords(filter);
 		}
 
-		private void RefuseOnGateway(string what)
-		{
-			if (CommunicationSettings.UseGateway)
-			{
-				throw new NotSupportedException(String.Format(NoGatewayOperation, what));
-			}
-		}
-
 		private TResp Process<TReq, TResp>(RecordType type, string service, string key, DateTime? datum, TReq request, ServerSettings settings, bool bypassCacheSearch,
-			Func<IWcfHost, CallContextWrapper, TResp> gateway = null)
+			Func<IWcfHost, CallContextWrapper, TResp> gateway)
 			where TReq : class where TResp : class, new()
 		{
 			if (request == null)
@@ -182,10 +193,6 @@ namespace ECommunicationServer
 			}
 			if (CommunicationSettings.UseGateway)
 			{
-				if (gateway == null)
-				{
-					throw new NotSupportedException(String.Format(NoGatewayOperation, service));
-				}
 				return CallGateway(gateway);
 			}
 			settings = settings ?? LoadServerSettings();

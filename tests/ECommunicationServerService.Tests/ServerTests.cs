@@ -117,16 +117,57 @@ namespace ECommunicationServerService.Tests
 		{
 			// eKontrol's ClientContext in gateway mode (UseGateway): the AIS named by its type and URL (AisSubscribers);
 			// a date of this run's own, so that the server's cache does not answer it already
-			var ctx = new ECommunicationServer.ClientContext(new ECommunicationServer.Configuration.ClientCommunicationSettings { UseGateway = true, GatewayServer = "127.0.0.1" })
-				{ AisType = "PCDOKTOR", AisUrl = "cache://127.0.0.1/PCDOKTOR", Employee = "G" + run };
+			var ctx = GatewayContext("G" + run);
 			var answer = ctx.Process_stavPojisteniB2B(new ECommunicationServer.Services.StavPojisteniWebReference.stavPojisteniB2B { cisloPojistence = "8001011238", kDatu = new DateTime(2000, 1, 1).AddDays(Convert.ToInt32(run.Substring(0, 4), 16)) }, null, false);
 			Assert.Equal("111", answer.stavPojisteni.kodPojistovny);
 			var persistor = new ECommunicationServerNpgsqlPersistor.ECommunicationServerNpgsqlPersistor(new WcfPlusLocalStorageDbidResolver());
 			Thread.SetData(Thread.GetNamedDataSlot("AisDbId"), ServerFixture.Dbid);
 			Assert.Single(persistor.LoadCacheInfoRecords(new ECommunicationServer.Persistence.CacheFilter { Key = "8001011238", Employee = "G" + run }));
-			// no WcfHost operation for this question nor for the gateway's cache
-			Assert.Throws<NotSupportedException>(() => ctx.Process_RegistracePojistencePZSB2B(new ECommunicationServer.Services.RegistracePojistenceWebReference.registracePojistenceTyp(), null, false));
-			Assert.Throws<NotSupportedException>(() => ctx.LoadCacheHistory(new ECommunicationServer.Persistence.CacheFilter()));
+		}
+
+		private static ECommunicationServer.ClientContext GatewayContext(string employee) =>
+			new ECommunicationServer.ClientContext(new ECommunicationServer.Configuration.ClientCommunicationSettings { UseGateway = true, GatewayServer = "127.0.0.1" })
+				{ AisType = "PCDOKTOR", AisUrl = "cache://127.0.0.1/PCDOKTOR", Employee = employee };
+
+		[Fact]
+		public void J003_30_GatewaySettings_LoadedFromAndSavedToTheServersConfigRow()
+		{
+			// what ShowGatewayConfiguration and the configuration window's connection test ask of the gateway
+			var ctx = GatewayContext("S" + run);
+			Assert.Equal("Test OK", ctx.Test());
+			Assert.True(ctx.HasAuthorization(ECommunicationServer.Auth.Role.Admin));
+			Assert.False(ctx.GetServerUsesTestUrls());
+			var settings = ctx.LoadServerSettings();
+			Assert.Equal("http://127.0.0.1:12382/B2BProxy/HttpProxy/", settings.B2BUrl);
+			Assert.Equal(30, settings.B2BServicesTimeout);
+			settings.B2BServicesTimeout = 45;
+			try
+			{
+				ctx.SaveServerSettings(settings);
+				Thread.SetData(Thread.GetNamedDataSlot("AisDbId"), ServerFixture.Dbid);
+				Assert.Contains("<B2BServicesTimeout>45</B2BServicesTimeout>", new ECommunicationServerNpgsqlPersistor.ECommunicationServerNpgsqlPersistor(new WcfPlusLocalStorageDbidResolver()).LoadServerSettingsXml());
+				Assert.Equal(45, ctx.LoadServerSettings().B2BServicesTimeout);
+			}
+			finally
+			{
+				settings.B2BServicesTimeout = 30;
+				ctx.SaveServerSettings(settings);
+			}
+		}
+
+		[Fact]
+		public void J003_31_GatewayCacheHistory_ListsTheServersAnswers_AndGivesTheirData()
+		{
+			var ctx = GatewayContext("H" + run);
+			var care = ctx.Process_OvereniPoskytnutePeceB2B(new ECommunicationServer.Services.OvereniPoskytnutePeceWebReference.overeniPoskytnutePeceTyp { idZpravy = run,
+				teloPozadavku = new ECommunicationServer.Services.OvereniPoskytnutePeceWebReference.overeniPoskytnutePeceTeloTyp { cisloPojistence = "8001011238", kodyPece = new[] { "01021" } } }, null, false);
+			Assert.Equal("01021", care.teloOdpovedi.poskytnutaPece.Single().kod);
+			var history = ctx.LoadCacheHistory(new ECommunicationServer.Persistence.CacheFilter { Employee = "H" + run });
+			var record = Assert.Single(history);
+			Assert.Equal(ECommunicationServer.Persistence.RecordType.B2BOvereniPoskytnutePece, record.Type);
+			Assert.Equal("8001011238", record.Key);
+			var full = Assert.Single(ctx.LoadCacheRecords(new ECommunicationServer.Persistence.CacheFilter { UniqueID = record.UniqueID }));
+			Assert.Equal(run, ECommunicationServer.Cache.ResponseSerializer.DeserializeResponse<ECommunicationServer.Services.OvereniPoskytnutePeceWebReference.overeniPoskytnutePeceOdpovedTyp>(full.Data).idZpravy);
 		}
 
 		[Fact]

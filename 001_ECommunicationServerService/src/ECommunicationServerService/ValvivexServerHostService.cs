@@ -15,9 +15,13 @@ using ECommunication.eDavky;
 using ECommunication.eDavky.BookOfSubmissions;
 using ECommunication.eDavky.Mailboxes;
 using ECommunicationServer;
+using ECommunicationServer.Auth;
 using ECommunicationServer.Configuration;
+using ECommunicationServer.Persistence;
 using ECommunicationServer.Portal.Hosts;
 using ECommunicationServer.Services.InfoRegPojKeKapitaciWebReference;
+using ECommunicationServer.Services.OvereniPoskytnutePeceWebReference;
+using ECommunicationServer.Services.RegistracePojistenceWebReference;
 using ECommunicationServer.Services.StavPojisteniWebReference;
 using ECommunicationServer.Services.StavSmlouvyWebReference;
 using ECommunicationServerService.eMessage;
@@ -131,6 +135,55 @@ namespace ECommunicationServerService
         {
             var request = new stavSmlouvyICPICPPB2BZadost { ICP_ICPP = icp, kDatu = DateOf(kDatu) };
             return new stavSmlouvyICPICPPB2BOutputWrapper(CreateClientContext(context).Process_stavSmlouvyICPICPPB2B(request, settings, bypassCacheSearch));
+        }
+
+        public registracePojistenceResponse Process_RegistracePojistencePZSB2B(CallContextWrapper context, registracePojistenceTyp request, ServerSettings settings, bool bypassCacheSearch)
+        {
+            return CreateClientContext(context).Process_RegistracePojistencePZSB2B(request, settings, bypassCacheSearch);
+        }
+
+        public overeniPoskytnutePeceOdpovedTyp Process_OvereniPoskytnutePeceB2B(CallContextWrapper context, overeniPoskytnutePeceTyp request, ServerSettings settings, bool bypassCacheSearch)
+        {
+            return CreateClientContext(context).Process_OvereniPoskytnutePeceB2B(request, settings, bypassCacheSearch);
+        }
+
+        public ServerSettings Process_LoadServerSettings(CallContextWrapper context)
+        {
+            return CreateClientContext(context).LoadServerSettings();
+        }
+
+        /// <summary>
+        /// Uloží nastavení serveru do LocalPersistor (tabulka config databáze volajícího), odkud je berou dotazy.
+        /// </summary>
+        public void Process_SaveServerSettings(CallContextWrapper context, ServerSettings settings)
+        {
+            CreateClientContext(context);
+            var xml = new StringWriter();
+            new XmlSerializer(typeof(ServerSettings)).Serialize(xml, settings);
+            ClientContext.LocalPersistor.SaveServerSettingsXml(xml.ToString());
+        }
+
+        public CacheInfoRecord[] Process_LoadCacheHistory(CallContextWrapper context, CacheFilter filter)
+        {
+            return CreateClientContext(context).LoadCacheHistory(filter);
+        }
+
+        public CacheRecord[] Process_LoadCacheRecords(CallContextWrapper context, CacheFilter filter)
+        {
+            return CreateClientContext(context).LoadCacheRecords(filter);
+        }
+
+        /// <summary>
+        /// Server nemá uživatele ani role: odpovídá jako přímo připojený klient.
+        /// </summary>
+        public bool Process_HasAuthorization(CallContextWrapper context, Role role)
+        {
+            return CreateClientContext(context).HasAuthorization(role);
+        }
+
+        public bool Process_GetServerUsesTestUrls(CallContextWrapper context)
+        {
+            return CreateClientContext(context).GetServerUsesTestUrls();
         }
 
         private static DateTime DateOf(WcfDate date)
