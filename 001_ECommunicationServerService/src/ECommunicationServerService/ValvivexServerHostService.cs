@@ -157,7 +157,7 @@ namespace ECommunicationServerService
         /// </summary>
         public void Process_SaveServerSettings(CallContextWrapper context, ServerSettings settings)
         {
-            CreateClientContext(context);
+            UseCallersDatabase(context);
             var xml = new StringWriter();
             new XmlSerializer(typeof(ServerSettings)).Serialize(xml, settings);
             ClientContext.LocalPersistor.SaveServerSettingsXml(xml.ToString());
@@ -192,21 +192,11 @@ namespace ECommunicationServerService
         }
 
         /// <summary>
-        /// Kontext dotazu: databáze volajícího do slotu AisDbId (podle něj LocalPersistor volí databázi), nastavení
-        /// serveru uložená v LocalPersistor.
+        /// Kontext dotazu: databáze volajícího (UseCallersDatabase), nastavení serveru uložená v LocalPersistor.
         /// </summary>
         private static ClientContext CreateClientContext(CallContextWrapper context)
         {
-            context = context ?? new CallContextWrapper();
-            if (string.IsNullOrEmpty(context.AisDbId))
-            {
-                Guid dbid = new WcfDbidResolver().extractDBID();
-                if (dbid != Guid.Empty)
-                {
-                    context.AisDbId = dbid.ToString("N");
-                }
-            }
-            Thread.SetData(Thread.GetNamedDataSlot("AisDbId"), context.AisDbId);
+            context = UseCallersDatabase(context);
             var communicationSettings = new ClientCommunicationSettings();
             string xml = ClientContext.LocalPersistor == null ? null : ClientContext.LocalPersistor.LoadServerSettingsXml();
             if (!string.IsNullOrEmpty(xml))
@@ -222,6 +212,24 @@ namespace ECommunicationServerService
                 clientContext.Computer = context.Computer;
             }
             return clientContext;
+        }
+
+        /// <summary>
+        /// Databáze volajícího do slotu AisDbId (podle něj LocalPersistor volí databázi).
+        /// </summary>
+        private static CallContextWrapper UseCallersDatabase(CallContextWrapper context)
+        {
+            context = context ?? new CallContextWrapper();
+            if (string.IsNullOrEmpty(context.AisDbId))
+            {
+                Guid dbid = new WcfDbidResolver().extractDBID();
+                if (dbid != Guid.Empty)
+                {
+                    context.AisDbId = dbid.ToString("N");
+                }
+            }
+            Thread.SetData(Thread.GetNamedDataSlot("AisDbId"), context.AisDbId);
+            return context;
         }
 
         #endregion
