@@ -298,7 +298,7 @@ namespace ECommunicationServerService
 		}
 
 		/// <summary>
-		/// Plain dictionary shared by all concurrent calls of the singleton without any locking.
+		/// Plain dictionary shared by all concurrent calls of the singleton; every access locks it.
 		/// </summary>
 		static IDictionary<string, JobInfo> jobs = new Dictionary<string, JobInfo>();
 
@@ -313,7 +313,7 @@ namespace ECommunicationServerService
 			try
 			{
 				// A null entry marks the ticket as in progress; a duplicate GUID would throw here.
-				jobs.Add(cookie, null);
+				lock (jobs) { jobs.Add(cookie, null); }
 				Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|generated|{1}|{2}", ssIntf.DisplayName, DateTime.Now.ToString("o"), cookie));
 
 				DateTime wcfDate;
@@ -356,7 +356,7 @@ namespace ECommunicationServerService
 				}
 
 				var job = new JobInfo(internalPatientId, rStavPojisteniB2B, rInfoRegPojKeKapitaciB2B, rStavSmlouvyICPICPPB2B, participantElement);
-				jobs[cookie] = job;
+				lock (jobs) { jobs[cookie] = job; }
 
 				Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|-EkrInspectPatientRequest|{1}|{2}", ssIntf.DisplayName, DateTime.Now.ToString("o"), cookie));
 				return cookie;
@@ -377,7 +377,9 @@ namespace ECommunicationServerService
 			JobInfo job;
 			// A null value means still in progress, and a missing key means an unknown or already
 			// collected ticket.
-			if (jobs.TryGetValue(cookie, out job))
+			bool found;
+			lock (jobs) { found = jobs.TryGetValue(cookie, out job); }
+			if (found)
 			{
 				if (job != null)
 				{
@@ -388,7 +390,7 @@ namespace ECommunicationServerService
 					patientInfo.stavPojisteniB2BOutput = job.rStavPojisteniB2B;
 					patientInfo.internalPatientId = job.internalPatientId;
 					patientInfo.MedicalNetParticipant = job.participantElement;
-					jobs.Remove(cookie);
+					lock (jobs) { jobs.Remove(cookie); }
 				}
 				else
 				{
