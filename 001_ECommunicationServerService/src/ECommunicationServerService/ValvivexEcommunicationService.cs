@@ -283,7 +283,7 @@ namespace ECommunicationServerService {
             {
 
                 cts.Cancel();
-                if (startTask != null)
+                if (startTask != null && startTask.IsCompleted)
                 {
                     startTask.Dispose();
                 }
