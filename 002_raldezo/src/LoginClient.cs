@@ -51,7 +51,7 @@ namespace raldezo
                 throw new System.ApplicationException("Načtení údajů o databázi selhalo fatální chybou: " + resp.ErrorMessage);
 
             Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|-LoginClient.AisGetInfoByUrl|{1}|{2}|{3}|{4}|{5}|{6}|{7}", ssIntf.DisplayName, DateTime.Now.ToString("s"), resp.AisDbId, resp.ErrorMessage, resp.IsFailure, resp.IsSuccesful, resp.ServerName, resp.ServerPort));
-            Trace.WriteLineIf(ssIntf.Enabled && resp.Doc != null, resp.Doc.OuterXml);
+            if (ssIntf.Enabled && resp.Doc != null) Trace.WriteLine(resp.Doc.OuterXml);
 
             return resp;
         }
@@ -102,8 +102,8 @@ namespace raldezo
                 throw new System.ApplicationException("Načtení informací o serveru selhalo fatální chybou: " + resp.ErrorMessage);
 
             Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|-LoginClient.GetServerInfo|{1}|{2}|{3}|{4}", ssIntf.DisplayName, DateTime.Now.ToString("s"), resp.ErrorMessage, resp.IsFailure, resp.ServerPort));
-            Trace.WriteLineIf(ssIntf.Enabled && resp.Certificate != null, resp.Certificate.Length);
-            Trace.WriteLineIf(ssIntf.Enabled && resp.Doc != null, resp.Doc.OuterXml);
+            if (ssIntf.Enabled && resp.Certificate != null) Trace.WriteLine(resp.Certificate.Length);
+            if (ssIntf.Enabled && resp.Doc != null) Trace.WriteLine(resp.Doc.OuterXml);
 
             return resp;
         }
@@ -124,8 +124,8 @@ namespace raldezo
                 throw new System.ApplicationException("Načtení detailů o uživateli selhalo fatální chybou: " + resp.ErrorMessage);
 
             Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|-LoginClient.List|{1}|{2}|{3}|{4}", ssIntf.DisplayName, DateTime.Now.ToString("s"), resp.Auths, resp.ErrorMessage, resp.IsFailure));
-            Trace.WriteLineIf(ssIntf.Enabled && resp.Auths != null, resp.Auths.Length);
-            Trace.WriteLineIf(ssIntf.Enabled && resp.Doc != null, resp.Doc.OuterXml);
+            if (ssIntf.Enabled && resp.Auths != null) Trace.WriteLine(resp.Auths.Length);
+            if (ssIntf.Enabled && resp.Doc != null) Trace.WriteLine(resp.Doc.OuterXml);
 
             return resp;
         }
