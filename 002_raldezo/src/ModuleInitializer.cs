@@ -481,6 +481,7 @@ namespace raldezo
                     return new Version("1.0.1.40").CompareTo(version) <= 0;
                 case "edokument":
                     return new Version("1.0.0.189").CompareTo(version) <= 0;
+                case "eneschopenka":
                 case "valvivex.eNeschopenka":
                     return new Version("1.0.14.173").CompareTo(version) <= 0;
                 case "nia":
