@@ -59,6 +59,7 @@ namespace raldezo
 
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.ExecuteNonQuery();
+                outStream = cmd.Parameters["outStream"].Value as string;
             }
             Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|-MssqlProxy.WebInvokeSoap|{1}", ssIntf.DisplayName, DateTime.Now.ToString("s")));
 
