@@ -23,6 +23,8 @@ namespace ECommunication.BatchExport
 
         private BatchExportSettings _batchExportSettings;
 
+        private bool _labelCreationCancelled;
+
         #region Consts
 
         private const string KDAVKA_DOT_NAME = "KDAVKA.";
@@ -268,7 +270,12 @@ namespace ECommunication.BatchExport
             string exportFolder = this.BatchExportSettings.GetFullExportFolder();
 
             //Creates label for medium with batch
+            _labelCreationCancelled = false;
             CreateLabelOnRemovableMedium(dialogOwner, exportFolder);
+            if (_labelCreationCancelled)
+            {
+                return false; //no batch exported
+            }
 
             bool success = false;
             string kdFileName = null;
@@ -406,6 +413,18 @@ namespace ECommunication.BatchExport
                 }
             }
 
+            //Attachments
+            if (Attachments != null)
+            {
+                for (int i = 0; i < Attachments.Count; i++)
+                {
+                    if (File.Exists(Path.Combine(exportFolder, Attachments[i].Name)))
+                    {
+                        overwrietableFiles.Add(Attachments[i].Name);
+                    }
+                }
+            }
+
             // With nothing to replace, no question is asked and the result is true.
             if (overwrietableFiles.Count > 0)
             {
@@ -516,6 +535,7 @@ namespace ECommunication.BatchExport
                         DialogResult result = MessageBox.Show(owner, message, Resources.QUESTION, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
                         if (result == DialogResult.Cancel)
                         {
+                            _labelCreationCancelled = true;
                             return;
                         }
                         if (result == DialogResult.No)
