@@ -840,7 +840,7 @@ namespace ECommunication.BookOfSubmissions.Sample
 
 				switch (selector.Direction)
 				{
-					case RecordsetDirection.Backward:
+					case RecordsetDirection.Forward:
 						I = Array.FindIndex<IBookOfSubmissionsRecordInfo>(all, matcher);
 						if (I < 0)
 							I = all.Length;
@@ -852,7 +852,7 @@ namespace ECommunication.BookOfSubmissions.Sample
 
 			}
 			else if (I < 0)
-				I = selector.Direction != RecordsetDirection.Backward ? all.Length - 1 : 0;
+				I = selector.Direction == RecordsetDirection.Backward ? all.Length - 1 : 0;
 
 			// compute extend length
 			int ExtendToLength = Math.Max(selector.ExtendToLength, 0);
@@ -863,8 +863,8 @@ namespace ECommunication.BookOfSubmissions.Sample
 
 			switch (selector.Direction)
 			{
-				case RecordsetDirection.Backward:
-					// Backward takes up to RequestedLength records starting at I, then the
+				case RecordsetDirection.Forward:
+					// Forward takes up to RequestedLength records starting at I, then the
 					// extension records just before I. For example, with 509 records, I = 0 and 50
 					// requested, Items is all[0..49] and AdditionalItems is empty.
 					items = new IBookOfSubmissionsRecordInfo[Math.Min(selector.RequestedLength, (all.Length - I))];
