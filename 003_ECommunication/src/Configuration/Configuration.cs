@@ -153,7 +153,7 @@ namespace ECommunication.Configuration
             return SpecificSettings.GetSpecificDefaults(hicCode);
         }
 
-        [ConfigurationProperty("FDavkaTypeRules", IsDefaultCollection = true)]
+        [ConfigurationProperty("FDavkaTypeRules")]
         [ConfigurationCollection(typeof(FDavkaTypeRuleElementCollection))]
         public FDavkaTypeRuleElementCollection FDavkaTypeRules
         {
