@@ -313,7 +313,7 @@ namespace ECommunication.EKontrol.AIS
 						// Error.
 						if (IsNullAisDate(dataAIS.datumUkonceni) || dataAIS.datumUkonceni >= kDatu)
 						{
-							if (dataZP.datumUkonceni < kDatu)
+							if (!IsNullB2bDate(dataZP.datumUkonceni) && dataZP.datumUkonceni < kDatu)
 							{
 								dt = DifferenceType.Error;
 							}
