@@ -80,13 +80,21 @@ namespace ECommunication.EKontrol.AIS
 							case "zdravotniPojistovna":
 								// Only the kod child of zdravotniPojistovna and odbornost is kept.
 								// When there is no kod, the value stays null.
-								if (reader.ReadToDescendant("kod"))
+								if (reader.IsEmptyElement)
+								{
+									reader.Skip();
+								}
+								else if (reader.ReadToDescendant("kod"))
 								{
 									zdravotniPojistovna_kod = reader.ReadElementContentAsString();
 								}
 								break;
 							case "odbornost":
-								if (reader.ReadToDescendant("kod"))
+								if (reader.IsEmptyElement)
+								{
+									reader.Skip();
+								}
+								else if (reader.ReadToDescendant("kod"))
 								{
 									odbornost_kod = reader.ReadElementContentAsString();
 								}
