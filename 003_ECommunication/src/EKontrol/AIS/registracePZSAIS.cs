@@ -86,7 +86,11 @@ namespace ECommunication.EKontrol.AIS
 							case "odbornost":
 								// ReadToDescendant returns false when odbornost has no kod child.
 								// In that case odbornost_kod keeps its earlier value.
-								if (reader.ReadToDescendant("kod"))
+								if (reader.IsEmptyElement)
+								{
+									reader.Skip();
+								}
+								else if (reader.ReadToDescendant("kod"))
 								{
 									odbornost_kod = reader.ReadElementContentAsString();
 								}
