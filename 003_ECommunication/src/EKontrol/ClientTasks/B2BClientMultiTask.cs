@@ -77,8 +77,14 @@ namespace ECommunication.EKontrol.ClientTasks
                 // Unsubscribing here as well as in the handler covers disposal before the run
                 // finishes, which would otherwise leave the task holding this result alive.
                 _task.Finished -= Task_ThreadFinished;
-                if (_resetEvent != null)
-                    _resetEvent.Close();
+                lock (_syncObject)
+                {
+                    if (_resetEvent != null)
+                    {
+                        _resetEvent.Close();
+                        _resetEvent = null;
+                    }
+                }
                 _callback = null;
             }
 
@@ -101,16 +107,18 @@ namespace ECommunication.EKontrol.ClientTasks
                 // Setting the flag and the event under the same lock as AsyncWaitHandle's lazy
                 // creation means a handle created at any moment ends up signalled once the work is
                 // complete.
+                AsyncCallback callback;
                 lock (_syncObject)
                 {
+                    callback = _callback;
                     _isCompleted = true;
                     if (_resetEvent != null)
                         _resetEvent.Set();
                 }
 
                 // The callback runs outside the lock on the worker thread that raised Finished.
-                if (_callback != null)
-                    _callback(this);
+                if (callback != null)
+                    callback(this);
                 _callback = null;
             }
 
@@ -265,8 +273,10 @@ namespace ECommunication.EKontrol.ClientTasks
             var myResult = result as B2BClientMultiTaskAsyncResult;
             if (!(result is B2BClientMultiTaskAsyncResult))
                 throw new ArgumentException(String.Format("Wrong type '{0}' of result.", result.GetType().Name));
-            // EndInvoke does not wait for completion; it only releases the result's event and
+            // EndInvoke waits for completion, then releases the result's event and
             // subscription. Errors are read from the Error property instead.
+            if (!myResult.IsCompleted)
+                myResult.AsyncWaitHandle.WaitOne();
             myResult.Dispose();
         }
 
@@ -295,6 +305,7 @@ namespace ECommunication.EKontrol.ClientTasks
         /// <param name="par"></param>
         private void CheckedStart(object par)
         {
+            Error = null;
             try
             {
                 ClientContext ctx = (ClientContext) par;
@@ -303,7 +314,7 @@ namespace ECommunication.EKontrol.ClientTasks
             catch (Exception exc)
             {
                 // Failures, including an abort, are stored in Error instead of propagating, so
-                // OnFinished is always reached. Error is not cleared between runs.
+                // OnFinished is always reached. Error is cleared at the start of every run.
                 Error = exc;
             }
             finally
