@@ -883,13 +883,12 @@ namespace ECommunication.EKontrol
                 throw new ArgumentException("Invalid async result");
             }
 
-            // The multi-task is ended and its cookie removed before Abort is called, so the cookie
+            // The multi-task is aborted, then ended and its cookie removed, so the cookie
             // is invalid from this point on. Any later Peek with it returns null and throws
             // ArgumentException.
+            mTask.Abort();
             mTask.EndInvoke(result.AsyncResult);
             _runningOperations.Remove(asyncCookie);
-
-            mTask.Abort();
         }
 
         public B2BClientTask[] EndInvoke(string asyncCookie)
@@ -940,7 +939,7 @@ namespace ECommunication.EKontrol
             {
                 foreach (string cookie in _runningOperations.AllCookies)
                 {
-                    RunningOperation op = _runningOperations.Pop(cookie);
+                    RunningOperation op = _runningOperations.Peek(cookie);
                     if (op != null)
                     {
                         AbortInvoke(cookie);
