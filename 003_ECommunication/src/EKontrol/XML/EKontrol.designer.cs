@@ -431,6 +431,10 @@ namespace ECommunication.EKontrol.XML
                                 this.overeniposkytnutepece = overeniPoskytnutePece;
                                 continue;
                             case "porovnani":
+                                if(reader.IsEmptyElement) {
+                                    reader.Skip();
+                                    continue;
+                                }
                                 if(!reader.ReadToDescendant("neshoda")) {
                                     continue;
                                 }
