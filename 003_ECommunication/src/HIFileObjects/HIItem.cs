@@ -416,11 +416,33 @@ namespace ECommunication.HIFileObjects
         {
             if (ItemParams.AllowedValues != null && ItemParams.AllowedValues.Count > 0)
             {
-                if (!this.GetValueIsEmpty() && !ItemParams.AllowedValues.Contains(this.Value))
+                if (!this.GetValueIsEmpty() && !ItemParams.AllowedValues.Contains(this.Value) && !this.IsPaddedAllowedValue())
                 {
                     this.ErrorCode = 10;
                 }
             }
+        }
+
+        /// <summary>
+        /// Ci Value zodpoveda niektorej povolenej hodnote doplnenej na dlzku polozky
+        /// </summary>
+        private bool IsPaddedAllowedValue()
+        {
+            foreach (string allowed in ItemParams.AllowedValues)
+            {
+                if (allowed == null)
+                {
+                    continue;
+                }
+                string padded = ItemParams.TextAlign == TextAlignmentEnum.Right
+                                    ? allowed.PadLeft(ItemParams.Length, ItemParams.CharToFillEmptyPlace)
+                                    : allowed.PadRight(ItemParams.Length, ItemParams.CharToFillEmptyPlace);
+                if (padded == this.Value)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <summary>
@@ -575,7 +597,7 @@ namespace ECommunication.HIFileObjects
         private void ValidateNumeric()
         {
             // Code 7 means the value did not parse as a decimal with a dot. Code 8 means it was
-            // not an integer that fits in an int.
+            // not an integer that fits in a long.
             if (ItemParams.DecimalPlaces > 0)
             {
                 //datovy typ decimal
@@ -593,7 +615,7 @@ namespace ECommunication.HIFileObjects
                 //datovy typ integer
                 try 
 	            {	        
-		            HIItem.GetInteger(this.Value);
+		            HIItem.GetLong(this.Value);
 	            }
 	            catch (InvalidIntValueException)
 	            {
