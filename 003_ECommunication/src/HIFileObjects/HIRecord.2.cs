@@ -57,10 +57,9 @@ namespace ECommunication.HIFileObjects
                 tmpListItemsParms.Add(new HIItemParams("RMN1", HIItemTypeEnum.Numeric, 5, 41) { DecimalPlaces = 2, Description = "Množství 1.LP v měrných jednotkách" });
                 tmpListItemsParms.Add(new HIItemParams("RFI1", HIItemTypeEnum.Numeric, 10, 46) { DecimalPlaces = 2, Description = "Cena za množství 1.LP" });
                 tmpListItemsParms.Add(new HIItemParams("RDG1", HIItemTypeEnum.Character, 5, 56) { ValueMustBeEntered = false, Description = "Hlavní diagnóza uvedená na receptu" });
-                // This entry uses the name RDG1 a second time, one position after the
-                // five-character diagnosis field. Any lookup by name will see two entries with
-                // that name.
-                tmpListItemsParms.Add(new HIItemParams("RDG1", HIItemTypeEnum.Character, 1, 61, new List<string>() { "R", " " }) { Description = "Uvede se znak „R“ v případě, že lékař trvá na vydání předepsaného 1.LP" });
+                // This one-character flag sits one position after the five-character diagnosis
+                // field and has its own name, RPDO1.
+                tmpListItemsParms.Add(new HIItemParams("RPDO1", HIItemTypeEnum.Character, 1, 61, new List<string>() { "R", " " }) { Description = "Uvede se znak „R“ v případě, že lékař trvá na vydání předepsaného 1.LP" });
                 tmpListItemsParms.Add(new HIItemParams("RPZU1", HIItemTypeEnum.Character, 1, 62, new List<string>() { "Z", "T", "D", "C", "B", " " }) { Description = "Příznak úhrady" });
                 tmpListItemsParms.Add(new HIItemParams("RDO1", HIItemTypeEnum.Numeric, 10, 63) { DecimalPlaces = 2, Description = "Započitatelný doplatek do limitu pacienta za množství 1.LP" });
                 // This single character at 73 belongs to the older layout only. In the newer
@@ -88,8 +87,8 @@ namespace ECommunication.HIFileObjects
                 tmpListItemsParms.Add(new HIItemParams("RMN1", HIItemTypeEnum.Numeric, 6, 41) { DecimalPlaces = 2, Description = "Množství 1.LP v měrných jednotkách" });
                 tmpListItemsParms.Add(new HIItemParams("RFI1", HIItemTypeEnum.Numeric, 10, 47) { DecimalPlaces = 2, Description = "Cena za množství 1.LP předkládaná k úhradě pojišťovně" });
                 tmpListItemsParms.Add(new HIItemParams("RDG1", HIItemTypeEnum.Character, 5, 57) { ValueMustBeEntered = false, Description = "Hlavní diagnóza uvedená na receptu" });
-                // RDG1 appears twice here as well, at 57 and 62.
-                tmpListItemsParms.Add(new HIItemParams("RDG1", HIItemTypeEnum.Character, 1, 62, new List<string>() { "R", " " }));
+                // RDG1 is at 57 and the flag RPDO1 at 62.
+                tmpListItemsParms.Add(new HIItemParams("RPDO1", HIItemTypeEnum.Character, 1, 62, new List<string>() { "R", " " }));
                 // In this branch drVersion is not null, because the null case already went to the
                 // older branch.
                 if(drVersion >= new Version(6, 2, 38))
@@ -126,9 +125,8 @@ namespace ECommunication.HIFileObjects
             // This shared tail is used by both branches, so its offsets must not depend on the RMN
             // width.
             tmpListItemsParms.Add(new HIItemParams("RDOP2", HIItemTypeEnum.Character, 1, 125, new List<string>() { "D", " " }));
-            // This nine-character field reuses the name RDOP2; in the newer layouts the same span
-            // is called REZ2.
-            tmpListItemsParms.Add(new HIItemParams("RDOP2", HIItemTypeEnum.Character, 9, 126) { ValueMustBeEntered = false });
+            // This nine-character field is called REZ2, as the same span is in the newer layouts.
+            tmpListItemsParms.Add(new HIItemParams("REZ2", HIItemTypeEnum.Character, 9, 126) { ValueMustBeEntered = false });
             tmpListItemsParms.Add(new HIItemParams("RDDT", HIItemTypeEnum.Date, 8, 135) { Description = "Datum vystavení receptu" });
             tmpListItemsParms.Add(new HIItemParams("REZ3", HIItemTypeEnum.Character, 2, 143) { ValueMustBeEntered = false });
             tmpListItemsParms.Add(new HIItemParams("DTYP", HIItemTypeEnum.Character, 1, 145, new List<string>() { "R", " " }) { Description = "Opakovací recept" });
