@@ -102,7 +102,7 @@ namespace ECommunication.HIFileObjects
 
     /// <summary>
     /// Returns the price field that belongs to this record's TYP. A blank field gives zero, and any
-    /// TYP not listed here also gives zero. For D, Z and H the field name depends on which layout
+    /// TYP not listed here also gives zero. For D, Z, L and H the field name depends on which layout
     /// was loaded, so item existence is tested before the field is read.
     /// </summary>
     public decimal GetPrice()
@@ -158,10 +158,21 @@ namespace ECommunication.HIFileObjects
                 return decimal.Zero;
             }
           case "L":
-            if (!string.IsNullOrEmpty(this["LFIN"].Value.Trim()))
-              return HIItem.GetDecimal(this["LFIN"].Value);
+            if (Items.Exists(X => X.Name == "LFIN"))
+            {
+              if (!string.IsNullOrEmpty(this["LFIN"].Value.Trim()))
+                return HIItem.GetDecimal(this["LFIN"].Value);
+              else
+                return decimal.Zero;
+            }
             else
-              return decimal.Zero;
+            {
+              // Reached only when the layout has no LFIN item, so this layout must define CENA_POB.
+              if (!string.IsNullOrEmpty(this["CENA_POB"].Value.Trim()))
+                return HIItem.GetDecimal(this["CENA_POB"].Value);
+              else
+                return decimal.Zero;
+            }
           case "P":
             if (!string.IsNullOrEmpty(this["PHCEL"].Value.Trim()))
               return HIItem.GetDecimal(this["PHCEL"].Value);
