@@ -36,12 +36,16 @@ namespace ECommunication.PVZP
     }
 
     /// <summary>
-    /// Unlike the URL lookup, this does not check for null, so a code with no configured defaults
-    /// throws here.
+    /// Like the URL lookup, this returns null values when no defaults are configured for the code.
     /// </summary>
     public static void GetDefaultHicAddress(string hicCode, out string ico, out string name, out string street, out string zipCode, out string city)
     {
       PortalPvzpSpecificDefaults pvsd = ApplicationSettings.Instance.Defaults.PortalPVZP.GetSpecificDefaults(hicCode);
+      if (pvsd == null)
+      {
+        ico = name = street = zipCode = city = null;
+        return;
+      }
       ico = pvsd.ICO;
       name = pvsd.Name;
       street = pvsd.Street;
