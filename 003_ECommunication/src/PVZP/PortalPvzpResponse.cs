@@ -232,10 +232,19 @@ namespace ECommunication.PVZP
         throw new ArgumentNullException("stream");
       }
 
-      // The stream must support Length, so it has to be seekable. The buffer covers the whole
-      // length without taking the current position into account, and only one Read call is made.
-      var buf = new byte[stream.Length];
-      stream.Read(buf, 0, buf.Length);
+      // The data is read from the current position to the end of the stream, in as many Read calls
+      // as the stream needs.
+      byte[] buf;
+      using (var mem = new MemoryStream())
+      {
+        var chunk = new byte[4096];
+        int n;
+        while ((n = stream.Read(chunk, 0, chunk.Length)) > 0)
+        {
+          mem.Write(chunk, 0, n);
+        }
+        buf = mem.ToArray();
+      }
       // A null encoding makes Initialize read the data as UTF-8, which matches what SaveToStream
       // writes.
       Initialize(buf, null);
