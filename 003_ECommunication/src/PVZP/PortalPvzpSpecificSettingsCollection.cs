@@ -77,11 +77,10 @@ namespace ECommunication.PVZP
       {
         throw new ArgumentNullException("item");
       }
-      // Duplicate codes are rejected with an ArithmeticException, not an ArgumentException, so
-      // callers must catch that type.
+      // Duplicate codes are rejected with an ArgumentException.
       if (Find(item.HicCode) != null)
       {
-        throw new ArithmeticException(string.Format("An item with HIC = '{0}' is already in the collection", item.HicCode));
+        throw new ArgumentException(string.Format("An item with HIC = '{0}' is already in the collection", item.HicCode), "item");
       }
       _innerList.Add(item);
     }
