@@ -44,7 +44,7 @@ namespace ECommunication.PortalZP
             alEntities = new ArrayList();
 
             // simple replacements
-            R("[\\r\\n]+", "");
+            R("[\\r\\n]+", " ");
             R(@"\s+", " ");
             R("<\\s*!--[\\s\\S]*?--\\s*>", "");    // remove comments
             // head
