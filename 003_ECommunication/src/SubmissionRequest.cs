@@ -405,10 +405,10 @@ namespace ECommunication {
         }
 
         /// <summary>
-        /// Throws NullReferenceException when the type resolves to NO_FDAVKA, because
+        /// Returns null when the type resolves to NO_FDAVKA, because
         /// CreateFDavkaInternal then returns null.
         /// </summary>
-        public string CreateFDavka() => CreateFDavkaInternal().ToString();
+        public string CreateFDavka() => CreateFDavkaInternal()?.ToString();
 
         FDavka CreateFDavkaFZ()
         {
