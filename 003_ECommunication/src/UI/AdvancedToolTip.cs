@@ -476,6 +476,7 @@ namespace ECommunication.UI
 				if (_hookedControl != null)
 				{
 					_hookedControl.Resize -= HookedControl_Resize;
+					_hookedControl.ParentChanged -= HookedControl_ParentChanged;
 
 					if (_hookedControl.Parent != null && _hookedControl.Parent.Controls != null)
 						_hookedControl.Parent.Controls.Remove(this);
