@@ -20,6 +20,7 @@ namespace ECommunication.UI.Html {
         [SuppressMessage("Security", "CA5122:PInvokeDeclarationsShouldBeSafeCritical")]
         public WebBrowserCtrl() {
             InitializeComponent();
+            webBrowser.DocumentCompleted += (sender, e) => DocumentCompleted?.Invoke(this, e);
         }
 
         /// <summary>
@@ -41,8 +42,15 @@ namespace ECommunication.UI.Html {
                 // The DOM close is called by late binding to end the document.write stream; until
                 // then the written document is still open for more writes.
                 doc.DomDocument.GetType().InvokeMember("close", BindingFlags.Instance | BindingFlags.InvokeMethod, null, doc.DomDocument, null);
+                // Written in place, the document is complete now; no load follows.
+                DocumentCompleted?.Invoke(this, new WebBrowserDocumentCompletedEventArgs(webBrowser.Url));
             }
         }
+
+        /// <summary>
+        /// Raised when the document given in DocumentText has been loaded
+        /// </summary>
+        public event WebBrowserDocumentCompletedEventHandler DocumentCompleted;
 
         [SuppressMessage("Security", "CA5122:PInvokeDeclarationsShouldBeSafeCritical")]
         private void WebBrowserCtrl_PreviewKeyDown(object? sender, PreviewKeyDownEventArgs e) {
