@@ -1673,7 +1673,7 @@ namespace ECommunication.UI.BookOfSubmissions
                   cellFormatted = string.Format(column.InheritedStyle.FormatProvider, "{0:" + column.InheritedStyle.Format + "}", value);
                 }
               }
-              table_rows.Append(cellFormatted);
+              table_rows.Append(VALVIVEX.Tools.HttpUtility.HtmlEncode(cellFormatted));
             }
             table_rows.Append("</td>");
           }
@@ -1696,7 +1696,11 @@ namespace ECommunication.UI.BookOfSubmissions
     {
       Cursor waitCursor = Cursor.Current;
       Cursor.Current = Cursors.WaitCursor;
-      Clipboard.SetDataObject(GetClipboardContent());
+      DataObject content = GetClipboardContent();
+      if (content != null)
+      {
+        Clipboard.SetDataObject(content);
+      }
       Cursor.Current = waitCursor;
     }
 
@@ -2275,7 +2279,10 @@ namespace ECommunication.UI.BookOfSubmissions
           this.dataGridView1.Rows.SharedRow(gridRowIndex).Cells[this.messagesDataGridViewTextBoxColumn.Index].GetInheritedStyle(null, gridRowIndex, false);
         ECommunication.BookOfSubmissions.IBookOfSubmissionsRecordInfo record = this.GetRecord(gridRowIndex);
         // GetRecord returns null for rows outside the loaded data.
-        messagesPreferredWidth = System.Math.Max(messagesPreferredWidth, UIHelper.MeasureMessagesCellPreferredWidth(record.Messages, inheritedStyle.Font));
+        if (record != null)
+        {
+          messagesPreferredWidth = System.Math.Max(messagesPreferredWidth, UIHelper.MeasureMessagesCellPreferredWidth(record.Messages, inheritedStyle.Font));
+        }
         gridRowIndex =
           this.dataGridView1.Rows.GetNextRow(gridRowIndex, statesDisplayed);
       }
