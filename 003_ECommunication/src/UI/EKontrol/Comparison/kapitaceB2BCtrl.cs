@@ -198,6 +198,7 @@ namespace ECommunication.UI.EKontrol.Comparison
 				this.txtNazevUzPrac.Text = Response.kapitace.uzemniPracoviste.nazev ?? String.Empty;
 			}
 			this.txtDatumReg.Text = Response.kapitace.datumRegistrace.ToShortDateString();
+			this.tabControl.SelectedTab = this.tpNormalResponse;
 
 		}
 
