@@ -57,7 +57,7 @@ namespace ECommunication.UI
             {
                 // Moves the row only through the currency manager. Setting the current value does
                 // nothing.
-                if (this.CurrentRowIndex != value)
+                if (this.CurrentRowIndex != value && this.DataSource != null)
                 {
                     CurrencyManager cmgr = (CurrencyManager)this.BindingContext[this.DataSource, this.DataMember];
                     if (cmgr != null)
@@ -195,7 +195,7 @@ namespace ECommunication.UI
                 {
                     columnIndex = CurrentColumnIndex;
                 }
-                if (SetCurrentCellWithoutClearSelection(columnIndex, e.RowIndex))
+                if (columnIndex >= 0 && SetCurrentCellWithoutClearSelection(columnIndex, e.RowIndex))
                 {
                     Rows[e.RowIndex].Selected = true;
                 }
@@ -377,7 +377,7 @@ namespace ECommunication.UI
 
         public T GetCurrentRecord<T>()
         {
-            CurrencyManager cm = (CurrencyManager)this.BindingContext[this.DataSource];
+            CurrencyManager cm = this.DataSource != null ? (CurrencyManager)this.BindingContext[this.DataSource] : null;
             if (cm != null && cm.List.Count > 0)
             {
                 return (T)cm.Current;
