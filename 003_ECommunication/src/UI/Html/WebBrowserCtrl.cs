@@ -34,6 +34,7 @@ namespace ECommunication.UI.Html {
             set {
                 if (webBrowser.Document == null) {
                     webBrowser.DocumentText = value;
+                    return;
                 }
                 // OpenNew(true) replaces the current content in place, and the text is written
                 // straight into the new document.
