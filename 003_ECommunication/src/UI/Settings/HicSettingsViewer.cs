@@ -240,6 +240,10 @@ namespace ECommunication.UI.Settings {
         /// value, and rows without a portal type are left unchanged.
         /// </summary>
         private void RefreshData() {
+            // Until the settings are assigned there is nothing to read; the setter refreshes later.
+            if (PortalSettings == null) {
+                return;
+            }
             foreach (HicSettingsObj obj in hicSettingsCol) {
                 switch (obj.PortalType) {
                     case PortalType.PortalZP:
