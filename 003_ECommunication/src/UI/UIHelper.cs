@@ -460,10 +460,9 @@ namespace ECommunication.UI
                 if (!string.IsNullOrEmpty(text))
                 {
                     Rectangle textBounds = textArea;
-                    // The text starts 5 pixels after the icon. Without an icon, iconArea equals
-                    // textArea, so Right lies at the far edge and the intersection leaves little
-                    // or no room for text.
-                    textBounds.X = iconArea.Right + 5;
+                    // The text starts 5 pixels after the icon. Without an icon, the text starts
+                    // at the left edge of textArea.
+                    textBounds.X = icon != null ? iconArea.Right + 5 : textArea.X;
                     textBounds.Intersect(textArea);
 
                     Color textColor = selected ? e.CellStyle.SelectionForeColor : e.CellStyle.ForeColor;
