@@ -27,7 +27,7 @@ namespace ECommunication.UI.VZP.AlternativePortal
         protected override void Dispose(bool disposing)
         {
             // On dispose a running worker is aborted without waiting for it to exit.
-            if (_workerThread != null && _workerThread.ThreadState == ThreadState.Running)
+            if (_workerThread != null && _workerThread.IsAlive)
                 _workerThread.Abort();
             base.Dispose(disposing);
         }
@@ -86,13 +86,13 @@ namespace ECommunication.UI.VZP.AlternativePortal
 
         /// <summary>
         /// True only after Abort(), because the worker then records the ThreadAbortException it
-        /// caught.
+        /// caught, also when the web request wraps it.
         /// </summary>
         public bool CancelledByUserRequest
         {
             get
             {
-                return ThreadException is ThreadAbortException;
+                return ThreadException?.GetBaseException() is ThreadAbortException;
             }
         }
 
@@ -146,12 +146,12 @@ namespace ECommunication.UI.VZP.AlternativePortal
         }
 
         /// <summary>
-        /// Acts only while the worker is Running. It blocks until the thread exits, then raises the
+        /// Acts only while the worker thread is alive. It blocks until the thread exits, then raises the
         /// completion events on the calling thread.
         /// </summary>
         public void Abort()
         {
-            if (_workerThread != null && _workerThread.ThreadState == ThreadState.Running)
+            if (_workerThread != null && _workerThread.IsAlive)
             {
                 OnProgressMessage(new ProgressMessageEventArgs(Properties.Resources.CANCELLING_OPERATION, false));
                 _workerThread.Abort();
@@ -237,7 +237,7 @@ namespace ECommunication.UI.VZP.AlternativePortal
                 // Completion is posted only when the worker was not aborted. After an abort,
                 // Abort() joins the thread and runs ThreadFinishedHandler itself, so posting here
                 // as well would finish twice.
-                if (!(this.ThreadException is ThreadAbortException))
+                if (!(this.ThreadException?.GetBaseException() is ThreadAbortException))
                 {
                     _syncContext.Post(delegate(object state)
                     {
