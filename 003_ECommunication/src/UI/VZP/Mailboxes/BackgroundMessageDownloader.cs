@@ -438,8 +438,8 @@ namespace ECommunication.UI.VZP.Mailboxes
         downloader.PortalURL = PortalURL;
         downloader.HicCode = HicCode;
         downloader.TrustedHttpsCertificateDigest = TrustedHttpsCertificateDigest;
-        // UserCreator is filled from UserID, not from the UserCreator property.
-        downloader.UserCreator = UserID;
+        // UserCreator is filled from the UserCreator property.
+        downloader.UserCreator = UserCreator;
 
         downloader.ProgressMessage += Downloader_ProgressMessage;
         downloader.HttpsCertificateTrustFailure += Downloader_HttpsCertificateTrustFailure;
