@@ -87,9 +87,9 @@ namespace ECommunication.UI.VZP.Mailboxes
           viewer = this.errorResponseViewer;
           }
         }
-      // Still null after a successful read, and also when no record is set. A null record leaves
-      // serviceName at None, which reaches the default case and throws.
-      if (viewer == null)
+      // Still null after a successful read, and also when no record is set. A null record skips
+      // the switch and leaves no viewer shown.
+      if (viewer == null && this.MailboxMessageRecord != null)
         {
         switch (serviceName)
           {
@@ -162,9 +162,14 @@ namespace ECommunication.UI.VZP.Mailboxes
           c.Visible = false;
           }
         }
-      // Never null here, because every branch above either picks a viewer or throws. The parent
+      // Null only when no record is set, and then nothing is shown. The parent
       // starts scrolling once it is smaller than the chosen viewer's minimum size, e.g. 240 x 175
       // for the print-message viewer.
+      if (viewer == null)
+        {
+        this.AutoScrollMinSize = System.Drawing.Size.Empty;
+        return;
+        }
       this.AutoScrollMinSize = viewer.MinimumSize;
       viewer.Dock = DockStyle.Fill;
       viewer.Visible = true;
