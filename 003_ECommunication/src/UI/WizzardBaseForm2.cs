@@ -75,7 +75,9 @@ namespace ECommunication.UI
 					// Repaints only the footer button slot, and only once a window handle exists.
 					if (this.Handle != IntPtr.Zero)
 					{
-						PaintNcArea(GetSettingsButtonRectangle());
+						Rectangle settingsButtonRectangle = GetSettingsButtonRectangle();
+						settingsButtonRectangle.Offset(-this.Location.X, -this.Location.Y);
+						PaintNcArea(settingsButtonRectangle);
 					}
 				}
 			}
