@@ -468,11 +468,13 @@ namespace ECommunication.VZP.AlternativePortal
 			if (stream == null)
 				throw new ArgumentNullException(@"stream");
 
-			// This requires a seekable stream with a known Length. A single Read call fills as
-			// many bytes as the stream returns, and the null encoding forces detection or the
+			// This requires a seekable stream with a known Length. Read is repeated until the
+			// buffer is full or the stream ends, and the null encoding forces detection or the
 			// default code page.
 			Byte[] rawBytes = new byte[stream.Length];
-			stream.Read(rawBytes, 0, rawBytes.Length);
+			int total = 0, read;
+			while (total < rawBytes.Length && (read = stream.Read(rawBytes, total, rawBytes.Length - total)) > 0)
+				total += read;
 			this.Initialize(rawBytes, null);
 		}
 		#endregion
