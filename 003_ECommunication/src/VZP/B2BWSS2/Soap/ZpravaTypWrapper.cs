@@ -207,8 +207,12 @@ namespace ECommunication.VZP.B2BWSS2.Soap
 			return ((ZpravaTyp)(deserializedObject));
 		}
 
+		private static XmlSerializer _cachedSerializer;
+
 		private static XmlSerializer CreateSerializer()
 		{
+			XmlSerializer cached = _cachedSerializer;
+			if (cached != null) return cached;
 			// The root is set here because the message root is named "zprava" in the service
 			// namespace.
 			XmlRootAttribute rootAttribute = new XmlRootAttribute();
@@ -216,6 +220,7 @@ namespace ECommunication.VZP.B2BWSS2.Soap
 			rootAttribute.Namespace = "http://www.gem.com/b2b/wss/2";
 			rootAttribute.IsNullable = false;
 			XmlSerializer xs = new XmlSerializer(typeof(ZpravaTyp), rootAttribute);
+			_cachedSerializer = xs;
 			return xs;
 		}
 
