@@ -53,9 +53,9 @@ namespace ECommunication.VZP
 			string id = PortalVZPRequestCreator.DecorateMessageIdForKdavka(this.MessageID);
 			string name = "KDAVKA.111";
 			XSD.PrevzetiSouboruDavekZdravPeceB2B.typDatovehoObsahuSouboruTyp contentType = XSD.PrevzetiSouboruDavekZdravPeceB2B.typDatovehoObsahuSouboruTyp.textplain;
-			// The KDAVKA text is encoded with code page 852. Empty or null content gives null
-			// bytes, and the payload builder then returns null.
-			byte[] content = string.IsNullOrEmpty(this.KDavkaContent) ? null : Encoding.GetEncoding(852).GetBytes(this.KDavkaContent);
+			// The KDAVKA text is encoded with code page 852. Disabled KDAVKA or empty or null content
+			// gives null bytes, and the payload builder then returns null.
+			byte[] content = !this.SendKDavka || string.IsNullOrEmpty(this.KDavkaContent) ? null : Encoding.GetEncoding(852).GetBytes(this.KDavkaContent);
 			return Create_prevzetiSouboruDavekZdravPeceB2BPozadavek(id, name, contentType, content);
 		}
 
@@ -69,10 +69,9 @@ namespace ECommunication.VZP
 		private XSD.PrevzetiSouboruDavekZdravPeceB2B.prevzetiSouboruDavekZdravPeceB2BPozadavek Create_prevzetiSouboruDavekZdravPeceB2BPozadavek(string idZpravy, string nazevSouboru, XSD.PrevzetiSouboruDavekZdravPeceB2B.typDatovehoObsahuSouboruTyp typDatovehoObsahuSouboru, byte[] datovyObsahSouboru)
 		{
 			XSD.PrevzetiSouboruDavekZdravPeceB2B.prevzetiSouboruDavekZdravPeceB2BPozadavek h = null;
-			// This guard checks the KDAVKA flags even when an attachment is being built. If
-			// SendKDavka is false or KDavkaContent is empty, attachment payloads are null too, and
-			// no message is created for them.
-			if (this.SendKDavka && !string.IsNullOrEmpty(this.KDavkaContent))
+			// No payload is built when there is no content to send; the caller then creates no
+			// message.
+			if (datovyObsahSouboru != null)
 			{
 				h = new XSD.PrevzetiSouboruDavekZdravPeceB2B.prevzetiSouboruDavekZdravPeceB2BPozadavek();
 				h.idZpravy = idZpravy;
