@@ -75,7 +75,10 @@ namespace valvivex.interaction
                     result.Add(new JProperty("token", _Token));
 
                 if (xml.SelectSingleNode(rootName + "/StateCodes") != null)
-                    result.Add(new JProperty("stateDrugCode", xml.SelectSingleNode(rootName + "/StateCodes").InnerText.ToLower().Substring(0, 2)));
+                {
+                    string stateCodes = xml.SelectSingleNode(rootName + "/StateCodes").InnerText.ToLower();
+                    result.Add(new JProperty("stateDrugCode", stateCodes.Substring(0, Math.Min(2, stateCodes.Length))));
+                }
             }
             catch (System.Exception ex)
             {
