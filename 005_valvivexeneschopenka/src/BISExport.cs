@@ -51,7 +51,13 @@ namespace valvivex.eNeschopenka
             int result = 0;
             // If the settings XML has no Uzivatel/PZS/Icpe node, this is null and the suggested
             // name just ends in "_.json".
-            string icpe = Icpe(xmlUser);
+            string icpe;
+            try { icpe = Icpe(xmlUser); }
+            catch (Exception ex)
+            {
+                CsszException.FailException(ex, 10300, ex.Message, new StackTrace(true));
+                return 10300;
+            }
             string tmpNazev = "";
             // The pattern keeps {0} for SelectPathToSave to fill in; the Icpe part is already
             // concatenated in.
