@@ -92,6 +92,7 @@ namespace valvivex.eNeschopenka {
                 StreamConventor.stringToIStream(returnXml, SavePotvrdNotifikaceOdpoved(xmlUserStr, xmlTamStr, isSaveSuccess));
             }
             catch (ExternalException) {
+                throw;
             }
             catch (Exception e) {
                 throw new CsszException(CsszErrors.VALVIVEXCommunicationFailed, "Nepodařilo se uložit notifikace na VALVIVEX Server", e, (MethodBase)null);
@@ -306,7 +307,9 @@ namespace valvivex.eNeschopenka {
 
                             foreach (XmlNode item in notifikace) {
                                 // State "P" is set for every listed id.
-                                wsServices.UpravNotifikace(item.InnerText, icpe, "", "P");
+                                if (!wsServices.UpravNotifikace(item.InnerText, icpe, "", "P")) {
+                                    result = false;
+                                }
                             }
                         }
                         notifikace = null;
