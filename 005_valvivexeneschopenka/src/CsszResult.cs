@@ -204,9 +204,9 @@ namespace valvivex.eNeschopenka
         {
             get
             {
-                // Compares the HTTP state text with the service codes OK and VAROVANI, so a
+                // Compares the parsed service status with the codes OK and VAROVANI, so a
                 // warning still counts as success.
-                return this.HttpStatusCssz == "OK" || this.HttpStatusCssz == "VAROVANI";
+                return this.status == CsszResponseStatus.OK || this.status == CsszResponseStatus.VAROVANI;
             }
         }
         public bool NeedFillFailMessage
@@ -231,7 +231,7 @@ namespace valvivex.eNeschopenka
             // Taken from the global offline flag, not from OfflineMode.
             w.WriteElementString("OfflineMod", Globals.CsszOffline ? "1" : "0");
             // Exceptions with error code 500 are left out of the VALVIVEX block.
-            if (this.Exception != null && ((CsszException)this.Exception).errorCode != 500)
+            if (this.Exception != null && (!(this.Exception is CsszException) || ((CsszException)this.Exception).errorCode != 500))
             {
                 if (this.Exception is CsszException)
                 {
