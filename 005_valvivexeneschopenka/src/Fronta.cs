@@ -94,10 +94,11 @@ namespace valvivex.eNeschopenka
         /// <param name="timeTest">Zapnout/vypnout test timeout.</param>
         public Fronta(UserXml userXml, User user, ServerCertificatePolicy serverCertificatePolicy, bool timeTest = true)
         {
-            // The serverCertificatePolicy argument is passed to the WsServices instance but is not
-            // stored in the field of the same name, which stays null.
+            // The serverCertificatePolicy argument is passed to the WsServices instance and is also
+            // stored in the field of the same name.
             this.userXml = userXml;
             this.user = user;
+            this.serverCertificatePolicy = serverCertificatePolicy;
             this.ws = new WsServices(serverCertificatePolicy);
             this.timeTest = timeTest;
         }
@@ -364,7 +365,6 @@ namespace valvivex.eNeschopenka
                 user?.Dispose();
             }
             userXml.Dispose();
-            serverCertificatePolicy?.Dispose();
 
             GC.SuppressFinalize(this);
         }
