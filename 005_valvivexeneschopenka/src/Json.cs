@@ -231,7 +231,7 @@ namespace valvivex.eNeschopenka
             if (jtk == null)
             {
                 this.Add(new JProperty(path, JsonConvert.DeserializeObject<JArray>("[]")));
-                jtk = this.SelectToken(path);
+                jtk = this[path];
             }
 
             return jtk;
