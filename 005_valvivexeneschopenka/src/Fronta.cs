@@ -210,7 +210,15 @@ namespace valvivex.eNeschopenka
         {
             using (PodaniHandler aPodani = new PodaniHandler(serverCertificatePolicy))
             {
-                aPodani.LoadPodani(protokol.idprotokol, false);
+                try
+                {
+                    aPodani.LoadPodani(protokol.idprotokol, false);
+                }
+                catch (Exception)
+                {
+                    // A notice that cannot be loaded is skipped; LoadPodani has logged why.
+                    return true;
+                }
                 bool passTestTimeOut = false;
                 if (!timeTest)
                 {

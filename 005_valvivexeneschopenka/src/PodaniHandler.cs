@@ -110,6 +110,7 @@ namespace valvivex.eNeschopenka
             catch (Exception ex)
             {
                 Logger.Exception(ex, MethodBase.GetCurrentMethod(), false);
+                throw;
             }
             finally
             {
