@@ -60,11 +60,20 @@ namespace valvivex.eNeschopenka
             {
                 throw new ArgumentException("musi byt nula", "offset");
             }
-            IntPtr ipBytesRead = new IntPtr(0);
+            IntPtr ipBytesRead = Marshal.AllocCoTaskMem(sizeof(int));
             // The buffer is cleared first, so the fallback below counts only freshly read bytes.
             Array.Clear(buffer, 0, buffer.Length);
-            this.inner.Read(buffer, count, ipBytesRead);
-            int bytesRead = (int)ipBytesRead.ToInt32();
+            int bytesRead;
+            try
+            {
+                Marshal.WriteInt32(ipBytesRead, 0);
+                this.inner.Read(buffer, count, ipBytesRead);
+                bytesRead = Marshal.ReadInt32(ipBytesRead);
+            }
+            finally
+            {
+                Marshal.FreeCoTaskMem(ipBytesRead);
+            }
             // When the stream reports zero bytes, the length becomes the position of the first
             // zero byte, or the whole buffer if there is none.
             if (bytesRead == 0)
