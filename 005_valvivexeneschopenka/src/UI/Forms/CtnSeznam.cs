@@ -359,16 +359,17 @@ namespace valvivex.eNeschopenka.UI.Forms
                     {
                         break;
                     }
-                    // Each bound row is assigned to rowData while searching. When no row matches,
-                    // rowData ends up as the last row scanned, not the original selection.
+                    // Only the bound row whose id matches is assigned to rowData. When no row
+                    // matches, rowData is left as it was.
                     if (loadData == true && gridFronta.Rows[i].DataBoundItem != null)
                     {
                         // Načtu aktuální rížádek plný dat z grida
-                        rowData = (SeznamGridRecord)(gridFronta.Rows[i].DataBoundItem);
+                        SeznamGridRecord record = (SeznamGridRecord)(gridFronta.Rows[i].DataBoundItem);
 
                         // Pokud jso splněny podmonky pro načtení a idNutpro a idNePOsarceni máj ou stejné id jako záhlv. nastavím focus na daynta
-                        if (rowData.idProtokol == idpodani)
+                        if (record.idProtokol == idpodani)
                         {
+                            rowData = record;
                             // Nastavím aktivní cell v řádku
                             gridFronta.CurrentCell = gridFronta.Rows[i].Cells[5]; // Jedním bude to nejdůležitějších
                         }
@@ -646,7 +647,7 @@ namespace valvivex.eNeschopenka.UI.Forms
                         if (protokoly.Count() == 1)
                         {
                             loadData = true;
-                            LoadRow(gridFronta, 1);
+                            LoadRow(gridFronta, 0);
                         }
 
                         ctnFrontaSummary.Visible = true;
@@ -723,9 +724,8 @@ namespace valvivex.eNeschopenka.UI.Forms
         /// </summary>
         private void LoadRow(object sender, int RowCount)
         {
-            // Only the lower bound and the row count are checked here. The rows actually read
-            // below are taken from selectRow.
-            if (RowCount < 0 || RowCount > ((DataGridView)sender).Rows.Count)
+            // The requested row index must lie within the grid's rows.
+            if (RowCount < 0 || RowCount >= ((DataGridView)sender).Rows.Count)
                 return;
             if (_formClosing)
                 return;
@@ -734,15 +734,15 @@ namespace valvivex.eNeschopenka.UI.Forms
             try
             {
                 // Je povolena akce read/write - existují podání
-                if (loadData && ((DataGridView)(sender)).RowCount > 0 && ((DataGridView)(sender)).Rows[selectRow].DataBoundItem != null)
+                if (loadData && ((DataGridView)(sender)).RowCount > 0 && ((DataGridView)(sender)).Rows[RowCount].DataBoundItem != null)
                 {
                     // Počet načtených záznamů v gridu
                     lblGridCount.Text = string.Format("{0} / {1}"
-                                                      , ((DataGridView)sender).Rows[selectRow].Index + 1
+                                                      , ((DataGridView)sender).Rows[RowCount].Index + 1
                                                       , gridFronta.RowCount);
 
                     // Najdu aktuálně načtený řádek
-                    rowData = (SeznamGridRecord)((DataGridView)(sender)).Rows[selectRow].DataBoundItem;
+                    rowData = (SeznamGridRecord)((DataGridView)(sender)).Rows[RowCount].DataBoundItem;
 
                     // Nastavení povolených/zakázaných tlačítek
                     btnZablokovat.Enabled = (rowData.stavId == "F" || rowData.stavId == "X" || rowData.stavId == "S");
@@ -1263,14 +1263,14 @@ namespace valvivex.eNeschopenka.UI.Forms
 
         }
 
-        private void GetCsszStatus()
+        private async void GetCsszStatus()
         {
             bool vysledek = false;
             var pTemp = Process.GetCurrentProcess();
             var handle = this.ParentForm.Handle;
 
-            // The test runs on a task but is waited on with no timeout, so the UI thread blocks
-            // until the service answers. The result is passed back through the captured vysledek.
+            // The test runs on a task that is awaited, so the UI thread stays responsive while
+            // the service answers. The result is passed back through the captured vysledek.
             Task odeslaniFronty = new Task(() =>
             {
                 string vysledekString;
@@ -1287,8 +1287,17 @@ namespace valvivex.eNeschopenka.UI.Forms
                 // Brings the main window back to the front after the service call.
                 SetForegroundWindow(pTemp.MainWindowHandle);
             }, TokenSource.Token);
-            odeslaniFronty.Start();
-            odeslaniFronty.Wait(-1);
+            try
+            {
+                odeslaniFronty.Start();
+                await odeslaniFronty;
+            }
+            catch (Exception)
+            {
+                vysledek = false;
+            }
+            if (IsDisposed)
+                return;
 
             if (vysledek == true)
             {
