@@ -63,6 +63,9 @@ namespace valvivex.eNeschopenka.UI.Forms.NeschopenkaDetail
         /// </summary>
         public void Dispose()
         {
+            // Uvolni okno, ovladaci prvky a komponenty formulare.
+            base.Dispose();
+
             // Drops the only field reference to the hosted control, so LoadData skips it and
             // OnShown would fail with a null reference after this call.
             ctrNeschopenkaDetail = null;
