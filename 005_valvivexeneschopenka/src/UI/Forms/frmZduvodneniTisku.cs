@@ -295,14 +295,14 @@ namespace valvivex.eNeschopenka.UI.Forms
 				// / 25.4.
 				if ((new string[] { "HOL", "ZOLUSU", "ZOLUSOU", "ZPNPUS", "ZUSPVY" }).Contains(protokol.typpodani))
 				{
-					fixedDocument.DocumentPaginator.PageSize = new System.Windows.Size(7937.007874015748, 11225.1968503937);
+					fixedDocument.DocumentPaginator.PageSize = new System.Windows.Size(793.7007874015748, 1122.51968503937);
 					// The ticket is shared for the whole run, so each record must set its own
 					// orientation here.
 					printDialog.PrintTicket.PageOrientation = PageOrientation.Portrait;
 				}
 				else
 				{
-					fixedDocument.DocumentPaginator.PageSize = new System.Windows.Size(11225.1968503937, 7937.007874015748);
+					fixedDocument.DocumentPaginator.PageSize = new System.Windows.Size(1122.51968503937, 793.7007874015748);
 					printDialog.PrintTicket.PageOrientation = PageOrientation.Landscape;
 				}
 
