@@ -109,13 +109,17 @@ namespace valvivex.eNeschopenka
                 var asyncResult = webrequest.BeginGetResponse(null, null);
 
                 //  Wait for the WaitHandle to become signaled.
-                WaitHandle.WaitAny(new WaitHandle[] { request.TokenSource.Token.WaitHandle, asyncResult.AsyncWaitHandle });
+                if (WaitHandle.WaitAny(new WaitHandle[] { request.TokenSource.Token.WaitHandle, asyncResult.AsyncWaitHandle }, request.Timeout) == WaitHandle.WaitTimeout)
+                {
+                    // No reply within the timeout: aborting makes EndGetResponse throw a WebException.
+                    webrequest.Abort();
+                }
 
                 // node service was cancelled, throw an OperationCanceledException.
                 request.TokenSource.Token.ThrowIfCancellationRequested();
 
                 // Reached only without cancellation, so the asynchronous operation has completed
-                // and EndGetResponse does not block on the wait.
+                // or was aborted, and EndGetResponse does not block on the wait.
                 using (var x = webrequest.EndGetResponse(asyncResult))
                 {
                     // Vracíme ok ve status codu
