@@ -368,9 +368,8 @@ namespace valvivex.eNeschopenka
                     certDigest.AppendChild(DigestMethod);
 
                     XmlElement DigestValue = document.CreateElement("DigestValue", "http://www.w3.org/2000/09/xmldsig#");
-                    // The hash name comes from the certificate's own signature algorithm OID
-                    // through getAlgorithmRSA.
-                    using (var sha256 = HashAlgorithm.Create(getAlgorithmRSA(cert.SignatureAlgorithm.Value)))
+                    // The digest is SHA-256, matching the Algorithm declared in DigestMethod.
+                    using (var sha256 = SHA256.Create())
                     {
                         var hash = sha256.ComputeHash(cert.RawData);
                         DigestValue.InnerText = Convert.ToBase64String(hash);
