@@ -91,6 +91,7 @@ namespace valvivex.eNeschopenka
             Globals.User = null;
             Globals.Core = null;
             Logger.Release();
+            GC.SuppressFinalize(this);
         }
 
         /// <summary>
@@ -98,10 +99,10 @@ namespace valvivex.eNeschopenka
         /// </summary>
         ~eNeschopenkaSender()
         {
-            // The finalizer calls the full Dispose and clears shared Globals. A second sender
-            // instance that is garbage-collected can therefore clear the Core and Epn used by a
-            // live one.
-            Dispose();
+            // The finalizer calls the full Dispose only while this instance's Core is still the
+            // global one, so collecting an older sender leaves the Globals of a live one intact.
+            if (ReferenceEquals(Globals.Core, Core))
+                Dispose();
         }
         #endregion
 
