@@ -598,7 +598,7 @@ namespace valvivex.eneschopenka.logger
         {
             TimeSpan overTime = DateTime.Now - startTime;
             LoggerParams sw = new LoggerParams("Duration (ms)", overTime.TotalMilliseconds.ToString());
-            inParams = new LoggerParams[] { sw };
+            inParams = new LoggerParams[] { sw }.Concat(inParams ?? Enumerable.Empty<LoggerParams>()).ToArray();
             LogWrite(LoggerSettings.Settings.LoggedResultMethod, "Result", null, methodBase, inParams);
         }
 
@@ -697,9 +697,9 @@ namespace valvivex.eneschopenka.logger
                 }
                 AddParams("Request.Headers." + item, request.Headers[item].ToString());
             }
-            // Throws if data is null. The bytes are decoded as UTF-8 whatever the request's
+            // A null body is logged as null. The bytes are decoded as UTF-8 whatever the request's
             // content type.
-            AddParams("Reqeust.Data", Encoding.UTF8.GetString(data));
+            AddParams("Reqeust.Data", data != null ? Encoding.UTF8.GetString(data) : null);
 
             LogWrite(LoggerSettings.Settings.LoggedHttpRequest, "WebRequest", null, methodBase, par);
         }
