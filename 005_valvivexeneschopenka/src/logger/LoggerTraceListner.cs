@@ -107,16 +107,17 @@ namespace valvivex.eneschopenka.logger
                     System.Windows.Forms.Application.DoEvents();
                     if (compressCurrentFile)
                     {
+                        string closedMask = Path.GetFileNameWithoutExtension(this.stream.FileFullPath) + "*";
                         if (LoggerSettings.Settings.CompressLog)
                         {
                             newFilenameExtensionCompress =
-                             Path.Combine(this.FileLogPath, this.FileLogMask.Replace("*", "_" + LoggerSettings.Settings.CurrentFile(this.FileLogPath + "\\" + this.FileLogMask, this.FileLogMask, ".zip").ToString()))
+                             Path.Combine(this.FileLogPath, closedMask.Replace("*", "_" + LoggerSettings.Settings.CurrentFile(this.FileLogPath + "\\" + closedMask, closedMask, ".zip").ToString()))
                             + ".log";
                         }
                         else
                         {
                             newFilenameExtensionCompress =
-                           Path.Combine(this.FileLogPath, this.FileLogMask.Replace("*", "_" + LoggerSettings.Settings.CurrentFile(this.FileLogPath + "\\" + this.FileLogMask, this.FileLogMask, ".log").ToString()))
+                           Path.Combine(this.FileLogPath, closedMask.Replace("*", "_" + LoggerSettings.Settings.CurrentFile(this.FileLogPath + "\\" + closedMask, closedMask, ".log").ToString()))
                            + ".log";
                         }
 
@@ -132,6 +133,7 @@ namespace valvivex.eneschopenka.logger
                 // FileMode.Create truncates the daily file after it has been archived;
                 // FileShare.ReadWrite lets other readers open the log while it is held.
                 this.stream.current = new System.IO.FileStream(this.CurrentLogPath, compressCurrentFile ? FileMode.Create : FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
+                this.DataWritten = this.stream.current.Length;
 
                 this.stream.FileFullPath = this.CurrentLogPath;
                 this.CanOpen = true;
@@ -140,7 +142,7 @@ namespace valvivex.eneschopenka.logger
                 {
                     logClatter.CompressAndCleanLog(this, newFilenameExtensionCompress, compressCurrentFile);
                     // Only FileFullPath and CanOpen are restored here; the new file's byte count
-                    // starts from zero even when it was reopened.
+                    // is taken from its length when it was opened above.
                     logClatter.ReceiveResult(1);
                 }
             }
