@@ -25,14 +25,14 @@ namespace valvivex.eNeschopenka.xmlSender
             get { return false; }
         }
 
-        public bool NeedFillFailMessage => false;
+        public virtual bool NeedFillFailMessage => false;
 
         /// <summary>
         /// When result is given, its status fields are overwritten and it writes the VALVIVEX
         /// element; otherwise a minimal VALVIVEX block is written by hand. Input is always appended
         /// after it.
         /// </summary>
-        public void ToXml(string elementName, XmlWriter w, CsszResult result)
+        public virtual void ToXml(string elementName, XmlWriter w, CsszResult result)
         {
             w.WriteStartElement(elementName);
 
@@ -73,7 +73,7 @@ namespace valvivex.eNeschopenka.xmlSender
             w.WriteEndElement();
         }
 
-        public void ToXml(string elementName, XmlWriter w)
+        public virtual void ToXml(string elementName, XmlWriter w)
         {
             this.ToXml(elementName, w, null);
         }

@@ -20,10 +20,10 @@ namespace valvivex.eNeschopenka.xmlSender
         }
 
         /// <summary>
-        /// This hides the base method rather than overriding it, so a call through a
-        /// GeneralFailureSender or interface reference runs the base output instead of this one.
+        /// This overrides the base method, so a call through a
+        /// GeneralFailureSender or interface reference runs this output.
         /// </summary>
-        public void ToXml(string elementName, XmlWriter w)
+        public override void ToXml(string elementName, XmlWriter w)
         {
             w.WriteStartElement(elementName);
 
