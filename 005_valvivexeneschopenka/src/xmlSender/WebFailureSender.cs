@@ -36,20 +36,20 @@ namespace valvivex.eNeschopenka.xmlSender
         }
 
         /// <summary>
-        /// Hides the base property; callers that go through the base type or the interface still
-        /// see false.
+        /// Overrides the base property; callers that go through the base type or the interface
+        /// also see true.
         /// </summary>
-        public bool NeedFillFailMessage
+        public override bool NeedFillFailMessage
         {
             get { return true; }
         }
 
-        public void ToXml(string elementName, XmlWriter w)
+        public override void ToXml(string elementName, XmlWriter w)
         {
             this.ToXml(elementName, w, null);
         }
 
-        public void ToXml(string elementName, XmlWriter w, CsszResult result)
+        public override void ToXml(string elementName, XmlWriter w, CsszResult result)
         {
             w.WriteStartElement(elementName);
             if (result != null)
