@@ -197,6 +197,7 @@ namespace PDFView
                 if ((streamPDF != null) && (streamPDF.Length > 0))
                 {
                     beforeShowView();
+                    this.fileNamePDF = "";
                     pdfDocument.Load(streamPDF);
                 }
                 else
