@@ -82,6 +82,9 @@ namespace DbObjectsPg
 				catch (InvalidCastException)
 				{
 				}
+				catch (FormatException)
+				{
+				}
 			}
 
 			double result;
