@@ -17,7 +17,7 @@ namespace DbObjectsPg
 		{
 			NpgsqlCommand retval = GenerateCommand(ServerTableName, InsertableServerCols);
 
-			var paramID = retval.Parameters.Add("@ID", NpgsqlDbType.Interval, 4, "ID");
+			var paramID = retval.Parameters.Add("@ID", NpgsqlDbType.Integer, 4, "ID");
 			paramID.Direction = ParameterDirection.Output;
 			var paramTS = retval.Parameters.Add("@TS", NpgsqlDbType.Bytea, 8, "TS");
 			paramTS.Direction = ParameterDirection.Output;
