@@ -120,14 +120,13 @@ namespace DbObjectsPg
 			else
 			{
 				// The left operand is a column name. Quotes, brackets and parentheses are
-				// stripped, and each dot becomes "].[", so "a.b" yields "a].[b".
+				// stripped; dots are kept, so "a.b" stays "a.b".
 				l = (l as string).Replace("'", null);
 				l = (l as string).Replace("\"", null);
 				l = (l as string).Replace("[", null);
 				l = (l as string).Replace("]", null);
 				l = (l as string).Replace("(", null);
 				l = (l as string).Replace(")", null);
-				l = (l as string).Replace(".", "].[");
 				l = (l as string).Replace("[]", null);
 				l = l as string;
 			}
@@ -231,9 +230,9 @@ namespace DbObjectsPg
 
 		private static string EscapeForLikeOperator(string operand)
 		{
-			operand = operand.Replace("[", "[[]");
-			operand = operand.Replace("%", "[%]");
-			operand = operand.Replace("_", "[_]");
+			operand = operand.Replace("\\", "\\\\");
+			operand = operand.Replace("%", "\\%");
+			operand = operand.Replace("_", "\\_");
 			return operand;
 		}
 
