@@ -45,7 +45,7 @@ namespace DbObjectsPg
 			{
 				string tableName = GetDbTableName();
 
-				NpgsqlCommand cmd = AConnection.CreateSqlCommand(string.Format("DELETE FROM [{0}] WHERE ID = @ID", tableName), t);
+				NpgsqlCommand cmd = AConnection.CreateSqlCommand(string.Format("DELETE FROM {0} WHERE ID = @ID", tableName), t);
 				cmd.Parameters.AddWithValue("@ID", (int)ID);
 				cmd.ExecuteNonQuery();
 			}
@@ -151,10 +151,10 @@ namespace DbObjectsPg
             // UPDATE of that row.
             if (!(ID is int))
 			{
-                sql = "INSERT INTO [" + table + "](";
+                sql = "INSERT INTO " + table + "(";
 				foreach (PropertyInfo pi in properties)
 				{
-					sql += "[" + GetDbColumnName(pi, true) + "],";
+					sql += GetDbColumnName(pi, true) + ",";
 				}
 				sql = sql.TrimEnd(',');
 				sql += ") VALUES(";
@@ -165,7 +165,7 @@ namespace DbObjectsPg
 				sql = sql.TrimEnd(',');
 				// After the insert, @ID and @TS are filled from the new row so the object learns
 				// its generated key and first timestamp without a second round trip.
-				sql += "); SELECT @ID = @@IDENTITY; SELECT @TS = TS FROM [" + table + "] WHERE ID = @ID;";
+				sql += ") RETURNING ID, TS;";
 			}
 			else
 			{
