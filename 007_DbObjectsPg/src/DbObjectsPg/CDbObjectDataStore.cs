@@ -171,7 +171,7 @@ namespace DbObjectsPg
 			CDbObjectDataStore copy = new CDbObjectDataStore();
 			copy._dirty = this._dirty;
 			copy._tableName = this._tableName;
-			copy._fields = this._fields.Copy();
+			copy._fields = this.Fields.Copy();
 			// does not copy the values, use Copy for that
 			return copy;
 		}
@@ -184,7 +184,7 @@ namespace DbObjectsPg
 			CDbObjectDataStore copy = new CDbObjectDataStore();
 			copy._dirty = this._dirty;
 			copy._tableName = this._tableName;
-			copy._fields = this._fields.Copy();
+			copy._fields = this.Fields.Copy();
 			// With no values yet, the copy also starts without values and builds its defaults
 			// lazily.
 			if (this._values != null)
