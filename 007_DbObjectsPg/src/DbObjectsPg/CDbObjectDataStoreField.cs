@@ -65,7 +65,7 @@ namespace DbObjectsPg
 				// for a decimal field becomes 1m.
 				if (value != null && value != DBNull.Value && value.GetType() != Type)
 				{
-					value = Convert.ChangeType(value, Type);
+					value = Type.IsEnum ? Enum.ToObject(Type, value) : Convert.ChangeType(value, Type);
 				}
 				_defaultValue = value ?? DBNull.Value;
 			}
