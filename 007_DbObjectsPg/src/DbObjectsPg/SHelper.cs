@@ -83,8 +83,8 @@ namespace DbObjectsPg
 
 			try
 			{
-				// The 2000s are tried first; a future date, or a 9-character value with slash and
-				// 3-digit suffix, falls back to the 1900s.
+				// The 2000s are tried first; a future date, or a value with a 3-digit suffix (with or
+				// without slash), falls back to the 1900s.
 				d = new DateTime(iRok + 2000, iMesec, iDen);
 			}
 			catch (ArgumentOutOfRangeException)
@@ -92,7 +92,7 @@ namespace DbObjectsPg
 				return DBNull.Value;
 			}
 
-			if (d > DateTime.Now || rc.Length == 9)
+			if (d > DateTime.Now || m.Result("${cislo}").Length == 3)
 			{
 				d = new DateTime(iRok + 1900, iMesec, iDen); // nez sem roce 2000 nebyli, tak necpat
 			}
