@@ -80,10 +80,10 @@ namespace DbObjectsPg
 					// accessors.
 					if ( i < listAccessors.Length-1 )
 					{
-						listAccessors2 = new PropertyDescriptor[listAccessors.Length-i];
+						listAccessors2 = new PropertyDescriptor[listAccessors.Length-i-1];
 						for ( int j=0; j<listAccessors2.Length; j++ )
 						{
-							listAccessors2[j] = listAccessors[j+i];
+							listAccessors2[j] = listAccessors[j+i+1];
 						}
 					}
 					return ((ITypedList)list).GetListName(listAccessors2);
@@ -213,10 +213,10 @@ namespace DbObjectsPg
 					PropertyDescriptor[] listAccessors2 = null;
 					if ( i < listAccessors.Length-1 )
 					{
-						listAccessors2 = new PropertyDescriptor[listAccessors.Length-i];
+						listAccessors2 = new PropertyDescriptor[listAccessors.Length-i-1];
 						for ( int j=0; j<listAccessors2.Length; j++ )
 						{
-							listAccessors2[j] = listAccessors[j+i];
+							listAccessors2[j] = listAccessors[j+i+1];
 						}
 					}
 					return ((ITypedList)list).GetItemProperties(listAccessors2);
