@@ -275,16 +275,17 @@ namespace Sollaza.EDavkyPersistence.BookOfSubmissions
 
         /// <summary>
         /// Builds the keyset condition that selects rows after the reference item in the given
-        /// order. With includeReferenceItem every key is compared with &gt;= or &lt;= against its
-        /// own reference value; otherwise it builds the lexicographic OR of (k1 = v1 AND ... AND ki
-        /// &gt; vi) for each i. The order must already be reversed for backward loads, and
+        /// order. With includeReferenceItem and a single key, that key is compared with &gt;= or
+        /// &lt;= against its reference value; otherwise it builds the lexicographic OR of (k1 = v1
+        /// AND ... AND ki &gt; vi) for each i, plus the all-keys-equal alternative when the
+        /// reference item is included. The order must already be reversed for backward loads, and
         /// referenceItemValues must have one value per sort key.
         /// </summary>
         private static Filter CreateFilterByReferenceItem(object[] referenceItemValues, ListSortDescriptor[] order, bool includeReferenceItem)
         {
             Filter res = null;
 
-            if (includeReferenceItem)
+            if (includeReferenceItem && order.Length == 1)
             {
                 // generate e.g. (Name > 'John' OR (Name = 'John' AND Surname >= 'Doe')):
                 for (int i = 0; i < order.Length; i++)
@@ -374,10 +375,10 @@ namespace Sollaza.EDavkyPersistence.BookOfSubmissions
             else
             {
                 // generate e.g. (Name > 'John' OR (Name = 'John' AND Surname > 'Doe')):
-                for (int i = 0; i < order.Length; i++)
+                for (int i = 0; i < order.Length + (includeReferenceItem ? 1 : 0); i++)
                 {
                     Filter innerCycleFilter = null;
-                    for (int j = 0; j <= i; j++)
+                    for (int j = 0; j < order.Length && j <= i; j++)
                     {
                         string propName = order[j].PropertyName;
                         object val = referenceItemValues[j];
