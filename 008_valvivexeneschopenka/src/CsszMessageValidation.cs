@@ -341,9 +341,13 @@ namespace valvivex.eneschopenka
                             return validationResult;
 
                         // The time is read from fixed positions as HH:MM. Hours are characters 0-1
-                        // and minutes are characters 3-4. Text shorter than 5 characters makes
-                        // Substring throw. A part that does not parse stays 0, so "xx:30" is read
+                        // and minutes are characters 3-4. Text shorter than 5 characters is
+                        // reported as a wrong time. A part that does not parse stays 0, so "xx:30" is read
                         // as 00:30.
+                        if (node1.InnerText.Length < 5)
+                            return new ValidationResult("Začátek 1. vycházky musí být ve tvaru HH:MM.", "VychazkaDopoledneZacatekCas");
+                        if (node2.InnerText.Length < 5)
+                            return new ValidationResult("Konec 1. vycházky musí být ve tvaru HH:MM.", "VychazkaDopoledneKonecCas");
                         int one = 0;
                         int.TryParse(node1.InnerText.Substring(0, 2), out one);
                         int two = 0;
@@ -390,6 +394,14 @@ namespace valvivex.eneschopenka
                         if (node2 != null)
                             if (string.IsNullOrWhiteSpace(node2.InnerText))
                                 validationResult = new ValidationResult("Není vyplněn konec 1. vycházky.", "VychazkaDopoledneKonecCas");
+
+                    if (validationResult == null)
+                        if (node1.InnerText.Length < 5)
+                            validationResult = new ValidationResult("Začátek 1. vycházky musí být ve tvaru HH:MM.", "VychazkaDopoledneZacatekCas");
+
+                    if (validationResult == null)
+                        if (node2.InnerText.Length < 5)
+                            validationResult = new ValidationResult("Konec 1. vycházky musí být ve tvaru HH:MM.", "VychazkaDopoledneKonecCas");
 
                     if (validationResult == null)
                     {
@@ -486,6 +498,10 @@ namespace valvivex.eneschopenka
                         // the second outing is simply not given.
                         if (node3 != null && node4 != null)
                         {
+                            if (node3.InnerText.Length < 5)
+                                return new ValidationResult("Začátek 2. vycházky musí být ve tvaru HH:MM.", "VychazkaOdpoledneZacatekCas");
+                            if (node4.InnerText.Length < 5)
+                                return new ValidationResult("Konec 2. vycházky musí být ve tvaru HH:MM.", "VychazkaOdpoledneKonecCas");
                             int one = 0;
                             int.TryParse(node3.InnerText.Substring(0, 2), out one);
                             int two = 0;
@@ -527,6 +543,14 @@ namespace valvivex.eneschopenka
                         if (node2 != null)
                             if (string.IsNullOrWhiteSpace(node2.InnerText))
                                 validationResult = new ValidationResult("Není vyplněn konec 2. vycházky.", "VychazkaOdpoledneKonecCas");
+
+                    if (validationResult == null)
+                        if (node1 != null && node1.InnerText.Length < 5)
+                            validationResult = new ValidationResult("Začátek 2. vycházky musí být ve tvaru HH:MM.", "VychazkaOdpoledneZacatekCas");
+
+                    if (validationResult == null)
+                        if (node2 != null && node2.InnerText.Length < 5)
+                            validationResult = new ValidationResult("Konec 2. vycházky musí být ve tvaru HH:MM.", "VychazkaOdpoledneKonecCas");
 
                     if (validationResult == null)
                         if (node1 != null && node2 != null)
