@@ -74,6 +74,11 @@ namespace valvivex.eneschopenka
 
             if (signAlgorithm == "http://www.w3.org/2000/09/xmldsig#sha1")
                 digestValue = c14TransformForDigest.GetDigestedOutput(new SHA1Managed());
+            else if (signAlgorithm == "http://www.w3.org/2001/04/xmlenc#sha256")
+                digestValue = c14TransformForDigest.GetDigestedOutput(new SHA256Managed());
+
+            if (digestValue == null)
+                return false;
 
             byte[] signdoc = Convert.FromBase64String(signatureValue);
             System.Security.Cryptography.Pkcs.SignedCms signedCms = new System.Security.Cryptography.Pkcs.SignedCms();
