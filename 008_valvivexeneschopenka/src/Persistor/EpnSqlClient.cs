@@ -195,9 +195,9 @@ namespace valvivex.eneschopenka.Persistor
             ISqlContract fii = msql;
             object[,] bulk;
             string sqlselect = "";
-            // Starts at -1, so the second page asks for "limit 511,512"; each following page adds
+            // Starts at 0, so the second page asks for "limit 512,512"; each following page adds
             // 512 to the offset.
-            int offset = -1;
+            int offset = 0;
             sqlselect = select + " limit " + bulkSize;
             bulk = (object[,])fii.Query(SCHEMANAME, sqlselect, sqlParams, paramValues);
             if (bulk.GetLength(0) > 0)
