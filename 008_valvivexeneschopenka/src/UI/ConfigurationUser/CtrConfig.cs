@@ -234,7 +234,7 @@ namespace valvivex.eneschopenka.UI.ConfigurationUser
                 // Checks the local part with no leading dot, domain labels that do not start or
                 // end with a hyphen, and a final label of at least two letters. The text is
                 // trimmed only for this check.
-                Regex vzorRegularMail = new Regex(@"^(?!\.)(\.?[a-zA-Z\d!#$%&'*+\-/=?^_`{|}~]+)+@((?!-)[a-zA-Z\d\-]+(?<!-)\.)+[a-zA-Z]{2,}");
+                Regex vzorRegularMail = new Regex(@"^(?!\.)[a-zA-Z\d!#$%&'*+\-/=?^_`{|}~]+(\.[a-zA-Z\d!#$%&'*+\-/=?^_`{|}~]+)*@((?!-)[a-zA-Z\d\-]+(?<!-)\.)+[a-zA-Z]{2,}");
                 if (!vzorRegularMail.IsMatch(txtMail.Text.Trim()))
                 {
                     MessageBox.Show(
