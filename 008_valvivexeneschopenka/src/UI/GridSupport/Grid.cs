@@ -66,7 +66,7 @@ namespace valvivex.eneschopenka.UI.GridSupport
             if (sortOrder == SortOrder.Descending) sortDirection = ListSortDirection.Descending;
 
             // default column
-            DataGridViewColumn column = Columns[1];
+            DataGridViewColumn column = null;
             if (sortColumnDefault != null) column = sortColumnDefault;
 
             // find column
@@ -83,6 +83,7 @@ namespace valvivex.eneschopenka.UI.GridSupport
             }
 
             // sort
+            if (column == null) column = Columns[1];
             Sort(column, sortDirection);
         }
     }
