@@ -620,7 +620,7 @@ namespace valvivex.eneschopenka.etransaction
                 // found.
                 if (resultJson.TryGetValue(REQUESTEDRANGE_NAME, StringComparison.OrdinalIgnoreCase, out value))
                 {
-                    resultJson.Remove(REQUESTEDRANGE_NAME);
+                    value.Parent.Remove();
                     // ToString of the token is used, so a non-string value such as a number comes
                     // through as its text form.
                     requestedRange = value.ToString();
