@@ -55,7 +55,7 @@ namespace valvivex.eneschopenka.etransaction.Wrapper
 
         /// <summary>
         /// Same checks as CheckResult, but throws instead of showing a message. Note that the
-        /// exception branch uses Exception.Error, not Exception.Message.
+        /// exception branch uses Exception.Message, as CheckResult does.
         /// </summary>
         public void ThrowResult()
         {
@@ -65,7 +65,7 @@ namespace valvivex.eneschopenka.etransaction.Wrapper
             }
             else if (Exception != null)
             {
-                throw new ApplicationException(Exception.Error);
+                throw new ApplicationException(Exception.Message);
             }
         }
 
