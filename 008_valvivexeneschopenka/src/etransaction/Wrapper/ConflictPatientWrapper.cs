@@ -68,9 +68,9 @@ namespace valvivex.eneschopenka.etransaction.Wrapper
         {
             get
             {
-                // The whole URL is lower-cased, including path and query, which changes
-                // case-sensitive parts.
-                return data["url"]?.ToString().ToLowerInvariant();
+                // The URL is returned as given, so case-sensitive path and query parts
+                // are kept.
+                return data["url"]?.ToString();
             }
         }
 
