@@ -139,15 +139,14 @@ namespace valvivex.eneschopenka.etransaction.gui
                 this.availableConflictPatients = new IPatient[] { };
             }
             
-            // When there is no original patient the candidate list is cleared, and the previous
-            // originalPatient is kept.
+            // When there is no original patient the previous originalPatient is cleared.
             if (serverStatus != null && serverStatus.OriginalPatient != null)
             {
                 this.originalPatient = new PatientDetailIG2Adaptor(serverStatus.OriginalPatient, this);
             }
             else
             {
-                this.availableConflictPatients = new IPatient[] { };
+                this.originalPatient = null;
             }
 
             var propertyNames = new[] {
