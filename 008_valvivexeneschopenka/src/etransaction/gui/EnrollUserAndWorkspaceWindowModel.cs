@@ -294,11 +294,14 @@ namespace valvivex.eneschopenka.etransaction.gui
 		/// </summary>
 		public void Refresh(bool clearCache = false)
 		{
-			var callbackResult = enrollUserAndWorkspaceCallback.BeginInvoke(hwnd, integracion, prac, zam, userJson, clearCache, RefreshCallback, null);
-			dispatcherTimer.IsEnabled = true;
-			// The operation is registered after BeginInvoke has started, so a fast callback may
-			// try to remove it before it has been added.
-			pendingOperations.TryAdd(callbackResult, DateTime.Now);
+			// The operation is registered under the same lock the callback takes to remove it, so
+			// a fast callback waits until it has been added.
+			lock (pendingOperations)
+			{
+				var callbackResult = enrollUserAndWorkspaceCallback.BeginInvoke(hwnd, integracion, prac, zam, userJson, clearCache, RefreshCallback, null);
+				dispatcherTimer.IsEnabled = true;
+				pendingOperations.TryAdd(callbackResult, DateTime.Now);
+			}
 			FirePropertyChanged();
 		}
 
@@ -441,8 +444,18 @@ namespace valvivex.eneschopenka.etransaction.gui
 		{
 			try
 			{
-				var status = enrollUserAndWorkspaceCallback.EndInvoke(ar);
-				pendingOperations.TryRemove(ar, out _);
+				EnrollUserAndWorkspaceOutputWrapper status;
+				try
+				{
+					status = enrollUserAndWorkspaceCallback.EndInvoke(ar);
+				}
+				finally
+				{
+					lock (pendingOperations)
+					{
+						pendingOperations.TryRemove(ar, out _);
+					}
+				}
 				dispatcher.InvokeAsync(() =>
 				{
 					UpdateStatus(status);
