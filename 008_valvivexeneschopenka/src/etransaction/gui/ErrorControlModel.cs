@@ -185,6 +185,7 @@ namespace valvivex.eneschopenka.etransaction.gui
         public void Init(Dispatcher dispatcher)
         {
             this.dispatcherTimer = new DispatcherTimer(TimeSpan.FromSeconds(1), DispatcherPriority.ApplicationIdle, this.TimerCallback, dispatcher);
+            this.dispatcherTimer.IsEnabled = false;
         }
 
         /// <summary>
@@ -268,6 +269,7 @@ namespace valvivex.eneschopenka.etransaction.gui
             if (IsUpgradeFinised(doc))
             {
                 this.dispatcherTimer.IsEnabled = false;
+                this.serverStatus = null;
             }
 
             FirePropertyChanged();
