@@ -241,10 +241,10 @@ namespace valvivex.eneschopenka.etransaction.gui
 
         private void RefreshButton_Click(object sender, RoutedEventArgs e)
         {
-            var userControlModel = DataContext as EnrollUserAndWorkspaceWindowModel;
+            var userControlModel = DataContext as InviteUserWindowModel;
             if (userControlModel != null)
             {
-                userControlModel.Refresh(false);
+                userControlModel.Refresh();
             }
         }
     }
