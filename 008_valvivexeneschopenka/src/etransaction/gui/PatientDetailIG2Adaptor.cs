@@ -23,9 +23,9 @@ namespace valvivex.eneschopenka.etransaction.gui
 
         public TextBlock AddressCity => Helper.BuildTextBlock(inner?.Patient?.City);
 
-        public TextBlock AddressDescriptiveNumber => Helper.BuildTextBlock(inner?.Patient?.GuideNumber);
+        public TextBlock AddressDescriptiveNumber => Helper.BuildTextBlock(inner?.Patient?.Housenumber);
 
-        public TextBlock AddressGuideNumber => Helper.BuildTextBlock(inner?.Patient?.Housenumber);
+        public TextBlock AddressGuideNumber => Helper.BuildTextBlock(inner?.Patient?.GuideNumber);
 
         public TextBlock AddressPostCode => Helper.BuildTextBlock(inner?.Patient?.PostCode);
 
