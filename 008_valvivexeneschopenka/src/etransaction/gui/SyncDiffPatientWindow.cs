@@ -392,7 +392,7 @@ namespace valvivex.eneschopenka.etransaction.gui
                     JArray fields = (json["patientdiff"]?["fields"]) as JArray;
                     // The fields list comes from patientdiff.fields. When it is absent, Create
                     // compares the values itself.
-                    rows = SyncDiffPatientRow.Create(cloud, patient, fields?.Select(f => f.ToString()).ToArray());
+                    rows = SyncDiffPatientRow.Create(patient, cloud, fields?.Select(f => f.ToString()).ToArray());
                 }
 
                 // Runs on every branch apart from an exception, including the error branches where
