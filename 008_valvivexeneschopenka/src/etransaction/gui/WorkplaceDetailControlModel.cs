@@ -299,6 +299,7 @@ namespace valvivex.eneschopenka.etransaction.gui
             // Background priority keeps polling below input and rendering; the timer is created
             // disabled and is started by ImportIsExpanded.
             dispatcherTimer = new DispatcherTimer(TimeSpan.FromSeconds(PROGRES_REFRESH_PERIOD_SECONDS), DispatcherPriority.Background, DispatcherTimer_Tick, dispatcher);
+            dispatcherTimer.IsEnabled = isExpanded;
         }
 
         public void SynchronizeAndInviteButtonClick(bool? onlySelectedPatients)
