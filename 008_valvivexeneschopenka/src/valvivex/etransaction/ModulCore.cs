@@ -320,6 +320,7 @@ namespace valvivex.etransaction
             if (string.IsNullOrWhiteSpace(userId))
             {
                 aisUserId = LoginInfoConstants.USERNOTLOGGED;
+                _authUserId = string.Empty;
             }
             else
             {
@@ -346,8 +347,7 @@ namespace valvivex.etransaction
             }
 
             _userId = aisUserId;
-            // After a blank login the previous _authUserId is still set here, so it is kept rather
-            // than falling back to "-1".
+            // After a blank login _authUserId is empty here, so it falls back to "-1".
             if (string.IsNullOrWhiteSpace(_authUserId))
             {
                 _authUserId = _userId.ToString();
