@@ -472,7 +472,7 @@ namespace ECommunication
                 try
                 {
                     Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|+ProductVersion.set|{2}", ssIntf.DisplayName, DateTime.Now.ToString("o"), value));
-                    this.inner.DefaultDavka80ExportFolderNamePostfix = value;
+                    this.inner.ProductVersion = value;
                     Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|{1}|-ProductVersion.set", ssIntf.DisplayName, DateTime.Now.ToString("o")));
                 }
                 catch (Exception exception)
