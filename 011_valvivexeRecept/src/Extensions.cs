@@ -184,7 +184,7 @@ namespace valvivex.eRecept
                     stream.Position = 0;
 
                     XmlSerializer serializer = new XmlSerializer(typeof(SerializableObject<T>));
-                    SerializableObject<T> newObject = (SerializableObject<T>)serializer.Deserialize(reader);
+                    SerializableObject<T> newObject = (SerializableObject<T>)serializer.Deserialize(stream);
                     return newObject.Object;
                 }
             }
