@@ -58,7 +58,7 @@ namespace valvivex.eRecept
     /// Chyba v prutoku zpravy.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class HttpFailure : GeneralFailure
+    public class HttpFailure : GeneralFailure, IResult
     {
         protected string ContentType;
         protected byte[] Data;
