@@ -36,10 +36,9 @@ namespace valvivex.eRecept
 		{
 			TraceHelper.WriteLine(this, "+", "ZavolejSuklFunkcion,ComVisible(true)," + functionId.ToString());
 
-			// An empty buffer stands in for a missing message, so the stream overload always gets
-			// a stream and loads it as XML; an empty message therefore fails to parse instead of
-			// being skipped.
-			byte[] senddata = new byte[0];
+			// A missing or empty message is passed on as a null stream, which the stream overload
+			// treats as no message.
+			byte[] senddata = null;
 			// Pokud je uživatelská zpráva s daty vložena jako parametr metody, využije se ta.
 			if (pMessageXml.IsNotNullOrEmpty())
 			{
@@ -50,7 +49,7 @@ namespace valvivex.eRecept
 			byte[] userdata = System.Text.Encoding.UTF8.GetBytes(pUserXml);
 			MemoryStream msrespodnedData = new MemoryStream();
 			StreamReader streamrespodnedData;
-			using (Stream msg = new MemoryStream(senddata))
+			using (Stream msg = senddata == null ? null : new MemoryStream(senddata))
 			{
 				using (Stream  user = new MemoryStream(userdata))
 				{
