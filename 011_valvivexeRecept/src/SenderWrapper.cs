@@ -51,10 +51,10 @@ namespace valvivex.eRecept
           tenantCustom = (TenantCustom) new TenantApiEpoukaz(input.functionId, sr, tokenSource, input, user, suklMessageParams);
         else
           throw new NotSupportedException(string.Format("Neocekavany identifikator funkce {0} v SenderWrapper.", (object) input.functionId));
-        // Create builds the message, and its XML is logged in full here before sending, without
-        // the password masking used elsewhere.
+        // Create builds the message, and its XML is logged here before sending, with the password
+        // masking used elsewhere.
         outputMessage = tenantCustom.Create();
-        TraceHelper.WriteLine((object) null, "", "GeneratedXml: " + outputMessage.xmlSuklMessage.xmlMessage.OuterXml);
+        TraceHelper.WriteXmlNoPassword((object) null, "", "GeneratedXml", outputMessage.xmlSuklMessage.xmlMessage);
         state = State.SendingData;
         // PostData advances state to Done only when a Result comes back, so a failed send keeps
         // SendingData.
