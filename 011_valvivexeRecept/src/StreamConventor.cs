@@ -101,6 +101,7 @@ namespace valvivex.eRecept
 			{
 				// Parse errors are only logged; callers get null and must check for it.
 				TraceHelper.WriteLine(null, "*", "toXmlDocument", e);
+				doc = null;
 				// nepadame teprve kdu s necim umime pracovat
 			}
 			return doc;
