@@ -82,6 +82,7 @@ namespace valvivex.eRecept
                     soapActionName = "GetAppInfo";
                     rootElementNamespace = commonElementNamespace;
                     defaultNamespace = comNamespace;
+                    nsManager.Add(comNamespace, commonElementNamespace, "");
                     // App info is sent with no Zprava header and no body.
                     putZprava = false;
                     putBody = false;
