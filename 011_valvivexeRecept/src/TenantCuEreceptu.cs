@@ -245,6 +245,7 @@ namespace valvivex.eRecept
                     if (r != null && r.IsSuccessful)
                     {
                         r = new ResultNacteniReceptu(this.input, xmlDoc);
+                        xml_ = SuklToolbox.ResponseToXmlDocument(r);
                     }
                 }
                 else
@@ -290,8 +291,7 @@ namespace valvivex.eRecept
                         }
                         if (r != null && r.IsSuccessful)
                         {
-                            // xml_ now holds the follow-up reply, and that is what the method
-                            // returns.
+                            // xml_ now holds the follow-up reply.
                             xml_ = SuklToolbox.ResponseToXmlDocument(r);
                             var zxzxz = xml_.SelectSingleNode(string.Format(@"Result/Success/Response/{0}/Zprava/ID_Podani", "NacteniInformaceOZrusenemPredpisuOdpoved"));
                             if (zxzxz == null)
@@ -328,6 +328,7 @@ namespace valvivex.eRecept
                             if (r != null && r.IsSuccessful)
                             {
                                 r = new ResultNacteniReceptu(this.input, xmlDoc);
+                                xml_ = SuklToolbox.ResponseToXmlDocument(r);
                             }
                         }
                     } // if (xs == "D003")
