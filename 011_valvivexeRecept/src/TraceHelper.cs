@@ -168,17 +168,17 @@ namespace valvivex.eRecept
           data.WriteTo(writer);
         output.Seek(0L, SeekOrigin.Begin);
         xmlDocument.Load((Stream) output);
-        foreach (XmlNode xmlNode in xmlDocument.SelectNodes("//Password"))
+        foreach (XmlNode xmlNode in xmlDocument.SelectNodes("//*[local-name()='Password']"))
           xmlNode.InnerText = "*";
-        foreach (XmlNode xmlNode in xmlDocument.SelectNodes("//password"))
+        foreach (XmlNode xmlNode in xmlDocument.SelectNodes("//*[local-name()='password']"))
           xmlNode.InnerText = "*";
-        foreach (XmlNode xmlNode in xmlDocument.SelectNodes("//PASSWORD"))
+        foreach (XmlNode xmlNode in xmlDocument.SelectNodes("//*[local-name()='PASSWORD']"))
           xmlNode.InnerText = "*";
-        foreach (XmlNode xmlNode in xmlDocument.SelectNodes("//Pin"))
+        foreach (XmlNode xmlNode in xmlDocument.SelectNodes("//*[local-name()='Pin']"))
           xmlNode.InnerText = "*";
-        foreach (XmlNode xmlNode in xmlDocument.SelectNodes("//pin"))
+        foreach (XmlNode xmlNode in xmlDocument.SelectNodes("//*[local-name()='pin']"))
           xmlNode.InnerText = "*";
-        foreach (XmlNode xmlNode in xmlDocument.SelectNodes("//PIN"))
+        foreach (XmlNode xmlNode in xmlDocument.SelectNodes("//*[local-name()='PIN']"))
           xmlNode.InnerText = "*";
         output.Seek(0L, SeekOrigin.Begin);
         // SetLength(0) clears the unmasked bytes before the masked copy is written.
