@@ -43,7 +43,7 @@ namespace valvivex.eRecept
         using (XmlReader reader = XmlReader.Create((System.IO.Stream) memoryStream))
           doc.Load(reader);
       }
-      // The password and PIN are replaced by text saying only whether they were filled, so their
+      // The password, PIN and token are replaced by text saying only whether they were filled, so their
       // values never reach the log.
       XmlNode xmlNode1 = doc.SelectSingleNode("Uzivatel/HesloLekare");
       if (xmlNode1 != null)
@@ -60,6 +60,13 @@ namespace valvivex.eRecept
           xmlNode2.InnerText = "Je prazdny.";
         else
           xmlNode2.InnerText = "Je zadany, ale nevypisuje se.";
+      }
+      foreach (XmlNode xmlNode3 in doc.SelectNodes("//SuklToken"))
+      {
+        if (string.IsNullOrEmpty(xmlNode3.InnerText))
+          xmlNode3.InnerText = "Je prazdny.";
+        else
+          xmlNode3.InnerText = "Je zadany, ale nevypisuje se.";
       }
       w.WriteStartElement(elementName);
       // The document is written without its XML declaration, nested under elementName.
