@@ -203,8 +203,6 @@ namespace valvivex.eRecept
 						ServicePointManager.ServerCertificateValidationCallback += new RemoteCertificateValidationCallback(ValidateRemoteCertificate);
 						ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls11;
 						ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls12;
-						ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls;
-						ServicePointManager.SecurityProtocol |= SecurityProtocolType.Ssl3;
 					}
 
 					Console.WriteLine("EndPoint: " + transakcniBlok);
