@@ -312,6 +312,9 @@ namespace EDokument.SafePDF
 								IOTools.IOTools.DeleteFile(Path.Combine(pathCRLDisk, crlFulFile));
 							}
 
+							Org.BouncyCastle.X509.X509Certificate crlIssuer = (cnt + 1 < x509Chain.ChainElements.Count) ? cp.ReadCertificate(x509Chain.ChainElements[cnt + 1].Certificate.RawData) : chain[cnt];
+							x509Crl.Verify(crlIssuer.GetPublicKey());
+
 							if (x509Crl.IsRevoked(chain[cnt]))
 							{
 								throw new RevokedException("Certifikát byl odvolán.");
