@@ -191,6 +191,11 @@ namespace EDokument.SafePDF
                         }
                         else
                         {
+                            if (reSign && eDokumentSQL.IsConnected)
+                            {
+                                IOTools.IOTools.CopyFile(destFile, originFile);
+                                inputData.xmlInputData.Output = originFile;
+                            }
                             resultPDF = File.ReadAllBytes(destFile);
                             TraceHelper.WriteLine(this, "+", "StarterSign", String.Format("loaded pdf in RAM {0}|{1}", destFile, resultPDF.Length), resultXml);
                         }
