@@ -2,6 +2,7 @@ namespace EDokument
 {
     using System;
     using System.IO;
+    using System.Runtime.InteropServices;
     using System.Runtime.InteropServices.ComTypes;
 
     /// <summary>
@@ -71,10 +72,19 @@ namespace EDokument
             {
                 throw new ArgumentException("musi byt nula", "offset");
             }
-            IntPtr read = new IntPtr(0L);
-            Array.Clear(buffer, 0, buffer.Length);
-            this.inner.Read(buffer, count, read);
-            int num = read.ToInt32();
+            IntPtr read = Marshal.AllocHGlobal(sizeof(int));
+            int num;
+            try
+            {
+                Marshal.WriteInt32(read, 0);
+                Array.Clear(buffer, 0, buffer.Length);
+                this.inner.Read(buffer, count, read);
+                num = Marshal.ReadInt32(read);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(read);
+            }
             if (num == 0)
             {
                 num = Array.IndexOf<byte>(buffer, (byte)0);
