@@ -91,12 +91,15 @@ namespace EDokument.Tools.XML
                 encoding = Encoding.UTF8;
 
             XmlReaderSettings xmlReaderSettings = new XmlReaderSettings();
-            // The settings object and the encoding and level arguments are not passed to
-            // Deserialize, which reads the stream directly.
-            xmlReaderSettings.ConformanceLevel = ConformanceLevel.Auto;
+            // The stream is read through a reader that uses the given encoding and conformance
+            // level; the reader is created with default CloseInput false, so the caller's stream stays open.
+            xmlReaderSettings.ConformanceLevel = level;
 
             XmlSerializer serializer = new XmlSerializer(typeof(T), "");
-            return (T)serializer.Deserialize(stream);
+            using (XmlReader xmlReader = XmlReader.Create(new StreamReader(stream, encoding), xmlReaderSettings))
+            {
+                return (T)serializer.Deserialize(xmlReader);
+            }
         }
     }
 }
