@@ -78,6 +78,10 @@ namespace valvivex.import.dentist {
                         switch (elementName) {
                             case "OL":
                             case "UL":
+                                if (listItemPending) {
+                                    listItemPending = false;
+                                    builder.WriteListItemEnd(pdf);
+                                }
                                 builder.WriteListEnd(pdf);
                                 break;
                             case "LI":
