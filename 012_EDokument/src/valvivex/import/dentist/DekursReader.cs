@@ -110,7 +110,8 @@ namespace valvivex.import.dentist {
             htmlReader.DisableLazyLoadDtd = true;
             htmlReader.WhitespaceHandling = System.Xml.WhitespaceHandling.Significant;
             htmlReader.InputStream = new StringReader(dekurzHtml);
-            while (htmlReader.Read()) {
+            htmlReader.Read();
+            while (!htmlReader.EOF) {
                 if (htmlReader.NodeType == System.Xml.XmlNodeType.Element) {
                     string idValue = htmlReader.GetAttribute("id");
                     switch (idValue) {
@@ -131,16 +132,18 @@ namespace valvivex.import.dentist {
                                 ri.Datum.Den = int.Parse(datumMatch.Groups["D"].Value);
                                 ri.Datum.Mesic = int.Parse(datumMatch.Groups["M"].Value);
                                 ri.Datum.Rok = int.Parse(datumMatch.Groups["R"].Value);
+                                continue;
                             }
                             break;
                         case "pacient":
                             ri.Pacient = htmlReader.ReadElementContentAsString();
-                            break;
+                            continue;
                         case "lekar":
                             ri.Autor = htmlReader.ReadElementContentAsString();
-                            break;
+                            continue;
                     }
                 }
+                htmlReader.Read();
             }
             return ri;
         }
