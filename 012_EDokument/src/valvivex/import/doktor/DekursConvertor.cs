@@ -280,7 +280,7 @@ namespace valvivex.import.doktor {
                     break;
                 #endregion
                 case "BOX":
-                    isInBox = true;
+                    isInBox = !htmlReader.IsEmptyElement;
                     break;
                 case "DOC":
                     break;
