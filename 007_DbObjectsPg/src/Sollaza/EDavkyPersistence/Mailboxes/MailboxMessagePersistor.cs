@@ -374,11 +374,10 @@ namespace Sollaza.EDavkyPersistence.Mailboxes
 		private static Filter CreateFilterByReferenceItem(Object[] referenceItemValues, ListSortDescriptor[] order, bool includeReferenceItem)
 		{
 			Filter res = null;
-			if (includeReferenceItem)
+			if (includeReferenceItem && order.Length == 1)
 			{
-				// Inclusive mode: each column is compared on its own with >= or <=. The result can
-				// contain rows beyond a strict lexicographic cut, and it is only used to top up
-				// AdditionalItems.
+				// Inclusive mode with a single column: it is compared with >= or <=. It is only
+				// used to top up AdditionalItems.
 				for (int i = 0; i < order.Length; i += 1)
 				{
 					// column name
@@ -447,11 +446,11 @@ namespace Sollaza.EDavkyPersistence.Mailboxes
 			{
 				// Exclusive mode builds a lexicographic "strictly after" condition as an OR of
 				// prefixes. Example for order (A asc, B desc) with reference values (a, b): (A >
-				// a) OR (A = a AND B < b).
-				for (int lastItemIx = 0; lastItemIx < order.Length; lastItemIx += 1)
+				// a) OR (A = a AND B < b); inclusive mode adds (A = a AND B = b).
+				for (int lastItemIx = 0; lastItemIx < order.Length + (includeReferenceItem ? 1 : 0); lastItemIx += 1)
 				{
 					Filter item = null;
-					for (int i = 0; i <= lastItemIx; i += 1)
+					for (int i = 0; i < order.Length && i <= lastItemIx; i += 1)
 					{
 						// column name
 						string column = EscapeColName(order[i].PropertyName);
