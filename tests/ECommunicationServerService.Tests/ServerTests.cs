@@ -234,6 +234,23 @@ namespace ECommunicationServerService.Tests
 		}
 
 		[Fact]
+		public void J001_07_Mailboxes_ExtensionBackFromTheReference_ByTwoKeys_KeepsEveryRow()
+		{
+			var mailbox = Guid.NewGuid();
+			ServerFixture.Sql("INSERT INTO ecommunication.Mailbox (GUID, MailboxID, HICCode, Name) VALUES (@p0, @p1, '111', 'Schránka')", mailbox, "N" + run);
+			ServerFixture.Sql("INSERT INTO ecommunication.MailboxMessage (Created, GUID_Mailbox, MessageID, IsRead, IsNew, IsDeleted, Text) VALUES " +
+				"('2022-05-01', @p0, '1', false, true, false, 'a'), ('2022-05-03', @p0, '1', true, false, false, 'b'), ('2022-05-02', @p0, '2', true, false, false, 'c')", mailbox);
+			var edavky = ServerFixture.Channel<IEDavkyService>("/ECommunicationService.svc");
+			var filter = new MailboxMessageFilterDto { MailboxFilters = new[] { new MailboxFilterDto { MailboxID = "N" + run, HICCode = "111" } } };
+			var order = new[] { new ListSortDescriptorDto { PropertyName = "MessageID", SortDirection = ListSortDirection.Ascending },
+				new ListSortDescriptorDto { PropertyName = "Created", SortDirection = ListSortDirection.Ascending } };
+			var last = edavky.MailboxesLoadInfoRecords(new MnListStatusDto { Filter = filter, Order = order },
+				new ListSelectorDto { RequestedLength = 3, ExtendToLength = 3, ReferenceItemValues = new object[] { "2", new DateTime(2022, 5, 2) } });
+			Assert.Empty(last.Items);
+			Assert.Equal(new[] { "a", "b", "c" }, last.AdditionalItems.Select(i => i.Text));
+		}
+
+		[Fact]
 		public void J001_08_SmsTrueStatus_ForTheDatabaseInXValvivexUri()
 		{
 			Guid sms = Guid.NewGuid(), reply = Guid.NewGuid();
