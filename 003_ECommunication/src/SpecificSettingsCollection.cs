@@ -74,12 +74,12 @@ namespace ECommunication
         {
             if(item==null)
                 throw new ArgumentNullException("item");
-            // A duplicate HicCode is rejected. The exception type is ArithmeticException, so
-            // callers must catch that type. The added item's HicCode is not trimmed, unlike the
-            // indexer key, so a code with surrounding spaces cannot be found through the indexer.
+            // A duplicate HicCode is rejected with an ArgumentException. The added item's HicCode
+            // is not trimmed, unlike the indexer key, so a code with surrounding spaces cannot be
+            // found through the indexer.
             if(Find(item.HicCode)!=null)
-                throw new ArithmeticException(string.Format(
-                    "An item with HIC = '{0}' is already in the collection", item.HicCode));
+                throw new ArgumentException(string.Format(
+                    "An item with HIC = '{0}' is already in the collection", item.HicCode), "item");
 
             _innerList.Add(item);
         }
