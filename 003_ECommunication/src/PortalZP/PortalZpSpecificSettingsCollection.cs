@@ -110,13 +110,13 @@ namespace ECommunication.PortalZP
         /// </summary>
         /// <param name="item">Ein Objekt vom Typ PortalZpSpecificSettings, das dieser Auflistung hinzugefügt werden soll. </param>
         /// <exception cref="ArgumentNullException"><i>item</i> ist null. </exception>
-        /// <exception cref="ArithmeticException">Die Auflistung enthält bereits ein Objekt mit selbem hicCode. </exception>
+        /// <exception cref="ArgumentException">Die Auflistung enthält bereits ein Objekt mit selbem hicCode. </exception>
         public void Add(PortalZpSpecificSettings item)
         {
             if (item == null) throw new ArgumentNullException("item");
             // Uses the exact HicCode comparison of Find. A second item with the same code is
             // rejected and the list stays unchanged.
-            if (Find(item.HicCode) != null) throw new ArithmeticException(string.Format("An item with HIC = '{0}' is already in the collection", item.HicCode));
+            if (Find(item.HicCode) != null) throw new ArgumentException(string.Format("An item with HIC = '{0}' is already in the collection", item.HicCode), "item");
             _innerList.Add(item);
         }
 
@@ -125,7 +125,7 @@ namespace ECommunication.PortalZP
         /// </summary>
         /// <param name="item">Ein Objekt vom Typ IPortalZpSpecificSettings, das dieser Auflistung hinzugefügt werden soll. </param>
         /// <exception cref="ArgumentNullException"><i>item</i> ist null. </exception>
-        /// <exception cref="ArithmeticException">Die Auflistung enthält bereits ein Objekt mit selbem hicCode. </exception>
+        /// <exception cref="ArgumentException">Die Auflistung enthält bereits ein Objekt mit selbem hicCode. </exception>
         void IPortalZpSpecificSettingsCollection.Add(IPortalZpSpecificSettings item)
         {
             // The cast throws InvalidCastException for any other IPortalZpSpecificSettings
