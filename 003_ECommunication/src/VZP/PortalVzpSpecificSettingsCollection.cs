@@ -84,7 +84,7 @@ namespace ECommunication.VZP
 
             // A duplicate HIC code throws instead of replacing the existing item.
             if (this.Find(item.HicCode) != null)
-                throw new ArithmeticException(string.Format("An item with HIC = '{0}' is already in the collection", item.HicCode));
+                throw new ArgumentException(string.Format("An item with HIC = '{0}' is already in the collection", item.HicCode), "item");
 
             _innerList.Add(item);
         }
