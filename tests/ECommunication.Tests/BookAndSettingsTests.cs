@@ -84,6 +84,21 @@ namespace ECommunication.Tests
         }
 
         /// <summary>
+        /// J003-12: the paged book loads the records after the reference record forward and those before it backward, in the sort order.
+        /// </summary>
+        [Theory]
+        [InlineData(RecordsetDirection.Forward, 1)]
+        [InlineData(RecordsetDirection.Backward, -2)]
+        public void J003_12_paged_book_pages_from_the_reference_record(RecordsetDirection direction, int from)
+        {
+            var book = new ECommunication.BookOfSubmissions.Sample.SampleBookOfSubmissionsPersistor();
+            string[] ids = book.LoadInfoRecords2(null, null).Select(i => i.UniqueID).OrderBy(id => id, StringComparer.CurrentCulture).ToArray();
+            var status = new BosListStatus2 { Order = new[] { new ListSortDescriptor("UniqueID", System.ComponentModel.ListSortDirection.Ascending) } };
+            IBosInfoList page = book.LoadInfoRecords(status, new ListSelector { Direction = direction, RequestedLength = 2, ReferenceItemValues = new object[] { "3" } }, null);
+            Assert.Equal(ids.Skip(Array.IndexOf(ids, "3") + from).Take(2), page.Items.Select(i => i.UniqueID));
+        }
+
+        /// <summary>
         /// J003-12: the book's "Detail" opens BookOfSubmissionsDetailFrm on the current record; "Protokol převzetí" shows the
         /// portal's answer (here the VZP alternative portal's) through ServerResponsePrintHelper, "Protokol zpracování" the protocol.
         /// </summary>
