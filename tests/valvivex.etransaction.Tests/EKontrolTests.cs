@@ -98,7 +98,10 @@ namespace valvivex.etransaction.Tests
             Assert.False(ekontrol.IsLiteEdition);
             ekontrol.CreateLocalPersistorByName(typeof(HostServices.EKontrolCache).AssemblyQualifiedName, "mem");
             Assert.IsType<HostServices.EKontrolCache>(ClientContext.LocalPersistor);
+            // Close aborts and ends an operation still registered, so its cookie is gone
+            string cookie = ekontrol.BeginInvoke(new operaceType { cpoj = Insured, keDni = KDatu, pozadavek_prubehpojisteni = true }, c => { }, null, null);
             ekontrol.Close();
+            Assert.Throws<ArgumentException>(() => ekontrol.PopAsyncResult(cookie, out operaceOdpovedType _));
             Assert.Throws<ArgumentException>(() => ekontrol.Initialize(new ClientSettings(), new InitData { ValvivexServer = new ValvivexServerDescriptor() }));
         }
 
