@@ -127,6 +127,11 @@ namespace valvivex.interaction.Tests
             Assert.Equal("http://127.0.0.1:" + port + "/di/one-to-many-interactions", link);
             string plain = Encoding.UTF8.GetString(Convert.FromBase64String(new Xml(localStorage).DocumentElement.InnerText));
             Assert.Equal("cs", new Xml(plain).SelectSingleValue("stateDrugCode"));
+
+            // an empty state code still gives the link and the localStorage
+            starter.OneToManyBase64Str(Input.Replace("<StateCodes>cs</StateCodes>", "<StateCodes/>"), out localStorage);
+            plain = Encoding.UTF8.GetString(Convert.FromBase64String(new Xml(localStorage).DocumentElement.InnerText));
+            Assert.Equal("", new Xml(plain).SelectSingleValue("stateDrugCode"));
         }
 
         [Fact]
