@@ -41,7 +41,8 @@ namespace valvivex.eNeschopenka.xmlSender
                     senderParams.Message.ToStream(requestStream);
 
                 IAsyncResult asyncResult = request.BeginGetResponse(null, null);
-                WaitHandle.WaitAny(new WaitHandle[] { token.WaitHandle, asyncResult.AsyncWaitHandle });
+                if (WaitHandle.WaitAny(new WaitHandle[] { token.WaitHandle, asyncResult.AsyncWaitHandle }, request.Timeout) == WaitHandle.WaitTimeout)
+                    request.Abort();
                 if (token.IsCancellationRequested)
                 {
                     request.Abort();
