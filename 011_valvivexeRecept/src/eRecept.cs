@@ -299,7 +299,7 @@ namespace valvivex.eRecept
 						TraceHelper.WriteLine(null,"","XmlTrans","GetResponse");
 
 						var asr = rq.BeginGetResponse(null,null);
-						WaitHandle.WaitAny(new[]{ tokenSource.Token.WaitHandle,asr.AsyncWaitHandle });
+						if (WaitHandle.WaitAny(new[]{ tokenSource.Token.WaitHandle,asr.AsyncWaitHandle },rq.Timeout) == WaitHandle.WaitTimeout) rq.Abort();
 						tokenSource.Token.ThrowIfCancellationRequested();
 
 						using(var webResponse = rq.EndGetResponse(asr))
