@@ -185,6 +185,19 @@ namespace valvivex.eNeschopenka.Tests
         }
 
         [Fact]
+        public void J005_01_CollectedOlderSenderLeavesTheLiveOne()
+        {
+            // the host loaded the module once before and let that object go
+            var older = new System.Threading.Thread(() => new eNeschopenkaSender());
+            older.Start();
+            older.Join();
+            var sender = Sender();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.Equal(0, sender.TestServiceStr("<PozadavekData/>", User(), out _));
+        }
+
+        [Fact]
         public void J005_02_VersionsAndErrorText()
         {
             var sender = Sender();
