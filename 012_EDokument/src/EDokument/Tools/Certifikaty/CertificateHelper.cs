@@ -34,9 +34,13 @@ namespace EDokument.Tools.Certifikaty {
 			if (stream == null)
 				throw new ArgumentNullException("stream");
 
-			// The buffer is sized to the whole stream length, so the stream must support Length.
-			byte[] buff = new byte[stream.Length];
-			stream.Read(buff, 0, buff.Length);
+			// The buffer is sized to the rest of the stream from its current position, so the stream must support Length and Position.
+			byte[] buff = new byte[stream.Length - stream.Position];
+			int read = 0, n;
+			while (read < buff.Length && (n = stream.Read(buff, read, buff.Length - read)) > 0)
+				read += n;
+			if (read < buff.Length)
+				Array.Resize(ref buff, read);
 			return CertificateFromByteArray(buff);
 		}
 
