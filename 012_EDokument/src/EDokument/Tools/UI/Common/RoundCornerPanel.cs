@@ -259,13 +259,13 @@ namespace EDokument.Tools.UI.Common
                 // arc's bounding box is radius * 2 square, so a radius larger than half the width
                 // or height makes opposite arcs overlap.
                 path.AddLine(x + radius, y, x + width - radius - 1, y);
-                path.AddArc(x + width - radius * 2, y, radius * 2, radius * 2, 270, 90);
+                if (radius > 0) path.AddArc(x + width - radius * 2, y, radius * 2, radius * 2, 270, 90);
                 path.AddLine(x + width, y + radius + 1, x + width, y + height - radius - 2);
-                path.AddArc(x + width - radius * 2, y + height - radius * 2, radius * 2, radius * 2, 0, 90);
+                if (radius > 0) path.AddArc(x + width - radius * 2, y + height - radius * 2, radius * 2, radius * 2, 0, 90);
                 path.AddLine(x + width - radius - 2, y + height, x + radius + 1, y + height);
-                path.AddArc(x, y + height - radius * 2, radius * 2, radius * 2, 90, 90);
+                if (radius > 0) path.AddArc(x, y + height - radius * 2, radius * 2, radius * 2, 90, 90);
                 path.AddLine(x, y + height - radius - 1, x, y + radius);
-                path.AddArc(x, y, radius * 2, radius * 2, 180, 90);
+                if (radius > 0) path.AddArc(x, y, radius * 2, radius * 2, 180, 90);
                 path.CloseFigure();
                 
                 GraphicsState g = null;
