@@ -390,6 +390,7 @@ namespace EDokument.Tools.UI.Certifikaty
 			this.dataGridView.Size = new System.Drawing.Size(816, 243);
 			this.dataGridView.StandardTab = true;
 			this.dataGridView.TabIndex = 1;
+			this.dataGridView.CellMouseDoubleClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.DataGridView_CertificateDoubleClicked);
 			// 
 			// subjectDataGridViewTextBoxColumn
 			// 
