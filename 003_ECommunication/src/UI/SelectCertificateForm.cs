@@ -318,6 +318,7 @@ namespace ECommunication.UI
 			this.dataGridView.Size = new System.Drawing.Size(816, 243);
 			this.dataGridView.StandardTab = true;
 			this.dataGridView.TabIndex = 1;
+			this.dataGridView.CellMouseDoubleClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.DataGridView_CertificateDoubleClicked);
 			// 
 			// subjectDataGridViewTextBoxColumn
 			// 
