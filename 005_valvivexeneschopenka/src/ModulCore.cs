@@ -179,11 +179,11 @@ namespace valvivex.eNeschopenka
             Trace.WriteLineIf(ssIntf.Enabled, "[" + ssIntf.DisplayName + "]|+" + "Login" + "|" + System.DateTime.Now.ToString("o") + "|" + userIdLog);
 
             int userIdInt;
-            // A null or blank userId logs the user out (-1). _authUserId is kept and falls back to
-            // "-1" only if it is empty.
+            // A null or blank userId logs the user out: the id and the auth id become -1.
             if (String.IsNullOrWhiteSpace(userId))
             {
                 userIdInt = LoginInfoConstants.USERNOTLOGGED;
+                _authUserId = String.Empty;
             }
             else
             {
