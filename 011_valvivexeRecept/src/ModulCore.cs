@@ -60,6 +60,7 @@ namespace valvivex.eRecept
             if (String.IsNullOrWhiteSpace(userId))
             {
                 AisUserId = USERNOTLOGGED;
+                AisAuthUserId = String.Empty;
             }
             else
             {
