@@ -143,6 +143,27 @@ namespace valvivex.etransaction.Tests
         }
 
         [Fact]
+        public void J008_22_MailWithoutAtSignIsRefusedAtOnce()
+        {
+            string chyba = null;
+            var trvani = System.Diagnostics.Stopwatch.StartNew();
+            OnWindows(
+                config =>
+                {
+                    Find<MaskedTextBox>(config, t => t.Name == "txtPobockaCsszKod").Text = "220";
+                    Find<TextBox>(config, t => t.Name == "txtMail").Text = "mudrjannovakordinacepraktika";
+                    trvani.Restart();
+                    Find<Button>(config, b => b.Name == "btnOK").PerformClick();
+                    Find<Button>(config, b => b.Name == "btnCancel").PerformClick();
+                },
+                box => { trvani.Stop(); chyba = box.Text; box.Close(); });
+            Assert.False((bool)Call("ShowConfiguration", 0, Icpe, UserId));
+            Assert.Equal("", chyba);
+            Assert.True(trvani.Elapsed < TimeSpan.FromSeconds(5), trvani.Elapsed.ToString());
+            Assert.Equal(0, Query("select pobockacssz from icpe where icpe = " + Icpe).GetLength(0));
+        }
+
+        [Fact]
         public void J008_20_BrowsesTheStoreWithHistoryAndDetail()
         {
             string id = ((string)Call("PrevezmiPn", Doc(Pn("8001011238")), Doc())).Split('|')[0];
@@ -207,6 +228,17 @@ namespace valvivex.etransaction.Tests
             result = Doc();
             Call("ValidujPn", Doc(dil2.Replace("HPNDil2", "HPNHOL").Replace("<FormularOprava>false</FormularOprava>", "")), result);
             Assert.Contains("Pro HOL není vyplněna žádná změna.", result.xml);
+        }
+
+        [Fact]
+        public void J008_21_OutingTimeWithASingleDigitHourIsReported()
+        {
+            // the first outing written 8:30 - 9:00: a validation result, not an exception
+            string vychazky = "<Vychazky><VychazkyZacatekDatum>2024-05-03</VychazkyZacatekDatum><VychazkaDopoledneZacatekCas>8:30</VychazkaDopoledneZacatekCas>" +
+                "<VychazkaDopoledneKonecCas>09:00</VychazkaDopoledneKonecCas></Vychazky></FormularHPN>";
+            DOMDocument60Class result = Doc();
+            Assert.Equal(1, (int)Call("ValidujPn", Doc(Pn("8001011238").Replace("</FormularHPN>", vychazky)), result));
+            Assert.Contains("element=\"VychazkaDopoledneZacatekCas\"", result.xml);
         }
 
         [Fact]
