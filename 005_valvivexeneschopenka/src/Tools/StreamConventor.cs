@@ -85,6 +85,7 @@ namespace valvivex.Tools
 			{
 				// Parse errors are only logged; callers get null and must check for it.
 				Logger.Exception(e, System.Reflection.MethodBase.GetCurrentMethod(), false);
+				doc = null;
 			}
 			return doc;
 		}
