@@ -195,6 +195,9 @@ namespace valvivex.eRecept.Tests
             string id = Text(Call(sender.Poukaz.ZalozitPoukaz, Predpis()), "//ZalozeniPredpisuOdpoved/Doklad/ID_Dokladu");
             Assert.Equal(id, Text(Call(sender.Poukaz.NacistPoukaz, Identifikator(id)), "//NacteniPredpisuOdpoved/Doklad/ID_Dokladu"));
             Assert.Equal("Novák", Text(Call(sender.Poukaz.GetOsoby, "<Doklad/>"), "//osobyOdpoved/osoba[id='1']/prijmeni"));
+            // the ping needs no message: an empty one is sent as none
+            sender.Poukaz.AppPingStr("", User(), out string ping);
+            Assert.NotNull(Text(Xml(ping), "//AppPingOdpoved/Zprava/ID_Podani"));
         }
 
         [Fact]
