@@ -288,6 +288,8 @@ namespace EDokument.Tests
             creator.BlobType = 0;
             creator.Append("<record ID=\"202612131015\" autor=\"MUDr. Test\"><para align=\"L\"><font font=\"B12;Arial\">Anamnéza:</font> bolesti hlavy</para></record>"
                 + "<signature ID=\"202612131020\" autor=\"MUDr. Test\"></signature>");
+            // an empty box hides nothing after it
+            creator.Append("<record ID=\"202612131030\" autor=\"MUDr. Test\"><para align=\"L\"><box/>Kontrola za týden</para></record>");
             creator.AppendixAddPicture(picture, "Snímek");
             creator.Execute(report);
 
@@ -298,6 +300,7 @@ namespace EDokument.Tests
                 Assert.Contains("13.12.2026 10:15  MUDr. Test", pages[0].Text);
                 Assert.Contains("Anamnéza: bolesti hlavy", pages[0].Text);
                 Assert.Contains("Prohlašuji, že údaje jsou pravdivé.", pages[0].Text);
+                Assert.Contains("Kontrola za týden", pages[0].Text);
                 Assert.Single(pages[1].GetImages());
             }
         }
@@ -526,6 +529,15 @@ namespace EDokument.Tests
                 Assert.Contains("Extún 36", text);
                 Assert.Contains("kontrola", text);
             }
+
+            // header fields straight after one another
+            dynamic adjacent = Activator.CreateInstance(Type.GetType("EDokument.PdfCreator, EDokument", true));
+            adjacent.BlobType = 1;
+            adjacent.Append("Content-Type: text/html; charset=\"utf-8\"\nContent-Transfer-Encoding: quoted-printable\n\n"
+                + "<html><body><span id=3D\"datum\">14. 12. 2026</span><span id=3D\"lekar\">MUDr. Kost</span><span id=3D\"general\">plomba</span></body></html>\n");
+            adjacent.Execute(report);
+            using (var document = UglyToad.PdfPig.PdfDocument.Open(report))
+                Assert.Contains("14.12.2026 00:00  MUDr. Kost", document.GetPage(1).Text);
         }
     }
 }
