@@ -32,7 +32,7 @@ namespace ECommunication.UI.PortalZP
 		protected override void Dispose(bool disposing)
 		{
 			if (_workerThread != null
-				&& _workerThread.ThreadState == System.Threading.ThreadState.Running
+				&& _workerThread.IsAlive
 				)
 			{
 				_workerThread.Abort();
@@ -120,8 +120,8 @@ namespace ECommunication.UI.PortalZP
 			get
 			{
 				// Abort on the worker thread surfaces as a ThreadAbortException captured in
-				// AsyncException, which is how a user cancel is recognised.
-				return this.AsyncException is ThreadAbortException;
+				// AsyncException, also when the web request wraps it, which is how a user cancel is recognised.
+				return this.AsyncException?.GetBaseException() is ThreadAbortException;
 			}
 		}
 
@@ -294,11 +294,10 @@ namespace ECommunication.UI.PortalZP
 		public void Abort()
 		{
 			if (this._workerThread != null
-				&& this._workerThread.ThreadState == System.Threading.ThreadState.Running
+				&& this._workerThread.IsAlive
 				)
 			{
-				// Running is checked first so Abort is a no-op when no worker is active or it has
-				// already ended.
+				// Abort is a no-op when no worker is active or it has already ended.
 				this.OnProgressMessage(new VALVIVEX.Tools.UI.Common.ProgressMessageEventArgs(Properties.Resources.CANCELLING_OPERATION, false));
 				
 				this._workerThread.Abort();
@@ -400,7 +399,7 @@ namespace ECommunication.UI.PortalZP
 				// A thread abort skips the posted finish, because Abort calls
 				// ThreadFinishedHandler itself on the caller's thread after Join, so Finished is
 				// raised once either way.
-				if ((this.AsyncException is ThreadAbortException) == false)
+				if ((this.AsyncException?.GetBaseException() is ThreadAbortException) == false)
 				{
 					this._syncContext.Post((state) => this.ThreadFinishedHandler(), null);
 				}
