@@ -204,7 +204,9 @@ namespace ECommunication.SOLBEDEX
             // Needs a stream that reports its Length. The bytes are always decoded as
             // Windows-1250, whatever declaration the XML carries.
             var bytes = new byte[stream.Length];
-            stream.Read(bytes, 0, bytes.Length);
+            int total = 0, read;
+            while(total < bytes.Length && (read = stream.Read(bytes, total, bytes.Length - total)) > 0)
+                total += read;
             this.Initialize(bytes, null);
         }
 
