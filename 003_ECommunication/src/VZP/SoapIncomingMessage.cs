@@ -14,6 +14,7 @@ namespace ECommunication.VZP
 	/// </summary>
 	internal class SoapIncomingMessage<T> : SoapIncomingMessage where T : class
 	{
+		private static readonly System.Collections.Generic.Dictionary<XmlQualifiedName, XmlSerializer> _serializers = new System.Collections.Generic.Dictionary<XmlQualifiedName, XmlSerializer>();
 		private byte[] _rawData;
 		private XmlDocument _document;
 
@@ -93,7 +94,11 @@ namespace ECommunication.VZP
 			}
 			try
 			{
-				XmlSerializer s = new XmlSerializer(typeof(T), new XmlRootAttribute(first.LocalName) { Namespace = first.NamespaceURI });
+				XmlSerializer s;
+				XmlQualifiedName root = new XmlQualifiedName(first.LocalName, first.NamespaceURI);
+				lock (_serializers)
+					if (!_serializers.TryGetValue(root, out s))
+						_serializers.Add(root, s = new XmlSerializer(typeof(T), new XmlRootAttribute(first.LocalName) { Namespace = first.NamespaceURI }));
 				using (XmlNodeReader r = new XmlNodeReader(first))
 					Result = (T)s.Deserialize(r);
 				State = SoapIncomingMessageState.DocumentIsSoapMessage;
