@@ -19,6 +19,7 @@ namespace ECommunication.SOLBEDEX
     [XmlRoot("PortalSOLBEDEX", Namespace = "", IsNullable = false)]
     public class PortalSolbedexSettings : IPortalSolbedexSettings, IXmlSerializable
     {
+        private static XmlSerializer _portalSerializer;
         private XmlPortalSolbedexSettings _xmlSettings = new XmlPortalSolbedexSettings();
 
         internal PortalSolbedexSettings()
@@ -163,7 +164,7 @@ namespace ECommunication.SOLBEDEX
         {
             if (writer == null)
                 throw new ArgumentNullException("writer");
-            var serializer = new XmlSerializer(typeof(XmlPortalSolbedexSpecificSettings), new XmlRootAttribute("Portal") { Namespace = "" });
+            var serializer = _portalSerializer ?? (_portalSerializer = new XmlSerializer(typeof(XmlPortalSolbedexSpecificSettings), new XmlRootAttribute("Portal") { Namespace = "" }));
             var ns = new XmlSerializerNamespaces();
             ns.Add(string.Empty, string.Empty);
             foreach (XmlPortalSolbedexSpecificSettings portal in _xmlSettings.SerializedSpecificPortalSettings)
