@@ -107,6 +107,35 @@ namespace ECommunication.Tests
         }
 
         /// <summary>
+        /// J003-05: "Přerušit" while the portal holds the connection without answering ends the send as cancelled.
+        /// </summary>
+        [Fact]
+        public void J003_05_a_send_waiting_on_a_silent_portal_is_cancelled()
+        {
+            var silent = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            silent.Start();
+            try
+            {
+                string url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)silent.LocalEndpoint).Port + "/portalzp/205/";
+                PortalZpRequest request = PortalZpRequest.FromSubmissionRequest(Submission());
+                DigestAlgorithm digest = DigestAlgorithm.SHA256;
+                request.Sign(Signer(), ref digest, true, IntPtr.Zero);
+                var sender = new ECommunication.UI.PortalZP.BackgroundSender();
+                bool finished = false;
+                sender.Finished += (s, e) => finished = true;
+                sender.BeginSendRequest(request, url, url + "portal_sign.pem");
+                using (silent.AcceptTcpClient())
+                {
+                    System.Threading.Thread.Sleep(500);
+                    sender.Abort();
+                    Assert.True(finished);
+                    Assert.True(sender.CancelledByUserRequest);
+                }
+            }
+            finally { silent.Stop(); }
+        }
+
+        /// <summary>
         /// J003-05 from Starter.SendSubmission: crossroads' "Odeslat", the PortalZP wizard signs with the
         /// settings' certificate and sends; the book record takes the stand-in's id and its signed answer.
         /// "Přerušit" sends nothing; the SMS login sends with the code the stand-in printed.
