@@ -68,5 +68,19 @@ namespace ECommunication.Tests
                 Assert.False((bool)Get(response, "Success"));
             }
         }
+
+        /// <summary>
+        /// J003-07: the attachments of a submission whose KDAVKA is not sent again (already sent, or unticked) still go,
+        /// each in its own PrevzetiSouboruDavekZPB2B message.
+        /// </summary>
+        [Fact]
+        public void J003_07_attachments_go_without_the_KDAVKA()
+        {
+            var request = new ECommunication.VZP.PortalVZPRequest { MessageID = "J7P", HcpCode = "12345678", HicCode = "111", SendKDavka = false };
+            var attachments = new ECommunication.BookOfSubmissions.BookOfSubmissionAttachments();
+            attachments.AddAttachment("priloha.zip", new byte[] { 0x50, 0x4B, 0x05, 0x06 }, false, 1);
+            request.SetAttachments(attachments);
+            Assert.NotNull(request.CreateSoapMessage_prevzetiSouboruDavekZdravPeceB2BPozadavek_Attachment(request.Attachments[0], "U7", "http://127.0.0.1/vzpb2b/", 2));
+        }
     }
 }
