@@ -154,6 +154,7 @@ namespace ECommunication.Tests
                     SendBatch(url, cert, id);
 
                 IStarter starter = NewStarter(port, cert, 2);
+                starter.ApplicationSettings.UserName = "MUDr. Test";
                 using (Drive(Press("Stáhnout zprávy z portálu VZP"), Press("Stáhnout"), Press("Dokončit"), Close("MainFrm")))
                     starter.ShowMainForm(0, UI.InitTabEnum.MailboxMessagesTab, null);
                 IMailboxMessagePersistor persistor = ApplicationSettings.Instance.MailboxMessagePersistor;
@@ -164,6 +165,7 @@ namespace ECommunication.Tests
                     Assert.Equal("111", saved[0].HICCode);
                     Assert.Equal("PrevzetiSouboruDavekZPB2B", saved[0].Text);
                     Assert.False(saved[0].IsNew);
+                    Assert.Equal("MUDr. Test", saved[0].Creator);   // the AIS user who downloads, not the portal login
                 }
                 string[] got = StubServer.VzpB2bMailboxService.Log.ToArray();
                 Assert.Equal(new[] { "WSSAvizo", "WSSPrijemZprav 1001 1002 1003", "WSSPotvrzeniZprav 1001 1002 1003", "WSSAvizo", "WSSPrijemZprav 1004", "WSSPotvrzeniZprav 1004" },
