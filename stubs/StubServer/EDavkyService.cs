@@ -119,8 +119,8 @@ namespace StubServer
                 Notice = m.Notice, SubmissionID = m.SubmissionID, Text = m.Text, UniqueID = m.UniqueID };
         }
 
-        /// <summary>Sorts by the order sent; Forward: up to RequestedLength rows up to the reference row, then rows after it up to ExtendToLength;
-        /// Backward: up to RequestedLength rows from it, then rows before it.</summary>
+        /// <summary>Sorts by the order sent; Backward: up to RequestedLength rows up to the reference row, then rows after it up to ExtendToLength;
+        /// Forward: up to RequestedLength rows from it, then rows before it.</summary>
         static void Page<T>(T[] rows, ListSortDescriptorDto[] order, ListSelectorDto selector, out T[] items, out T[] additional)
         {
             order = order ?? new ListSortDescriptorDto[0];
@@ -128,17 +128,17 @@ namespace StubServer
             Func<Func<int, int>, int> first = c => Enumerable.Range(0, order.Length).Select(c).FirstOrDefault(x => x != 0);
             var all = rows.ToList();
             all.Sort((x, y) => first(i => Compare(key(x, i), key(y, i), order[i])));
-            bool forward = selector.Direction != RecordsetDirection.Backward;
+            bool backward = selector.Direction == RecordsetDirection.Backward;
             int at;
             if (selector.ReferenceItemValues != null)
             {
-                Predicate<T> beyond = r => forward ? first(i => Compare(key(r, i), Key(selector.ReferenceItemValues[i]), order[i])) > 0 : first(i => Compare(key(r, i), Key(selector.ReferenceItemValues[i]), order[i])) < 0;
-                at = forward ? all.FindLastIndex(r => !beyond(r)) : all.FindIndex(r => !beyond(r));
-                if (!forward && at < 0) at = all.Count;
+                Predicate<T> beyond = r => backward ? first(i => Compare(key(r, i), Key(selector.ReferenceItemValues[i]), order[i])) > 0 : first(i => Compare(key(r, i), Key(selector.ReferenceItemValues[i]), order[i])) < 0;
+                at = backward ? all.FindLastIndex(r => !beyond(r)) : all.FindIndex(r => !beyond(r));
+                if (!backward && at < 0) at = all.Count;
             }
-            else at = forward ? all.Count - 1 : 0;
+            else at = backward ? all.Count - 1 : 0;
             int extend = Math.Max(selector.ExtendToLength, 0);
-            if (forward)
+            if (backward)
             {
                 items = all.Skip(at + 1 - Math.Min(selector.RequestedLength, at + 1)).Take(Math.Min(selector.RequestedLength, at + 1)).ToArray();
                 additional = all.Skip(at + 1).Take(Math.Max(extend - items.Length, 0)).ToArray();

@@ -227,11 +227,11 @@ namespace ECommunicationSQLitePersistor.Tests
             var book = (IBookOfSubmissionsPersistor3)persistor.BookOfSubmissionsPersistor;
             Assert.True(book.PagedGridSupport);
             var status = new BosListStatus2 { Order = new[] { new ListSortDescriptor("State", ListSortDirection.Ascending), new ListSortDescriptor("Created", ListSortDirection.Descending) } };
-            var first = book.LoadInfoRecords(status, new ListSelector { Direction = RecordsetDirection.Backward, RequestedLength = 5, ExtendToLength = 5 }, null);
+            var first = book.LoadInfoRecords(status, new ListSelector { Direction = RecordsetDirection.Forward, RequestedLength = 5, ExtendToLength = 5 }, null);
             Assert.Equal(5, first.Items.Length);
             Assert.All(first.Items, i => Assert.Equal(SubmissionStateEnum.SentOK, i.State));
             IBookOfSubmissionsRecordInfo last = first.Items.Last();
-            var next = book.LoadInfoRecords(status, new ListSelector { Direction = RecordsetDirection.Backward, RequestedLength = 5, ReferenceItemValues = new object[] { last.State, last.Created } }, null);
+            var next = book.LoadInfoRecords(status, new ListSelector { Direction = RecordsetDirection.Forward, RequestedLength = 5, ReferenceItemValues = new object[] { last.State, last.Created } }, null);
             Assert.Equal(last.UniqueID, next.Items[0].UniqueID);
             Assert.Equal(SubmissionStateEnum.ReadyToSend, next.Items.Last().State);
 
