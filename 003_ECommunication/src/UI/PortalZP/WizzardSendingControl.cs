@@ -9,8 +9,8 @@ using System.Security.Cryptography.X509Certificates;
 using valvivexGTools = VALVIVEX.Tools;
 using ECommunication.PortalZP;
 using UIGTools = VALVIVEX.Tools.UI;
-using UIDCM   = VALVIVEX.Tools.UI.Common;
-using P04BE   = ECommunication.Properties.Resources;
+using UICommon = VALVIVEX.Tools.UI.Common;
+using Resources = ECommunication.Properties.Resources;
 
 namespace ECommunication.UI.PortalZP
 {
@@ -206,7 +206,7 @@ namespace ECommunication.UI.PortalZP
             }
             catch (Exception ex)
             {
-                UIDCM.BaseFormTemplate<ECommunicationGuiParams>.ShowError(this, ex);
+                UICommon.BaseFormTemplate<ECommunicationGuiParams>.ShowError(this, ex);
             }
             Cursor.Current = Cursors.Default;
         }
@@ -220,7 +220,7 @@ namespace ECommunication.UI.PortalZP
             }
             catch (Exception ex)
             {
-                UIDCM.BaseFormTemplate<ECommunicationGuiParams>.ShowError(this, ex);
+                UICommon.BaseFormTemplate<ECommunicationGuiParams>.ShowError(this, ex);
             }
             Cursor.Current = Cursors.Default;
         }
@@ -239,7 +239,7 @@ namespace ECommunication.UI.PortalZP
             btnSend.Enabled = btnEnable;
         }
 
-        private void backgroundSender_ProgressMessage(object sender, UIDCM.ProgressMessageEventArgs e)
+        private void backgroundSender_ProgressMessage(object sender, UICommon.ProgressMessageEventArgs e)
         {
             if (!string.IsNullOrEmpty(e.Message))
             {
@@ -277,7 +277,7 @@ namespace ECommunication.UI.PortalZP
             }
             catch (Exception ex)
             {
-                UIDCM.BaseFormTemplate<ECommunicationGuiParams>.ShowError(this, ex);
+                UICommon.BaseFormTemplate<ECommunicationGuiParams>.ShowError(this, ex);
             }
         }
 
@@ -291,7 +291,7 @@ namespace ECommunication.UI.PortalZP
             {
                 if (backgroundSender.CancelledByUserRequest)
                 {
-                    lblProgress.Text = P04BE.CANCELLED_ON_USER_REQUEST;
+                    lblProgress.Text = Resources.CANCELLED_ON_USER_REQUEST;
                 }   
                 else
                 {
@@ -307,13 +307,13 @@ namespace ECommunication.UI.PortalZP
                     {
                         // Any other failure is wrapped so its message carries the
                         // target-invocation prefix, and the original stays as InnerException.
-                        throw new TargetInvocationException(P04BE.ARG_TARGET_INVOCATION_EXCEPTION + " - " + ex.Message, ex);
+                        throw new TargetInvocationException(Resources.ARG_TARGET_INVOCATION_EXCEPTION + " - " + ex.Message, ex);
                     }
                 }
             }
             catch (Exception ex)
             {
-                UIDCM.BaseFormTemplate<ECommunicationGuiParams>.ShowError(this, ex);
+                UICommon.BaseFormTemplate<ECommunicationGuiParams>.ShowError(this, ex);
             }
 
             // The Response is checked even after an error or a cancel. A null Response leaves the
@@ -602,7 +602,7 @@ namespace ECommunication.UI.PortalZP
             // backgroundSender
             // 
             this.backgroundSender.IsAsyncProcessingChanged += new EventHandler(this.backgroundSender_IsAsyncProcessingChanged);
-            this.backgroundSender.ProgressMessage += new UIDCM.ProgressMessageEventHandler(this.backgroundSender_ProgressMessage);
+            this.backgroundSender.ProgressMessage += new UICommon.ProgressMessageEventHandler(this.backgroundSender_ProgressMessage);
             this.backgroundSender.HttpsCertificateTrustFailure += new HttpsCertificateTrustFailureEventHandler(this.backgroundSender_HttpsCertificateTrustFailure);
             this.backgroundSender.Finished += new EventHandler(this.backgroundSender_Finished);
             // 
