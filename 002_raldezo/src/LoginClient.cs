@@ -72,7 +72,7 @@ namespace raldezo
             Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|passwordEnc|{1}|{2}", ssIntf.DisplayName, DateTime.Now.ToString("s"), encPassword.Length));
 
             string resultStream;
-            proxy.WebInvokeSoap("/servercore/Auth", 30000, out resultStream, requestStream, "http://cz.valvivex.com/IAuth/LdapLogin", null, null);
+            proxy.WebInvokeSoap("/servercore/Auth", DEFAULT_TIMEOUT, out resultStream, requestStream, "http://cz.valvivex.com/IAuth/LdapLogin", null, null);
 
             if (string.IsNullOrEmpty(resultStream))
                 throw new System.ApplicationException(string.Format("Server nevrátil odpověď na žádost o ověření uživatele."));
