@@ -140,7 +140,7 @@ namespace ECommunication.UI.VZP.Mailboxes
     {
       if (this.backgroundMessageDownloader.IsAsyncProcessing)
         throw new InvalidOperationException("Message download is running");
-      this.dataGridViewErrors.DataSource = (object) null;
+      this.dataGridViewErrors.DataSource = null;
       this.tcSteps.SelectedTab = this.tpAuthentication;
     }
 
@@ -258,7 +258,7 @@ namespace ECommunication.UI.VZP.Mailboxes
     {
       if (this.Started == null)
         return;
-      this.Started((object) this, e);
+      this.Started(this, e);
     }
 
     public event EventHandler Finished;
@@ -267,7 +267,7 @@ namespace ECommunication.UI.VZP.Mailboxes
     {
       if (this.Finished == null)
         return;
-      this.Finished((object) this, e);
+      this.Finished(this, e);
     }
 
     public event EventHandler SigningCertificateChanged;
@@ -276,7 +276,7 @@ namespace ECommunication.UI.VZP.Mailboxes
     {
       if (this.SigningCertificateChanged == null)
         return;
-      this.SigningCertificateChanged((object) this, e);
+      this.SigningCertificateChanged(this, e);
     }
 
     public event EventHandler AuthenticationCertificateChanged;
@@ -285,7 +285,7 @@ namespace ECommunication.UI.VZP.Mailboxes
     {
       if (this.AuthenticationCertificateChanged == null)
         return;
-      this.AuthenticationCertificateChanged((object) this, e);
+      this.AuthenticationCertificateChanged(this, e);
     }
 
     protected override void OnLoad(EventArgs e)
@@ -369,7 +369,7 @@ namespace ECommunication.UI.VZP.Mailboxes
         errorDescriptorList.Add(new ErrorDescriptor(Resources.ACTION_CANCELLED_BY_USER));
       else if (this.backgroundMessageDownloader.ThreadException != null)
         errorDescriptorList.Add(new ErrorDescriptor(Resources.CRITICAL_ERROR_OCCURRED, this.backgroundMessageDownloader.ThreadException));
-      this.dataGridViewErrors.DataSource = (object) errorDescriptorList;
+      this.dataGridViewErrors.DataSource = errorDescriptorList;
       // Certificates are stored after every finished run, including failed or cancelled ones, not
       // only after a successful download.
       if (this.RememberCertificate)
