@@ -193,7 +193,7 @@ namespace ECommunication.HIFileObjects
             // "05032021". The year is not padded.
             this.Value = value.Day.ToString().PadLeft(2, '0')
                          + value.Month.ToString().PadLeft(2, '0')
-                         + value.Year.ToString().ToString();
+                         + value.Year.ToString();
         }
 
         /// <summary>
