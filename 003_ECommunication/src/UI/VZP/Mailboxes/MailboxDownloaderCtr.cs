@@ -228,7 +228,7 @@ namespace ECommunication.UI.VZP.Mailboxes
         return;
       if (errorDescriptor.Exception == null)
       {
-        BaseFormTemplate<ECommunicationGuiParams>.ShowError((IWin32Window) this, errorDescriptor.ErrorText);
+        BaseFormTemplate<ECommunicationGuiParams>.ShowError(this, errorDescriptor.ErrorText);
       }
       else
       {
@@ -237,18 +237,18 @@ namespace ECommunication.UI.VZP.Mailboxes
           // A UserException without a help parameter is shown as plain text with no help link.
           if (string.IsNullOrEmpty(exception.HelpParam))
           {
-            BaseFormTemplate<ECommunicationGuiParams>.ShowError((IWin32Window) this, errorDescriptor.ErrorText);
+            BaseFormTemplate<ECommunicationGuiParams>.ShowError(this, errorDescriptor.ErrorText);
             return;
           }
-          BaseFormTemplate<ECommunicationGuiParams>.ShowError((IWin32Window) this, errorDescriptor.ErrorText, exception.HelpLink, exception.HelpCommand, exception.HelpParam);
+          BaseFormTemplate<ECommunicationGuiParams>.ShowError(this, errorDescriptor.ErrorText, exception.HelpLink, exception.HelpCommand, exception.HelpParam);
           return;
         }
         // Any other exception is treated as critical. The user is asked first, and No is the
         // default button.
         string str = Resources.CRITICAL_ERROR_DURING_TASK_EXECUTE_DESCRIPTION + "\r\n\r\n" + Resources.WANT_TO_SEND_EXCEPTION_QUESTION + "\r\n\r\n" + Resources.CRITICAL_ERROR_DURING_TASK_EXECUTE_TIP;
-        if (MessageBox.Show((IWin32Window) this, str, Resources.ERROR, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != System.Windows.Forms.DialogResult.Yes)
+        if (MessageBox.Show(this, str, Resources.ERROR, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != System.Windows.Forms.DialogResult.Yes)
           return;
-        BaseFormTemplate<ECommunicationGuiParams>.ShowError((IWin32Window) this, errorDescriptor.Exception);
+        BaseFormTemplate<ECommunicationGuiParams>.ShowError(this, errorDescriptor.Exception);
       }
     }
 
@@ -291,7 +291,7 @@ namespace ECommunication.UI.VZP.Mailboxes
     protected override void OnLoad(EventArgs e)
     {
       base.OnLoad(e);
-      if (UIHelper.IsDesignMode((System.Windows.Forms.Control) this))
+      if (UIHelper.IsDesignMode(this))
         return;
       // Posting the refresh lets it run after the current message completes, so Settings and
       // HicCode assigned right after load still take effect. RefreshSettings returns early until
@@ -336,7 +336,7 @@ namespace ECommunication.UI.VZP.Mailboxes
       }
       catch (Exception ex)
       {
-        BaseFormTemplate<ECommunicationGuiParams>.ShowError((IWin32Window) this, ex);
+        BaseFormTemplate<ECommunicationGuiParams>.ShowError(this, ex);
       }
     }
 
@@ -413,7 +413,7 @@ namespace ECommunication.UI.VZP.Mailboxes
       }
       catch (Exception ex)
       {
-        BaseFormTemplate<ECommunicationGuiParams>.ShowError((IWin32Window) this, ex);
+        BaseFormTemplate<ECommunicationGuiParams>.ShowError(this, ex);
       }
       // The cursor is reset after the catch block, so an exception that was shown does not leave
       // the wait cursor in place.
@@ -444,7 +444,7 @@ namespace ECommunication.UI.VZP.Mailboxes
 
     private ErrorDescriptor GetCurrentErrorDescriptor()
     {
-      ErrorDescriptor currentErrorDescriptor = (ErrorDescriptor) null;
+      ErrorDescriptor currentErrorDescriptor = null;
       System.Windows.Forms.DataGridViewRow currentRow = this.dataGridViewErrors.CurrentRow;
       // Rows are looked up through the CurrencyManager's list by grid row index, which holds only
       // while grid rows keep the bound list's order. AllowUserToOrderColumns reorders columns, not
