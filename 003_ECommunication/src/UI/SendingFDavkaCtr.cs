@@ -111,7 +111,7 @@ namespace ECommunication.UI
             }
             label1.AutoSize = true;
             label1.Margin = new Padding(3);
-            this.tlp1.Controls.Add((Control)label1, 0, riadok.Index + 1);
+            this.tlp1.Controls.Add(label1, 0, riadok.Index + 1);
             Label label2 = new Label();
             label2.Text = riadok.Order;
             if (riadok.isSumar)
@@ -120,7 +120,7 @@ namespace ECommunication.UI
                 label2.Font = new Font(label2.Font, FontStyle.Regular);
             label2.AutoSize = true;
             label2.Margin = new Padding(3);
-            this.tlp1.Controls.Add((Control)label2, 1, riadok.Index + 1);
+            this.tlp1.Controls.Add(label2, 1, riadok.Index + 1);
             Label label3 = new Label();
             label3.Text = riadok.Period;
             if (riadok.isSumar)
@@ -129,7 +129,7 @@ namespace ECommunication.UI
                 label3.Font = new Font(label3.Font, FontStyle.Regular);
             label3.AutoSize = true;
             label3.Margin = new Padding(3);
-            this.tlp1.Controls.Add((Control)label3, 2, riadok.Index + 1);
+            this.tlp1.Controls.Add(label3, 2, riadok.Index + 1);
             Label label4 = new Label();
             label4.Text = riadok.Body;
             if (riadok.isSumar)
@@ -138,7 +138,7 @@ namespace ECommunication.UI
                 label4.Font = new Font(label4.Font, FontStyle.Regular);
             label4.AutoSize = true;
             label4.Margin = new Padding(3);
-            this.tlp1.Controls.Add((Control)label4, 3, riadok.Index + 1);
+            this.tlp1.Controls.Add(label4, 3, riadok.Index + 1);
             Label label5 = new Label();
             label5.Text = riadok.ZUM;
             if (riadok.isSumar)
@@ -147,7 +147,7 @@ namespace ECommunication.UI
                 label5.Font = new Font(label5.Font, FontStyle.Regular);
             label5.AutoSize = true;
             label5.Margin = new Padding(3);
-            this.tlp1.Controls.Add((Control)label5, 4, riadok.Index + 1);
+            this.tlp1.Controls.Add(label5, 4, riadok.Index + 1);
             Label label6 = new Label();
             label6.Text = riadok.Price;
             if (riadok.isSumar)
@@ -156,7 +156,7 @@ namespace ECommunication.UI
                 label6.Font = new Font(label6.Font, FontStyle.Regular);
             label6.AutoSize = true;
             label6.Margin = new Padding(3);
-            this.tlp1.Controls.Add((Control)label6, 5, riadok.Index + 1);
+            this.tlp1.Controls.Add(label6, 5, riadok.Index + 1);
         }
 
         /// <summary>
@@ -183,7 +183,7 @@ namespace ECommunication.UI
 
                 if (billRequest is BillRequest_V)
                 {
-                    foreach (HIRecord hiRecord1 in (List<HIRecord>)billRequest.Rows)
+                    foreach (HIRecord hiRecord1 in billRequest.Rows)
                     {
                         // Rows with DCIS "0" are not listed as batches. GetKapitacia takes the
                         // capitation figure from among them.
@@ -205,7 +205,7 @@ namespace ECommunication.UI
                             // result does not depend on the machine culture: 1234.5 becomes
                             // "1234,50", with no thousands separator. Price stays null when
                             // TotalPrice has no value.
-                            string str1 = local.HasValue ? local.GetValueOrDefault().ToString("0.00", (IFormatProvider)CultureInfo.InvariantCulture).Replace(".", ",") : (string)null;
+                            string str1 = local.HasValue ? local.GetValueOrDefault().ToString("0.00", CultureInfo.InvariantCulture).Replace(".", ",") : (string)null;
                             riadok.Price = str1;
                             riadok.isSumar = false;
                             riadkyk2.Add(riadok);
@@ -236,11 +236,11 @@ namespace ECommunication.UI
                 else
                 {
                     decimal num = nullable.Value;
-                    str3 = num.ToString("0.00", (IFormatProvider)CultureInfo.InvariantCulture).Replace(".", ",");
+                    str3 = num.ToString("0.00", CultureInfo.InvariantCulture).Replace(".", ",");
                 }
                 riadok3.ZUM = str3;
                 decimal billRequestPrice = billRequest.Price;
-                riadok1.Price = billRequestPrice.ToString("0.00", (IFormatProvider)CultureInfo.InvariantCulture).Replace(".", ",");
+                riadok1.Price = billRequestPrice.ToString("0.00", CultureInfo.InvariantCulture).Replace(".", ",");
 
                 riadok1.isSumar = true;
                 riadkyk3.Add(riadok1);
@@ -258,7 +258,7 @@ namespace ECommunication.UI
         {
             if (billRequest is BillRequest_V)
             {
-                List<HIRecord> all = ((BillRequest_V)billRequest).Rows.FindAll((Predicate<HIRecord>)(X => X["TYP"].Value == "D" && X["DCIS"].Value.Trim() == "0" && X["DUHR"].Value == "2"));
+                List<HIRecord> all = ((BillRequest_V)billRequest).Rows.FindAll(X => X["TYP"].Value == "D" && X["DCIS"].Value.Trim() == "0" && X["DUHR"].Value == "2");
                 if (all.Count > 1)
                     throw new Exception("FDAVKA.D More then one D row with DCIS=0");
                 if (all.Count == 1)
@@ -279,11 +279,11 @@ namespace ECommunication.UI
                     {
                         Index = startIndex,
                         Description = Resources.KAPITACE,
-                        Price = finKapitace.Value.ToString("0.00", (IFormatProvider)CultureInfo.InvariantCulture).Replace(".", ","),
+                        Price = finKapitace.Value.ToString("0.00", CultureInfo.InvariantCulture).Replace(".", ","),
                         isSumar = false
                     };
             }
-            return (SendingFDavkaCtr.Riadok)null;
+            return null;
         }
 
         public void SetCheckboxVisible(bool visible)
