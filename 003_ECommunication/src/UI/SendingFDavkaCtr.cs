@@ -189,7 +189,6 @@ namespace ECommunication.UI
                         // capitation figure from among them.
                         if (!(hiRecord1["DCIS"].Value.Trim() == "0"))
                         {
-                            List<SendingFDavkaCtr.Riadok> riadkyk2 = riadkyk;
                             SendingFDavkaCtr.Riadok riadok = new SendingFDavkaCtr.Riadok();
                             riadok.Index = row_index;
                             riadok.Description = Resources.DAVKA;
@@ -200,34 +199,28 @@ namespace ECommunication.UI
                             // two places.
                             riadok.ZUM = hiRecord1["DKC"].Value.Trim().Replace(".", ",");
                             decimal? totalPrice = hiRecord1.TotalPrice;
-                            var local = totalPrice;
                             // Formats with the invariant culture, then swaps in a comma, so the
                             // result does not depend on the machine culture: 1234.5 becomes
                             // "1234,50", with no thousands separator. Price stays null when
                             // TotalPrice has no value.
-                            string str1 = local.HasValue ? local.GetValueOrDefault().ToString("0.00", CultureInfo.InvariantCulture).Replace(".", ",") : (string)null;
-                            riadok.Price = str1;
+                            riadok.Price = totalPrice.HasValue ? totalPrice.GetValueOrDefault().ToString("0.00", CultureInfo.InvariantCulture).Replace(".", ",") : null;
                             riadok.isSumar = false;
-                            riadkyk2.Add(riadok);
+                            riadkyk.Add(riadok);
                             ++row_index;
                         }
                     }
                 }
-                List<SendingFDavkaCtr.Riadok> riadkyk3 = riadkyk;
                 SendingFDavkaCtr.Riadok riadok1 = new SendingFDavkaCtr.Riadok();
                 riadok1.Index = row_index;
                 riadok1.Description = billRequest.Description;
-                SendingFDavkaCtr.Riadok riadok2 = riadok1;
                 long? order = billRequest.Order;
-                string str2 = order.HasValue ? order.ToString() : string.Empty;
-                riadok2.Order = str2;
+                riadok1.Order = order.HasValue ? order.ToString() : string.Empty;
                 riadok1.Period = billRequest.Period;
                 order = billRequest.Body;
                 // A null Body gives an empty string, because Nullable.ToString returns "" when
                 // there is no value.
                 riadok1.Body = order.ToString();
                 decimal? nullable = billRequest.ZUM;
-                SendingFDavkaCtr.Riadok riadok3 = riadok1;
                 string str3;
                 if (!nullable.HasValue)
                 {
@@ -235,15 +228,13 @@ namespace ECommunication.UI
                 }
                 else
                 {
-                    decimal num = nullable.Value;
-                    str3 = num.ToString("0.00", CultureInfo.InvariantCulture).Replace(".", ",");
+                    str3 = nullable.Value.ToString("0.00", CultureInfo.InvariantCulture).Replace(".", ",");
                 }
-                riadok3.ZUM = str3;
-                decimal billRequestPrice = billRequest.Price;
-                riadok1.Price = billRequestPrice.ToString("0.00", CultureInfo.InvariantCulture).Replace(".", ",");
+                riadok1.ZUM = str3;
+                riadok1.Price = billRequest.Price.ToString("0.00", CultureInfo.InvariantCulture).Replace(".", ",");
 
                 riadok1.isSumar = true;
-                riadkyk3.Add(riadok1);
+                riadkyk.Add(riadok1);
                 ++row_index;
             }
             return riadkyk;
