@@ -220,17 +220,17 @@ namespace ECommunication.UI
                 // A null Body gives an empty string, because Nullable.ToString returns "" when
                 // there is no value.
                 riadok1.Body = order.ToString();
-                decimal? nullable = billRequest.ZUM;
-                string str3;
-                if (!nullable.HasValue)
+                decimal? zum = billRequest.ZUM;
+                string zumText;
+                if (!zum.HasValue)
                 {
-                    str3 = string.Empty;
+                    zumText = string.Empty;
                 }
                 else
                 {
-                    str3 = nullable.Value.ToString("0.00", CultureInfo.InvariantCulture).Replace(".", ",");
+                    zumText = zum.Value.ToString("0.00", CultureInfo.InvariantCulture).Replace(".", ",");
                 }
-                riadok1.ZUM = str3;
+                riadok1.ZUM = zumText;
                 riadok1.Price = billRequest.Price.ToString("0.00", CultureInfo.InvariantCulture).Replace(".", ",");
 
                 riadok1.isSumar = true;
