@@ -25,10 +25,10 @@ namespace valvivex.eRecept
       State state = State.Init;
       try
       {
-        TraceHelper.WriteLine((object) null, "+", nameof (SuklTrans));
+        TraceHelper.WriteLine(null, "+", nameof (SuklTrans));
         state = State.ParsingUserXml;
         User user = new User(input.UserXml, input.functionId, input.InitializeXml);
-        TenantCustom tenantCustom = (TenantCustom) null;
+        TenantCustom tenantCustom = null;
         SuklMessage outputMessage;
         // Default error text that the tenant may replace through the ref parameter while it reads
         // or validates the response.
@@ -38,17 +38,17 @@ namespace valvivex.eRecept
         // The order of these checks decides which tenant handles a function id that more than one
         // of them claims. The first match wins.
         if (TenantCuEreceptu.IsContainsSuklApi(input.functionId))
-          tenantCustom = (TenantCustom) new TenantCuEreceptu(input.functionId, sr, tokenSource, input, user, suklMessageParams);
+          tenantCustom = new TenantCuEreceptu(input.functionId, sr, tokenSource, input, user, suklMessageParams);
         else if (TenantCuLekovehoZaznamu.IsContainsSuklApi(input.functionId))
-          tenantCustom = (TenantCustom) new TenantCuLekovehoZaznamu(input.functionId, sr, tokenSource, input, user, suklMessageParams);
+          tenantCustom = new TenantCuLekovehoZaznamu(input.functionId, sr, tokenSource, input, user, suklMessageParams);
         else if (TenantCuEpoukaz.IsContainsSuklApi(input.functionId))
-          tenantCustom = (TenantCustom) new TenantCuEpoukaz(input.functionId, sr, tokenSource, input, user, suklMessageParams);
+          tenantCustom = new TenantCuEpoukaz(input.functionId, sr, tokenSource, input, user, suklMessageParams);
         else if (TenantCuEockovani.IsContainsSuklApi(input.functionId))
-          tenantCustom = (TenantCustom) new TenantCuEockovani(input.functionId, sr, tokenSource, input, user, suklMessageParams);
+          tenantCustom = new TenantCuEockovani(input.functionId, sr, tokenSource, input, user, suklMessageParams);
         else if (TenantApiEockovani.IsContainsSuklApi(input.functionId))
-          tenantCustom = (TenantCustom) new TenantApiEockovani(input.functionId, sr, tokenSource, input, user, suklMessageParams);
+          tenantCustom = new TenantApiEockovani(input.functionId, sr, tokenSource, input, user, suklMessageParams);
         else if (TenantApiEpoukaz.IsContainsSuklApi(input.functionId))
-          tenantCustom = (TenantCustom) new TenantApiEpoukaz(input.functionId, sr, tokenSource, input, user, suklMessageParams);
+          tenantCustom = new TenantApiEpoukaz(input.functionId, sr, tokenSource, input, user, suklMessageParams);
         else
           throw new NotSupportedException(string.Format("Neocekavany identifikator funkce {0} v SenderWrapper.", (object) input.functionId));
         // Create builds the message, and its XML is logged here before sending, with the password
@@ -62,7 +62,7 @@ namespace valvivex.eRecept
         // When terminated, the result is dropped. The dereference below then throws, and the catch
         // returns null because sr is still terminated.
         if (sr.Terminated)
-          syncResult = (IResult) null;
+          syncResult = null;
         state = State.ReadingResponse;
         // The response is converted for every outcome, including failures, so the tenant can fill
         // reason before success is checked.
@@ -76,18 +76,18 @@ namespace valvivex.eRecept
         {
           state = State.BuildingFailResponseXml;
           // Failed results are wrapped so that callers always receive an XML-shaped failure.
-          syncResult = (IResult) new XmlMessageFailure(syncResult).ToIResult();
+          syncResult = new XmlMessageFailure(syncResult).ToIResult();
         }
-        TraceHelper.WriteLine((object) null, "-", nameof (SuklTrans));
+        TraceHelper.WriteLine(null, "-", nameof (SuklTrans));
         return syncResult;
       }
       catch (Exception ex)
       {
         // Cancellation is reported as null rather than as an error.
         if (sr.Terminated)
-          return (IResult) null;
-        IResult syncResult = (IResult) new GeneralFailure(state, input, ex);
-        TraceHelper.WriteLine((object) null, "x", nameof (SuklTrans), ex);
+          return null;
+        IResult syncResult = new GeneralFailure(state, input, ex);
+        TraceHelper.WriteLine(null, "x", nameof (SuklTrans), ex);
         return syncResult;
       }
     }
@@ -120,30 +120,30 @@ namespace valvivex.eRecept
       catch
       {
         // Exceptions from the transport are swallowed and reported to the caller as null.
-        syncResult1 = (IResult) null;
+        syncResult1 = null;
       }
       if (syncResult1 == null)
-        return (IResult) null;
+        return null;
       IResult syncResult2;
       if (syncResult1 is Result)
       {
         state = State.Done;
         Result result = syncResult1 as Result;
-        syncResult2 = (IResult) new ResultSender(input, result);
+        syncResult2 = new ResultSender(input, result);
       }
       else
       {
         HttpFailure httpFailure = syncResult1 as HttpFailure;
         if (httpFailure != null)
         {
-          syncResult2 = (IResult) new XmlHttpFailure(state, httpFailure);
+          syncResult2 = new XmlHttpFailure(state, httpFailure);
         }
         else
         {
           WebFailure webFailure = syncResult1 as WebFailure;
           if (webFailure != null)
           {
-            syncResult2 = (IResult) new XmlWebFailure(state, webFailure);
+            syncResult2 = new XmlWebFailure(state, webFailure);
           }
           else
           {

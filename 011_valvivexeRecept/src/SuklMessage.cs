@@ -14,7 +14,7 @@ namespace valvivex.eRecept
     /// <summary>
     /// Resolver is null so that external entities and DTDs are never fetched while parsing.
     /// </summary>
-    protected XmlDocument xmlMessage = new XmlDocument() { XmlResolver = ((XmlResolver) null) };
+    protected XmlDocument xmlMessage = new XmlDocument() { XmlResolver = null };
     protected SuklSoapGroup suklSoapGroup;
     public readonly SuklMessageXml xmlSuklMessage;
     public readonly string Url1;

@@ -69,7 +69,7 @@ namespace valvivex.eRecept
     /// </summary>
     public static XmlDocument ResponseToXmlDocument(IResult r)
     {
-      XmlDocument xmlDocument = new XmlDocument() { XmlResolver = ((XmlResolver) null) };
+      XmlDocument xmlDocument = new XmlDocument() { XmlResolver = null };
       using (System.IO.MemoryStream stream = new System.IO.MemoryStream())
       {
         XmlWriterSettings settings = new XmlWriterSettings()

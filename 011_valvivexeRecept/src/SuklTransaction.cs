@@ -30,24 +30,24 @@ namespace valvivex.eRecept
       UserXml userXml,
       IServerIDInitializeDoc initializeXml)
     {
-      IResult syncResult = (IResult) null;
+      IResult syncResult = null;
       ParamsSender paramsSender = new ParamsSender(functionId, messageXml, userXml, initializeXml);
       int result = 0;
       // Uzivatel/parent holds the host window handle as an integer. If it is missing or not a
       // number it stays 0.
       if (userXml.SelectSingleNode("Uzivatel/parent") != null)
         int.TryParse(userXml.SelectSingleNode("Uzivatel/parent").InnerText, out result);
-      IWin32Window owner = (IWin32Window)new ParentWin32Window(result);
+      IWin32Window owner = new ParentWin32Window(result);
       // The extra flag is set only for NactiLekovyZaznamCU.
       using (WaitFormFactory wait = new WaitFormFactory(null, owner, functionId == SuklApi.NactiLekovyZaznamCU))
       {
         SuklTransCallback suklTransCallback = new SuklTransCallback(SenderWrapper.SuklTrans);
-        this.callback = (object) suklTransCallback;
+        this.callback = suklTransCallback;
         // The completion callback closes the dialog, which ends ShowDialog below.
         this.asyncResult = suklTransCallback.BeginInvoke(sr, wait.tokenSource, paramsSender, (AsyncCallback) (ar =>
         {
           wait.Close();
-        }), (object) null);
+        }), null);
         wait.ShowDialog();
         // A timeout of -1 waits indefinitely. The wait normally returns at once because the dialog
         // closes only on completion.
@@ -58,7 +58,7 @@ namespace valvivex.eRecept
           syncResult = callback.EndInvoke(this.asyncResult);
         }
         else
-          syncResult = (IResult) null;
+          syncResult = null;
       }
       return syncResult;
     }

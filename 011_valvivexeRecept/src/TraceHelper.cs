@@ -89,7 +89,7 @@ namespace valvivex.eRecept
         // again. This requires a seekable stream.
         data.Seek(0L, SeekOrigin.Begin);
         XmlDocument xmlDocument = new XmlDocument();
-        xmlDocument.XmlResolver = (XmlResolver) null;
+        xmlDocument.XmlResolver = null;
         try
         {
           xmlDocument.Load(data);
@@ -118,7 +118,7 @@ namespace valvivex.eRecept
         data.Seek(0L, SeekOrigin.Begin);
         // The buffer is allocated before the length check, so a very long stream fails here first.
         byte[] buffer = new byte[data.Length];
-        if (data.Length >= (long) int.MaxValue)
+        if (data.Length >= int.MaxValue)
         {
           str = "Neumím zalogovat dlouhý stream.";
         }
@@ -156,18 +156,18 @@ namespace valvivex.eRecept
       if (!TraceHelper.Zapisovat())
         return;
       XmlDocument xmlDocument = new XmlDocument();
-      xmlDocument.XmlResolver = (XmlResolver) null;
+      xmlDocument.XmlResolver = null;
       using (MemoryStream output = new MemoryStream())
       {
         XmlWriterSettings settings = new XmlWriterSettings();
         settings.Indent = false;
         // UTF8Encoding(true) writes a BOM. GetString below keeps it as a leading U+FEFF in the
         // logged text.
-        settings.Encoding = (Encoding) new UTF8Encoding(true);
-        using (XmlWriter writer = XmlWriter.Create((Stream) output, settings))
+        settings.Encoding = new UTF8Encoding(true);
+        using (XmlWriter writer = XmlWriter.Create(output, settings))
           data.WriteTo(writer);
         output.Seek(0L, SeekOrigin.Begin);
-        xmlDocument.Load((Stream) output);
+        xmlDocument.Load(output);
         foreach (XmlNode xmlNode in xmlDocument.SelectNodes("//*[local-name()='Password']"))
           xmlNode.InnerText = "*";
         foreach (XmlNode xmlNode in xmlDocument.SelectNodes("//*[local-name()='password']"))
@@ -183,12 +183,12 @@ namespace valvivex.eRecept
         output.Seek(0L, SeekOrigin.Begin);
         // SetLength(0) clears the unmasked bytes before the masked copy is written.
         output.SetLength(0L);
-        using (XmlWriter writer = XmlWriter.Create((Stream) output, settings))
+        using (XmlWriter writer = XmlWriter.Create(output, settings))
           xmlDocument.WriteTo(writer);
         string str = "";
         output.Seek(0L, SeekOrigin.Begin);
         byte[] buffer = new byte[output.Length];
-        if (output.Length >= (long) int.MaxValue)
+        if (output.Length >= int.MaxValue)
         {
           str = "Neumím zalogovat dlouhý xml.";
         }
@@ -212,11 +212,11 @@ namespace valvivex.eRecept
       {
         XmlWriterSettings settings = new XmlWriterSettings();
         settings.Indent = false;
-        settings.Encoding = (Encoding) new UTF8Encoding(true);
-        using (XmlWriter w = XmlWriter.Create((Stream) memoryStream, settings))
+        settings.Encoding = new UTF8Encoding(true);
+        using (XmlWriter w = XmlWriter.Create(memoryStream, settings))
           userXml.ToXml("UserXml", w);
         memoryStream.Seek(0L, SeekOrigin.Begin);
-        TraceHelper.WriteLine(holder, sign, message, (Stream) memoryStream);
+        TraceHelper.WriteLine(holder, sign, message, memoryStream);
       }
     }
 

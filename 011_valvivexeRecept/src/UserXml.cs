@@ -14,14 +14,14 @@ namespace valvivex.eRecept
     public UserXml(string xmlUser)
     {
       this.xmlUser = new XmlDocument();
-      this.xmlUser.XmlResolver = (XmlResolver) null;
+      this.xmlUser.XmlResolver = null;
       this.xmlUser.LoadXml(xmlUser);
     }
 
     public UserXml(System.IO.Stream xmlUser)
     {
       this.xmlUser = new XmlDocument();
-      this.xmlUser.XmlResolver = (XmlResolver) null;
+      this.xmlUser.XmlResolver = null;
       this.xmlUser.Load(xmlUser);
     }
 
@@ -34,7 +34,7 @@ namespace valvivex.eRecept
     public void ToXml(string elementName, XmlWriter w)
     {
       XmlDocument doc = new XmlDocument();
-      doc.XmlResolver = (XmlResolver) null;
+      doc.XmlResolver = null;
       using (System.IO.MemoryStream memoryStream = new System.IO.MemoryStream())
       {
         using (XmlWriter w1 = XmlWriter.Create((System.IO.Stream) memoryStream))
