@@ -23,8 +23,8 @@ namespace valvivex.eRecept
       // Rejects buffers shorter than 128 bytes so the loop does not run with tiny reads.
       if (buffer.Length < 128)
         throw new ArgumentException("Buffer is too small", nameof (buffer));
-      bool flag = true;
-      while (flag)
+      bool reading = true;
+      while (reading)
       {
         int count = source.Read(buffer, 0, buffer.Length);
         if (count > 0)
@@ -34,7 +34,7 @@ namespace valvivex.eRecept
         else
         {
           destination.Flush();
-          flag = false;
+          reading = false;
         }
       }
     }
@@ -46,8 +46,8 @@ namespace valvivex.eRecept
       // The numeric HTTP status is added only when the server actually answered, for example 500.
       if (exception is WebException && ((WebException) exception).Response is HttpWebResponse)
       {
-        int num = (int) ((HttpWebResponse) ((WebException) exception).Response).StatusCode;
-        w.WriteAttributeString("HttpStatusCode", num.ToString());
+        int statusCode = (int) ((HttpWebResponse) ((WebException) exception).Response).StatusCode;
+        w.WriteAttributeString("HttpStatusCode", statusCode.ToString());
       }
       w.WriteString(exception.Message);
       w.WriteEndElement();

@@ -28,14 +28,14 @@ namespace valvivex.eRecept
       StringBuilder stringBuilder = new StringBuilder();
       stringBuilder.Append("[eRecept]");
       stringBuilder.Append("|");
-      string str = "???";
+      string holderName = "???";
       if (holder != null)
-        str = holder.GetType().ToString();
+        holderName = holder.GetType().ToString();
       // Substring(12) removes "valvivex.eRe" from the type name, leaving "cept." in front. For
       // example, "valvivex.eRecept.User" becomes "cept.User".
-      if (str.StartsWith("valvivex.eRecept."))
-        str = str.Substring(12);
-      stringBuilder.Append(str);
+      if (holderName.StartsWith("valvivex.eRecept."))
+        holderName = holderName.Substring(12);
+      stringBuilder.Append(holderName);
       stringBuilder.Append("|");
       // The "s" format gives a sortable local time such as 2000-01-01T12:00:00.
       stringBuilder.Append(DateTime.Now.ToString("s"));
@@ -79,12 +79,12 @@ namespace valvivex.eRecept
     {
       // Logged text is capped at 10240 characters, and the original length is appended when the
       // text is cut.
-      int num = 10240;
+      int maxLength = 10240;
       if (!TraceHelper.Zapisovat())
         return;
       if (data is StreamAdaptor)
       {
-        string str1 = "";
+        string text = "";
         // The stream is rewound before and after reading so that callers see it at position 0
         // again. This requires a seekable stream.
         data.Seek(0L, SeekOrigin.Begin);
@@ -93,52 +93,52 @@ namespace valvivex.eRecept
         try
         {
           xmlDocument.Load(data);
-          str1 = xmlDocument.OuterXml;
+          text = xmlDocument.OuterXml;
         }
         catch (Exception ex)
         {
-          str1 = "Ve streamAdaptoru není platný xml document. To nemusí být špatně, ale nepočítám s tím. Viz třída TraceHelper. " + ex.Message;
+          text = "Ve streamAdaptoru není platný xml document. To nemusí být špatně, ale nepočítám s tím. Viz třída TraceHelper. " + ex.Message;
         }
         data.Seek(0L, SeekOrigin.Begin);
-        if (str1.Length <= num)
+        if (text.Length <= maxLength)
         {
-          TraceHelper.WriteLine(holder, sign, message, str1);
+          TraceHelper.WriteLine(holder, sign, message, text);
         }
         else
         {
-          string str2 = str1.Substring(0, num);
-          int length = str1.Length;
-          string str3 = $" {{zapsáno prvních {num} znaků z {length}. }}";
-          TraceHelper.WriteLine(holder, sign, message, str2 + str3);
+          string head = text.Substring(0, maxLength);
+          int length = text.Length;
+          string note = $" {{zapsáno prvních {maxLength} znaků z {length}. }}";
+          TraceHelper.WriteLine(holder, sign, message, head + note);
         }
       }
       else
       {
-        string str = "";
+        string text = "";
         data.Seek(0L, SeekOrigin.Begin);
         // The buffer is allocated before the length check, so a very long stream fails here first.
         byte[] buffer = new byte[data.Length];
         if (data.Length >= int.MaxValue)
         {
-          str = "Neumím zalogovat dlouhý stream.";
+          text = "Neumím zalogovat dlouhý stream.";
         }
         else
         {
           // A single Read is assumed to fill the whole buffer, which MemoryStream does.
           data.Read(buffer, 0, (int) data.Length);
-          str = Encoding.UTF8.GetString(buffer);
+          text = Encoding.UTF8.GetString(buffer);
         }
         data.Seek(0L, SeekOrigin.Begin);
-        if (str.Length <= num)
+        if (text.Length <= maxLength)
         {
-          TraceHelper.WriteLine(holder, sign, message, str);
+          TraceHelper.WriteLine(holder, sign, message, text);
         }
         else
         {
-          string str4 = str.Substring(0, num);
-          int length = str.Length;
-          string str5 = $" {{zapsáno prvních {num} znaků z {length}. }}";
-          TraceHelper.WriteLine(holder, sign, message, str4 + str5);
+          string head = text.Substring(0, maxLength);
+          int length = text.Length;
+          string note = $" {{zapsáno prvních {maxLength} znaků z {length}. }}";
+          TraceHelper.WriteLine(holder, sign, message, head + note);
         }
       }
     }
@@ -185,19 +185,19 @@ namespace valvivex.eRecept
         output.SetLength(0L);
         using (XmlWriter writer = XmlWriter.Create(output, settings))
           xmlDocument.WriteTo(writer);
-        string str = "";
+        string text = "";
         output.Seek(0L, SeekOrigin.Begin);
         byte[] buffer = new byte[output.Length];
         if (output.Length >= int.MaxValue)
         {
-          str = "Neumím zalogovat dlouhý xml.";
+          text = "Neumím zalogovat dlouhý xml.";
         }
         else
         {
           output.Read(buffer, 0, (int) output.Length);
-          str = Encoding.UTF8.GetString(buffer);
+          text = Encoding.UTF8.GetString(buffer);
         }
-        TraceHelper.WriteLine(holder, sign, message, str);
+        TraceHelper.WriteLine(holder, sign, message, text);
       }
     }
 

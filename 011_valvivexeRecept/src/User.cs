@@ -34,9 +34,9 @@ namespace valvivex.eRecept
       if (xmlNode.FirstChild == null)
         throw new System.ApplicationException("Není naplněn element Uzivatel/ServerID");
       // int.Parse throws FormatException on non-numeric text instead of ApplicationException.
-      int int32 = int.Parse(xmlNode.FirstChild.Value);
+      int serverId = int.Parse(xmlNode.FirstChild.Value);
       // The negative values are the test counterparts of 0, 1 and 3. The value 2 is rejected.
-      if (int32 != 0 && int32 != 1 && int32 != 3 && int32 != -1 && int32 != -2 && int32 != -3)
+      if (serverId != 0 && serverId != 1 && serverId != 3 && serverId != -1 && serverId != -2 && serverId != -3)
         throw new System.ApplicationException("Povolené hodnoty elementu Uzivatel/ServerID jsou 0 = ssl, 1 = vpn, 3 = cgmserver, -1 = test sll, -2 = test vpn, -3 = test cgmserver.");
       // The SSL certificate object is created only if at least one of its fields is non-empty, so
       // otherwise it stays null.
@@ -48,7 +48,7 @@ namespace valvivex.eRecept
         this.SslClientCertificate.HashString = xmlNode.FirstChild.Value;
       }
       // ServerID receives only the hash, because Issuer and SerialNumber are read after this call.
-      this.ServerID = new ServerID(int32, initializeXml, this.SslClientCertificate != null ? this.SslClientCertificate.HashString : (string) null);
+      this.ServerID = new ServerID(serverId, initializeXml, this.SslClientCertificate != null ? this.SslClientCertificate.HashString : (string) null);
       xmlNode = xmlUser.SelectSingleNode("Uzivatel/SSLCertifikat/Issuer");
       if (xmlNode != null && xmlNode.FirstChild != null && !string.IsNullOrEmpty(xmlNode.FirstChild.Value))
       {

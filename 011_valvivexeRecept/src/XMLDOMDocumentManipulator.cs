@@ -24,7 +24,7 @@ namespace valvivex.eRecept
     /// </summary>
     public bool IsXMLDOMDocumentSupported()
     {
-      bool flag;
+      bool supported;
       try
       {
         IntPtr objectIlUnknown = Marshal.GetIUnknownForObject(this.outputXmlObject);
@@ -32,16 +32,16 @@ namespace valvivex.eRecept
         {
           Guid riid = new Guid("2933BF81-7B36-11D2-B20E-00C04F983E60");
           IntPtr ppv;
-          int num = Marshal.QueryInterface(objectIlUnknown, ref riid, out ppv);
+          int hresult = Marshal.QueryInterface(objectIlUnknown, ref riid, out ppv);
           try
           {
-            flag = num >= 0;
+            supported = hresult >= 0;
           }
           finally
           {
             // A pointer is released only when QueryInterface returns S_FALSE (1). A successful
             // call returning S_OK (0) also holds a reference that is not released here.
-            if (num == 1)
+            if (hresult == 1)
               Marshal.Release(ppv);
           }
         }
@@ -52,9 +52,9 @@ namespace valvivex.eRecept
       }
       catch
       {
-        flag = false;
+        supported = false;
       }
-      return flag;
+      return supported;
     }
 
     public void SaveToXMLDOMDocument(byte[] data)
