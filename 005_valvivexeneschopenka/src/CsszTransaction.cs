@@ -88,7 +88,7 @@ namespace valvivex.eNeschopenka
                     
                     // Waits without timeout, since the dialog may also have been closed by cancel
                     // or offline before the call finished.
-                    if (asyncResult.AsyncWaitHandle.WaitOne(-1))
+                    if (asyncResult.AsyncWaitHandle.WaitOne(System.Threading.Timeout.Infinite))
                     {
                         CsszTransCallback csszTransm = (callback as CsszTransCallback);
                         if (csszTransm != null)

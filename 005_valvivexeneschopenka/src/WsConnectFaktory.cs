@@ -96,10 +96,10 @@ namespace valvivex.eNeschopenka
                         callback = sHandler;
                         asyncResult = sHandler.BeginInvoke(request, null, null);
 
-                        // A timeout of -1 waits without limit, so this call blocks the thread
+                        // Timeout.Infinite waits without limit, so this call blocks the thread
                         // until the send finishes. The request timeout above is what bounds the
                         // wait.
-                        if (asyncResult.AsyncWaitHandle.WaitOne(-1))
+                        if (asyncResult.AsyncWaitHandle.WaitOne(System.Threading.Timeout.Infinite))
                         {
                             if (callback is SenderCallback cb)
                             {

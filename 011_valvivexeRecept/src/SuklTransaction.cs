@@ -49,9 +49,9 @@ namespace valvivex.eRecept
           wait.Close();
         }), null);
         wait.ShowDialog();
-        // A timeout of -1 waits indefinitely. The wait normally returns at once because the dialog
+        // Timeout.Infinite waits indefinitely. The wait normally returns at once because the dialog
         // closes only on completion.
-        if (this.asyncResult.AsyncWaitHandle.WaitOne(-1))
+        if (this.asyncResult.AsyncWaitHandle.WaitOne(Timeout.Infinite))
         {
           if (!(this.callback is SuklTransCallback callback))
             throw new InvalidOperationException("Neocekavany typ callbacku " + this.callback.GetType().ToString());
