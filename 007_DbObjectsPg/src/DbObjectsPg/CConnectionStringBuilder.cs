@@ -72,21 +72,21 @@ public class CConnectionStringBuilder : INotifyPropertyChanged
     public static string[] EnumSqlServers()
     {
         DataTable dataSources = SqlDataSourceEnumerator.Instance.GetDataSources();
-        string[] strArray = new string[dataSources.Rows.Count];
-        for (int i = 0; i < strArray.Length; i++)
+        string[] servers = new string[dataSources.Rows.Count];
+        for (int i = 0; i < servers.Length; i++)
         {
-            string str = dataSources.Rows[i]["ServerName"].ToString();
-            string str2 = dataSources.Rows[i]["InstanceName"].ToString();
-            if (String.IsNullOrEmpty(str2))
+            string serverName = dataSources.Rows[i]["ServerName"].ToString();
+            string instanceName = dataSources.Rows[i]["InstanceName"].ToString();
+            if (String.IsNullOrEmpty(instanceName))
             {
-                strArray[i] = str;
+                servers[i] = serverName;
             }
             else
             {
-                strArray[i] = str + @"\" + str2;
+                servers[i] = serverName + @"\" + instanceName;
             }
         }
-        return strArray;
+        return servers;
     }
     /// <summary>
     /// Connects with the run string but without a database name. The connection is disposed before
@@ -399,22 +399,22 @@ public class CConnectionStringBuilder : INotifyPropertyChanged
                 this.Pooling = true;
             }
             str = this.FindParamInConnectionString(value, "Min Pool Size");
-            int num;
+            int minSize;
             // A missing or non-numeric size falls back to its default. Min and max are not checked
             // against each other.
-            if (Int32.TryParse(str, out num))
+            if (Int32.TryParse(str, out minSize))
             {
-                this.MinPoolSize = num;
+                this.MinPoolSize = minSize;
             }
             else
             {
                 this.MinPoolSize = DefaultMinPoolSize;
             }
             str = this.FindParamInConnectionString(value, "Max Pool Size");
-            int num2;
-            if (Int32.TryParse(str, out num2))
+            int maxSize;
+            if (Int32.TryParse(str, out maxSize))
             {
-                this.MaxPoolSize = num2;
+                this.MaxPoolSize = maxSize;
             }
             else
             {
@@ -501,9 +501,9 @@ public class CConnectionStringBuilder : INotifyPropertyChanged
             }
             // Splits at backslashes. For example, "srv\inst\x" gives server "srv" and instance
             // "inst", and the rest is dropped. A value with no backslash clears InstanceName.
-            string[] strArray = value.Split(new char[] { '\\' });
-            string serverName = strArray[0];
-            string instanceName = (strArray.Length > 1) ? strArray[1] : string.Empty;
+            string[] parts = value.Split(new char[] { '\\' });
+            string serverName = parts[0];
+            string instanceName = (parts.Length > 1) ? parts[1] : string.Empty;
             if ((this.ServerName != serverName) || (this.InstanceName != instanceName))
             {
                 // ServerName is set first because it may clear NetworkLibrary. The inner setters
