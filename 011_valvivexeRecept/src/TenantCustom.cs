@@ -206,8 +206,7 @@ namespace valvivex.eRecept
             // InnerXml parses the request text again inside Body. The soap prefix is declared on
             // Envelope.
             soapBody.InnerXml = xmlMessage.DocumentElement.OuterXml;
-            SuklMessageXml retVal = new SuklMessageXml(soapMessage);
-            return retVal;
+            return new SuklMessageXml(soapMessage);
         }
 
         /// <summary>

@@ -224,8 +224,7 @@ namespace DbObjectsPg
 			}
 
 			//podla operatora vybratom format a vratim celu podmienku
-			string retval = String.Format(GetFormatString(f.Operator), l, r, r2);
-			return retval;
+			return String.Format(GetFormatString(f.Operator), l, r, r2);
 		}
 
 		private static string EscapeForLikeOperator(string operand)
@@ -305,8 +304,7 @@ namespace DbObjectsPg
 			// Increment wraps past int.MaxValue to int.MinValue. The uint cast keeps the name
 			// positive, so -2147483648 becomes @Par2147483648.
 			var nextParNum = Interlocked.Increment(ref CCommandBuilderSelect.nextParNum);
-			var name = "@Par" + (uint)nextParNum;
-			return name;
+			return "@Par" + (uint)nextParNum;
 		}
 
 		private static bool HasPrecedenceOver(this OperatorTypes thisOp, OperatorTypes op)

@@ -105,8 +105,7 @@ namespace DbObjectsPg
 			string[] fields = GetSelectableFields();
             string table = GetDbTableName();
 			string[] joins = GetJoins();
-			NpgsqlCommand selectCommand = CCommandBuilderSelect.Build(table, null, joins, fields, null, f);
-			return selectCommand;
+			return CCommandBuilderSelect.Build(table, null, joins, fields, null, f);
 		}
 
 		/// <summary>

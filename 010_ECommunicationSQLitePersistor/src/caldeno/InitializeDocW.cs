@@ -115,8 +115,7 @@ namespace caldeno
 		public bool GetIsEBookingActive()
 		{
 			// True when the ebooking module appears under aisDb/modules, whatever its content.
-			bool isActive = element.SelectSingleNode("aisDb/modules/module[@name='ebooking']") != null;
-			return isActive;
+			return element.SelectSingleNode("aisDb/modules/module[@name='ebooking']") != null;
 		}
 
 		public override string ToString()

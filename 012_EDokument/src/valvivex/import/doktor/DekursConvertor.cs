@@ -365,8 +365,7 @@ namespace valvivex.import.doktor {
         /// </summary>
         private static bool tryParseDocDate(string id, out DocDate dd ){
            bool isDocDateDate=tryParseDocDateDate(id,out dd);
-           bool isDocDateDateTime = isDocDateDate ? tryParseDocDateTime(id, ref dd):false;
-           return isDocDateDateTime;
+           return isDocDateDate ? tryParseDocDateTime(id, ref dd):false;
         }
 
         #endregion
