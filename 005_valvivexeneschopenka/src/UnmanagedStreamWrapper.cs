@@ -100,7 +100,7 @@ namespace valvivex.eNeschopenka
             // The 64-bit FILETIME is split into two 32-bit halves. For example, 0x01D5000000001234
             // gives high 0x01D50000 and low 0x00001234. The casts keep the bit pattern.
             pstatstg.mtime.dwHighDateTime = (int)(lngTime >> 32);
-            pstatstg.mtime.dwLowDateTime = (int)(lngTime & 0xFFFFFFFF);                        
+            pstatstg.mtime.dwLowDateTime = (int)(lngTime & uint.MaxValue);                        
             // The access time is set equal to the modification time. The creation time stays zero.
             pstatstg.atime = pstatstg.mtime;            
         }

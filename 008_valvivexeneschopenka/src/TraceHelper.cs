@@ -133,7 +133,7 @@ namespace valvivex.eneschopenka
                 // the caller's position was.
                 data.Seek(0, SeekOrigin.Begin);
                 byte[] bytes = new byte[data.Length];
-                if (data.Length >= 2147483647)
+                if (data.Length >= int.MaxValue)
                 {
                     tmp = "Neumím zalogovat dlouhý stream.";
                 }
@@ -213,7 +213,7 @@ namespace valvivex.eneschopenka
 
                     stream2.Seek(0, SeekOrigin.Begin);
                     byte[] bytes = new byte[stream2.Length];
-                    if (stream2.Length >= 2147483647)
+                    if (stream2.Length >= int.MaxValue)
                     {
                         tmp = "Neumím zalogovat dlouhý xml.";
                     }
