@@ -442,9 +442,9 @@ namespace Sollaza.EDavkyPersistence.Mailboxes
 					}
 				}
 			}
-			else /* !includeReferendeItem */
+			else /* !includeReferenceItem, or several columns */
 			{
-				// Exclusive mode builds a lexicographic "strictly after" condition as an OR of
+				// This builds a lexicographic "strictly after" condition as an OR of
 				// prefixes. Example for order (A asc, B desc) with reference values (a, b): (A >
 				// a) OR (A = a AND B < b); inclusive mode adds (A = a AND B = b).
 				for (int lastItemIx = 0; lastItemIx < order.Length + (includeReferenceItem ? 1 : 0); lastItemIx += 1)
