@@ -232,17 +232,11 @@ namespace ECommunication.PVZP
         throw new ArgumentNullException("stream");
       }
 
-      // The data is read from the current position to the end of the stream, in as many Read calls
-      // as the stream needs.
+      // The data is read from the current position to the end of the stream.
       byte[] buf;
       using (var mem = new MemoryStream())
       {
-        var chunk = new byte[4096];
-        int n;
-        while ((n = stream.Read(chunk, 0, chunk.Length)) > 0)
-        {
-          mem.Write(chunk, 0, n);
-        }
+        stream.CopyTo(mem);
         buf = mem.ToArray();
       }
       // A null encoding makes Initialize read the data as UTF-8, which matches what SaveToStream
