@@ -381,22 +381,8 @@ namespace ECommunication.UI.BookOfSubmissions
         private void Print()
         {
             string text = BookOfSubmissionsHelper.GetHtmlForPrint(new IBookOfSubmissionsRecord[] { this.bookOfSubmissionsRecordCmp1.InternalObject });
-            this.webBrowserCtrl.DocumentCompleted -= webBrowserCtrl_PrintOnCompleted;
-            this.webBrowserCtrl.DocumentCompleted += webBrowserCtrl_PrintOnCompleted;
             this.webBrowserCtrl.DocumentText = text;
-        }
-
-        private void webBrowserCtrl_PrintOnCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
-        {
-            this.webBrowserCtrl.DocumentCompleted -= webBrowserCtrl_PrintOnCompleted;
-            try
-            {
-                this.webBrowserCtrl.PrintWithPreviewUI();
-            }
-            catch (Exception ex)
-            {
-                ShowError(this, ex);
-            }
+            this.webBrowserCtrl.PrintWithPreviewUI();
         }
 
         private string GetSpravyHTML()

@@ -15,12 +15,14 @@ namespace ECommunication.UI.Html {
     internal class WebBrowserCtrl : UserControl {
         private System.ComponentModel.IContainer components;
         private WebBrowser webBrowser;
+        private bool loading;
+        private bool printWhenLoaded;
 
         /// <inheritdoc/>
         [SuppressMessage("Security", "CA5122:PInvokeDeclarationsShouldBeSafeCritical")]
         public WebBrowserCtrl() {
             InitializeComponent();
-            webBrowser.DocumentCompleted += (sender, e) => DocumentCompleted?.Invoke(this, e);
+            webBrowser.DocumentCompleted += webBrowser_DocumentCompleted;
         }
 
         /// <summary>
@@ -33,6 +35,8 @@ namespace ECommunication.UI.Html {
             get { return webBrowser.DocumentText; }
             set {
                 if (webBrowser.Document == null) {
+                    // The first document loads asynchronously; a print asked meanwhile waits for it.
+                    loading = true;
                     webBrowser.DocumentText = value;
                     return;
                 }
@@ -43,15 +47,8 @@ namespace ECommunication.UI.Html {
                 // The DOM close is called by late binding to end the document.write stream; until
                 // then the written document is still open for more writes.
                 doc.DomDocument.GetType().InvokeMember("close", BindingFlags.Instance | BindingFlags.InvokeMethod, null, doc.DomDocument, null);
-                // Written in place, the document is complete now; no load follows.
-                DocumentCompleted?.Invoke(this, new WebBrowserDocumentCompletedEventArgs(webBrowser.Url));
             }
         }
-
-        /// <summary>
-        /// Raised when the document given in DocumentText has been loaded
-        /// </summary>
-        public event WebBrowserDocumentCompletedEventHandler DocumentCompleted;
 
         [SuppressMessage("Security", "CA5122:PInvokeDeclarationsShouldBeSafeCritical")]
         private void WebBrowserCtrl_PreviewKeyDown(object? sender, PreviewKeyDownEventArgs e) {
@@ -102,7 +99,23 @@ namespace ECommunication.UI.Html {
         /// </summary>
         [SuppressMessage("Design", "CA1062:Validate arguments of public methods")]
         public void PrintWithPreviewUI() {
+            if (loading) {
+                printWhenLoaded = true;
+                return;
+            }
             webBrowser.ShowPrintPreviewDialog();
+        }
+
+        private void webBrowser_DocumentCompleted(object? sender, WebBrowserDocumentCompletedEventArgs e) {
+            loading = false;
+            if (printWhenLoaded) {
+                printWhenLoaded = false;
+                try {
+                    webBrowser.ShowPrintPreviewDialog();
+                } catch (Exception ex) {
+                    VALVIVEX.Tools.UI.Common.BaseFormTemplate<ECommunicationGuiParams>.ShowError(this, ex);
+                }
+            }
         }
 
         [SuppressMessage("Design", "CA1031:Do not catch general exception types")]

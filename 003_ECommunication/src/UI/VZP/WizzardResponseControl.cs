@@ -240,21 +240,8 @@ namespace ECommunication.UI.VZP
       var html = string.Format(Properties.Resources.VZPResponseReport,
         this.Response.KDavkaHasAnyRespons() ? responseViewerKDavka.GetHTMLBody() : string.Empty,
         this.Response.FDavkaHasAnyRespons() ? responseViewerFDavka.GetHTMLBody() : string.Empty);
-      WebBrowserDocumentCompletedEventHandler handler = null;
-      handler = (s, e) =>
-      {
-        this.webBrowserCtrl.DocumentCompleted -= handler;
-        try
-        {
-          this.webBrowserCtrl.PrintWithPreviewUI();
-        }
-        catch (Exception E)
-        {
-          BaseFormTemplate<ECommunicationGuiParams>.ShowError(this, E);
-        }
-      };
-      this.webBrowserCtrl.DocumentCompleted += handler;
       this.webBrowserCtrl.DocumentText = html;
+      this.webBrowserCtrl.PrintWithPreviewUI();
     }
 
     protected override void Dispose(bool disposing)

@@ -133,18 +133,8 @@ namespace ECommunication.UI.VZP.Update
 
             // Printing goes through a 2x4 pixel browser that is practically invisible; the
             // document is loaded into it first and then shown in print preview.
-            WebBrowserDocumentCompletedEventHandler handler = null;
-            handler = (s, e) => {
-                this.webBrowserCtrl.DocumentCompleted -= handler;
-                try {
-                    this.webBrowserCtrl.PrintWithPreviewUI();
-                }
-                catch (Exception ex) {
-                    BaseFormTemplate<ECommunicationGuiParams>.ShowError(this, ex);
-                }
-            };
-            this.webBrowserCtrl.DocumentCompleted += handler;
             this.webBrowserCtrl.DocumentText = html;
+            this.webBrowserCtrl.PrintWithPreviewUI();
         }
     }
 }
