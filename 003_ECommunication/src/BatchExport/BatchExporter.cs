@@ -23,8 +23,6 @@ namespace ECommunication.BatchExport
 
         private BatchExportSettings _batchExportSettings;
 
-        private bool _labelCreationCancelled;
-
         #region Consts
 
         private const string KDAVKA_DOT_NAME = "KDAVKA.";
@@ -270,9 +268,7 @@ namespace ECommunication.BatchExport
             string exportFolder = this.BatchExportSettings.GetFullExportFolder();
 
             //Creates label for medium with batch
-            _labelCreationCancelled = false;
-            CreateLabelOnRemovableMedium(dialogOwner, exportFolder);
-            if (_labelCreationCancelled)
+            if (!CreateLabelOnRemovableMedium(dialogOwner, exportFolder))
             {
                 return false; //no batch exported
             }
@@ -487,7 +483,8 @@ namespace ECommunication.BatchExport
         /// </summary>
         /// <param name="owner">Window owner</param>
         /// <param name="path">Path (first two chars are drive label, rest is directory name)</param>
-        private void CreateLabelOnRemovableMedium(IWin32Window owner, string path)
+        /// <returns>False when the user cancels the whole action</returns>
+        private bool CreateLabelOnRemovableMedium(IWin32Window owner, string path)
         {
             //First two chars are drive name
             if (IOTools.IOTools.GetDriveIsDiskette(path))
@@ -535,8 +532,7 @@ namespace ECommunication.BatchExport
                         DialogResult result = MessageBox.Show(owner, message, Resources.QUESTION, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
                         if (result == DialogResult.Cancel)
                         {
-                            _labelCreationCancelled = true;
-                            return;
+                            return false;
                         }
                         if (result == DialogResult.No)
                         {
@@ -545,6 +541,7 @@ namespace ECommunication.BatchExport
                     }
                 }
             }
+            return true;
         }
     }
 }
