@@ -160,7 +160,7 @@ namespace raldezo
                 X509Certificate2 cert = new X509Certificate2(certificate);
 
                 Oid contentType = new Oid("1.2.840.113549.1.7.1", "PKCS 7 Data");
-                AlgorithmIdentifier algorithm = new AlgorithmIdentifier(new Oid("1.2.840.113549.3.2", "rc2"));
+                AlgorithmIdentifier algorithm = new AlgorithmIdentifier(new Oid("2.16.840.1.101.3.4.1.42", "aes256"));
                 ContentInfo contentInfo = new ContentInfo(contentType, contentBytes);
 
                 EnvelopedCms envelopedCms = new EnvelopedCms(SubjectIdentifierType.NoSignature, contentInfo, algorithm);

@@ -1,7 +1,9 @@
 using System;
 using System.Linq;
+using System.Security.Cryptography.Pkcs;
 using System.Security.Cryptography.X509Certificates;
 using System.Xml;
+using System.Xml.Linq;
 using Xunit;
 
 namespace raldezo.Tests
@@ -39,6 +41,32 @@ namespace raldezo.Tests
             Assert.False(string.IsNullOrEmpty(ok.SessionId));
             Assert.False(bad.IsValid);
             Assert.Null(bad.SessionId);
+        }
+
+        [Fact] // J002-02: the password envelope is sealed with AES-256, not RC2
+        public void Autenticate_SealsPasswordWithAes256()
+        {
+            var recorder = new Recorder(new HttpProxy("127.0.0.1", stub.Port));
+            var client = new LoginClient(recorder);
+
+            Assert.True(client.Autenticate("novak", "Heslo123", client.GetServerInfo().Certificate).IsValid);
+            var cms = new EnvelopedCms();
+            cms.Decode(Convert.FromBase64String(XDocument.Parse(recorder.Last).Descendants().Single(e => e.Name.LocalName == "password").Value));
+            Assert.Equal("2.16.840.1.101.3.4.1.42", cms.ContentEncryptionAlgorithm.Oid.Value);
+        }
+
+        private class Recorder : IHttpProxy
+        {
+            private readonly IHttpProxy inner;
+            public string Last;
+
+            public Recorder(IHttpProxy inner) { this.inner = inner; }
+
+            public void WebInvokeSoap(string dir, int timeout, out string outStream, string inStream, string soapAction, string username, string password)
+            {
+                Last = inStream;
+                inner.WebInvokeSoap(dir, timeout, out outStream, inStream, soapAction, username, password);
+            }
         }
 
         [Fact] // J002-03
