@@ -228,9 +228,10 @@ namespace valvivex.eRecept
 
         public static DOMDocument60 AddStyleSheet(this DOMDocument60 mtransform, string xsltTagText)
         {
-            // The string is passed to XmlDocument.Load, so it is treated as a location to load
-            // from, not as XML markup.
-            return mtransform.AddStyleSheet(xsltTagText.ToXmlDocument());
+            // The string is XSLT markup, so it is parsed with LoadXml, not loaded from a location.
+            var xslt = new XmlDocument();
+            xslt.LoadXml(xsltTagText);
+            return mtransform.AddStyleSheet(xslt);
         }
         public static bool IsNotNullOrEmpty(this string par_string)
         {

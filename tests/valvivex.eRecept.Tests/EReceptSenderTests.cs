@@ -320,6 +320,16 @@ namespace valvivex.eRecept.Tests
             Assert.Contains("<Kod>E011</Kod>", post(dotaz.OuterXml.Replace("<Mnozstvi>1</Mnozstvi>", "<Mnozstvi>9</Mnozstvi>")));
         }
 
+        [Fact]
+        public void AddStyleSheet_TakesXsltMarkup()
+        {
+            const string xsl = " xmlns:xsl=\"http://www.w3.org/1999/XSL/Transform\"";
+            var doc = new DOMDocument60Class();
+            doc.loadXML("<xsl:stylesheet version=\"1.0\"" + xsl + "/>");
+            doc.AddStyleSheet("<xsl:template match=\"/\"" + xsl + "/>");
+            Assert.Contains("<xsl:template match=\"/\"", doc.xml);
+        }
+
         /// <summary>A plain COM stream over bytes (a host's IStream that is no MSXML document).</summary>
         private class TestStream : IStream
         {
