@@ -1266,6 +1266,9 @@ namespace valvivex.eNeschopenka
         [ComVisible(true)]
         public int VratNotifikaceStr(string xmlTam, string userXml, out string returnXml)
         {
+            // For BIS users the notifications come from BISNotifikace, as in VratNotifikaceXml.
+            if (IsBis(userXml))
+                return BisNotifikaceStr(xmlTam, userXml, out returnXml, (bis, tam, user, ret) => bis.NactiNoveNotifikace(tam, user, ret));
             return ZavolejCsszFunkcion(CsszFunctionID.IkreDpnVratNotifikace, xmlTam, userXml, out returnXml);
         }
 
@@ -1313,6 +1316,8 @@ namespace valvivex.eNeschopenka
         [ComVisible(true)]
         public int PotvrdNotifikaceStr(string xmlTam, string userXml, out string returnXml)
         {
+            if (IsBis(userXml))
+                return BisNotifikaceStr(xmlTam, userXml, out returnXml, (bis, tam, user, ret) => bis.SavePotvrdNotifikace(tam, user, ret));
             return ZavolejCsszFunkcion(CsszFunctionID.IkreDpnPotvrdNotifikace, xmlTam, userXml, out returnXml);
         }
 
@@ -2496,6 +2501,46 @@ namespace valvivex.eNeschopenka
                 }
             }
             return isBis;
+        }
+
+        /// <summary>
+        /// IsBis for a user XML given as a string, read with its ampersands escaped as the Str call
+        /// path reads it. Like that path's ServerID remap, it only ever turns BISmode on.
+        /// </summary>
+        private bool IsBis(string xmlUser)
+        {
+            var xmlDoc = new XmlDocument { XmlResolver = null };
+            xmlDoc.LoadXml(xmlUser.Replace("&amp;", "&").Replace("&", "&amp;"));
+            string serverId = xmlDoc.SelectSingleNode("Uzivatel/ServerID")?.InnerText;
+            bool isBis = serverId == "2" || serverId == "-2";
+            if (isBis)
+                Globals.BISmode = true;
+            return isBis;
+        }
+
+        /// <summary>
+        /// The BIS branch of the notification Xml variants for their Str variants: the strings go to
+        /// BISNotifikace as in-memory streams and its reply comes back as a string.
+        /// </summary>
+        private int BisNotifikaceStr(string xmlTam, string userXml, out string returnXml, Func<BISNotifikace, IStream, IStream, IStream, int> call)
+        {
+            int ret;
+            var output = new MemoryStream();
+            try
+            {
+                var bis = new BISNotifikace(CsszServerCertPolicy);
+                ret = call(bis, new UnmanagedStreamWrapper(new MemoryStream(Encoding.UTF8.GetBytes(xmlTam))),
+                    new UnmanagedStreamWrapper(new MemoryStream(Encoding.UTF8.GetBytes(userXml))), new UnmanagedStreamWrapper(output));
+            }
+            catch (ExternalException) { ret = 0; }
+            catch (CsszException csszEx) { ret = csszEx.errorCode; }
+            catch (Exception ex)
+            {
+                ret = (int)ECsszErrorCode.AppFailSystem;
+                CsszException.FailException(ex, ret, ex.Message, new System.Diagnostics.StackTrace(true));
+            }
+            returnXml = Encoding.UTF8.GetString(output.ToArray());
+            return ret;
         }
     }
 }

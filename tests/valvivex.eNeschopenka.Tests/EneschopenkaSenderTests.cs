@@ -349,6 +349,21 @@ namespace valvivex.eNeschopenka.Tests
         }
 
         [Fact]
+        public void J005_14_BisNotificationsByStrComeFromTheServer()
+        {
+            var sender = Sender();
+            string bisId = Guid.NewGuid().ToString();
+            using (var ws = new WsServices(sender.CsszServerCertPolicy))
+                Assert.True(ws.ZalozNotifikaci(bisId, "87654321", "<Notifikace><NotifikaceId>" + bisId + "</NotifikaceId></Notifikace>"));
+            Assert.Equal(0, sender.VratNotifikaceStr("<PozadavekData><Icpe>87654321</Icpe></PozadavekData>", User("-2"), out string list));
+            Assert.Equal(bisId, Xml(list).SelectSingleNode("Result/Output/RawData/OdpovedData/Notifikace/NotifikaceId").InnerText);
+            Assert.Equal(0, sender.PotvrdNotifikaceStr("<PozadavekData><Icpe>87654321</Icpe><NotifikaceId>" + bisId + "</NotifikaceId></PozadavekData>", User("-2"), out string confirmed));
+            Assert.Equal("OK", Xml(confirmed).SelectSingleNode("Result/CSSZ/Result/Status").InnerText);
+            using (var ws = new WsServices(sender.CsszServerCertPolicy))
+                Assert.Single(ws.DejNotifikace(bisId, "87654321", "A")["notifikace"]);
+        }
+
+        [Fact]
         public void J005_15_ManagesIcpe()
         {
             var sender = Sender();
