@@ -395,6 +395,20 @@ namespace valvivex.eNeschopenka.Tests
         }
 
         [Fact]
+        public void J005_18_PrefilledPeriodSurvivesTheFirstShow()
+        {
+            using (var form = new System.Windows.Forms.Form())
+            {
+                var filtr = new valvivex.eNeschopenka.UI.Forms.CtnSeznamFiltr();
+                form.Controls.Add(filtr);
+                filtr.Filtr(Xml("<filtr><datumod>2024-05-01</datumod><datumdo>2024-05-03</datumdo></filtr>"));
+                form.Show();
+                var datumDo = (System.Windows.Forms.DateTimePicker)filtr.GetType().GetField("teDatumDo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(filtr);
+                Assert.Equal(new DateTime(2024, 5, 3), datumDo.Value);
+            }
+        }
+
+        [Fact]
         public void J005_19_HistoryHasItsDates()
         {
             var sender = Sender();

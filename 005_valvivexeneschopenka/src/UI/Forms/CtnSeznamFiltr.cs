@@ -421,7 +421,12 @@ namespace valvivex.eNeschopenka.UI.Forms
 
         private void CtnFrontaFiltr_Load(object sender, EventArgs e)
         {
-            teDatumDo.Value = DateTime.Now.Date;
+            // Both dates get their defaults only when no period was set before the first show,
+            // e.g. by Filtr.
+            if (datumDo < DateTime.Parse("1.1.2000"))
+            {
+                teDatumDo.Value = DateTime.Now.Date;
+            }
             if (datumOd < DateTime.Parse("1.1.2000"))
             {
                 teDatumOd.Value = DateTime.Now.AddDays(-14).Date;
