@@ -349,6 +349,21 @@ namespace valvivex.eNeschopenka.Tests
         }
 
         [Fact]
+        public void J005_14_BisNotificationsByStrComeFromTheServer()
+        {
+            var sender = Sender();
+            string bisId = Guid.NewGuid().ToString();
+            using (var ws = new WsServices(sender.CsszServerCertPolicy))
+                Assert.True(ws.ZalozNotifikaci(bisId, "87654321", "<Notifikace><NotifikaceId>" + bisId + "</NotifikaceId></Notifikace>"));
+            Assert.Equal(0, sender.VratNotifikaceStr("<PozadavekData><Icpe>87654321</Icpe></PozadavekData>", User("-2"), out string list));
+            Assert.Equal(bisId, Xml(list).SelectSingleNode("Result/Output/RawData/OdpovedData/Notifikace/NotifikaceId").InnerText);
+            Assert.Equal(0, sender.PotvrdNotifikaceStr("<PozadavekData><Icpe>87654321</Icpe><NotifikaceId>" + bisId + "</NotifikaceId></PozadavekData>", User("-2"), out string confirmed));
+            Assert.Equal("OK", Xml(confirmed).SelectSingleNode("Result/CSSZ/Result/Status").InnerText);
+            using (var ws = new WsServices(sender.CsszServerCertPolicy))
+                Assert.Single(ws.DejNotifikace(bisId, "87654321", "A")["notifikace"]);
+        }
+
+        [Fact]
         public void J005_15_ManagesIcpe()
         {
             var sender = Sender();
@@ -377,6 +392,20 @@ namespace valvivex.eNeschopenka.Tests
             sender.StartQueueStr(5, User("-1"));
             Assert.False(Globals.QueueRunning);
             sender.StopQueue();
+        }
+
+        [Fact]
+        public void J005_18_PrefilledPeriodSurvivesTheFirstShow()
+        {
+            using (var form = new System.Windows.Forms.Form())
+            {
+                var filtr = new valvivex.eNeschopenka.UI.Forms.CtnSeznamFiltr();
+                form.Controls.Add(filtr);
+                filtr.Filtr(Xml("<filtr><datumod>2024-05-01</datumod><datumdo>2024-05-03</datumdo></filtr>"));
+                form.Show();
+                var datumDo = (System.Windows.Forms.DateTimePicker)filtr.GetType().GetField("teDatumDo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(filtr);
+                Assert.Equal(new DateTime(2024, 5, 3), datumDo.Value);
+            }
         }
 
         [Fact]
