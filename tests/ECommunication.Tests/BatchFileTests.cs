@@ -59,6 +59,15 @@ namespace ECommunication.Tests
         }
 
         [Fact]
+        public void KDavka14_F_line_builds_its_record()
+        {
+            string f = "F000000112345678800101123401112026 ";
+            HIRecord record = HIRecord.Create(HIRecord.GetRecordType(HIFileTypeEnum.KDavka14, "F"), new Version(6, 2, 48));
+            record.Parse(f);
+            Assert.Equal(f, record.ToString());
+        }
+
+        [Fact]
         public void FDavka_is_made_from_the_request_and_its_KDavka()
         {
             // Starter.CreateEmptySubmissionRequest hands out this object to the AIS.

@@ -107,6 +107,7 @@ namespace ECommunication.HIFileObjects
                 case HIRecordTypeEnum.KDavka_B: return Create_KDavka_B(drVersion); //B
                 case HIRecordTypeEnum.KDavka_M: return Create_KDavka_M(drVersion); //M
                 case HIRecordTypeEnum.KDavka_Mf: return Create_KDavka_Mf(drVersion); //M
+                case HIRecordTypeEnum.KDavka_F: return Create_KDavka_F(drVersion); //F
                 // The enum value KDavka_J builds the J36 layout. KDavka_J02 is separate.
                 case HIRecordTypeEnum.KDavka_J: return Create_KDavka_J36(); //J
                 case HIRecordTypeEnum.KDavka_W: return Create_KDavka_W(drVersion); //W
@@ -198,8 +199,6 @@ namespace ECommunication.HIFileObjects
                 switch (recordType)
                 {
                     case "D": return HIRecordTypeEnum.KDavka_D;
-                    // This returns KDavka_F, which has no case in Create, so building a record
-                    // from this mapping throws there.
                     case "F": return HIRecordTypeEnum.KDavka_F;
                     case "M": return HIRecordTypeEnum.KDavka_Mf;
                     default:
