@@ -164,9 +164,10 @@ namespace ECommunication.UI.PortalZP
             {
                 _sessionAsyncResult = _session.BeginSendRequestAndGetResponse(delegate(IAsyncResult ar)
                 {
-                    // Set when a certificate download is started. That download's callback then
+                    // Set once a certificate download has started. That download's callback then
                     // posts ThreadFinishedHandler, so the outer finally must not post it too, and
-                    // each cycle gets exactly one post.
+                    // each cycle gets exactly one post; a download that fails to start leaves it
+                    // false, so the outer finally posts.
                     bool synchroActive = false;
 
                     try
@@ -176,7 +177,6 @@ namespace ECommunication.UI.PortalZP
                         // pokud je odpoved podepsana a nemame certifikat k ODPOVEDI tak jej musime nacist
                         if (Response != null && Response.IsSigned && ResponseSignatureCertificate == null)
                         {
-                            synchroActive = true;
                             Session_ProgressMessage(this, new ProgressMessageEventArgs(Resources.DOWNLOADING_RESPONSE_SIGNATURE_CERTIFICATE, 0));
                             // Replacing the stored async result makes Abort target the download
                             // instead of the finished request.
@@ -207,6 +207,7 @@ namespace ECommunication.UI.PortalZP
                                         }, null);
                                     }
                                 }, _responseSignatureCertificateURL);
+                            synchroActive = true;
                         }
                     }
                     catch (Exception exc)
