@@ -2,7 +2,7 @@
 -- Run as the superuser on a fresh cluster, naming the AIS database's DBID (32 hex digits, no dashes):
 --   psql -h 127.0.0.1 -p <port> -U postgres -v dbid=<dbid:N> -f 007_DbObjectsPg/sql/schema.sql
 -- Users: ecommunication (cache, settings, schema ecommunication), emessage (schema emessage); the password is the
--- user's name, as the persistor's connection string has it.
+-- user's name, as 001's PostgresPassword setting has it for ecommunication.
 -- Given SQL that stays T-SQL (CDbObjectAutoPersist's Save/Delete with [brackets], AppConfig) does not run here.
 
 SELECT 'CREATE ROLE ecommunication LOGIN PASSWORD ''ecommunication''' WHERE NOT EXISTS (SELECT 1 FROM pg_roles WHERE rolname = 'ecommunication') \gexec

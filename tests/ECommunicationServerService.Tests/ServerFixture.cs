@@ -40,6 +40,7 @@ namespace ECommunicationServerService.Tests
 <configuration><appSettings>
   <add key=""ValvivexServerRoot"" value=""{Root}"" />
   <add key=""PostgresPort"" value=""{PgPort}"" />
+  <add key=""PostgresPassword"" value=""ecommunication"" />
   <add key=""ConnectionString"" value=""{ConnectionString}"" />
   <add key=""MsqlLog"" value=""{MsqlLog}"" />
   <add key=""MSQL.Folder"" value=""{MsqlFolder}"" />

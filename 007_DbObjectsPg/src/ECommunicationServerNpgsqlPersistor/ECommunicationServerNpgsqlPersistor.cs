@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Diagnostics;
 using System.Globalization;
 using System.Text;
@@ -226,8 +227,9 @@ namespace ECommunicationServerNpgsqlPersistor
 		#region DB helper methods
 
 		/// <summary>
-		/// Builds a new template on every read from the port that ValvivexServerConfig resolves. The
-		/// database name is not included here, and getConnectionString appends it.
+		/// Builds a new template on every read from the port that ValvivexServerConfig resolves and the
+		/// PostgresPassword setting. The database name is not included here, and getConnectionString
+		/// appends it.
 		/// </summary>
 		private string connectionStringTemplate
 		{ get
@@ -235,7 +237,7 @@ namespace ECommunicationServerNpgsqlPersistor
 			Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|ConnectionStringTemplate:get|{1}", ssIntf.DisplayName, DateTime.Now.ToString("o")));
 			
 			ValvivexServerConfig config = new ValvivexServerConfig();
-			_connectionStringTemplate = String.Format("Server=127.0.0.1;Port={0};User ID={1};Password={1};Encoding=UTF8;CommandTimeout=180;Pooling=True;MaxPoolSize=2;", config.ResolvePostgressPort(), "ecommunication");
+			_connectionStringTemplate = String.Format("Server=127.0.0.1;Port={0};User ID={1};Password={2};Encoding=UTF8;CommandTimeout=180;Pooling=True;MaxPoolSize=2;", config.ResolvePostgressPort(), "ecommunication", ConfigurationManager.AppSettings["PostgresPassword"]);
 
 			Trace.WriteLineIf(ssIntf.Enabled, string.Format("[{0}]|ConnectionStringTemplate:get|{1}|{2}"
 				, ssIntf.DisplayName, DateTime.Now.ToString("o"), HidePassword(_connectionStringTemplate)));
