@@ -39,7 +39,7 @@ CREATE SCHEMA IF NOT EXISTS ecommunication AUTHORIZATION ecommunication;
 CREATE TABLE IF NOT EXISTS ecommunication.BookOfSubmissions (
 	ID serial PRIMARY KEY,
 	GUID uuid NOT NULL DEFAULT gen_random_uuid(),
-	TS integer,
+	TS bytea,
 	Created timestamp,
 	Creator text,
 	hcpcode text,
@@ -58,7 +58,7 @@ CREATE TABLE IF NOT EXISTS ecommunication.BookOfSubmissions (
 CREATE TABLE IF NOT EXISTS ecommunication.Mailbox (
 	ID serial PRIMARY KEY,
 	GUID uuid NOT NULL DEFAULT gen_random_uuid(),
-	TS integer,
+	TS bytea,
 	Created timestamp,
 	Description text,
 	HICCode text,
@@ -68,7 +68,7 @@ CREATE TABLE IF NOT EXISTS ecommunication.Mailbox (
 CREATE TABLE IF NOT EXISTS ecommunication.MailboxMessage (
 	ID serial PRIMARY KEY,
 	GUID uuid NOT NULL DEFAULT gen_random_uuid(),
-	TS integer,
+	TS bytea,
 	Created timestamp,
 	Creator text,
 	Delivered timestamp,
