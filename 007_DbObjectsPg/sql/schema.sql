@@ -3,7 +3,7 @@
 --   psql -h 127.0.0.1 -p <port> -U postgres -v dbid=<dbid:N> -f 007_DbObjectsPg/sql/schema.sql
 -- Users: ecommunication (cache, settings, schema ecommunication), emessage (schema emessage); the password is the
 -- user's name, as 001's PostgresPassword setting has it for ecommunication.
--- Given SQL that stays T-SQL (CDbObjectAutoPersist's Save/Delete with [brackets], AppConfig) does not run here.
+-- Given SQL that stays T-SQL (AppConfig) does not run here.
 
 SELECT 'CREATE ROLE ecommunication LOGIN PASSWORD ''ecommunication''' WHERE NOT EXISTS (SELECT 1 FROM pg_roles WHERE rolname = 'ecommunication') \gexec
 SELECT 'CREATE ROLE emessage LOGIN PASSWORD ''emessage''' WHERE NOT EXISTS (SELECT 1 FROM pg_roles WHERE rolname = 'emessage') \gexec
@@ -36,10 +36,12 @@ CREATE TABLE IF NOT EXISTS config (
 
 -- ECommunicationServerPgPersistor (Sollaza): book of submissions and mailboxes
 CREATE SCHEMA IF NOT EXISTS ecommunication AUTHORIZATION ecommunication;
+-- TS: the row's version as 8 bytes, from one sequence; CDbObjectAutoPersist's UPDATE sets it to DEFAULT on each write
+CREATE SEQUENCE IF NOT EXISTS ecommunication.ts;
 CREATE TABLE IF NOT EXISTS ecommunication.BookOfSubmissions (
 	ID serial PRIMARY KEY,
 	GUID uuid NOT NULL DEFAULT gen_random_uuid(),
-	TS bytea,
+	TS bytea NOT NULL DEFAULT int8send(nextval('ecommunication.ts')),
 	Created timestamp,
 	Creator text,
 	hcpcode text,
@@ -58,7 +60,7 @@ CREATE TABLE IF NOT EXISTS ecommunication.BookOfSubmissions (
 CREATE TABLE IF NOT EXISTS ecommunication.Mailbox (
 	ID serial PRIMARY KEY,
 	GUID uuid NOT NULL DEFAULT gen_random_uuid(),
-	TS bytea,
+	TS bytea NOT NULL DEFAULT int8send(nextval('ecommunication.ts')),
 	Created timestamp,
 	Description text,
 	HICCode text,
@@ -68,7 +70,7 @@ CREATE TABLE IF NOT EXISTS ecommunication.Mailbox (
 CREATE TABLE IF NOT EXISTS ecommunication.MailboxMessage (
 	ID serial PRIMARY KEY,
 	GUID uuid NOT NULL DEFAULT gen_random_uuid(),
-	TS bytea,
+	TS bytea NOT NULL DEFAULT int8send(nextval('ecommunication.ts')),
 	Created timestamp,
 	Creator text,
 	Delivered timestamp,

@@ -233,6 +233,35 @@ namespace ECommunicationServerService.Tests
 			Assert.Contains("2022", edavky.MailboxesLoadYears());
 		}
 
+		[DbObjects.DbTable("Mailbox")]
+		public class MailboxRow : DbObjectsPg.GUIDDbObjectObj
+		{
+			public string Name { get { return this["Name"].ToString(); } set { this["Name"] = value; } }
+		}
+
+		[Fact]
+		public void J007_03_Save_UpdatesTheLoadedRow_ThenTellsAConflictFromADeletedRow()
+		{
+			DbObjectsPg.AConnection.ConnectionString = ServerFixture.ConnectionString;
+			Guid guid = Guid.NewGuid();
+			ServerFixture.Sql("INSERT INTO ecommunication.Mailbox (GUID, MailboxID, Name) VALUES (@p0, @p1, 'a')", guid, "S" + run);
+			MailboxRow first = new MailboxRow(), second = new MailboxRow();
+			using (var t = DbObjectsPg.AConnection.BeginTransaction())
+			{
+				first.Load(t, guid);
+				second.Load(t, guid);
+				first.Name = "b";
+				first.Save(t);
+				t.Commit();
+			}
+			Action<MailboxRow> save = row => { using (var t = DbObjectsPg.AConnection.BeginTransaction()) { row.Save(t); t.Commit(); } };
+			second.Name = "c";
+			Assert.Throws<DbObjects.UserDbConcurrencyException>(() => save(second));
+			ServerFixture.Sql("DELETE FROM ecommunication.Mailbox WHERE GUID = @p0", guid);
+			first.Name = "d";
+			Assert.Throws<DbObjects.UserDbRecordDeletedException>(() => save(first));
+		}
+
 		[Fact]
 		public void J001_07_Mailboxes_ExtensionBackFromTheReference_ByTwoKeys_KeepsEveryRow()
 		{

@@ -168,23 +168,23 @@ namespace DbObjectsPg
 			}
 			else
 			{
-				sql = "UPDATE [" + table + "] SET ";
+				sql = "UPDATE " + table + " SET ";
 				foreach (PropertyInfo pi in properties)
 				{
-					sql += "[" + GetDbColumnName(pi, true) + "] = @" + GetDbColumnName(pi, true) + ",";
+					sql += GetDbColumnName(pi, true) + " = @" + GetDbColumnName(pi, true) + ",";
 				}
-				sql = sql.TrimEnd(',');
+				// TS = DEFAULT gives the row the next value of the schema's TS sequence, so every
+				// write leaves the row a new TS.
+				sql += "TS = DEFAULT";
 				// Matching on TS as well as ID makes the update a no-op when another writer has
 				// saved the row since it was loaded, which is how concurrent changes are detected.
-				sql += " WHERE ID = @ID AND TS = @TS;";
-				sql += " SELECT @TS = NULL;";
-				sql += " SELECT @TS = TS FROM " + table + " WHERE ID = @ID;";
+				sql += " WHERE ID = @ID AND TS = @TS RETURNING ID, TS;";
 			}
 			NpgsqlCommand insertCommand = t.CreateCommand(sql);
             insertCommand.Parameters.Add("@ID", NpgsqlTypes.NpgsqlDbType.Integer);
 			insertCommand.Parameters["@ID"].Direction = ParameterDirection.InputOutput;
 			insertCommand.Parameters["@ID"].Value = ID;
-            insertCommand.Parameters.Add("@TS", NpgsqlTypes.NpgsqlDbType.Timestamp);
+            insertCommand.Parameters.Add("@TS", NpgsqlTypes.NpgsqlDbType.Bytea);
 			insertCommand.Parameters["@TS"].Direction = ParameterDirection.InputOutput;
 			insertCommand.Parameters["@TS"].Value = TS;
 			foreach (PropertyInfo pi in properties)
@@ -200,13 +200,14 @@ namespace DbObjectsPg
 			}
 			int numRecords = insertCommand.ExecuteNonQuery();
 			// Zero affected rows means the UPDATE's WHERE on both ID and TS matched nothing; the
-			// cause is told apart by what @TS holds afterwards.
+			// cause is told apart by what TS the row holds afterwards.
 			if (numRecords < 1)
 			{
-				// After a failed statement the UPDATE branch resets @TS to NULL and then re-reads
-				// it, so a non-null timestamp means the row still exists and was changed by
-				// someone else; a null one means the row is gone.
-				if (insertCommand.Parameters["@TS"].Value is byte[])
+				// The row's current TS tells the causes apart: a value means the row still exists
+				// and was changed by someone else; none means the row is gone.
+				NpgsqlCommand tsCommand = t.CreateCommand("SELECT TS FROM " + table + " WHERE ID = @ID");
+				tsCommand.Parameters.AddWithValue("@ID", (int)ID);
+				if (tsCommand.ExecuteScalar() is byte[])
 				{
 					throw new UserDbConcurrencyException();
 				}
