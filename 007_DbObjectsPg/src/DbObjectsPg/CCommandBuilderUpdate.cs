@@ -15,8 +15,10 @@ namespace DbObjectsPg
 
 			retval.Parameters.Add("@ID", NpgsqlDbType.Integer, 0, "ID");
 			var paramTS = retval.Parameters.Add("@TS", NpgsqlDbType.Bytea, 8, "TS");
-			// InputOutput lets the adapter write the refreshed TS back into the row.
+			// InputOutput lets the adapter write the refreshed TS back into the row; the row that
+			// RETURNING gives only carries it, so the adapter takes the parameters alone.
 			paramTS.Direction = ParameterDirection.InputOutput;
+			retval.UpdatedRowSource = UpdateRowSource.OutputParameters;
 
 			return retval;
 		}
@@ -44,29 +46,14 @@ namespace DbObjectsPg
 			}
 			colNames = colNames.TrimEnd(new char[] { ',' });
 
-			// Raises an error when the row is gone, or when @ts is given and differs from the
-			// stored value. A null @ts skips the check.
-			string t = "begin tran;" +
-
-"declare @tsA as timestamp;" +
-
-"SELECT @tsA = ts " +
-	"FROM [{0}] WITH(HOLDLOCK, ROWLOCK) WHERE [ID] = @ID;" +
-
-"if @tsA is null " +
-  "    raiserror('Záznam už v tabuľke neexistuje', 16, 1) " +
-  "else " +
-  "if @ts is not null and @tsA <> @ts " +
-  "    raiserror('Dáta boli zmenené iným používateľom', 16, 1) " +
-  "else " +
-	"    UPDATE [{0}] SET ";
+			// Updates no row when the row is gone, or when @TS is given and differs from the
+			// stored value, which the adapter reports as a concurrency violation. A null @TS skips
+			// the check. TS = DEFAULT gives the row a new TS, and RETURNING hands it to @TS.
+			string t = "UPDATE {0} SET ";
 
 			t += colNames;
 
-			t += " WHERE [ID] = @ID;" +
-				"if @@ERROR = 0 " +
-				"    select @TS = TS from [{0}] WHERE [ID] = @ID;" +
-				"commit;";
+			t += ",TS = DEFAULT WHERE ID = @ID AND (@TS IS NULL OR TS = @TS) RETURNING TS;";
 
 			t = String.Format(t, ServerTableName);
 
