@@ -6,13 +6,13 @@ namespace DbObjectsPg
 	public class ZdravotnaPoistovnaView
 	{
 		/// <summary>
-		/// True when at least one TZZ row has the given ICZ. It runs on the caller's connection and
+		/// True when at least one CZP row has the given Kod. It runs on the caller's connection and
 		/// transaction, and count(*) comes back as bigint, hence the Int64 conversion.
 		/// </summary>
-		internal static bool Exists(string icz, ATransaction t)
+		internal static bool Exists(string kod, ATransaction t)
 		{
-			NpgsqlCommand command = new NpgsqlCommand("SELECT count(*) from TZZ where ICZ = @ICZ", t.Connection, (NpgsqlTransaction)t);
-			command.Parameters.AddWithValue("@ICZ", icz);
+			NpgsqlCommand command = new NpgsqlCommand("SELECT count(*) from CZP where Kod = @Kod", t.Connection, (NpgsqlTransaction)t);
+			command.Parameters.AddWithValue("@Kod", kod);
 			return Convert.ToInt64(command.ExecuteScalar()) > 0;
 	
 		}
