@@ -2509,10 +2509,9 @@ namespace valvivex.eNeschopenka
         /// </summary>
         private bool IsBis(string xmlUser)
         {
-            var xmlDoc = new XmlDocument { XmlResolver = null };
-            xmlDoc.LoadXml(xmlUser.Replace("&amp;", "&").Replace("&", "&amp;"));
-            string serverId = xmlDoc.SelectSingleNode("Uzivatel/ServerID")?.InnerText;
-            bool isBis = serverId == "2" || serverId == "-2";
+            bool isBis;
+            using (var user = new UserXml(xmlUser.Replace("&amp;", "&").Replace("&", "&amp;")))
+                isBis = user.ServerID == "2" || user.ServerID == "-2";
             if (isBis)
                 Globals.BISmode = true;
             return isBis;
